@@ -1,0 +1,280 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+public partial class guiMenu_iPhone : guiInterface
+{
+	
+	public override void  drawTopBar (){
+		GUI.skin = vbSkin;
+		
+		
+		GUI.Box(new Rect(0, 0, Screen.width, topBarHeight), "", "topBarBackground");
+		
+		var tempMod = Mathf.Min(250 * getRetinaFactor(), Screen.width - 280 * getRetinaFactor());
+		
+		if (isPopupDisplayed()) {
+			GUI.enabled = false;
+			GUI.color = new Color(1, 1, 1, 2);
+		}
+		
+		
+		var colorToggle = new Rect(Screen.width - tempMod - 50 * getRetinaFactor(), (topBarHeight - 40 * getRetinaFactor()) / 2, 40 * getRetinaFactor(), 40 * getRetinaFactor());
+		
+		float xScale = 1.0f;
+		if (Screen.width / 2 <= 280 * getRetinaFactor() && retinaDisplay) {
+			xScale = 0.875f;
+		}
+		
+		if (refMan.selectionFunctions().lastSelectedObject != null && !tookEmailingScreenshot && !screenshotMessage && currExtraScene != "skin" && currExtraScene != "auditory_apparatus" && currExtraScene != "tongue" && currExtraScene != "tongue_surface") {
+			if (GUI.Button(new Rect(10 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, 68 * getRetinaFactor(), 34 * getRetinaFactor()), refMan.systemLoader().uiTextHash["show"] as string, "topBarButton") || GUI.Button(new Rect(0, 0, 83, topBarHeight), "", "noBG")) {
+				refMan.guiFunctions().solidSelectedObjects();
+				refMan.guiFunctions().showSelectedObjects();
+			}
+			if (GUI.Button(new Rect(88 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, 68 * getRetinaFactor(), 34 * getRetinaFactor()), refMan.systemLoader().uiTextHash["fade"] as string, "topBarButton") || GUI.Button(new Rect(83, 0, 78, topBarHeight), "", "noBG")) {
+				refMan.guiFunctions().showSelectedObjects();
+				refMan.guiFunctions().transparentSelectedObjects();
+			}
+			if (GUI.Button(new Rect(166 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, 68 * getRetinaFactor(), 34 * getRetinaFactor()), refMan.systemLoader().uiTextHash["hide"] as string, "topBarButton") || GUI.Button(new Rect(161, 0, 78, topBarHeight), "", "noBG")) {
+				refMan.guiFunctions().hideSelectedObjects();
+			}
+		} else if (isQuizModeActive || hasQuizBeenChosen || refMan.quizManager().isQuizInProgress()) {
+			if (GUI.Button(new Rect(10 * getRetinaFactor(), 0, GUI.skin.GetStyle("topBarText").CalcSize(new GUIContent(refMan.quizManager().quizFullName)).x, topBarHeight), refMan.quizManager().quizFullName, "topBarText")) {
+				refMan.guiFunctions().resetAll("unity");
+			}
+		
+		}
+		
+		if (refMan.selectionFunctions().lastSelectedObject == null) {
+			GUI.Box(colorToggle, "", (skinMode != "DARK" ? "colorToggleWB" : "colorToggleBW"));
+			if (GUI.Button(new Rect(colorToggle.x - 15 * getRetinaFactor(), colorToggle.y - 15 * getRetinaFactor(), colorToggle.width + 30 * getRetinaFactor(), colorToggle.height + 30 * getRetinaFactor()), "", "noBG")) {
+				if (skinMode == "DARK") {
+					skinMode = "LIGHT";
+					refMan.main_VB().getMainCameraObj().camera.backgroundColor = Color.white;
+					vbSkin = Resources.Load("skins/" + refMan.systemLoader().currentLanguage + "/" + "VB_GUISkin_iphone" + (retinaDisplay == false ? "" : "_retina")) as GUISkin;
+
+				} else {
+					skinMode = "DARK";
+					refMan.main_VB().getMainCameraObj().camera.backgroundColor = new Color(0, 0, 0, 1);
+					vbSkin = Resources.Load("skins/" + refMan.systemLoader().currentLanguage + "/" + "VB_GUISkin_iphone_dark" + (retinaDisplay == false ? "" : "_retina")) as GUISkin;
+				}
+				Resources.UnloadUnusedAssets();
+				System.GC.Collect();
+			}
+		}
+		if (isPopupDisplayed()) {
+			GUI.enabled = true;
+			GUI.color = new Color(1, 1, 1, 1);
+		}
+		
+		if (!previewMode) GUI.Box(new Rect(Screen.width - tempMod - 10 * getRetinaFactor(), (topBarHeight - 32.0f * tempMod / 194.0f) / 2, tempMod, 32.0f * tempMod / 194.0f), "", "productLogo");
+	}
+	
+	
+	public override void drawBottomBar (){
+		
+		GUI.skin = vbSkin;
+		
+		if (isPopupDisplayed()) {
+			GUI.enabled = false;
+			GUI.color = new Color(1, 1, 1, 2);
+		}
+		
+		GUI.Box(new Rect(0, Screen.height - bottomBarHeight, Screen.width, bottomBarHeight), "", "bottomBarBackground");
+		
+		int numOfBtms = 5;
+		float w = 128 * getRetinaFactor();
+		float h = 99 * getRetinaFactor();
+		
+		float x1 = standardWidth / (float)numOfBtms;
+		float i = 0 * x1 + (x1 - w) / 2;
+		float y1 = standardHeight - bottomBarHeight;
+		
+		if ((GUI.Button(new Rect(i + 79 * getRetinaFactor() / 2, y1 + 17 * getRetinaFactor() / 2 + 7 * getRetinaFactor(), 49 * getRetinaFactor(), 83 * getRetinaFactor()), "", "homeBtn") || GUI.Button(new Rect(i, y1, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
+			if (!drawFlag) {
+				toggleButtons("home");
+				refMan.main_VB().setShiftDown(false);
+				shareLinkVersionFlag = false;
+			} else {
+				#if UNITY_ANDROID
+				if (Application.platform == RuntimePlatform.OSXEditor) {
+					showingDrawPopupWarning = true;
+				} else {
+					EtceteraAndroid.showAlert("Leaving Create Notecard", (refMan.systemLoader().uiTextHash["draw_warning"] as string) + " " + (refMan.systemLoader().uiTextHash["draw_warning_go_ahead"] as string), "Ok", "Cancel");
+				}
+				#else
+				showingDrawPopupWarning = true;
+				#endif
+			}
+		}
+		
+		i += x1;
+		if ((GUI.Button(new Rect(i + 84 * getRetinaFactor() / 2, y1 + 15 * getRetinaFactor() / 2 + 6 * getRetinaFactor(), 44 * getRetinaFactor(), 85 * getRetinaFactor()), "", "viewsBtn") || GUI.Button(new Rect(i, y1, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
+			if (!drawFlag) {
+				quickviewsFlag = true; 
+				toggleButtons("views");
+				shareLinkVersionFlag = false;
+			} else {
+				#if UNITY_ANDROID
+				if (Application.platform == RuntimePlatform.OSXEditor) {
+					showingDrawPopupWarning = true;
+				} else {
+					EtceteraAndroid.showAlert("Leaving Create Notecard", (refMan.systemLoader().uiTextHash["draw_warning"] as string) + " " + (refMan.systemLoader().uiTextHash["draw_warning_go_ahead"] as string), "Ok", "Cancel");
+				}
+				#else
+				showingDrawPopupWarning = true;
+				#endif
+			}
+		}
+		
+		i += x1;
+		
+		if ((GUI.Button(new Rect(i + 39 * getRetinaFactor() / 2, y1 + 19 * getRetinaFactor() / 2 + 8 * getRetinaFactor(), 89 * getRetinaFactor(), 81 * getRetinaFactor()), "", "animationsBtn") || GUI.Button(new Rect(i, y1, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
+			if (!drawFlag) {
+				PlayerPrefs.SetInt("_gui_buttonPress_animations", 1);
+				shareLinkVersionFlag = false;
+			} else {
+				#if UNITY_ANDROID
+				if (Application.platform == RuntimePlatform.OSXEditor) {
+					showingDrawPopupWarning = true;
+				} else {
+					EtceteraAndroid.showAlert("Leaving Create Notecard", (refMan.systemLoader().uiTextHash["draw_warning"] as string) + " " + (refMan.systemLoader().uiTextHash["draw_warning_go_ahead"] as string), "Ok", "Cancel");
+				}
+				#else
+				showingDrawPopupWarning = true;
+				#endif
+			}
+			PlayerPrefs.SetInt("_launchAnimationsFromBar", 1);
+		}
+		i += x1;
+		
+		if ((GUI.Button(new Rect(i + 78 * getRetinaFactor() / 2, y1 + 17 * getRetinaFactor() / 2 + 7 * getRetinaFactor(), 50 * getRetinaFactor(), 83 * getRetinaFactor()), "", "actionsBtn") || GUI.Button(new Rect(i, y1, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
+			if (!drawFlag) {
+				toggleButtons("tools");
+				shareLinkVersionFlag = false;
+			} else {
+				#if UNITY_ANDROID
+				if (Application.platform == RuntimePlatform.OSXEditor) {
+					showingDrawPopupWarning = true;
+				} else {
+					EtceteraAndroid.showAlert("Leaving Create Notecard", (refMan.systemLoader().uiTextHash["draw_warning"] as string) + " " + (refMan.systemLoader().uiTextHash["draw_warning_go_ahead"] as string), "Ok", "Cancel");
+				}
+				#else
+				showingDrawPopupWarning = true;
+				#endif
+			}
+		}
+		
+		i += x1;
+		
+		if ((GUI.Button(new Rect(i + 85 * getRetinaFactor() / 2, y1 + 42 * getRetinaFactor() / 2 + 19 * getRetinaFactor(), 43 * getRetinaFactor(), 58 * getRetinaFactor()), "", "moreBtn") || GUI.Button(new Rect(i, y1, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
+			if (!drawFlag) {
+				toggleButtons("more");
+				shareLinkVersionFlag = false;
+			} else {
+				#if UNITY_ANDROID
+				if (Application.platform == RuntimePlatform.OSXEditor) {
+					showingDrawPopupWarning = true;
+				} else {
+					EtceteraAndroid.showAlert("Leaving Create Notecard", (refMan.systemLoader().uiTextHash["draw_warning"] as string) + " " + (refMan.systemLoader().uiTextHash["draw_warning_go_ahead"] as string), "Ok", "Cancel");
+				}
+				#else
+				showingDrawPopupWarning = true;
+				#endif
+			}
+		}
+		
+		i += x1;
+		
+		if (isPopupDisplayed()) {
+			GUI.enabled = true;
+			GUI.color = new Color(1, 1, 1, 1);
+		}
+		
+		
+	}
+
+	
+	/*//SEARCH METHODS*/
+	public override void searchCheck (){
+		var bool1 = true;
+		
+		
+		if (Input.GetKeyDown(KeyCode.F2) && !isQuizModeActive && !refMan.quizManager().isQuizInProgress()) {
+			Debug.Log("Search pressed.");
+			if (keyboard != null && TouchScreenKeyboard.visible == bool1 || kbWasOpened || refMan.searchFunctions().isSearching() || showSearchResults || noResultsShowing || tooSmallTime < 5) {
+				Debug.Log("Stopped searching");
+				searchFlag = false;
+				kbWasOpened = false;
+				noResultsShowing = false;
+				tooSmallTime = 5;
+				showSearchResults = false;
+				calcedSearchHeight = 0;
+			}
+			searchFlag = true;
+		}
+		
+		if (searchFlag == bool1) searchDisplay();
+		
+		if (keyboard != null) {
+			searchString = keyboard.text;	
+		} else if (Application.platform == RuntimePlatform.OSXEditor && searchFlag) {
+			searchString = "bar";
+			searchFlag = false;
+			keyboardRemovalCheck();
+		}
+		
+		if (kbWasOpened == bool1 && !kbIsScreening && !needScreenshot) keyboardRemovalCheck();
+		
+	searchResultsRect = new Rect((Screen.width - searchResultsWidth - 1), Screen.height - searchItemHeight * (resultsPerPage + 1) - bottomBarHeight, searchResultsWidth, searchItemHeight * (resultsPerPage + 1));
+		searchResultsHeight = searchResultsRect.height;
+		
+		if (refMan.searchFunctions().isSearching()) searchingTextDisplay();
+		
+		if (noResultsShowing) noResultsDisplay();
+		if (stringTooSmall) {
+			tooSmallTime += Time.deltaTime;
+			
+			if (tooSmallTime < 5) {
+				searchTooSmallDisplay();
+			} else {
+				stringTooSmall = false;
+			}
+		}
+		
+		if (showSearchResults && !refMan.searchFunctions().isSearching()) {
+			showSearchResultsDisplay();
+		}
+	}
+	
+	public override float calcSearchHeight (){
+		
+		var bool1 = true;
+		if (showSearchAZIndex == bool1) {	
+			refMan.searchFunctions().returnAlphabeticalIndex();
+		}
+		
+		Array curResults = refMan.searchFunctions().getLatestResults();
+		string prevFirstForStr = "";
+		var firstForStrInd = -1;
+		
+		Rect bg;
+		
+		float totalHeight = 0;
+		
+		if (curResults != null && curResults.length > 0) {
+			bg = new Rect(0, 0, Screen.width, Screen.height);
+			totalHeight = 0;
+			resultsHeights = new Array();
+			for (var i = 0; i < curResults.length; i++) {
+				var colorToggleHeight = Mathf.Max(searchItemHeight, GUI.skin.GetStyle("menuItemSearchBlank").CalcHeight(new GUIContent((curResults[i] as ResultObject).origStr), bg.width - 220 * getRetinaFactor()) + (menuItemHeight - (searchItemHeight + 5 * getRetinaFactor())));
+				float resultItem = menuItemHeight + colorToggleHeight - searchItemHeight;
+				totalHeight += Mathf.Max(resultItem, colorToggleHeight);
+				resultsHeights[i] = colorToggleHeight;
+			}
+		}
+		
+		return totalHeight;
+		
+	}
+	
+}
