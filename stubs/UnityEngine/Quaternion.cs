@@ -24,6 +24,8 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
         // Unity order: rotate about Z, then X, then Y (angles in degrees).
+        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
+
         public static Quaternion Euler(float x, float y, float z)
         {
             float hx = x * Deg2Rad * 0.5f, hy = y * Deg2Rad * 0.5f, hz = z * Deg2Rad * 0.5f;

@@ -1,0 +1,155 @@
+// Plays the scene: turns a person's commands (tap, drag, key, click, press, wait, screen, ...) into input for
+// the stand-in engine, runs frames, and prints what the last frame shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public class Player
+    {
+        public static Player Start(string device)
+        {
+            Scene.Build(device);
+            var player = new Player();
+            player.Frames(1);
+            return player;
+        }
+
+        public void Frames(int n)
+        {
+            for (int i = 0; i < n; i++) Engine.Frame();
+        }
+
+        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        // Screen pixel counted from the top left, as a person sees it, to Unity's (from the bottom left).
+        static Vector2 P(string x, string y) { return new Vector2(F(x), Screen.height - F(y)); }
+
+        // Runs one command line; returns what it prints (screen) or an empty string.
+        public string Run(string line)
+        {
+            string[] a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (a.Length == 0) return "";
+            switch (a[0])
+            {
+                case "tap": Tap(P(a[1], a[2])); break;
+                case "drag": Move(new[] { P(a[1], a[2]) }, new[] { P(a[3], a[4]) }); break;
+                case "pinch":
+                    {
+                        Vector2 c = P(a[1], a[2]);
+                        float d1 = F(a[3]) / 2, d2 = F(a[4]) / 2;
+                        Move(new[] { c - new Vector2(d1, 0), c + new Vector2(d1, 0) }, new[] { c - new Vector2(d2, 0), c + new Vector2(d2, 0) });
+                        break;
+                    }
+                case "twofinger":
+                    {
+                        Vector2 from = P(a[1], a[2]), to = a.Length > 4 ? P(a[3], a[4]) : from, gap = new Vector2(50, 0);
+                        Move(new[] { from - gap, from + gap }, new[] { to - gap, to + gap });
+                        break;
+                    }
+                case "turn": Turn(a[1] == "portrait"); break;
+                case "key":
+                    Input.SetKeys(string.Join(" ", a.Skip(1)).Split('+'));
+                    Frames(1);
+                    Input.SetKeys();
+                    Frames(2);
+                    break;
+                case "click": return Click(string.Join(" ", a.Skip(1)));
+                case "press": return Press(a.Skip(1).ToArray());
+                case "wait": Frames(a.Length > 1 ? int.Parse(a[1]) : 1); break;
+                case "screen": return ScreenText();
+                default: return "unknown command: " + a[0] + "\n";
+            }
+            return "";
+        }
+
+        public void Tap(Vector2 p)
+        {
+            Input.SetTouches(p);
+            Frames(1);
+            Input.SetTouches();
+            Frames(2);
+        }
+
+        // Fingers go down at `from`, move to `to` over several frames, and lift.
+        void Move(Vector2[] from, Vector2[] to)
+        {
+            const int steps = 10;
+            for (int s = 0; s <= steps; s++)
+            {
+                Input.SetTouches(from.Select((f, i) => Vector2.Lerp(f, to[i], s / (float)steps)).ToArray());
+                Frames(1);
+            }
+            Input.SetTouches();
+            Frames(2);
+        }
+
+        void Turn(bool portrait)
+        {
+            int longSide = Math.Max(Screen.width, Screen.height), shortSide = Math.Min(Screen.width, Screen.height);
+            Screen.SetResolution(portrait ? shortSide : longSide, portrait ? longSide : shortSide, true);
+            Screen.orientation = portrait ? ScreenOrientation.Portrait : ScreenOrientation.LandscapeLeft;
+            Frames(2);
+        }
+
+        string Click(string text)
+        {
+            GUIRecord rec = GUI.Drawn.LastOrDefault(r => r.text == text || r.style == text);
+            if (rec == null) return "nothing drawn with \"" + text + "\"\n";
+            Tap(new Vector2(rec.rect.center.x, Screen.height - rec.rect.center.y));
+            return "";
+        }
+
+        // press PATH taps the uGUI object at that path; press Component.method [arg] calls that handler as its button would.
+        string Press(string[] a)
+        {
+            GameObject go = GameObject.Find(a[0]);
+            if (go != null)
+            {
+                Selectable control = go.GetComponent<Selectable>();
+                if (control == null) return a[0] + " is not a control\n";
+                control.Tap();
+                Frames(2);
+                return "";
+            }
+            int dot = a[0].LastIndexOf('.');
+            if (dot > 0)
+            {
+                string type = a[0].Substring(0, dot), method = a[0].Substring(dot + 1);
+                foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+                    if (mb.GetType().Name == type)
+                    {
+                        object r = Engine.Call(mb, method, a.Length > 1 ? string.Join(" ", a.Skip(1)) : null);
+                        if (r is System.Collections.IEnumerator e) mb.StartCoroutine(e);
+                        Frames(2);
+                        return "";
+                    }
+            }
+            return "nothing to press at " + a[0] + "\n";
+        }
+
+        static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
+
+        // One line per item that the last frame shows, each beginning with its kind.
+        public string ScreenText()
+        {
+            var sb = new StringBuilder();
+            foreach (GUIRecord r in GUI.Drawn) sb.Append("gui ").Append(r).Append('\n');
+            foreach (Graphic g in UnityEngine.Object.FindObjectsOfType<Graphic>())
+                if (g.enabled && g is Text t && t.text != "") sb.Append("ui ").Append(Path(t.transform)).Append(" \"").Append(t.text).Append("\"\n");
+            foreach (Selectable s in UnityEngine.Object.FindObjectsOfType<Selectable>())
+                if (s.enabled)
+                    sb.Append("ui ").Append(Path(s.transform)).Append(s is Toggle tg ? (tg.isOn ? " toggle on" : " toggle off") : " button")
+                      .Append(s.interactable ? "" : " disabled").Append('\n');
+            foreach (string request in Application.Requests)
+                sb.Append(request).Append('\n');
+            return sb.ToString();
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.Events;
+using System.Collections;
+using System.Xml;
+
+// Loads what the app needs at start: the language, the UI texts (uiTextHash), then the rest of the data.
+[System.Serializable]
+public class SystemLoader : MonoBehaviour
+{
+	public string currentLanguage = "en";
+	public Hashtable uiTextHash = new Hashtable();
+	public UnityEvent uiReadyEvent = new UnityEvent();
+
+	public bool startedInitialLoad;
+	public bool startLoad;
+	public bool finishedLoading;
+
+	public virtual IEnumerator Start() {
+		startedInitialLoad = true;
+		startLoad = true;
+		readUIText();
+		uiReadyEvent.Invoke();
+		yield return null;
+		finishedLoading = true;
+	}
+
+	public virtual string getCurrentLanguage() {
+		return currentLanguage;
+	}
+
+	// text/<lang>/uiText: <text id="key">value</text> per entry
+	private void readUIText() {
+		TextAsset asset = Resources.Load("text/" + currentLanguage + "/uiText") as TextAsset;
+		XmlDocument doc = new XmlDocument();
+		doc.LoadXml(asset.text);
+		foreach (XmlElement element in doc.GetElementsByTagName("text"))
+			uiTextHash[element.GetAttribute("id")] = element.InnerText;
+	}
+}

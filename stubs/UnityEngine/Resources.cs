@@ -1,0 +1,73 @@
+// Stand-in for the Unity engine: Resources. Load(path) reads src/Resources/<path>.<ext> as copied beside the
+// app: .xml/.txt become a TextAsset, images a blank Texture2D of their size, .guiskin a GUISkin; a missing
+// file gives null, as in Unity. Loaded assets are kept, so a second Load returns the same object.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get { return true; } }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        public static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+        public static Object Load(string path)
+        {
+            if (loaded.TryGetValue(path, out Object cached) && cached) return cached;
+            string dir = Path.Combine(Folder, Path.GetDirectoryName(path) ?? "");
+            if (!Directory.Exists(dir)) return null;
+            string stem = Path.GetFileName(path);
+            foreach (string file in Directory.GetFiles(dir))
+            {
+                if (Path.GetFileNameWithoutExtension(file) != stem) continue;
+                Object asset = read(file);
+                if (asset == null) continue;
+                asset.name = stem;
+                loaded[path] = asset;
+                return asset;
+            }
+            return null;
+        }
+
+        static Object read(string file)
+        {
+            switch (Path.GetExtension(file).ToLowerInvariant())
+            {
+                case ".xml": case ".txt": case ".bytes": return new TextAsset(File.ReadAllText(file));
+                case ".png": case ".jpg": case ".jpeg": return Texture2D.FromImage(File.ReadAllBytes(file));
+                default: return null;
+            }
+        }
+
+        public static Object Load(string path, Type type)
+        {
+            Object asset = Load(path);
+            return asset != null && type.IsInstanceOfType(asset) ? asset : null;
+        }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            Object asset = Load(path);
+            if (typeof(T) == typeof(Sprite) && asset is Texture2D tex)
+                asset = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+            return asset is T t ? new[] { t } : new T[0];
+        }
+
+        public static void UnloadAsset(Object asset)
+        {
+            foreach (var kv in new List<KeyValuePair<string, Object>>(loaded))
+                if (ReferenceEquals(kv.Value, asset)) loaded.Remove(kv.Key);
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+    }
+}

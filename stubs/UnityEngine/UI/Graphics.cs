@@ -1,0 +1,38 @@
+// Stand-in for the Unity engine: uGUI graphics and canvas components, holding their properties (nothing is drawn).
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+    public class Canvas : Behaviour
+    {
+        public bool pixelPerfect { get; set; }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+    }
+
+    public class Text : Graphic
+    {
+        public string text { get; set; } = "";
+        public int fontSize { get; set; } = 14;
+        public TextAnchor alignment { get; set; }
+    }
+
+    public class RawImage : Graphic
+    {
+        public Texture texture { get; set; }
+    }
+
+    public class CanvasScaler : Behaviour
+    {
+        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
+    }
+
+    public class ContentSizeFitter : Behaviour { }
+}
