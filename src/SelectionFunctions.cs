@@ -1,0 +1,83 @@
+using UnityEngine;
+using System.Collections;
+
+// Selection of structures on "Body": a tap selects the structure under it (or, in multiple select, adds it),
+// a tap on a selected structure deselects it, a tap on empty space deselects all. Selected structures are tinted.
+[System.Serializable]
+public class SelectionFunctions : MonoBehaviour
+{
+	public UnityScript.Lang.Array selectedObjects = new UnityScript.Lang.Array();
+	public GameObject lastSelectedObject;
+	public bool selectionOverride = false;
+	public Color selectionColor = new Color(1f, .75f, .2f);
+
+	private ReferenceManager refMan;
+
+	public virtual void Awake() {
+		refMan = GameObject.Find("RefMan").GetComponent<ReferenceManager>();
+	}
+
+	// selects what the last tap hit (KeyboardMouseFunctions.currentKey)
+	public virtual void selectEvent() {
+		Hashtable colors = (refMan.xmlFunctions().extraColorHash.Count > 0) ? refMan.xmlFunctions().extraColorHash : refMan.main_VB().getColorHash();
+		GameObject obj = colors[refMan.keyboardMouseFunctions().currentKey] as GameObject;
+		bool multiple = refMan.main_VB().getShiftDown();
+		if (obj == null) {
+			if (!multiple) deselectAll(string.Empty);
+		} else if (refMan.utilityFunctions().isObjectSelected(obj)) {
+			// a double tap keeps its structure selected
+			if (!selectionOverride) deselectObject(obj);
+		} else {
+			if (!multiple) deselectAll(string.Empty);
+			selectObject(obj);
+		}
+	}
+
+	public virtual void selectObject(GameObject obj) {
+		selectedObjects.push(obj);
+		tint(obj, true);
+		setLastSelectedObject(obj, string.Empty);
+	}
+
+	public virtual void selectObjectByID(string id) {
+		GameObject obj = (refMan.xmlFunctions().gameobjectIDHash[id] ?? refMan.xmlFunctions().extraGameobjectIDHash[id]) as GameObject;
+		if (obj == null) return;
+		deselectAll(string.Empty);
+		selectObject(obj);
+	}
+
+	// selects a whole group (P with a double tap)
+	public virtual void selectParent(Transform parent) {
+		deselectAll(string.Empty);
+		selectObject(parent.gameObject);
+	}
+
+	public virtual void setLastSelectedObject(GameObject obj, string mode) {
+		lastSelectedObject = obj;
+	}
+
+	public virtual void deselectObject(GameObject obj) {
+		tint(obj, false);
+		for (int i = selectedObjects.length - 1; i >= 0; i--)
+			if (selectedObjects[i] as GameObject == obj) selectedObjects.RemoveAt(i);
+		lastSelectedObject = (selectedObjects.length > 0) ? selectedObjects[selectedObjects.length - 1] as GameObject : null;
+	}
+
+	public virtual void deselectAll(string inValue) {
+		for (int i = 0; i < selectedObjects.length; i++)
+			if (selectedObjects[i] as GameObject != null) tint(selectedObjects[i] as GameObject, false);
+		selectedObjects = new UnityScript.Lang.Array();
+		lastSelectedObject = null;
+	}
+
+	// selection colour on, or the original colour back, keeping each material's transparency
+	private void tint(GameObject obj, bool selected) {
+		foreach (Renderer r in obj.GetComponentsInChildren<Renderer>(true)) {
+			foreach (Material m in r.materials) {
+				Color c = selected ? selectionColor : m.GetColor("_OrigColor");
+				c.a = m.color.a;
+				m.color = c;
+			}
+		}
+	}
+}

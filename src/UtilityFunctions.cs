@@ -1,0 +1,48 @@
+using UnityEngine;
+
+// Helpers on "Body" for the model's objects, named "Name~id" under Body/component/<system>/...
+[System.Serializable]
+public class UtilityFunctions : MonoBehaviour
+{
+	private ReferenceManager refMan;
+
+	public virtual void Awake() {
+		refMan = GameObject.Find("RefMan").GetComponent<ReferenceManager>();
+	}
+
+	public virtual string getID(GameObject obj) {
+		return getID(obj.name);
+	}
+
+	// the id is what follows the last "~" of a name
+	public virtual string getID(string objName) {
+		return objName.Substring(objName.LastIndexOf("~") + 1);
+	}
+
+	public virtual bool isObjectSelected(GameObject obj) {
+		UnityScript.Lang.Array selected = refMan.selectionFunctions().selectedObjects;
+		for (int i = 0; i < selected.length; i++) {
+			object item = selected[i];
+			if (item as GameObject == obj || (item is Transform && (item as Transform).gameObject == obj)) return true;
+		}
+		return false;
+	}
+
+	// the object itself if it has a renderer, else the first object below it that has one
+	public virtual GameObject findRendererInGroup(GameObject obj) {
+		if (obj == null) return null;
+		if (obj.renderer != null) return obj;
+		foreach (Transform child in obj.transform) {
+			GameObject found = findRendererInGroup(child.gameObject);
+			if (found != null) return found;
+		}
+		return null;
+	}
+
+	// the system (the child of "component") the object belongs to
+	public virtual GameObject findSystem(GameObject obj) {
+		Transform t = obj.transform;
+		while (t.parent != null && t.parent.name != "component") t = t.parent;
+		return (t.parent != null) ? t.gameObject : null;
+	}
+}
