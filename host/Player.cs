@@ -147,6 +147,20 @@ namespace Host
                 if (s.enabled)
                     sb.Append("ui ").Append(Path(s.transform)).Append(s is Toggle tg ? (tg.isOn ? " toggle on" : " toggle off") : " button")
                       .Append(s.interactable ? "" : " disabled").Append('\n');
+            ReferenceManager refMan = GameObject.Find("RefMan")?.GetComponent<ReferenceManager>();
+            GameObject model = GameObject.Find("component");
+            if (refMan != null && model != null)
+            {
+                foreach (Renderer r in model.GetComponentsInChildren<Renderer>(true))
+                {
+                    bool selected = false;
+                    for (Transform t = r.transform; t != null && !selected; t = t.parent) selected = refMan.utilityFunctions().isObjectSelected(t.gameObject);
+                    sb.Append("body ").Append(r.name).Append(!r.enabled ? " hidden" : r.material.color.a < 1 ? " faded" : " shown")
+                      .Append(selected ? " selected" : "").Append('\n');
+                }
+                ObjectInspectionCamera orbit = refMan.objectInspectionCamera();
+                sb.Append(FormattableString.Invariant($"camera x={orbit.x:0.#} y={orbit.y:0.#} distance={orbit.distance:0.##} pivot={orbit.pivotPosition}")).Append('\n');
+            }
             foreach (string request in Application.Requests)
                 sb.Append(request).Append('\n');
             return sb.ToString();

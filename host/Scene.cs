@@ -1,5 +1,6 @@
 // The scene of the app, built in code because Unity's scene files are not here: the GameObjects the scripts
 // find by name, the app's own components on them, and the references the Inspector would fill.
+using System.Xml;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,9 +22,82 @@ namespace Host
             ReferenceManager references = refMan.AddComponent<ReferenceManager>();
             references.universalMaster = refMan.AddComponent<UniversalMaster>();
             references.systemLoaderScript = refMan.AddComponent<SystemLoader>();
-            refMan.SetActive(true);
+            references.quickviewLoaderScript = refMan.AddComponent<QuickviewLoader>();
+            references.quizManagerScript = refMan.AddComponent<QuizManager>();
 
+            GameObject camera = Inactive("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>().fieldOfView = 30;
+            references.objectInspectionCameraScript = camera.AddComponent<ObjectInspectionCamera>();
+            var keyLight = new GameObject("Key light");
+            keyLight.transform.SetParent(camera.transform);
+            keyLight.AddComponent<Light>();
+            Inactive("GUI Camera").AddComponent<Camera>();
+            Inactive("FPS").AddComponent<FPSCounter>();
+            GameObject joystick = Inactive("Joystick");
+            joystick.AddComponent<Renderer>();
+            joystick.AddComponent<BoxCollider>();
+            Inactive("Wheel").AddComponent<GUITexture>();
+            Inactive("fadePlane").AddComponent<Renderer>();
+
+            GameObject gui = Inactive("GUI");
+            references.textboxManagerScript = gui.AddComponent<TextboxManager>();
+            references.guiMenuScript = gui.AddComponent<guiMenu>();
+
+            GameObject body = Inactive("Body");
+            BuildModel(body.transform);
+            references.xmlFunctionsScript = body.AddComponent<XMLFunctions>();
+            references.utilityFunctionsScript = body.AddComponent<UtilityFunctions>();
+            references.selectionFunctionsScript = body.AddComponent<SelectionFunctions>();
+            references.visibilityFunctionsScript = body.AddComponent<VisibilityFunctions>();
+            references.keyboardMouseFunctionsScript = body.AddComponent<KeyboardMouseFunctions>();
+            references.cameraFunctionsScript = body.AddComponent<CameraFunctions>();
+            references.timelineManagerScript = body.AddComponent<TimelineManagerFunctions>();
+            body.AddComponent<MovieImageAssetFunctions>();
+            references.guiFunctionsScript = body.AddComponent<GUIFunctions>();
+            body.AddComponent<mobileControlFunctions>();
+            references.mainScript = body.AddComponent<Main_VB>();
+
+            foreach (GameObject go in new[] { refMan, camera, GameObject.Find("GUI Camera"), GameObject.Find("FPS"), joystick, GameObject.Find("Wheel"), GameObject.Find("fadePlane"), gui, body })
+                go.SetActive(true);
             BuildLoadingScreen();
+        }
+
+        // The placeholder model, built from the app's structure data as the body scene would hold it:
+        // Body/component/<system>/<group>/<structure>, named "Name~id", each structure a box that can be tapped,
+        // the systems side by side and each system's structures one under the other, facing the camera.
+        static void BuildModel(Transform body)
+        {
+            var component = new GameObject("component");
+            component.transform.SetParent(body, false);
+            var data = new XmlDocument();
+            data.LoadXml(((TextAsset)Resources.Load("structures/structures")).text);
+            XmlNodeList systems = data.DocumentElement.SelectNodes("system");
+            for (int s = 0; s < systems.Count; s++)
+            {
+                Transform system = Named(systems[s], component.transform);
+                int row = 0;
+                foreach (XmlElement groupData in systems[s].SelectNodes("group"))
+                {
+                    Transform group = Named(groupData, system);
+                    foreach (XmlElement structureData in groupData.SelectNodes("structure"))
+                    {
+                        Transform structure = Named(structureData, group);
+                        structure.position = new Vector3((s - (systems.Count - 1) / 2f) * 2f, 3.5f - row++ * 1.2f, 0);
+                        structure.localScale = new Vector3(1.6f, 1f, 0.5f);
+                        var material = new Material(Shader.Find("Secret-VertexLit")) { name = structure.name, color = new Color(0.9f, 0.8f, 0.7f) };
+                        structure.gameObject.AddComponent<Renderer>().material = material;
+                        structure.gameObject.AddComponent<BoxCollider>();
+                    }
+                }
+            }
+        }
+
+        static Transform Named(XmlNode data, Transform parent)
+        {
+            var go = new GameObject(data.Attributes["name"].Value + "~" + data.Attributes["id"].Value);
+            go.transform.SetParent(parent, false);
+            return go.transform;
         }
 
         static void BuildLoadingScreen()

@@ -7,6 +7,20 @@ public class ReferenceManager : MonoBehaviour
 {
 	public UniversalMaster universalMaster;
 	public SystemLoader systemLoaderScript;
+	public Main_VB mainScript;
+	public guiMenu guiMenuScript;
+	public GUIFunctions guiFunctionsScript;
+	public SelectionFunctions selectionFunctionsScript;
+	public VisibilityFunctions visibilityFunctionsScript;
+	public UtilityFunctions utilityFunctionsScript;
+	public XMLFunctions xmlFunctionsScript;
+	public KeyboardMouseFunctions keyboardMouseFunctionsScript;
+	public CameraFunctions cameraFunctionsScript;
+	public ObjectInspectionCamera objectInspectionCameraScript;
+	public TimelineManagerFunctions timelineManagerScript;
+	public QuickviewLoader quickviewLoaderScript;
+	public QuizManager quizManagerScript;
+	public TextboxManager textboxManagerScript;
 
 	public virtual SystemLoader systemLoader() {
 		return systemLoaderScript;
@@ -14,5 +28,61 @@ public class ReferenceManager : MonoBehaviour
 
 	public virtual string getActiveVersion() {
 		return universalMaster.getActiveVersion();
+	}
+
+	public virtual Main_VB main_VB() {
+		return mainScript;
+	}
+
+	public virtual guiMenu guiMenu() {
+		return guiMenuScript;
+	}
+
+	public virtual GUIFunctions guiFunctions() {
+		return guiFunctionsScript;
+	}
+
+	public virtual SelectionFunctions selectionFunctions() {
+		return selectionFunctionsScript;
+	}
+
+	public virtual VisibilityFunctions visibilityFunctions() {
+		return visibilityFunctionsScript;
+	}
+
+	public virtual UtilityFunctions utilityFunctions() {
+		return utilityFunctionsScript;
+	}
+
+	public virtual XMLFunctions xmlFunctions() {
+		return xmlFunctionsScript;
+	}
+
+	public virtual KeyboardMouseFunctions keyboardMouseFunctions() {
+		return keyboardMouseFunctionsScript;
+	}
+
+	public virtual CameraFunctions cameraFunctions() {
+		return cameraFunctionsScript;
+	}
+
+	public virtual ObjectInspectionCamera objectInspectionCamera() {
+		return objectInspectionCameraScript;
+	}
+
+	public virtual TimelineManagerFunctions timelineManager() {
+		return timelineManagerScript;
+	}
+
+	public virtual QuickviewLoader quickviewLoader() {
+		return quickviewLoaderScript;
+	}
+
+	public virtual QuizManager quizManager() {
+		return quizManagerScript;
+	}
+
+	public virtual TextboxManager textboxManager() {
+		return textboxManagerScript;
 	}
 }
