@@ -21,6 +21,7 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public GUITexture guiTexture { get { return owner.GetComponent<GUITexture>(); } }
 
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }

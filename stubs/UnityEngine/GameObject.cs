@@ -35,6 +35,7 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get { return this; } }
+        public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 
         public bool activeSelf { get { return activeSelfValue; } }
 

@@ -42,6 +42,7 @@ namespace UnityEngine
             {
                 case ".xml": case ".txt": case ".bytes": return new TextAsset(File.ReadAllText(file));
                 case ".png": case ".jpg": case ".jpeg": return Texture2D.FromImage(File.ReadAllBytes(file));
+                case ".guiskin": return GUISkin.FromText(File.ReadAllText(file));
                 default: return null;
             }
         }
