@@ -11,7 +11,7 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color { get; set; } = Color.white;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
@@ -22,6 +22,18 @@ namespace UnityEngine.UI
         public string text { get; set; } = "";
         public int fontSize { get; set; } = 14;
         public TextAnchor alignment { get; set; }
+        public VerticalWrapMode verticalOverflow { get; set; }
+
+        // The settings this text is laid out with, in a box of the given size.
+        public TextGenerationSettings GetGenerationSettings(Vector2 extents)
+        {
+            return new TextGenerationSettings { fontSize = fontSize, generationExtents = extents, verticalOverflow = verticalOverflow };
+        }
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite { get; set; }
     }
 
     public class RawImage : Graphic
@@ -29,10 +41,14 @@ namespace UnityEngine.UI
         public Texture texture { get; set; }
     }
 
-    public class CanvasScaler : Behaviour
+    public class CanvasScaler : MonoBehaviour
     {
-        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
-    }
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
 
-    public class ContentSizeFitter : Behaviour { }
+        public ScaleMode uiScaleMode { get; set; }
+        public ScreenMatchMode screenMatchMode { get; set; }
+        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
+        public float matchWidthOrHeight { get; set; }
+    }
 }
