@@ -22,6 +22,8 @@ namespace UnityEngine
         public override string name { get { return owner.name; } set { owner.name = value; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
+        public Renderer renderer { get { return owner.renderer; } }
+
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(string type) { return owner.GetComponent(type); }

@@ -53,6 +53,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in running()) if (isRunning(mb) && states[mb].started) Call(mb, "Update", null, true);
             runInvocations();
             stepCoroutines(false);
+            Animation.StepAll();
             foreach (MonoBehaviour mb in running()) if (isRunning(mb) && states[mb].started) Call(mb, "LateUpdate", null, true);
             GUI.beginFrame();
             foreach (MonoBehaviour mb in running()) if (isRunning(mb) && states[mb].started) Call(mb, "OnGUI", null, true);

@@ -36,6 +36,10 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this; } }
 
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Light light { get { return GetComponent<Light>(); } }
+
         public bool activeSelf { get { return activeSelfValue; } }
 
         public bool activeInHierarchy
