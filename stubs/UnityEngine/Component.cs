@@ -23,6 +23,8 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public GUITexture guiTexture { get { return owner.GetComponent<GUITexture>(); } }
 
+        public Renderer renderer { get { return owner.renderer; } }
+
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(string type) { return owner.GetComponent(type); }
