@@ -32,13 +32,17 @@ namespace Host
             var keyLight = new GameObject("Key light");
             keyLight.transform.SetParent(camera.transform);
             keyLight.AddComponent<Light>();
-            Inactive("GUI Camera").AddComponent<Camera>();
-            Inactive("FPS").AddComponent<FPSCounter>();
+            GameObject guiCamera = Inactive("GUI Camera");
+            guiCamera.AddComponent<Camera>();
+            GameObject fps = Inactive("FPS");
+            fps.AddComponent<FPSCounter>();
             GameObject joystick = Inactive("Joystick");
             joystick.AddComponent<Renderer>();
             joystick.AddComponent<BoxCollider>();
-            Inactive("Wheel").AddComponent<GUITexture>();
-            Inactive("fadePlane").AddComponent<Renderer>();
+            GameObject wheel = Inactive("Wheel");
+            wheel.AddComponent<GUITexture>();
+            GameObject fadePlane = Inactive("fadePlane");
+            fadePlane.AddComponent<Renderer>();
 
             GameObject gui = Inactive("GUI");
             references.textboxManagerScript = gui.AddComponent<TextboxManager>();
@@ -58,7 +62,7 @@ namespace Host
             body.AddComponent<mobileControlFunctions>();
             references.mainScript = body.AddComponent<Main_VB>();
 
-            foreach (GameObject go in new[] { refMan, camera, GameObject.Find("GUI Camera"), GameObject.Find("FPS"), joystick, GameObject.Find("Wheel"), GameObject.Find("fadePlane"), gui, body })
+            foreach (GameObject go in new[] { refMan, camera, guiCamera, fps, joystick, wheel, fadePlane, gui, body })
                 go.SetActive(true);
             BuildLoadingScreen();
         }
@@ -86,7 +90,7 @@ namespace Host
                         structure.position = new Vector3((s - (systems.Count - 1) / 2f) * 2f, 3.5f - row++ * 1.2f, 0);
                         structure.localScale = new Vector3(1.6f, 1f, 0.5f);
                         var material = new Material(Shader.Find("Secret-VertexLit")) { name = structure.name, color = new Color(0.9f, 0.8f, 0.7f) };
-                        structure.gameObject.AddComponent<Renderer>().material = material;
+                        structure.gameObject.AddComponent<Renderer>().sharedMaterial = material;
                         structure.gameObject.AddComponent<BoxCollider>();
                     }
                 }

@@ -36,7 +36,7 @@ public class CameraFunctions : MonoBehaviour
 		if (!animating) yield break;
 		ObjectInspectionCamera orbit = refMan.objectInspectionCamera();
 		mainInterface main = refMan.main_VB();
-		float t = (animationDuration > 0) ? Mathf.Clamp01((Time.time - animationStartTime) / animationDuration) : 1;
+		float t = (animationDuration > 0) ? Mathf.Clamp((Time.time - animationStartTime) / animationDuration, 0, 1) : 1;
 		float smooth = t * t * (3 - 2 * t);
 		orbit.x = Mathf.Lerp(fromX, aniX, smooth);
 		orbit.y = Mathf.Lerp(fromY, aniY, smooth);

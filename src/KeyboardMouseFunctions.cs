@@ -21,7 +21,7 @@ public class KeyboardMouseFunctions : MonoBehaviour
 		Camera cam = refMan.main_VB().getMainCameraObj().camera;
 		RaycastHit hit;
 		currentKey = Vector3.zero;
-		if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit) && hit.collider.renderer != null && hit.collider.renderer.enabled) {
+		if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, 10000) && hit.collider.renderer != null && hit.collider.renderer.enabled) {
 			Color c = hit.collider.renderer.material.GetColor("_SecretColor");
 			currentKey = new Vector3(Mathf.Round(c.r * 255f / 15f) * 15f, Mathf.Round(c.g * 255f / 15f) * 15f, Mathf.Round(c.b * 255f / 15f) * 15f);
 			refMan.main_VB().setMouseDownOnBody(true);

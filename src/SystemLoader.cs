@@ -9,6 +9,7 @@ public class SystemLoader : MonoBehaviour
 {
 	public string currentLanguage = "en";
 	public Hashtable uiTextHash = new Hashtable();
+	public Hashtable transparentHash = new Hashtable();
 	public UnityEvent uiReadyEvent = new UnityEvent();
 
 	public bool startedInitialLoad;
@@ -22,6 +23,16 @@ public class SystemLoader : MonoBehaviour
 		uiReadyEvent.Invoke();
 		yield return null;
 		finishedLoading = true;
+	}
+
+	// the body's model is in the scene once its level is loaded
+	public virtual bool isProperSceneLoaded() {
+		return GameObject.Find("component") != null;
+	}
+
+	// waits until the body's level is in
+	public virtual IEnumerator loadStreamLvl() {
+		while (!isProperSceneLoaded()) yield return null;
 	}
 
 	public virtual string getCurrentLanguage() {

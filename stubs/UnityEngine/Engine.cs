@@ -32,6 +32,7 @@ namespace UnityEngine
             invocations.Clear();
             pendingDestroys.Clear();
             Time.reset();
+            Random.reset();
             Input.reset();
             GUI.reset();
             PlayerPrefs.reload();
