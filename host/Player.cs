@@ -38,13 +38,18 @@ namespace Host
             if (a.Length == 0) return "";
             switch (a[0])
             {
-                case "tap": Tap(P(a[1], a[2])); break;
-                case "drag": Move(new[] { P(a[1], a[2]) }, new[] { P(a[3], a[4]) }); break;
+                case "tap": Hold(a.Skip(3), () => Tap(P(a[1], a[2]))); break;
+                case "doubletap": Hold(a.Skip(3), () => { Tap(P(a[1], a[2])); Tap(P(a[1], a[2])); }); break;
+                case "drag":
+                    if (a.Skip(5).Contains("middle")) MouseDrag(P(a[1], a[2]), P(a[3], a[4]), 2);
+                    else Hold(a.Skip(5), () => Move(new[] { P(a[1], a[2]) }, new[] { P(a[3], a[4]) }));
+                    break;
                 case "pinch":
                     {
-                        Vector2 c = P(a[1], a[2]);
-                        float d1 = F(a[3]) / 2, d2 = F(a[4]) / 2;
-                        Move(new[] { c - new Vector2(d1, 0), c + new Vector2(d1, 0) }, new[] { c - new Vector2(d2, 0), c + new Vector2(d2, 0) });
+                        // the fingers lie on a diagonal, D1 then D2 apart
+                        Vector2 c = P(a[1], a[2]), diagonal = new Vector2(0.3536f, 0.3536f);
+                        Vector2 d1 = diagonal * F(a[3]), d2 = diagonal * F(a[4]);
+                        Move(new[] { c - d1, c + d1 }, new[] { c - d2, c + d2 });
                         break;
                     }
                 case "twofinger":
@@ -77,10 +82,33 @@ namespace Host
             Frames(2);
         }
 
+        // Keys held (pressed a frame before, released a frame after) while a gesture runs.
+        void Hold(IEnumerable<string> keys, Action gesture)
+        {
+            string[] held = keys.ToArray();
+            if (held.Length > 0) { Input.SetKeys(held); Frames(1); }
+            gesture();
+            if (held.Length > 0) { Input.SetKeys(); Frames(1); }
+        }
+
+        // A mouse button (2 = middle) pressed at `from`, moved to `to` and released.
+        void MouseDrag(Vector2 from, Vector2 to, int button)
+        {
+            for (int s = 0; s <= Steps; s++)
+            {
+                Input.SetMouse(Vector2.Lerp(from, to, s / (float)Steps), button);
+                Frames(1);
+            }
+            Input.SetMouse(to);
+            Frames(2);
+        }
+
+        const int Steps = 20;
+
         // Fingers go down at `from`, move to `to` over several frames, and lift.
         void Move(Vector2[] from, Vector2[] to)
         {
-            const int steps = 10;
+            const int steps = Steps;
             for (int s = 0; s <= steps; s++)
             {
                 Input.SetTouches(from.Select((f, i) => Vector2.Lerp(f, to[i], s / (float)steps)).ToArray());
@@ -159,7 +187,7 @@ namespace Host
                       .Append(selected ? " selected" : "").Append('\n');
                 }
                 ObjectInspectionCamera orbit = refMan.objectInspectionCamera();
-                sb.Append(FormattableString.Invariant($"camera x={orbit.x:0.#} y={orbit.y:0.#} distance={orbit.distance:0.##} pivot={orbit.pivotPosition}")).Append('\n');
+                sb.Append(FormattableString.Invariant($"camera x={orbit.x:0.#} y={orbit.y:0.#} distance={orbit.distance:0.##} pivot={orbit.pivotPosition} body={model.transform.parent.position}")).Append('\n');
             }
             foreach (string request in Application.Requests)
                 sb.Append(request).Append('\n');

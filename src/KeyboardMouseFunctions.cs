@@ -30,19 +30,13 @@ public class KeyboardMouseFunctions : MonoBehaviour
 		return false;
 	}
 
-	// moves the camera's pivot with the pointer, so the body follows the finger
+	// moves the body with the pointer since the last step (Main_VB's clickVector), so that it follows the finger
 	public virtual void customMouseDrag() {
 		mainInterface main = refMan.main_VB();
 		Camera cam = main.getMainCameraObj().camera;
 		Vector3 current = cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, cam.nearClipPlane));
-		if (firstDrag) {
-			firstDrag = false;
-			main.setClickVector(current);
-			return;
-		}
 		ObjectInspectionCamera orbit = refMan.objectInspectionCamera();
-		orbit.pivotPosition = orbit.pivotPosition - (current - main.getClickVector()) * (orbit.distance / cam.nearClipPlane);
-		orbit.updateCamera();
+		main.getFullBody().transform.position += (current - main.getClickVector()) * (orbit.distance / cam.nearClipPlane);
 		main.setClickVector(cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, cam.nearClipPlane)));
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 public class QuickviewLoader : MonoBehaviour
 {
 	// the whole body, seen from the front
-	public string defaultTimeline = "{0|1|cameraMove|0|0|0|0|0|20}{0||enableRender|component}";
+	public string defaultTimeline = "{0|0|cameraMove|0|0|0|0|0|20}{0||enableRender|component}";
 	public string currQuickviewsTimeline;
 	public string lastQuickviewsTimeline;
 

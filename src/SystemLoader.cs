@@ -22,6 +22,8 @@ public class SystemLoader : MonoBehaviour
 		readUIText();
 		uiReadyEvent.Invoke();
 		yield return null;
+		// the app opens on the current (default) view
+		GetComponent<ReferenceManager>().quickviewLoader().reloadCurrentView();
 		finishedLoading = true;
 	}
 
