@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Input. The host gives the state of mouse, fingers and keys for the coming
 // frame (SetMouse, SetTouches, SetKeys); the app reads it as on a device, with presses and releases
-// worked out against the previous frame. Touches also move the mouse, as Unity does on a phone.
+// worked out against the previous frame. Touches also drive the mouse, as Unity does on a phone: one finger
+// holds the left button, two the right one, three the middle one, at the first finger's position.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -38,7 +39,7 @@ namespace UnityEngine
         public static void SetTouches(params Vector2[] positions)
         {
             nextFingers = positions;
-            if (positions.Length > 0) SetMouse(positions[0], 0);
+            if (positions.Length > 0) SetMouse(positions[0], positions.Length == 1 ? 0 : positions.Length == 2 ? 1 : 2);
             else SetMouse(nextMouse);
         }
 
