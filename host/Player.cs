@@ -183,7 +183,7 @@ namespace Host
                 {
                     bool selected = false;
                     for (Transform t = r.transform; t != null && !selected; t = t.parent) selected = refMan.utilityFunctions().isObjectSelected(t.gameObject);
-                    sb.Append("body ").Append(r.name).Append(!r.enabled ? " hidden" : r.material.color.a < 1 ? " faded" : " shown")
+                    sb.Append("body ").Append(r.name).Append(!r.enabled || !r.gameObject.activeInHierarchy ? " hidden" : r.material.color.a < 1 ? " faded" : " shown")
                       .Append(selected ? " selected" : "").Append('\n');
                 }
                 ObjectInspectionCamera orbit = refMan.objectInspectionCamera();
