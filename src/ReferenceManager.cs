@@ -21,6 +21,12 @@ public class ReferenceManager : MonoBehaviour
 	public QuickviewLoader quickviewLoaderScript;
 	public QuizManager quizManagerScript;
 	public TextboxManager textboxManagerScript;
+	public GenderManager genderManagerScript;
+	public MenuSwipeController menuSwipeControllerScript;
+	public SystemsTabManager systemsTabManagerScript;
+	public SystemWheel systemWheelScript;
+	public QuickviewSaver quickviewSaverScript;
+	public HistoryManager historyManagerScript;
 
 	public virtual SystemLoader systemLoader() {
 		return systemLoaderScript;
@@ -84,5 +90,29 @@ public class ReferenceManager : MonoBehaviour
 
 	public virtual TextboxManager textboxManager() {
 		return textboxManagerScript;
+	}
+
+	public virtual GenderManager genderManager() {
+		return genderManagerScript;
+	}
+
+	public virtual MenuSwipeController menuSwipeController() {
+		return menuSwipeControllerScript;
+	}
+
+	public virtual SystemsTabManager systemsTabManager() {
+		return systemsTabManagerScript;
+	}
+
+	public virtual SystemWheel systemWheel() {
+		return systemWheelScript;
+	}
+
+	public virtual QuickviewSaver quickviewSaver() {
+		return quickviewSaverScript;
+	}
+
+	public virtual HistoryManager historyManager() {
+		return historyManagerScript;
 	}
 }
