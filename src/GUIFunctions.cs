@@ -210,7 +210,7 @@ public class GUIFunctions : MonoBehaviour {
 	* if objects are selected, disables all appliances other than the selected one
 	* Otherwise, do nothing
 	*/
-	public void hideOthers(string inValue) {
+	public bool hideOthers(string inValue) {
 		GameObject tempObject = null;
 		GameObject exceptionObject = null;
 		Renderer tempRenderer;
@@ -354,6 +354,7 @@ public class GUIFunctions : MonoBehaviour {
 				}
 			}
 		}
+		return this.selectionFunctionsReference.selectedObjects.length > 0;
 	}
 
 	/*

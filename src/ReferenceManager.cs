@@ -21,6 +21,14 @@ public class ReferenceManager : MonoBehaviour
 	public QuickviewLoader quickviewLoaderScript;
 	public QuizManager quizManagerScript;
 	public TextboxManager textboxManagerScript;
+	public ContentBox contentBoxScript;
+	public BottomBarControl bottomBarLandScript;
+	public BottomBarControl bottomBarPortScript;
+	public MuscleActions muscleActionsScript;
+	public PinControls pinControlsScript;
+	public PronunciationManager proManScript;
+	public LandmarkManager landmarkManagerScript;
+	public HistoryManager historyManagerScript;
 
 	public virtual SystemLoader systemLoader() {
 		return systemLoaderScript;
@@ -84,5 +92,49 @@ public class ReferenceManager : MonoBehaviour
 
 	public virtual TextboxManager textboxManager() {
 		return textboxManagerScript;
+	}
+
+	public virtual IContentBox contentBox() {
+		return contentBoxScript;
+	}
+
+	public virtual BottomBarControl bottomBarLand() {
+		return bottomBarLandScript;
+	}
+
+	public virtual BottomBarControl bottomBarPort() {
+		return bottomBarPortScript;
+	}
+
+	// the phone's bottom bar that the screen shows: the landscape one when the screen is wider than high
+	public virtual BottomBarControl activeBottomBar() {
+		return (Screen.width > Screen.height) ? bottomBarLandScript : bottomBarPortScript;
+	}
+
+	// the bar the user sees: the tablet's UIBarManager, or the phone's active bottom bar
+	public virtual IBarController barController() {
+		if (universalMaster.getActiveVersion() == "IPAD")
+			return uiBarManager();
+		return activeBottomBar();
+	}
+
+	public virtual MuscleActions muscleActions() {
+		return muscleActionsScript;
+	}
+
+	public virtual PinControls pinControls() {
+		return pinControlsScript;
+	}
+
+	public virtual PronunciationManager proMan() {
+		return proManScript;
+	}
+
+	public virtual LandmarkManager landmarkManager() {
+		return landmarkManagerScript;
+	}
+
+	public virtual HistoryManager historyManager() {
+		return historyManagerScript;
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Resources. Load(path) reads src/Resources/<path>.<ext> as copied beside the
-// app: .xml/.txt become a TextAsset, images a blank Texture2D of their size, .guiskin a GUISkin; a missing
-// file gives null, as in Unity. Loaded assets are kept, so a second Load returns the same object.
+// app: .xml/.txt become a TextAsset, images a blank Texture2D of their size, .guiskin a GUISkin, a .wav an
+// AudioClip; a missing file gives null, as in Unity. Loaded assets are kept, so a second Load returns the same object.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +43,7 @@ namespace UnityEngine
                 case ".xml": case ".txt": case ".bytes": return new TextAsset(File.ReadAllText(file));
                 case ".png": case ".jpg": case ".jpeg": return Texture2D.FromImage(File.ReadAllBytes(file));
                 case ".guiskin": return GUISkin.FromText(File.ReadAllText(file));
+                case ".wav": return new AudioClip();
                 default: return null;
             }
         }
