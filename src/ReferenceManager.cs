@@ -21,6 +21,11 @@ public class ReferenceManager : MonoBehaviour
 	public QuickviewLoader quickviewLoaderScript;
 	public QuizManager quizManagerScript;
 	public TextboxManager textboxManagerScript;
+	public Telestrater telestraterScript;
+	public UIBarManager uiBarManagerScript;
+	public QuizUIScreen quizUIScreenScript;
+	public IndexUIScreen indexUIScreenScript;
+	public HistoryManager historyManagerScript;
 
 	public virtual SystemLoader systemLoader() {
 		return systemLoaderScript;
@@ -84,5 +89,25 @@ public class ReferenceManager : MonoBehaviour
 
 	public virtual TextboxManager textboxManager() {
 		return textboxManagerScript;
+	}
+
+	public virtual Telestrater telestrater() {
+		return telestraterScript;
+	}
+
+	public virtual UIBarManager uiBarManager() {
+		return uiBarManagerScript;
+	}
+
+	public virtual QuizUIScreen quizUIScreen() {
+		return quizUIScreenScript;
+	}
+
+	public virtual IndexUIScreen indexUIScreen() {
+		return indexUIScreenScript;
+	}
+
+	public virtual HistoryManager historyManager() {
+		return historyManagerScript;
 	}
 }
