@@ -33,6 +33,10 @@ public class ReferenceManager : MonoBehaviour
 	public PinControls pinControlsScript;
 	public PronunciationManager proManScript;
 	public LandmarkManager landmarkManagerScript;
+	public Telestrater telestraterScript;
+	public UIBarManager uiBarManagerScript;
+	public QuizUIScreen quizUIScreenScript;
+	public IndexUIScreen indexUIScreenScript;
 	public HistoryManager historyManagerScript;
 
 	public virtual SystemLoader systemLoader() {
@@ -157,6 +161,22 @@ public class ReferenceManager : MonoBehaviour
 
 	public virtual LandmarkManager landmarkManager() {
 		return landmarkManagerScript;
+	}
+
+	public virtual Telestrater telestrater() {
+		return telestraterScript;
+	}
+
+	public virtual UIBarManager uiBarManager() {
+		return uiBarManagerScript;
+	}
+
+	public virtual QuizUIScreen quizUIScreen() {
+		return quizUIScreenScript;
+	}
+
+	public virtual IndexUIScreen indexUIScreen() {
+		return indexUIScreenScript;
 	}
 
 	public virtual HistoryManager historyManager() {
