@@ -161,6 +161,7 @@ public class SearchFunctions : MonoBehaviour {
 			resObj = new ResultObject((textData[ii] as TextDataUnit).key, (textData[ii] as TextDataUnit).val, 1, (textData[ii] as TextDataUnit).origStr, ssName);
 			tempArr.Add(resObj);
 		}
+		tempArr.Sort(new resultObjectComparer());
 
 		sortedIndexResults = tempArr;
 	}

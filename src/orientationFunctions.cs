@@ -36,7 +36,7 @@ public class orientationFunctions : MonoBehaviour {
 		
 		float ratio;
 		
-		if(Screen.height>Screen.width) ratio = 924/refMan.quickviewLoader().quickviewsScale/((768/refMan.quickviewLoader().quickviewsScale)*(1024/refMan.quickviewLoader().quickviewsScale)); else ratio = ((768/refMan.quickviewLoader().quickviewsScale)*(1024/refMan.quickviewLoader().quickviewsScale))/(924/refMan.quickviewLoader().quickviewsScale);
+		if(Screen.height>Screen.width) ratio = 924/refMan.quickviewLoader().quickviewsScale/((768/refMan.quickviewLoader().quickviewsScale)/(1024/refMan.quickviewLoader().quickviewsScale)); else ratio = ((768/refMan.quickviewLoader().quickviewsScale)/(1024/refMan.quickviewLoader().quickviewsScale))/(924/refMan.quickviewLoader().quickviewsScale);
 		
 		objectInspectionScript.distance = objectInspectionScript.distance*ratio;
 	

@@ -203,6 +203,7 @@ namespace UnityEngine
                 if ((w is WaitForEndOfFrame) != endOfFrame || (!endOfFrame && c.yieldedFrame == Time.frameCount)) continue;
                 if (w is WaitForSeconds ws && ws.until > Time.time) continue;
                 if (w is Coroutine other && !other.done) continue;
+                if (w is WWW download && !download.isDone) continue;
                 step(c);
                 if (c.done) coroutines.Remove(c);
             }

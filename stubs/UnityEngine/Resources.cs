@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources. Load(path) reads src/Resources/<path>.<ext> as copied beside the
-// app: .xml/.txt become a TextAsset, images a blank Texture2D of their size, .guiskin a GUISkin; a missing
-// file gives null, as in Unity. Loaded assets are kept, so a second Load returns the same object.
+// app: .xml/.txt become a TextAsset, images a blank Texture2D of their size, .guiskin a GUISkin, .prefab a
+// GameObject template (outside the scene) that Instantiate copies; a missing file gives null, as in Unity.
+// Loaded assets are kept, so a second Load returns the same object.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,8 +44,42 @@ namespace UnityEngine
                 case ".xml": case ".txt": case ".bytes": return new TextAsset(File.ReadAllText(file));
                 case ".png": case ".jpg": case ".jpeg": return Texture2D.FromImage(File.ReadAllBytes(file));
                 case ".guiskin": return GUISkin.FromText(File.ReadAllText(file));
+                case ".prefab": return prefab(File.ReadAllText(file));
                 default: return null;
             }
+        }
+
+        // A prefab placeholder names the objects the code looks up, one a line: "path: Component, ..." ("." is the
+        // root, "A/B" a child B of A, RectTransform makes it a uGUI object), and "= words" gives its Text its text.
+        // The objects are kept out of the scene and their components are not started: Instantiate copies them.
+        static GameObject prefab(string text)
+        {
+            GameObject root = null;
+            foreach (string raw in text.Split('\n'))
+            {
+                string line = raw.Trim();
+                if (line == "" || line.StartsWith("#")) continue;
+                string words = null;
+                int eq = line.IndexOf('=');
+                if (eq >= 0) { words = line.Substring(eq + 1).Trim(); line = line.Substring(0, eq); }
+                int colon = line.IndexOf(':');
+                string path = (colon >= 0 ? line.Substring(0, colon) : line).Trim();
+                string[] types = colon >= 0 ? line.Substring(colon + 1).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries) : new string[0];
+                var go = Array.IndexOf(types, "RectTransform") >= 0 ? new GameObject(path.Substring(path.LastIndexOf('/') + 1), typeof(RectTransform)) : new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+                GameObject.all.Remove(go);
+                if (path == ".") root = go;
+                else go.transform.SetParent(path.IndexOf('/') < 0 ? root.transform : root.transform.Find(path.Substring(0, path.LastIndexOf('/'))), false);
+                foreach (string typeName in types)
+                {
+                    if (typeName == "RectTransform") continue;
+                    Type type = typeof(GameObject).Assembly.GetType("UnityEngine." + typeName) ?? typeof(GameObject).Assembly.GetType("UnityEngine.UI." + typeName);
+                    var c = (Component)Activator.CreateInstance(type);
+                    c.attach(go);
+                    go.components.Add(c);
+                    if (words != null && c is UI.Text t) t.text = words;
+                }
+            }
+            return root;
         }
 
         public static Object Load(string path, Type type)
