@@ -21,6 +21,9 @@ public class ReferenceManager : MonoBehaviour
 	public QuickviewLoader quickviewLoaderScript;
 	public QuizManager quizManagerScript;
 	public TextboxManager textboxManagerScript;
+	public SearchFunctions searchFunctionsScript;
+	public HelpTipsManager helpTipsScript;
+	public ExternalAssetFunctions externalAssetFunctionsScript;
 
 	public virtual SystemLoader systemLoader() {
 		return systemLoaderScript;
@@ -84,5 +87,17 @@ public class ReferenceManager : MonoBehaviour
 
 	public virtual TextboxManager textboxManager() {
 		return textboxManagerScript;
+	}
+
+	public virtual SearchFunctions searchFunctions() {
+		return searchFunctionsScript;
+	}
+
+	public virtual HelpTipsManager helpTips() {
+		return helpTipsScript;
+	}
+
+	public virtual ExternalAssetFunctions externalAssetFunctions() {
+		return externalAssetFunctionsScript;
 	}
 }

@@ -22,6 +22,9 @@ public class SystemLoader : MonoBehaviour
 		readUIText();
 		uiReadyEvent.Invoke();
 		yield return null;
+		// the search gets every structure of the model XMLFunctions.Start has read, then builds its index
+		GetComponent<ReferenceManager>().xmlFunctions().addSearchEntries(GameObject.Find("component").transform);
+		GetComponent<ReferenceManager>().searchFunctions().initialize();
 		// the app opens on the current (default) view
 		GetComponent<ReferenceManager>().quickviewLoader().reloadCurrentView();
 		finishedLoading = true;

@@ -49,4 +49,13 @@ public class XMLFunctions : MonoBehaviour
 			readModel(child, idHash, shaders, colors, renderers);
 		}
 	}
+
+	// hands every structure of the model (each object with a renderer) to the search: its name, id and gender layer
+	public virtual void addSearchEntries(Transform root) {
+		foreach (Transform child in root) {
+			if (child.renderer != null)
+				refMan.searchFunctions().addEntry(child.name.Substring(0, child.name.LastIndexOf("~")), refMan.utilityFunctions().getID(child.gameObject), child.gameObject.layer);
+			addSearchEntries(child);
+		}
+	}
 }
