@@ -38,6 +38,9 @@ public class ReferenceManager : MonoBehaviour
 	public QuizUIScreen quizUIScreenScript;
 	public IndexUIScreen indexUIScreenScript;
 	public HistoryManager historyManagerScript;
+	public SearchFunctions searchFunctionsScript;
+	public HelpTipsManager helpTipsScript;
+	public ExternalAssetFunctions externalAssetFunctionsScript;
 
 	public virtual SystemLoader systemLoader() {
 		return systemLoaderScript;
@@ -181,5 +184,17 @@ public class ReferenceManager : MonoBehaviour
 
 	public virtual HistoryManager historyManager() {
 		return historyManagerScript;
+	}
+
+	public virtual SearchFunctions searchFunctions() {
+		return searchFunctionsScript;
+	}
+
+	public virtual HelpTipsManager helpTips() {
+		return helpTipsScript;
+	}
+
+	public virtual ExternalAssetFunctions externalAssetFunctions() {
+		return externalAssetFunctionsScript;
 	}
 }
