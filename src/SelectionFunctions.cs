@@ -52,22 +52,24 @@ public class SelectionFunctions : MonoBehaviour
 		selectObject(parent.gameObject);
 	}
 
+	// the content box follows the selection, unless the caller says not to ("doNotUpdateContentBox")
 	public virtual void setLastSelectedObject(GameObject obj, string mode) {
 		lastSelectedObject = obj;
+		if (mode != "doNotUpdateContentBox" && refMan.contentBox() != null) refMan.contentBox().OnSelectObject(obj);
 	}
 
 	public virtual void deselectObject(GameObject obj) {
 		tint(obj, false);
 		for (int i = selectedObjects.length - 1; i >= 0; i--)
 			if (selectedObjects[i] as GameObject == obj) selectedObjects.RemoveAt(i);
-		lastSelectedObject = (selectedObjects.length > 0) ? selectedObjects[selectedObjects.length - 1] as GameObject : null;
+		setLastSelectedObject((selectedObjects.length > 0) ? selectedObjects[selectedObjects.length - 1] as GameObject : null, string.Empty);
 	}
 
 	public virtual void deselectAll(string inValue) {
 		for (int i = 0; i < selectedObjects.length; i++)
 			if (selectedObjects[i] as GameObject != null) tint(selectedObjects[i] as GameObject, false);
 		selectedObjects = new UnityScript.Lang.Array();
-		lastSelectedObject = null;
+		setLastSelectedObject(null, string.Empty);
 	}
 
 	// selection colour on, or the original colour back, keeping each material's transparency

@@ -10,8 +10,9 @@ public class UtilityFunctions : MonoBehaviour
 		refMan = GameObject.Find("RefMan").GetComponent<ReferenceManager>();
 	}
 
+	// no object (nothing selected) has no id
 	public virtual string getID(GameObject obj) {
-		return getID(obj.name);
+		return (obj == null) ? string.Empty : getID(obj.name);
 	}
 
 	// the id is what follows the last "~" of a name
