@@ -120,6 +120,16 @@ namespace UnityEngine
             return png.ToArray();
         }
 
+        // Takes the size of the PNG or JPEG image in data; its pixels are not decoded, so the texture is blank.
+        public bool LoadImage(byte[] data)
+        {
+            Texture2D image = FromImage(data);
+            width = image.width;
+            height = image.height;
+            pixels = null;
+            return data.Length >= 2 && (data[0] == 0x89 || data[0] == 0xFF);
+        }
+
         static void chunk(Stream s, string type, byte[] body)
         {
             var head = new byte[8];

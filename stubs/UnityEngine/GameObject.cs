@@ -178,7 +178,19 @@ namespace UnityEngine
 
         internal GameObject Clone(Transform parent)
         {
+            var copies = new Dictionary<Object, Object>();
+            GameObject copy = Clone(parent, copies);
+            // As in Unity, a copied script's public fields that point inside the copied hierarchy point at the copies.
+            foreach (Object c in copies.Values) if (c is MonoBehaviour) remap(c, copies);
+            if (parent == null) foreach (Component c in copy.GetComponentsInChildren<Component>(true)) if (!(c is Transform)) Engine.ComponentAdded(c);
+            return copy;
+        }
+
+        GameObject Clone(Transform parent, Dictionary<Object, Object> copies)
+        {
             var copy = new GameObject(name + (parent == null ? "(Clone)" : ""), transform is RectTransform);
+            copies[this] = copy;
+            copies[transform] = copy.transform;
             copy.tag = tag;
             copy.activeSelfValue = activeSelfValue;
             transform.copyTo(copy.transform);
@@ -188,10 +200,26 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed) continue;
                 Component cc = c.CloneFor(copy);
                 copy.components.Add(cc);
+                copies[c] = cc;
             }
-            foreach (Transform child in transform.children) child.gameObject.Clone(copy.transform);
-            if (parent == null) foreach (Component c in copy.GetComponentsInChildren<Component>(true)) if (!(c is Transform)) Engine.ComponentAdded(c);
+            foreach (Transform child in transform.children) child.gameObject.Clone(copy.transform, copies);
             return copy;
+        }
+
+        static void remap(Object script, Dictionary<Object, Object> copies)
+        {
+            foreach (System.Reflection.FieldInfo f in script.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+            {
+                object value = f.GetValue(script);
+                if (value is Object o && copies.TryGetValue(o, out Object copy)) f.SetValue(script, copy);
+                else if (value is Object[] list)
+                {
+                    var mapped = (Object[])list.Clone();
+                    for (int i = 0; i < mapped.Length; i++)
+                        if (mapped[i] is Object item && copies.TryGetValue(item, out Object itemCopy)) mapped[i] = itemCopy;
+                    f.SetValue(script, mapped);
+                }
+            }
         }
     }
 }

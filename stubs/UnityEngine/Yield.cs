@@ -11,4 +11,7 @@ namespace UnityEngine
     }
 
     public class WaitForEndOfFrame : YieldInstruction { }
+
+    // Resumes at the next frame's coroutine step, after its FixedUpdate.
+    public class WaitForFixedUpdate : YieldInstruction { }
 }
