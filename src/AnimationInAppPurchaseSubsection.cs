@@ -11,7 +11,7 @@ public class AnimationInAppPurchaseSubsection : InAppPurchaseSectionWithBuyBtn {
 	public override void Load(IAPDataObject data){
 		((InAppPurchaseSection)this).SetContents(data);
 		description.text = data.description;
-		image.sprite = Resources.LoadAll<Sprite>(data.GetSpriteFilename())[0];
+		image.sprite = Resources.LoadAll<Sprite>(data.GetSpriteFilename(null))[0];
 		if(!hasResizedImage){
 			float imgWHRatio = image.sprite.rect.width / image.sprite.rect.height;
 			if(image.rectTransform.rect.width / imgWHRatio < image.rectTransform.rect.height)

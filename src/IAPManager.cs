@@ -187,7 +187,7 @@ public class IAPManager : MonoBehaviour
 							{	
 								string[] txt = new string[1];
 								txt[0] = reader.Value;
-								IAPData[c].Add(new IAPDataObject(f,n,m,txt));
+								IAPData[c].Add(new IAPDataObject2(f,n,m,txt));
 							}
 						}
 						break;
