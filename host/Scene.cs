@@ -1,5 +1,6 @@
 // The scene of the app, built in code because Unity's scene files are not here: the GameObjects the scripts
 // find by name, the app's own components on them, and the references the Inspector would fill.
+using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,6 +15,8 @@ namespace Host
         public static void Build(string device)
         {
             Engine.Reset();
+            Application.Requests.Clear();
+            Unibiller.Reset();
             if (device == "phone") Screen.SetResolution(1136, 640, true);
             else Screen.SetResolution(1024, 768, true);
             Screen.orientation = ScreenOrientation.LandscapeLeft;
@@ -24,16 +27,31 @@ namespace Host
             references.systemLoaderScript = refMan.AddComponent<SystemLoader>();
             references.quickviewLoaderScript = refMan.AddComponent<QuickviewLoader>();
             references.quizManagerScript = refMan.AddComponent<QuizManager>();
+            references.genderManagerScript = refMan.AddComponent<GenderManager>();
+            references.menuSwipeControllerScript = refMan.AddComponent<MenuSwipeController>();
+            refMan.AddComponent<FavoritesManager>();
+            references.quickviewSaverScript = refMan.AddComponent<QuickviewSaver>();
+            references.notecardSaverScript = refMan.AddComponent<NotecardSaver>();
+            references.historyManagerScript = refMan.AddComponent<HistoryManager>();
+            references.searchFunctionsScript = refMan.AddComponent<SearchFunctions>();
+            references.externalAssetFunctionsScript = refMan.AddComponent<ExternalAssetFunctions>();
+            references.proManScript = refMan.AddComponent<PronunciationManager>();
+            references.muscleActionsScript = refMan.AddComponent<MuscleActions>();
+            references.landmarkManagerScript = refMan.AddComponent<LandmarkManager>();
+            references.animationsLoaderScript = refMan.AddComponent<AnimationsLoader>();
+            refMan.AddComponent<IAPProductManager>();
 
             GameObject camera = Inactive("Main Camera");
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>().fieldOfView = 30;
+            camera.AddComponent<AudioSource>();
             references.objectInspectionCameraScript = camera.AddComponent<ObjectInspectionCamera>();
             var keyLight = new GameObject("Key light");
             keyLight.transform.SetParent(camera.transform);
             keyLight.AddComponent<Light>();
             GameObject guiCamera = Inactive("GUI Camera");
             guiCamera.AddComponent<Camera>();
+            guiCamera.transform.position = new Vector3(0, 1000, 0);
             GameObject fps = Inactive("FPS");
             fps.AddComponent<FPSCounter>();
             GameObject joystick = Inactive("Joystick");
@@ -43,10 +61,13 @@ namespace Host
             wheel.AddComponent<GUITexture>();
             GameObject fadePlane = Inactive("fadePlane");
             fadePlane.AddComponent<Renderer>();
+            GameObject gestures = Inactive("FingerGestures");
+            gestures.AddComponent<FingerGestures>();
 
             GameObject gui = Inactive("GUI");
             references.textboxManagerScript = gui.AddComponent<TextboxManager>();
-            references.guiMenuScript = gui.AddComponent<guiMenu>();
+            references.telestraterScript = gui.AddComponent<Telestrater>();
+            references.guiMenuScript = device == "phone" ? gui.AddComponent<guiMenu_iPhone>() : gui.AddComponent<guiMenu>();
 
             GameObject body = Inactive("Body");
             BuildModel(body.transform);
@@ -58,13 +79,78 @@ namespace Host
             references.cameraFunctionsScript = body.AddComponent<CameraFunctions>();
             references.timelineManagerScript = body.AddComponent<TimelineManagerFunctions>();
             body.AddComponent<MovieImageAssetFunctions>();
+            body.AddComponent<LabelFunctions>();
+            references.pinControlsScript = body.AddComponent<PinControls>();
             references.guiFunctionsScript = body.AddComponent<GUIFunctions>();
             body.AddComponent<mobileControlFunctions>();
-            references.mainScript = body.AddComponent<Main_VB>();
+            body.AddComponent<orientationFunctions>();
+            Main_VB main = body.AddComponent<Main_VB>();
+            main.exceptionObjectLists = new List<ExceptionList>();
+            references.mainScript = main;
 
-            foreach (GameObject go in new[] { refMan, camera, guiCamera, fps, joystick, wheel, fadePlane, gui, body })
+            GameObject[] ui = BuildScreens(references);
+            foreach (GameObject go in new[] { refMan, camera, guiCamera, fps, joystick, wheel, fadePlane, gestures, gui, body })
                 go.SetActive(true);
+            foreach (GameObject go in ui) go.SetActive(true);
             BuildLoadingScreen();
+        }
+
+        // The uGUI screens: one canvas both devices share (content box, grids, store, quiz, notecards, help tips),
+        // and one for each device's bars, which UniversalMaster turns on for its device.
+        static GameObject[] BuildScreens(ReferenceManager references)
+        {
+            GameObject shared = Inactive("Canvas", true);
+            shared.AddComponent<Canvas>();
+            shared.AddComponent<CanvasScaler>();
+
+            references.contentBoxScript = Panel<ContentBoxIPhone>(shared, "ContentBox", typeof(Animation));
+            references.muscleActionsScript.playPauseToggle = references.contentBoxScript.GetComponent<ContentBoxIPhone>().playPauseToggle;
+            GridScreen grid = Panel<GridScreen>(shared, "GridScreen");
+            references.gridScreenScript = grid;
+            grid.libraryButtonPrefab = Prefab<MyLibraryElement>("LibraryButton").gameObject;
+            QuizUIScreen quiz = Panel<QuizUIScreen>(shared, "QuizScreen", typeof(Animation));
+            references.quizUIScreenScript = quiz;
+            references.indexUIScreenScript = Panel<IndexUIScreen>(shared, "IndexScreen", typeof(Animation));
+            references.helpTipsScript = Panel<HelpTipsManager>(shared, "HelpTips");
+            Panel<NotecardDisplayUIScreen>(shared, "NotecardDisplay");
+            IAPManager store = Panel<IAPManager>(shared, "Store", typeof(Animation));
+
+            GameObject tablet = Inactive("iPadCanvas", true);
+            tablet.AddComponent<Canvas>();
+            tablet.AddComponent<CanvasScaler>();
+            references.uiBarManagerScript = Panel<UIBarManager>(tablet, "Bars");
+            references.systemsTabManagerScript = Panel<SystemsTabManager>(tablet, "SystemsTab");
+
+            GameObject phone = Inactive("iPhoneCanvas", true);
+            phone.AddComponent<Canvas>();
+            phone.AddComponent<CanvasScaler>();
+            references.bottomBarLandScript = Panel<BottomBarControl>(phone, "BottomBarLandscape");
+            references.bottomBarPortScript = Panel<BottomBarControl>(phone, "BottomBarPortrait");
+            references.systemWheelScript = Panel<SystemWheel>(phone, "SystemWheel");
+            Panel<iPhoneOrientationManager>(phone, "Layout");
+
+            references.universalMaster.iPadCanvas = tablet;
+            references.universalMaster.iPhoneCanvas = phone;
+            shared.SetActive(true);
+            return new[] { tablet, phone };
+        }
+
+        // A screen's object under the canvas, its component wired as the Inspector would.
+        static T Panel<T>(GameObject canvas, string name, params System.Type[] with) where T : Component
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(canvas.transform, false);
+            foreach (System.Type t in with) Wiring.Add(go, t);
+            return Wiring.Wire(go.AddComponent<T>());
+        }
+
+        // A prefab: an object built in code and kept out of the scene, that Instantiate copies.
+        static T Prefab<T>(string name) where T : Component
+        {
+            GameObject go = Inactive(name, true);
+            T component = Wiring.Wire(go.AddComponent<T>());
+            Engine.Template(go);
+            return component;
         }
 
         // The placeholder model, built from the app's structure data as the body scene would hold it:

@@ -12,9 +12,49 @@ namespace Host
     public static class Wiring
     {
         // field name → components the object of that field holds, when its field type does not say
-        static readonly Dictionary<string, Type[]> extra = new Dictionary<string, Type[]>();
-
-        public static void Give(string field, params Type[] components) { extra[field] = components; }
+        static readonly Dictionary<string, Type[]> extra = new Dictionary<string, Type[]>
+        {
+            // the tablet's bars (UIBarManager)
+            { "topBar", new[] { typeof(global::Toggle) } },
+            { "bottomBar", new[] { typeof(global::Toggle) } },
+            { "topBarAtlas", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "topBarMaxMin", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "topBarFavorite", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "topBarHelp", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "topBarMaleFemale", new[] { typeof(Button), typeof(global::Toggle) } },
+            { "topBarBlackWhite", new[] { typeof(Button), typeof(global::Toggle) } },
+            { "topBarHistory", new[] { typeof(Button), typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "bottomBarMultiSelect", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "bottomBarDraw", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "bottomBarNotes", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "bottomBarSearch", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "bottomBarShare", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "bottomBarQuiz", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "bottomBarAnimations", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "bottomBarStore", new[] { typeof(global::Toggle), typeof(ToggleWithBG) } },
+            { "leftLampshadeButton", new[] { typeof(global::Toggle) } },
+            { "rightLampshadeButton", new[] { typeof(global::Toggle) } },
+            { "historyPopup", new[] { typeof(global::Toggle) } },
+            { "addTextboxPopup", new[] { typeof(global::Toggle) } },
+            { "favoritesImage", new[] { typeof(global::Toggle) } },
+            { "gridOverlay", new[] { typeof(Animation) } },
+            { "viewCreator", new[] { typeof(LibraryCreationUIScreen) } },
+            { "notecardCreator", new[] { typeof(NotecardCreationUIScreen) } },
+            // the content box (ContentBoxIPhone) and the quiz and index screens
+            { "backgroundImage", new[] { typeof(global::Toggle) } },
+            { "visibilityObject", new[] { typeof(global::Toggle) } },
+            { "actionObject", new[] { typeof(global::Toggle) } },
+            { "mainButtonsObject", new[] { typeof(global::Toggle), typeof(VerticalLayoutGroup) } },
+            { "breadcrumbExpandButton", new[] { typeof(global::Toggle) } },
+            { "helpButton", new[] { typeof(global::Toggle) } },
+            { "iapButton", new[] { typeof(Button) } },
+            { "falseButton", new[] { typeof(LayoutElement) } },
+            { "viewSavedObj", new[] { typeof(Animation) } },
+            { "hideButton", new[] { typeof(global::Toggle) } },
+            { "fadeButton", new[] { typeof(global::Toggle) } },
+            { "hideOthersButton", new[] { typeof(global::Toggle) } },
+            { "fadeOthersButton", new[] { typeof(global::Toggle) } },
+        };
 
         // Wires every unset public field of the component (and, for templates, of the components they hold).
         public static T Wire<T>(T component) where T : Component
@@ -24,6 +64,7 @@ namespace Host
                 if (f.GetValue(component) is UnityEngine.Object set && set) continue;
                 Type t = f.FieldType;
                 if (t == typeof(GameObject)) f.SetValue(component, Child(component.transform, f.Name, null).gameObject);
+                else if (t == typeof(Transform)) f.SetValue(component, Child(component.transform, f.Name, null));
                 else if (typeof(Component).IsAssignableFrom(t) && t != typeof(Transform) && !t.IsAbstract)
                     f.SetValue(component, t == typeof(RectTransform) ? Child(component.transform, f.Name, null) : Child(component.transform, f.Name, t).GetComponent(t));
             }

@@ -41,6 +41,9 @@ public class ReferenceManager : MonoBehaviour
 	public SearchFunctions searchFunctionsScript;
 	public HelpTipsManager helpTipsScript;
 	public ExternalAssetFunctions externalAssetFunctionsScript;
+	public GridScreen gridScreenScript;
+	public AnimationsLoader animationsLoaderScript;
+	public NotecardSaver notecardSaverScript;
 
 	public virtual SystemLoader systemLoader() {
 		return systemLoaderScript;
@@ -196,5 +199,17 @@ public class ReferenceManager : MonoBehaviour
 
 	public virtual ExternalAssetFunctions externalAssetFunctions() {
 		return externalAssetFunctionsScript;
+	}
+
+	public virtual GridScreen gridScreen() {
+		return gridScreenScript;
+	}
+
+	public virtual AnimationsLoader animationsLoader() {
+		return animationsLoaderScript;
+	}
+
+	public virtual NotecardSaver notecardSaver() {
+		return notecardSaverScript;
 	}
 }

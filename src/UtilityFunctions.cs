@@ -40,6 +40,13 @@ public class UtilityFunctions : MonoBehaviour
 		return null;
 	}
 
+	// how many structures of the system are shown (less than 1: none)
+	public virtual int findSystemVisibility(GameObject system) {
+		int shown = 0;
+		foreach (Renderer r in system.GetComponentsInChildren<Renderer>()) if (r.enabled) shown++;
+		return shown;
+	}
+
 	// the system (the child of "component") the object belongs to
 	public virtual GameObject findSystem(GameObject obj) {
 		Transform t = obj.transform;

@@ -38,6 +38,19 @@ namespace UnityEngine
             PlayerPrefs.reload();
         }
 
+        // Takes an inactive object built in code out of the scene, as a prefab: it is not found, its scripts never run,
+        // and Instantiate makes active copies of it.
+        public static GameObject Template(GameObject go)
+        {
+            foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
+            {
+                GameObject.all.Remove(t.gameObject);
+                foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>()) { behaviours.Remove(mb); states.Remove(mb); }
+            }
+            go.activate();
+            return go;
+        }
+
         public static void Frame()
         {
             Time.advance();

@@ -58,6 +58,8 @@ namespace UnityEngine
             if (activeInHierarchy != wasActive) Engine.ActiveChanged(this, !wasActive);
         }
 
+        internal void activate() { activeSelfValue = true; }
+
         public static GameObject Find(string name)
         {
             string[] path = name.TrimStart('/').Split('/');
