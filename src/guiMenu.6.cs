@@ -2,7 +2,7 @@ using UnityEngine;
 
 public partial class guiMenu : MonoBehaviour, guiInterface
 {
-	public override void displaySelectSystems()
+	public void displaySelectSystems()
 	{
 		float extra=selectSystemsRect.y+(topBarHeight-23*getRetinaFactor())/2+23*getRetinaFactor();//23
 		selectSystemsPopUpRect=new Rect(selectSystemsRect.x,extra,219*getRetinaFactor(), 435*getRetinaFactor());
@@ -21,7 +21,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 			}
 	}
 	
-	public override void toggleAddSystems()
+	public void toggleAddSystems()
 	{
 		addSystemsFlag=!addSystemsFlag;
 		if(addSystemsFlag)
@@ -47,64 +47,53 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 			toggleButtons("addSystems");
 	}
 	
-	public override bool getJoystickFlag()
-	{
-		return joystickFlag;
-	}
-	
-	public override void doubleTapAt(Vector2 fingerPos)
-	{
-		if(textboxesVisible&&!showingDrawPopupWarning)
-		textboxMgr.DoubleTap(fingerPos);
-	}
-	
-	public override void beginPinchAt(Vector2 fingerPos1, Vector2 fingerPos2)
+	public void beginPinchAt(Vector2 fingerPos1, Vector2 fingerPos2)
 	{		
 		if(textboxesVisible&&!showingDrawPopupWarning)
 		textboxMgr.BeginPinch(fingerPos1, fingerPos2);
 	}
 	
-	public override void movePinchAt(Vector2 fingerPos1, Vector2 fingerPos2, float delta)
+	public void movePinchAt(Vector2 fingerPos1, Vector2 fingerPos2, float delta)
 	{		
 		if(textboxesVisible&&!showingDrawPopupWarning)
 		textboxMgr.MovePinch(fingerPos1, fingerPos2);
 	}
 	
-	public override void endPinchAt(Vector2 fingerPos1, Vector2 fingerPos2)
+	public void endPinchAt(Vector2 fingerPos1, Vector2 fingerPos2)
 	{		
 		if(textboxesVisible&&!showingDrawPopupWarning)
 		textboxMgr.EndPinch(fingerPos1, fingerPos2);
 	}
 	
-	public override void beginDrag(Vector2 fingerPos)
+	public void beginDrag(Vector2 fingerPos)
 	{	
 		if(textboxesVisible&&!showingDrawPopupWarning)
 		textboxMgr.BeginDrag(fingerPos);
 	}
 	
-	public override void moveDrag(Vector2 fingerPos)
+	public void moveDrag(Vector2 fingerPos)
 	{		
 		if(textboxesVisible&&!showingDrawPopupWarning)
 		textboxMgr.MoveDrag(fingerPos);
 	}
 	
-	public override void endDrag(Vector2 fingerPos)
+	public void endDrag(Vector2 fingerPos)
 	{				
 		if(textboxesVisible&&!showingDrawPopupWarning)
 		textboxMgr.EndDrag(fingerPos);
 	}
 	
-	public override bool shouldStopTelestraterDrawing()
+	public bool shouldStopTelestraterDrawing()
 	{
 		return (tookScreenshot || showingDrawPopupWarning || (textboxesVisible&&textboxMgr.InteractingWithTextbox()));
 	}
 	
-	public override bool getAnimationsFlag()
+	public bool getAnimationsFlag()
 	{
 		return animationsFlag;
 	}
 	
-	public override void swipeStore(int inValue)
+	public void swipeStore(int inValue)
 	{
 		if(inValue<0)
 		{
@@ -119,7 +108,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		refMan.menuSwipeController().stopSwipe();
 	}
 	
-	public override bool touchingStore()
+	public bool touchingStore()
 	{
 		if(displayInAppPurchaseFlag)
 		{
@@ -139,7 +128,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		return false;
 	}
 	
-	public override void incrementAnimationsScroll(float adjustment, Vector2 fingerPos)	
+	public void incrementAnimationsScroll(float adjustment, Vector2 fingerPos)	
 	{
 		if(animationsFlag&&!displayInAppPurchaseFlag)
 		{
@@ -173,7 +162,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		}
 	}
 	
-	public override bool touchingAnimationsVerticalScroll()
+	public bool touchingAnimationsVerticalScroll()
 	{
 		if(animationsFlag&&!displayInAppPurchaseFlag)
 		{
@@ -194,7 +183,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		return false;
 	}
 	
-	public override bool touchingAnimationsScroll()
+	public bool touchingAnimationsScroll()
 	{
 		if(animationsFlag&&!displayInAppPurchaseFlag)
 		{
@@ -205,7 +194,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 				fingerPos=Input.mousePosition;
 			//make up for android devices that can report resoultions lower and higher than the device's actual
 			fingerPos.y=fingerPos.y*(Screen.height/Screen.height);//normally Screen.height
-			
+			fingerPos.y=Screen.height-fingerPos.y;
 			for(int i=0;i<animationsPos.Length;i+=1)
 			{
 				if(fingerPos.y>=topBarHeight+thumbScrollStart+thumbSectionHeight*i+28*getRetinaFactor()-animationsVerticalPos.y && fingerPos.y<=topBarHeight+thumbScrollStart+thumbButtonHeight+10*getRetinaFactor()+thumbSectionHeight*i+28-animationsVerticalPos.y)
@@ -215,7 +204,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		return false;
 	}
 	
-	public override void incrementQuickviewsScroll(float adjustment, Vector2 fingerPos)	
+	public void incrementQuickviewsScroll(float adjustment, Vector2 fingerPos)	
 	{
 		if(refMan.systemLoader().currentLanguage=="en"&&quickviewsFlag&&!displayInAppPurchaseFlag&&refMan.quickviewLoader().quickviewsSelection!=string.Empty&&!animationsFlag&&!isQuizModeActive)
 		{
@@ -249,7 +238,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		}
 	}
 	
-	public override bool touchingQuickviewsVerticalScroll()
+	public bool touchingQuickviewsVerticalScroll()
 	{
 		if(quickviewsFlag&&!displayInAppPurchaseFlag&&refMan.quickviewLoader().quickviewsSelection!=string.Empty&&!animationsFlag&&!isQuizModeActive)
 		{
@@ -270,7 +259,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		return false;
 	}
 	
-	public override bool touchingQuizzesVerticalScroll()
+	public bool touchingQuizzesVerticalScroll()
 	{
 		if(quickviewsFlag&&!displayInAppPurchaseFlag&&refMan.quickviewLoader().quickviewsSelection!=string.Empty&&!animationsFlag&&isQuizModeActive)
 		{
@@ -291,7 +280,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		return false;
 	}
 	
-	public override bool touchingQuickviewsScroll()
+	public bool touchingQuickviewsScroll()
 	{
 		if(quickviewsFlag&&!displayInAppPurchaseFlag&&refMan.quickviewLoader().quickviewsSelection!=string.Empty&&!animationsFlag&&!isQuizModeActive)
 		{
@@ -302,7 +291,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 				fingerPos=Input.mousePosition;
 			//make up for android devices that can report resoultions lower and higher than the device's actual
 			fingerPos.y=fingerPos.y*(Screen.height/Screen.height);//normally Screen.height
-			
+			fingerPos.y=Screen.height-fingerPos.y;
 			for(int i=0;i<quickviewsPos.Length;i+=1)
 			{
 				if(fingerPos.y>=topBarHeight+thumbScrollStart+thumbSectionHeight*i+28*getRetinaFactor()-quickviewsVerticalPos.y && fingerPos.y<=topBarHeight+thumbScrollStart+thumbButtonHeight+10*getRetinaFactor()+thumbSectionHeight*i+28-quickviewsVerticalPos.y)
@@ -312,7 +301,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		return false;
 	}
 	
-	public override void incrementQuizzesScroll(float adjustment, Vector2 fingerPos)	
+	public void incrementQuizzesScroll(float adjustment, Vector2 fingerPos)	
 	{
 		if(refMan.systemLoader().currentLanguage=="en"&&quickviewsFlag&&!displayInAppPurchaseFlag&&refMan.quickviewLoader().quickviewsSelection!=string.Empty&&!animationsFlag&&isQuizModeActive)
 		{
@@ -346,7 +335,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		}
 	}
 	
-	public override bool touchingQuizzesScroll()
+	public bool touchingQuizzesScroll()
 	{
 		if(quickviewsFlag&&!displayInAppPurchaseFlag&&refMan.quickviewLoader().quickviewsSelection!=string.Empty&&!animationsFlag&&isQuizModeActive)
 		{
@@ -357,7 +346,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 				fingerPos=Input.mousePosition;
 			//make up for android devices that can report resoultions lower and higher than the device's actual
 			fingerPos.y=fingerPos.y*(Screen.height/Screen.height);//normally Screen.height
-			
+			fingerPos.y=Screen.height-fingerPos.y;
 			for(int i=0;i<quizzesPos.Length;i+=1)
 			{
 				if(fingerPos.y>=topBarHeight+thumbScrollStart+thumbSectionHeight*i+28*getRetinaFactor()-quizzesVerticalPos.y && fingerPos.y<=topBarHeight+thumbScrollStart+thumbButtonHeight+10*getRetinaFactor()+thumbSectionHeight*i+28-quizzesVerticalPos.y)
@@ -368,7 +357,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 	}
 	
 	//android
-	public override void displayOtherApps(Rect drawRegion)
+	public void displayOtherApps(Rect drawRegion)
 	{		
 		if(refMan.externalAssetFunctions().otherAppsLoaded)
 		{
@@ -458,7 +447,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 			StartCoroutine(refMan.externalAssetFunctions().loadOtherAppsAssets());
 	}
 	
-	public override void displayNavButtons()
+	public void displayNavButtons()
 	{
 		//column items
 		int columnY=0;

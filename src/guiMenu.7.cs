@@ -6,7 +6,7 @@ using UnityEngine;
 
 public partial class guiMenu
 {
-	public override void displayTips()
+	public void displayTips()
 	{
 		if (UnityEngine.Screen.width > UnityEngine.Screen.height)
 		{
@@ -25,7 +25,7 @@ public partial class guiMenu
 		}
 	}
 
-	public override void displayInAppPurchaseFreemium()
+	public virtual void displayInAppPurchaseFreemium()
 	{
 		int headerHeight = default(int);
 		int spacerHeight = default(int);
@@ -130,7 +130,7 @@ public partial class guiMenu
 		}
 	}
 
-	public override void AlertButtonClicked(string val)
+	public virtual void AlertButtonClicked(string val)
 	{
 		string buttonLabel = val;
 		if (buttonLabel == "Ok")
@@ -192,7 +192,7 @@ public partial class guiMenu
 		}
 	}
 
-	public override void openShareWindow()
+	public virtual void openShareWindow()
 	{
 		if (shareLinkVersionFlag == true)
 		{
@@ -226,12 +226,12 @@ public partial class guiMenu
 		}
 	}
 
-	public override int getCurrentPurchaseScreen()
+	public virtual int getCurrentPurchaseScreen()
 	{
 		return currentPurchaseScreen;
 	}
 
-	public override void toggleAutoRotate(bool val)
+	public virtual void toggleAutoRotate(bool val)
 	{
 		if (val == true)
 		{

@@ -65,9 +65,9 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 		
 		if (previewMode){
 			if (Screen.height > Screen.width)
-				refMan.main_VB().getMainCameraObj().camera.rect = new Rect(0, (Screen.height-(46*getRetinaFactor())-(10*getRetinaFactor())-(801*getRetinaFactor()))/Screen.height, 1, (10*getRetinaFactor()+(801*getRetinaFactor()))/Screen.height);
+				refMan.main_VB().getMainCameraObj().camera.rect = new Rect(0, (Screen.height-(46*getRetinaFactor())-(10*getRetinaFactor())-(801*getRetinaFactor()))/(float)Screen.height, 1, (10*getRetinaFactor()+(801*getRetinaFactor()))/(float)Screen.height);
 			else
-				refMan.main_VB().getMainCameraObj().camera.rect = new Rect(0, (Screen.height-(46*getRetinaFactor())-(9*getRetinaFactor())-(564*getRetinaFactor()))/Screen.height, 1, (9*getRetinaFactor()+(564*getRetinaFactor()))/Screen.height);
+				refMan.main_VB().getMainCameraObj().camera.rect = new Rect(0, (Screen.height-(46*getRetinaFactor())-(9*getRetinaFactor())-(564*getRetinaFactor()))/(float)Screen.height, 1, (9*getRetinaFactor()+(564*getRetinaFactor()))/(float)Screen.height);
 		}
 		
 		if (freemium) {
@@ -214,7 +214,9 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 		} else if(Input.GetKeyDown(KeyCode.Escape)) {
 			Debug.Log("Back pressed.");
 						
-			if(!isFullScreenGUIShowing()) {
+			if(backFunction != null) {
+				backFunction();
+			} else if(!isFullScreenGUIShowing()) {
 				EtceteraAndroid.showAlert("Close App?", "Do you want to close Human Anatomy Atlas?", "Close", "Cancel");
 				
 				if(!homeFlag)

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: Application. OpenURL, ExternalCall and Quit are not carried out: they are
-// recorded in Requests so that the host's `screen` shows what the app asked for.
+// Stand-in for the Unity engine: Application. OpenURL, ExternalCall, Quit and LoadLevelAdditive are not carried
+// out: they are recorded in Requests so that the host's `screen` shows what the app asked for (there are no
+// scene files to load a level from).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,5 +40,7 @@ namespace UnityEngine
         }
 
         public static void Quit() { Requests.Add("quit"); }
+
+        public static void LoadLevelAdditive(string name) { Requests.Add("level " + name); }
     }
 }
