@@ -67,7 +67,7 @@ namespace Host
             GameObject gui = Inactive("GUI");
             references.textboxManagerScript = gui.AddComponent<TextboxManager>();
             references.telestraterScript = gui.AddComponent<Telestrater>();
-            references.guiMenuScript = device == "phone" ? gui.AddComponent<guiMenu_iPhone>() : gui.AddComponent<guiMenu>();
+            references.guiMenuScript = gui.AddComponent<guiMenu>();
 
             GameObject body = Inactive("Body");
             BuildModel(body.transform);
@@ -89,9 +89,7 @@ namespace Host
             references.mainScript = main;
 
             GameObject[] ui = BuildScreens(references);
-            foreach (GameObject go in new[] { refMan, camera, guiCamera, fps, joystick, wheel, fadePlane, gestures, gui, body })
-                go.SetActive(true);
-            foreach (GameObject go in ui) go.SetActive(true);
+            Engine.Load(new[] { refMan, camera, guiCamera, fps, joystick, wheel, fadePlane, gestures, gui, body, ui[0], ui[1], ui[2] });
             BuildLoadingScreen();
         }
 
@@ -118,7 +116,7 @@ namespace Host
             GameObject tablet = Inactive("iPadCanvas", true);
             tablet.AddComponent<Canvas>();
             tablet.AddComponent<CanvasScaler>();
-            references.uiBarManagerScript = Panel<UIBarManager>(tablet, "Bars");
+            references.uiBarManagerScript = Panel<UIBarManager>(tablet, "Bars", typeof(CanvasScaler));
             references.systemsTabManagerScript = Panel<SystemsTabManager>(tablet, "SystemsTab");
 
             GameObject phone = Inactive("iPhoneCanvas", true);
@@ -131,8 +129,7 @@ namespace Host
 
             references.universalMaster.iPadCanvas = tablet;
             references.universalMaster.iPhoneCanvas = phone;
-            shared.SetActive(true);
-            return new[] { tablet, phone };
+            return new[] { shared, tablet, phone };
         }
 
         // A screen's object under the canvas, its component wired as the Inspector would.

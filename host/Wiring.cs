@@ -63,6 +63,9 @@ namespace Host
             {
                 if (f.GetValue(component) is UnityEngine.Object set && set) continue;
                 Type t = f.FieldType;
+                // lists and arrays the Inspector shows are empty, never missing
+                if (f.GetValue(component) == null && t.IsArray) f.SetValue(component, Array.CreateInstance(t.GetElementType(), 0));
+                if (f.GetValue(component) == null && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(component, Activator.CreateInstance(t));
                 if (t == typeof(GameObject)) f.SetValue(component, Child(component.transform, f.Name, null).gameObject);
                 else if (t == typeof(Transform)) f.SetValue(component, Child(component.transform, f.Name, null));
                 else if (typeof(Component).IsAssignableFrom(t) && t != typeof(Transform) && !t.IsAbstract)

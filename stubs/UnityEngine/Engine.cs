@@ -38,6 +38,16 @@ namespace UnityEngine
             PlayerPrefs.reload();
         }
 
+        // Loads a scene: the objects (built inactive) all become active first, then their scripts wake, as in Unity,
+        // so that every Awake can find every object; a script whose object an earlier Awake turned off stays asleep.
+        public static void Load(params GameObject[] roots)
+        {
+            foreach (GameObject go in roots) go.activate();
+            foreach (GameObject go in roots)
+                foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
+                    if (states.ContainsKey(mb) && mb.gameObject.activeInHierarchy) wake(mb);
+        }
+
         // Takes an inactive object built in code out of the scene, as a prefab: it is not found, its scripts never run,
         // and Instantiate makes active copies of it.
         public static GameObject Template(GameObject go)

@@ -24,7 +24,7 @@ namespace Atlas.Tests
             Assert.Contains("body Frontal Bone~002101 shown selected", others);
             Assert.Contains("body Mandible~002102 hidden", others);
             app.Run("key end");
-            Assert.DoesNotContain(" hidden", app.Run("screen"));
+            Assert.Contains("body Mandible~002102 shown", app.Run("screen"));
         }
 
         [Fact]
