@@ -63,9 +63,9 @@ public partial class guiMenu : MonoBehaviour
 					showQuickviewsThumbs();
 			}
 
-			if (refMan.main_VB().getMenuVisible() && !drawFlag && !previewMode)
+			if (!drawFlag && !previewMode)
 				displayTopBar(new Rect(0, 0, Screen.width, topBarHeight));
-			if (refMan.main_VB().getMenuVisible() && refMan.quickviewLoader().quickviewsSelection == string.Empty && !drawFlag && !previewMode && screenMode == "MAX")
+			if (refMan.quickviewLoader().quickviewsSelection == string.Empty && !drawFlag && !previewMode && screenMode == "MAX")
 				displayNavButtons();
 
 			if (addedGenderDisplay != string.Empty && (Time.time - addedGenderTime) < 3)
