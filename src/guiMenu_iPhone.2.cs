@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
 
-public partial class guiMenu_iPhone: MonoBehaviour, guiInterface
+public partial class guiMenu_iPhone : guiMenu
 {
-	public void OnGUI()
+	public override void OnGUI()
 	{
 		GUI.skin = vbSkin;
 		if(lateUpdateView != -1)
@@ -576,7 +576,7 @@ public partial class guiMenu_iPhone: MonoBehaviour, guiInterface
 		}
 	}
 	
-	public void openShareWindow()
+	public override void openShareWindow()
 	{
 		if(shareLinkVersionFlag)
 		{
@@ -609,7 +609,7 @@ public partial class guiMenu_iPhone: MonoBehaviour, guiInterface
 		}
 	}
 	
-	public void leaveHomeScreen()
+	public override void leaveHomeScreen()
 	{
 		bool true_ = true;
 		homeFlag = false;

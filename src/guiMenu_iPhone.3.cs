@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityScript.Lang;
 
-public partial class guiMenu_iPhone : guiInterface
+public partial class guiMenu_iPhone : guiMenu
 {
 	
-	public override void  drawTopBar (){
+	public void  drawTopBar (){
 		GUI.skin = vbSkin;
 		
 		
@@ -70,7 +70,7 @@ public partial class guiMenu_iPhone : guiInterface
 	}
 	
 	
-	public override void drawBottomBar (){
+	public void drawBottomBar (){
 		
 		GUI.skin = vbSkin;
 		
@@ -195,7 +195,7 @@ public partial class guiMenu_iPhone : guiInterface
 
 	
 	/*//SEARCH METHODS*/
-	public override void searchCheck (){
+	public void searchCheck (){
 		var bool1 = true;
 		
 		
@@ -209,7 +209,7 @@ public partial class guiMenu_iPhone : guiInterface
 				tooSmallTime = 5;
 				showSearchResults = false;
 				calcedSearchHeight = 0;
-			}
+			} else
 			searchFlag = true;
 		}
 		
@@ -246,7 +246,7 @@ public partial class guiMenu_iPhone : guiInterface
 		}
 	}
 	
-	public override float calcSearchHeight (){
+	public float calcSearchHeight (){
 		
 		var bool1 = true;
 		if (showSearchAZIndex == bool1) {	

@@ -2,10 +2,10 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-public partial class guiMenu_iPhone : MonoBehaviour, guiInterface
+public partial class guiMenu_iPhone : guiMenu
 {
 
-	public override void displayAnimationsThumbsMenu() {
+	public void displayAnimationsThumbsMenu() {
 		
 		String folder = "animations/iphone/";
 		String packString = "anipack" + (animationPackIndex+1) + "_";
@@ -53,7 +53,7 @@ public partial class guiMenu_iPhone : MonoBehaviour, guiInterface
 			
 			bool flag = false;
 			
-			if(purchasedFlags[animation.pack - 1 + animationsPackOffset]){
+			if(purchasedFlags[animation.pack + animationsPackOffset]){
 				flag = true;
 			}else{
 				flag = animation.free;
@@ -67,7 +67,7 @@ public partial class guiMenu_iPhone : MonoBehaviour, guiInterface
 					if (flag) {
 						Handheld.PlayFullScreenMovie(((AnimationsObject)refMan.animationsLoader().animationsList[i+animationPackOffset]).file);		
 					} else {
-						currentPurchaseScreen = animation.pack-1 + animationsPackOffset;
+						currentPurchaseScreen = animation.pack + animationsPackOffset;
 						toggleInAppPurchase(true);
 					}
 				
@@ -106,7 +106,7 @@ public partial class guiMenu_iPhone : MonoBehaviour, guiInterface
 	 * Display a menu at the start and view of the program. Lets user pick a system to view thumbnails.
 	 * Associated menu as hideThumbsMenu()
 	 */
-	public override void displayThumbsMenu() {
+	public void displayThumbsMenu() {
 		
 		List<QuickviewObject> systemToShow = null;
 		
@@ -412,7 +412,7 @@ public partial class guiMenu_iPhone : MonoBehaviour, guiInterface
 
 	}
 	
-	public override void displayQuizThumbsMenu() {
+	public void displayQuizThumbsMenu() {
 		
 		List<Quiz> systemToShow = null;
 		

@@ -1,9 +1,9 @@
 using UnityEngine;
 
-public partial class guiMenu_iPhone : guiInterface 
+public partial class guiMenu_iPhone : guiMenu 
 {
 	//------------ QuickView-Specifics ---------------
-	public override void displayTools(int windowID)
+	public void displayTools(int windowID)
 	{
 		GUI.skin = skin_menu;
 		
@@ -179,7 +179,7 @@ public partial class guiMenu_iPhone : guiInterface
 	}
 	
 	// Contact Us
-	public override void displayContactUsMenu()
+	public void displayContactUsMenu()
 	{
 		GUI.skin = skin_menu;
 		
@@ -370,7 +370,7 @@ public partial class guiMenu_iPhone : guiInterface
 	}
 	
 	// Other Apps
-	public override void displayStoreMenu()
+	public void displayStoreMenu()
 	{
 		GUI.skin = skin_menu;
 		

@@ -1,11 +1,11 @@
 using UnityEngine;
 using System.Collections;
 
-public partial class guiMenu_iPhone : guiInterface {
+public partial class guiMenu_iPhone : guiMenu {
 	
 	// OnGUI calls
 
-	public override void displayInAppPurchaseStandard () {
+	public void displayInAppPurchaseStandard () {
 		int bannerHeight;
 		int bannerTop;
 		string retinaString = "retina";

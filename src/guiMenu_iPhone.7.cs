@@ -103,7 +103,7 @@ public interface guiInterface
 	bool getJoystickFlag();
 }
 
-public partial class guiMenu_iPhone : MonoBehaviour, guiInterface
+public partial class guiMenu_iPhone : guiMenu
 {
 	IEnumerator emailScreenshot(bool includeLink)
 	{

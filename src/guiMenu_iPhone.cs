@@ -6,9 +6,9 @@ using Boo.Lang;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
-public partial class guiMenu_iPhone : MonoBehaviour, guiInterface
+public partial class guiMenu_iPhone : guiMenu
 {
-    public virtual void Update()
+    public override void Update()
     {
         bool alwaysTrue = true;
         openShareWindow();
@@ -472,7 +472,7 @@ public partial class guiMenu_iPhone : MonoBehaviour, guiInterface
         }
     }
 
-    public virtual void establishGUITextures()
+    public override void establishGUITextures()
     {
         bool alwaysTrue = true;
         int index = 0;
