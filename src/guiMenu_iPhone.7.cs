@@ -3,7 +3,7 @@ using System.Collections;
 using Boo.Lang;
 
 
-public partial class guiMenu_iPhone : MonoBehaviour, guiInterface
+public partial class guiMenu_iPhone : guiMenu
 {
 	IEnumerator emailScreenshot(bool includeLink)
 	{
