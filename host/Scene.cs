@@ -67,7 +67,7 @@ namespace Host
             GameObject gui = Inactive("GUI");
             references.textboxManagerScript = gui.AddComponent<TextboxManager>();
             references.telestraterScript = gui.AddComponent<Telestrater>();
-            references.guiMenuScript = gui.AddComponent<guiMenu>();
+            references.guiMenuScript = device == "phone" ? gui.AddComponent<guiMenu_iPhone>() : gui.AddComponent<guiMenu>();
 
             GameObject body = Inactive("Body");
             BuildModel(body.transform);
@@ -86,6 +86,7 @@ namespace Host
             body.AddComponent<orientationFunctions>();
             Main_VB main = body.AddComponent<Main_VB>();
             main.exceptionObjectLists = new List<ExceptionList>();
+            main.readyForGUI = true;
             references.mainScript = main;
 
             GameObject[] ui = BuildScreens(references);

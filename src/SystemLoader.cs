@@ -19,11 +19,14 @@ public class SystemLoader : MonoBehaviour
 	public bool startedInitialLoad;
 	public bool startLoad;
 	public bool finishedLoading;
+	// what the phone's menu shows while loading
+	public string guiTextMessage = string.Empty;
 
 	public virtual IEnumerator Start() {
 		startedInitialLoad = true;
 		startLoad = true;
 		readUIText();
+		guiTextMessage = uiTextHash["loading_message1"] as string;
 		readStructureTexts();
 		uiReadyEvent.Invoke();
 		yield return null;
