@@ -106,6 +106,15 @@ namespace Host
             GridScreen grid = Panel<GridScreen>(shared, "GridScreen");
             references.gridScreenScript = grid;
             grid.libraryButtonPrefab = Prefab<MyLibraryElement>("LibraryButton").gameObject;
+            // the grid's pages scroll (ScrollSnap) over its thumbnails: a button with its Thumbnail and a Bottom label
+            ScrollRect pages = Child<ScrollRect>(grid.gameObject, "Pages");
+            Wiring.Wire(pages.gameObject.AddComponent<ScrollSnap>());
+            grid.thumbsParent.SetParent(pages.transform, false);
+            GameObject thumbButton = Inactive("ThumbnailButton", true);
+            Wiring.Add(thumbButton, typeof(Button));
+            Child<Image>(thumbButton, "Thumbnail");
+            Child<Text>(Child<Image>(thumbButton, "Bottom").gameObject, "Label");
+            grid.thumbnailButton = Engine.Template(thumbButton);
             QuizUIScreen quiz = Panel<QuizUIScreen>(shared, "QuizScreen", typeof(Animation));
             references.quizUIScreenScript = quiz;
             references.indexUIScreenScript = Panel<IndexUIScreen>(shared, "IndexScreen", typeof(Animation));

@@ -39,6 +39,12 @@ public class QuizUIScreen : UIScreen
 		questionText.text = refMan.quizManager().getCurrentQuestion().prompt;
 	}
 
+	// the question shown follows the quiz as it advances
+	public virtual void Update() {
+		if (refMan.quizManager().isQuizInProgress())
+			questionText.text = refMan.quizManager().getCurrentQuestion().prompt;
+	}
+
 	public virtual void UpdateFromRotation() {
 		// Kill animation.
 		if (GetComponent<Animation>().isPlaying)

@@ -32,6 +32,7 @@ public partial class guiMenu : MonoBehaviour
 	protected bool addSystemsJoystickFlag = false;
 	protected bool isQuizModeActive = false;
 	protected bool hasQuizBeenChosen = false;
+	protected Rect quizPanelRect; // where displayQuiz drew the quiz panel last
 	protected bool textboxesVisible = false;
 	protected bool showingDrawPopupWarning = false;
 	protected bool homeFlag = true;
@@ -323,6 +324,7 @@ public partial class guiMenu : MonoBehaviour
 
 	public virtual void leaveQuizMode() {
 		isQuizModeActive = false;
+		refMan.quizUIScreen().gameObject.SetActive(false);
 	}
 
 	public virtual void leaveQuizMenuMode() {
@@ -346,6 +348,7 @@ public partial class guiMenu : MonoBehaviour
 	public virtual void displayQuiz() {
 		QuizManager quizManager = refMan.quizManager();
 		Rect panel = new Rect(20 * getRetinaFactor(), Screen.height - bottomBarHeight - 130 * getRetinaFactor(), Screen.width - 40 * getRetinaFactor(), 120 * getRetinaFactor());
+		quizPanelRect = panel;
 		GUI.Box(panel, string.Empty, "quizPanel");
 		GUI.Label(new Rect(panel.x + 10 * getRetinaFactor(), panel.y + 5 * getRetinaFactor(), panel.width - 20 * getRetinaFactor(), 25 * getRetinaFactor()), "Question " + (quizManager.questionIdx + 1) + " of " + quizManager.chosenQuiz.questions.Count, "quizText");
 		GUI.Label(new Rect(panel.x + 10 * getRetinaFactor(), panel.y + 30 * getRetinaFactor(), panel.width - 20 * getRetinaFactor(), 40 * getRetinaFactor()), quizManager.getCurrentQuestion().prompt, "quizText");

@@ -561,6 +561,9 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 				   (ppOrientation >= 2 &&
 					(yPos <= bottomBarHeight || yPos >= (768-topBarHeight))) ) )
 					touchingGUI = true;
+				// a touch on the quiz panel is on the GUI too: it must not deselect the answer
+				if(refMan.quizManager().isQuizInProgress() && quizPanelRect.Contains(new Vector2(Input.GetTouch(0).position.x, Screen.height - yPos)))
+					touchingGUI = true;
 			
 				touchPos = Input.GetTouch(0).position;
 			} else {

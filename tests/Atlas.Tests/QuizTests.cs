@@ -1,0 +1,96 @@
+using Host;
+using Xunit;
+
+namespace Atlas.Tests
+{
+    // Quizzes, on both devices: "Bones of the Skull" shows the Skull (Frontal Bone above the Mandible) and asks
+    // for each of them, in an order the quiz draws. The tablet picks it in its quiz grid, the phone in guiMenu's
+    // quiz gallery (the phone's own menu, guiMenu_iPhone, is not in the build yet).
+    public class QuizTests : AppTest
+    {
+        static readonly string[] Frontal = { "512 115", "568 96" }, Mandible = { "512 330", "568 275" };
+
+        Player ChooseSkullQuiz(string device)
+        {
+            var app = Start(device);
+            app.Run("wait 5");
+            if (device == "tablet")
+            {
+                app.Run("press UIBarManager.quiz");
+                app.Run("press Canvas/GridScreen/Pages/thumbsParent/ThumbnailButton(Clone)");
+            }
+            else
+            {
+                app.Run("press guiMenu.enterQuizMenuMode");
+                app.Run("click Skull");
+            }
+            app.Run("wait 60");
+            return app;
+        }
+
+        // taps the structure the question asks for, or the other one
+        static void Answer(Player app, string device, bool right)
+        {
+            int d = device == "tablet" ? 0 : 1;
+            bool frontal = app.Run("screen").Contains("\"Select the frontal bone.\"") == right;
+            app.Run("tap " + (frontal ? Frontal[d] : Mandible[d]));
+        }
+
+        [Theory, InlineData("tablet"), InlineData("phone")]
+        public void ChoosingAQuizSetsUpItsViewAndAsksTheFirstQuestion(string device)
+        {
+            string screen = ChooseSkullQuiz(device).Run("screen");
+            Assert.Contains("\"Question 1 of 2\"", screen);
+            Assert.Matches("gui label .*\"Select the (frontal bone|mandible)\\.\"", screen);
+            Assert.Contains("body Frontal Bone~002101 shown", screen);
+            Assert.Contains("body Mandible~002102 shown", screen);
+            Assert.Contains("body Sternum~002201 hidden", screen);
+            Assert.Contains("pivot=(-3.0, 2.0, 0.0)", screen);
+            if (device == "tablet") Assert.Contains("ui Canvas/QuizScreen/titleText \"Bones of the Skull\"", screen);
+        }
+
+        [Theory, InlineData("tablet"), InlineData("phone")]
+        public void RightAnswerCountsWrongOnesUseTriesThenTheAnswerIsSelected(string device)
+        {
+            var app = ChooseSkullQuiz(device);
+            Answer(app, device, true);
+            app.Run("click Submit");
+            Assert.Contains("\"Correct!\"", app.Run("screen"));
+            app.Run("click Next");
+            Assert.Contains("\"Question 2 of 2\"", app.Run("screen"));
+            bool frontal = app.Run("screen").Contains("\"Select the frontal bone.\"");
+            for (int tries = 2; tries >= 1; tries--)
+            {
+                Answer(app, device, false);
+                app.Run("click Submit");
+                Assert.Contains("\"Incorrect. Tries left: " + tries + "\"", app.Run("screen"));
+                app.Run("click Try Again");
+            }
+            Answer(app, device, false);
+            app.Run("click Submit");
+            string screen = app.Run("screen");
+            Assert.Contains("\"The answer is selected.\"", screen);
+            Assert.Contains(frontal ? "body Frontal Bone~002101 shown selected" : "body Mandible~002102 shown selected", screen);
+        }
+
+        [Theory, InlineData("tablet"), InlineData("phone")]
+        public void FinalResultsShowTheScoreAndDoneReturnsToTheAtlas(string device)
+        {
+            var app = ChooseSkullQuiz(device);
+            Answer(app, device, true);
+            app.Run("click Submit");
+            app.Run("click Next");
+            Answer(app, device, false);
+            app.Run("click Submit");
+            app.Run("click Show Answer");
+            app.Run("click Next");
+            Assert.Contains("You answered 1 of 2 questions correctly.", app.Run("screen"));
+            app.Run("click Done");
+            app.Run("wait 60");
+            string screen = app.Run("screen");
+            Assert.DoesNotContain("quizPanel", screen);
+            Assert.DoesNotContain("Canvas/QuizScreen", screen);
+            Assert.Contains("body Sternum~002201 shown", screen);
+        }
+    }
+}
