@@ -146,6 +146,15 @@ namespace Host
                 Frames(2);
                 return "";
             }
+            // press LABEL taps the control whose own text reads LABEL (a thumbnail of the grid by its name)
+            foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text == string.Join(" ", a)))
+                for (Transform p = t.transform; p != null; p = p.parent)
+                    if (p.GetComponent<Selectable>() is Selectable labelled)
+                    {
+                        labelled.Tap();
+                        Frames(2);
+                        return "";
+                    }
             int dot = a[0].LastIndexOf('.');
             if (dot > 0)
             {
@@ -179,13 +188,16 @@ namespace Host
             GameObject model = GameObject.Find("component");
             if (refMan != null && model != null)
             {
-                foreach (Renderer r in model.GetComponentsInChildren<Renderer>(true))
+                foreach (Renderer r in model.transform.parent.GetComponentsInChildren<Renderer>(true))
                 {
                     bool selected = false;
                     for (Transform t = r.transform; t != null && !selected; t = t.parent) selected = refMan.utilityFunctions().isObjectSelected(t.gameObject);
                     sb.Append("body ").Append(r.name).Append(!r.enabled || !r.gameObject.activeInHierarchy ? " hidden" : r.material.color.a < 1 ? " faded" : " shown")
                       .Append(selected ? " selected" : "").Append('\n');
                 }
+                QuickviewLoader views = refMan.quickviewLoader();
+                sb.Append("view ").Append(views.lastQuickviewsSelection).Append(" \"").Append(views.quickviewsFullName).Append('"')
+                  .Append(refMan.guiMenu().GetCurrExtraScene() != "" ? " scene " + refMan.guiMenu().GetCurrExtraScene() : "").Append('\n');
                 ObjectInspectionCamera orbit = refMan.objectInspectionCamera();
                 sb.Append(FormattableString.Invariant($"camera x={orbit.x:0.#} y={orbit.y:0.#} distance={orbit.distance:0.##} pivot={orbit.pivotPosition} body={model.transform.parent.position}")).Append('\n');
             }

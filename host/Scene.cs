@@ -17,6 +17,7 @@ namespace Host
             Engine.Reset();
             Application.Requests.Clear();
             Unibiller.Reset();
+            Application.LevelBuilder = BuildExtraScene;
             if (device == "phone") Screen.SetResolution(1136, 640, true);
             else Screen.SetResolution(1024, 768, true);
             Screen.orientation = ScreenOrientation.LandscapeLeft;
@@ -106,6 +107,8 @@ namespace Host
             GridScreen grid = Panel<GridScreen>(shared, "GridScreen");
             references.gridScreenScript = grid;
             grid.libraryButtonPrefab = Prefab<MyLibraryElement>("LibraryButton").gameObject;
+            grid.thumbnailButton = ThumbnailButton();
+            GridPages(grid);
             QuizUIScreen quiz = Panel<QuizUIScreen>(shared, "QuizScreen", typeof(Animation));
             references.quizUIScreenScript = quiz;
             references.indexUIScreenScript = Panel<IndexUIScreen>(shared, "IndexScreen", typeof(Animation));
@@ -126,6 +129,12 @@ namespace Host
             references.bottomBarPortScript = Panel<BottomBarControl>(phone, "BottomBarPortrait");
             references.systemWheelScript = Panel<SystemWheel>(phone, "SystemWheel");
             Panel<iPhoneOrientationManager>(phone, "Layout");
+            // a toggle per system of the body, on the tablet's systems tab and on the phone's wheel
+            foreach (Transform system in references.xmlFunctionsScript.transform.Find("component"))
+            {
+                references.systemsTabManagerScript.systemToggles.Add((global::Toggle)Wiring.Add(Child<RectTransform>(references.systemsTabManagerScript.systemsPanel, system.name).gameObject, typeof(global::Toggle)));
+                references.systemWheelScript.systemButtons.Add((global::Toggle)Wiring.Add(Child<RectTransform>(references.systemWheelScript.wheel, system.name).gameObject, typeof(global::Toggle)));
+            }
 
             references.universalMaster.iPadCanvas = tablet;
             references.universalMaster.iPhoneCanvas = phone;
@@ -150,6 +159,25 @@ namespace Host
             return component;
         }
 
+        // The grid's thumbnail (a prefab): a button with its picture, "Thumbnail", and its name in the text of "Bottom".
+        static GameObject ThumbnailButton()
+        {
+            GameObject button = Inactive("ThumbnailButton", true);
+            Wiring.Add(button, typeof(Button));
+            Child<Image>(button, "Thumbnail");
+            Child<Text>(Child<RectTransform>(button, "Bottom").gameObject, "Name");
+            return Engine.Template(button);
+        }
+
+        // The grid's pages: its thumbnails are the content of a scroll view that snaps a page at a time.
+        static void GridPages(GridScreen grid)
+        {
+            RectTransform pages = Child<RectTransform>(grid.gameObject, "Pages");
+            grid.thumbsParent.SetParent(pages, false);
+            pages.gameObject.AddComponent<ScrollRect>().content = (RectTransform)grid.thumbsParent;
+            pages.gameObject.AddComponent<ScrollSnap>();
+        }
+
         // The placeholder model, built from the app's structure data as the body scene would hold it:
         // Body/component/<system>/<group>/<structure>, named "Name~id", each structure a box that can be tapped,
         // the systems side by side and each system's structures one under the other, facing the camera.
@@ -157,9 +185,26 @@ namespace Host
         {
             var component = new GameObject("component");
             component.transform.SetParent(body, false);
+            BuildSystems(Structures().SelectNodes("system"), component.transform);
+        }
+
+        // An extra scene (the eye, ...) as Unity loads it beside the body: a root named after the scene, holding the
+        // structures of the scene's block of the structure data, laid out as the body's.
+        static void BuildExtraScene(string name)
+        {
+            XmlNode scene = Structures().SelectSingleNode("scene[@name='" + name + "']");
+            if (scene != null) BuildSystems(scene.SelectNodes("system"), new GameObject(name).transform);
+        }
+
+        static XmlElement Structures()
+        {
             var data = new XmlDocument();
             data.LoadXml(((TextAsset)Resources.Load("structures/structures")).text);
-            XmlNodeList systems = data.DocumentElement.SelectNodes("system");
+            return data.DocumentElement;
+        }
+
+        static void BuildSystems(XmlNodeList systems, Transform component)
+        {
             for (int s = 0; s < systems.Count; s++)
             {
                 Transform system = Named(systems[s], component.transform);
@@ -215,7 +260,7 @@ namespace Host
         {
             var go = new GameObject(name, typeof(RectTransform));
             go.transform.SetParent(parent.transform, false);
-            return go.AddComponent<T>();
+            return go.GetComponent<T>() ?? go.AddComponent<T>();
         }
     }
 }

@@ -31,9 +31,10 @@ public class QuickviewObject : MenuObject
 	// and becomes a step of the history
 	public override void OnClick(string system, ReferenceManager refMan) {
 		refMan.quickviewLoader().quickviewsSelection = system;
-		if (scene != refMan.guiMenu().GetCurrExtraScene())
+		if (scene != refMan.guiMenu().GetCurrExtraScene()) {
 			refMan.guiMenu().ReloadSceneFromPreviousView(scene, timeline, string.Empty);
-		else
+			refMan.quickviewLoader().quickviewsFullName = fullName;
+		} else
 			refMan.quickviewLoader().executeView(this);
 		refMan.historyManager().recordState(timeline);
 	}

@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine: Application. OpenURL, ExternalCall, Quit and LoadLevelAdditive are not carried
-// out: they are recorded in Requests so that the host's `screen` shows what the app asked for (there are no
-// scene files to load a level from).
+// Stand-in for the Unity engine: Application. OpenURL, ExternalCall, Quit and LoadLevelAdditive are recorded in
+// Requests so that the host's `screen` shows what the app asked for; the first three are not carried out, and
+// since there are no scene files a level's objects are built by the builder the host registers (LevelBuilder).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +41,13 @@ namespace UnityEngine
 
         public static void Quit() { Requests.Add("quit"); }
 
-        public static void LoadLevelAdditive(string name) { Requests.Add("level " + name); }
+        // The host's builder of a level's objects (there are no scene files): LoadLevelAdditive calls it.
+        public static Action<string> LevelBuilder;
+
+        public static void LoadLevelAdditive(string name)
+        {
+            Requests.Add("level " + name);
+            LevelBuilder?.Invoke(name);
+        }
     }
 }

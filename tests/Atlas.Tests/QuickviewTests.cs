@@ -1,0 +1,116 @@
+using Xunit;
+
+namespace Atlas.Tests
+{
+    // Ready-made views of the body systems from the atlas grid (tablet and phone) and the tablet's thumbnail rows,
+    // the male and female body, and the views that open the eye's extra scene.
+    public class QuickviewTests : AppTest
+    {
+        [Fact]
+        public void TabletViewsFromTheAtlasGridAndTheThumbnailRow()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("press UIBarManager.atlas");
+            app.Run("press GridScreen.PopulateThumbnails muscular");
+            app.Run("press Arm");
+            app.Run("wait 60");
+            string arm = app.Run("screen");
+            Assert.Contains("body Biceps Brachii~003101 shown", arm);
+            Assert.Contains("body Frontal Bone~002101 hidden", arm);
+            Assert.Contains("view muscular \"1. Muscles of the Arm\"", arm);
+            Assert.Contains("distance=8 pivot=(-1.0, 2.9, 0.0)", arm);
+
+            app.Run("press guiMenu.AlertButtonClicked Return to Atlas");
+            app.Run("click Spinal Cord");
+            app.Run("wait 60");
+            string cord = app.Run("screen");
+            Assert.Contains("body Cervical Spinal Cord~005201 shown", cord);
+            Assert.Contains("body Biceps Brachii~003101 hidden", cord);
+            Assert.Contains("view nervous \"2. Spinal Cord\"", cord);
+        }
+
+        [Fact]
+        public void PhoneOpensAViewFromItsViewsMenu()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            app.Run("press BottomBarControl.ToggleMenu");
+            app.Run("press BottomBarControl.atlas");
+            app.Run("press Thoracic Cage");
+            app.Run("wait 60");
+            string screen = app.Run("screen");
+            Assert.Contains("body Sternum~002201 shown", screen);
+            Assert.Contains("body Mandible~002102 hidden", screen);
+            Assert.Contains("view skeletal \"2. Thoracic Cage\"", screen);
+        }
+
+        [Fact]
+        public void FemaleAndMaleBodyShowTheirOwnStructuresAndViews()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("press UIBarManager.atlas");
+            app.Run("press GridScreen.PopulateThumbnails reproductive");
+            string female = app.Run("screen");
+            Assert.Contains("body Ovarian Artery~004302 shown", female);
+            Assert.Contains("body Testicular Artery~004301 hidden", female);
+            Assert.Contains("\"Female Reproductive Views\"", female);
+            app.Run("press UIBarManager.switchGender");
+            string male = app.Run("screen");
+            Assert.Contains("body Testicular Artery~004301 shown", male);
+            Assert.Contains("body Ovarian Artery~004302 hidden", male);
+            Assert.Contains("/Name \"Testicular Artery\"", male);
+            app.Run("press UIBarManager.switchGender");
+            string back = app.Run("screen");
+            Assert.Contains("body Ovarian Artery~004302 shown", back);
+            Assert.Contains("/Name \"Ovarian Artery\"", back);
+        }
+
+        [Fact]
+        public void EyeViewLoadsItsSceneAndABodyViewTakesItAway()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("press UIBarManager.atlas");
+            app.Run("press GridScreen.PopulateThumbnails senses");
+            app.Run("press Eye");
+            app.Run("wait 60");
+            string eye = app.Run("screen");
+            Assert.Contains("body Lens~006102 shown", eye);
+            Assert.Contains("body Frontal Bone~002101 hidden", eye);
+            Assert.Contains("view senses \"1. The Eye\" scene eye", eye);
+
+            app.Run("press UIBarManager.atlas");
+            app.Run("press UIBarManager.atlas");
+            app.Run("press GridScreen.PopulateThumbnails skeletal");
+            app.Run("press Skull");
+            app.Run("wait 60");
+            string skull = app.Run("screen");
+            Assert.DoesNotContain("Lens", skull);
+            Assert.Contains("body Frontal Bone~002101 shown", skull);
+            Assert.Contains("view skeletal \"1. Skull\"\n", skull);
+        }
+
+        // a second view of the scene that is in runs in it: the scene is not loaded again
+        [Fact]
+        public void SecondViewOfTheLoadedSceneRunsWithoutLoadingItAgain()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("press UIBarManager.atlas");
+            app.Run("press GridScreen.PopulateThumbnails senses");
+            app.Run("press Eye");
+            app.Run("wait 60");
+            app.Run("press UIBarManager.atlas");
+            app.Run("press UIBarManager.atlas");
+            app.Run("press Lens and Retina");
+            app.Run("wait 60");
+            string screen = app.Run("screen");
+            Assert.Contains("body Cornea~006101 faded", screen);
+            Assert.Contains("body Retina~006103 shown", screen);
+            Assert.Single(screen.Split('\n'), l => l == "level eye");
+            Assert.Single(screen.Split('\n'), l => l.StartsWith("body Lens~"));
+        }
+    }
+}
