@@ -13,8 +13,11 @@ namespace Host
 {
     public class Player
     {
-        public static Player Start(string device)
+        // url: the shared link the app is launched with (the e-mail's link hands its target= on as atlas://TARGET), or null
+        public static Player Start(string device, string url = null)
         {
+            int target = url == null ? -1 : url.IndexOf("target=");
+            CustomUrlSchemeAndroid.launchedUrl = target < 0 ? url : "atlas://" + url.Substring(target + 7);
             Scene.Build(device);
             var player = new Player();
             player.Frames(1);
@@ -128,6 +131,7 @@ namespace Host
 
         string Click(string text)
         {
+            if (EtceteraAndroid.ClickAlertButton(text) || DialogManager.Click(text)) { Frames(2); return ""; }
             GUIRecord rec = GUI.Drawn.LastOrDefault(r => r.text == text || r.style == text);
             if (rec == null) return "nothing drawn with \"" + text + "\"\n";
             Tap(new Vector2(rec.rect.center.x, Screen.height - rec.rect.center.y));
@@ -187,7 +191,9 @@ namespace Host
                       .Append(selected ? " selected" : "").Append('\n');
                 }
                 ObjectInspectionCamera orbit = refMan.objectInspectionCamera();
-                sb.Append(FormattableString.Invariant($"camera x={orbit.x:0.#} y={orbit.y:0.#} distance={orbit.distance:0.##} pivot={orbit.pivotPosition} body={model.transform.parent.position}")).Append('\n');
+                sb.Append(FormattableString.Invariant($"camera x={orbit.x:0.#} y={orbit.y:0.#} distance={orbit.distance:0.##} pivot={orbit.pivotPosition} body={model.transform.parent.position} background={refMan.main_VB().getMainCameraObj().camera.backgroundColor}")).Append('\n');
+                foreach (Telestrater.Stroke st in refMan.telestrater().strokes)
+                    sb.Append(FormattableString.Invariant($"stroke {st.points.Count} points from {st.points[0]} to {st.points[st.points.Count - 1]}")).Append('\n');
             }
             foreach (string request in Application.Requests)
                 sb.Append(request).Append('\n');

@@ -8,15 +8,16 @@ namespace Host
     {
         public static int Main(string[] args)
         {
-            string device = "tablet";
+            string device = "tablet", url = null;
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--device") device = args[i + 1];
+                else if (args[i] == "--url") url = args[i + 1];
             if (device != "tablet" && device != "phone")
             {
-                Console.Error.WriteLine("usage: Host --device tablet|phone");
+                Console.Error.WriteLine("usage: Host --device tablet|phone [--url LINK]");
                 return 2;
             }
-            Player player = Player.Start(device);
+            Player player = Player.Start(device, url);
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                 Console.Write(player.Run(line));

@@ -17,6 +17,8 @@ namespace Host
             Engine.Reset();
             Application.Requests.Clear();
             Unibiller.Reset();
+            EtceteraAndroid.OpenAlerts.Clear();
+            guiMenu.ClearBackFunction();
             if (device == "phone") Screen.SetResolution(1136, 640, true);
             else Screen.SetResolution(1024, 768, true);
             Screen.orientation = ScreenOrientation.LandscapeLeft;
@@ -44,6 +46,7 @@ namespace Host
             GameObject camera = Inactive("Main Camera");
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>().fieldOfView = 30;
+            camera.GetComponent<Camera>().backgroundColor = Color.white; // the light skin the menu starts in
             camera.AddComponent<AudioSource>();
             references.objectInspectionCameraScript = camera.AddComponent<ObjectInspectionCamera>();
             var keyLight = new GameObject("Key light");
@@ -118,6 +121,8 @@ namespace Host
             tablet.AddComponent<CanvasScaler>();
             references.uiBarManagerScript = Panel<UIBarManager>(tablet, "Bars", typeof(CanvasScaler));
             references.systemsTabManagerScript = Panel<SystemsTabManager>(tablet, "SystemsTab");
+            // the share panel's bottom area takes the bars' colour
+            Wiring.Add(Child<Image>(references.uiBarManagerScript.shareScreen, "Bottom Area").gameObject, typeof(global::Toggle));
 
             GameObject phone = Inactive("iPhoneCanvas", true);
             phone.AddComponent<Canvas>();
@@ -125,6 +130,12 @@ namespace Host
             references.bottomBarLandScript = Panel<BottomBarControl>(phone, "BottomBarLandscape");
             references.bottomBarPortScript = Panel<BottomBarControl>(phone, "BottomBarPortrait");
             references.systemWheelScript = Panel<SystemWheel>(phone, "SystemWheel");
+            // the systems tab (tablet) and wheel (phone) have a toggle per system of the body
+            foreach (Transform system in references.mainScript.transform.Find("component"))
+            {
+                references.systemsTabManagerScript.systemToggles.Add((global::Toggle)Wiring.Add(Child<Image>(references.systemsTabManagerScript.gameObject, system.name).gameObject, typeof(global::Toggle)));
+                references.systemWheelScript.systemButtons.Add((global::Toggle)Wiring.Add(Child<Image>(references.systemWheelScript.wheel, system.name).gameObject, typeof(global::Toggle)));
+            }
             Panel<iPhoneOrientationManager>(phone, "Layout");
 
             references.universalMaster.iPadCanvas = tablet;

@@ -40,6 +40,8 @@ namespace Host
             { "gridOverlay", new[] { typeof(Animation) } },
             { "viewCreator", new[] { typeof(LibraryCreationUIScreen) } },
             { "notecardCreator", new[] { typeof(NotecardCreationUIScreen) } },
+            { "closeSearchButton", new[] { typeof(Button) } },
+            { "closeFavoritesButton", new[] { typeof(Button) } },
             // the content box (ContentBoxIPhone) and the quiz and index screens
             { "backgroundImage", new[] { typeof(global::Toggle) } },
             { "visibilityObject", new[] { typeof(global::Toggle) } },

@@ -78,6 +78,12 @@ public partial class guiMenu : MonoBehaviour
 				genderChanged = false;
 			}
 
+			// draw mode: the drawing overlay and the notes on it
+			if (refMan.telestrater().telestraterIsActive())
+				GUI.Box(refMan.telestrater().texturePosition, string.Empty, "TS_Overlay");
+			if (drawFlag && textboxesVisible && !showingDrawPopupWarning)
+				textboxMgr.Draw();
+
 			if (screenshotMessage) {
 				if ((Time.time - screenshotMessageTime) < 3.5f) {
 					int height = (int)(GUI.skin.GetStyle("addedObject").CalcHeight(new GUIContent(screenshotString), 400 * getRetinaFactor()) + 14 * getRetinaFactor());

@@ -39,6 +39,10 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 		refMan.telestrater().addOffLimitZone("drawBubble", new Rect(drawRect.x, drawRect.y, drawRect.width, drawRect.height) );
 		refMan.telestrater().addOffLimitZone("bottomBar", new Rect(bottomBarRect.x, bottomBarRect.y, bottomBarRect.width, bottomBarRect.height) );
 		
+		// the background colour chosen on the bars is kept from the last run
+		if(PlayerPrefs.GetInt("switchBackground") == 1)
+			backgroundButton();
+		
 		refMan.telestrater().setColorMode(skinMode);
 		
 		searchString = string.Empty;
@@ -62,6 +66,15 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 		bool showKeyboard = true;
 		
 		openShareWindow();
+		
+		// one finger on a note of draw mode moves it
+		if(Input.touchCount == 1) {
+			Touch finger = Input.GetTouch(0);
+			Vector2 fingerPos = new Vector2(finger.position.x, Screen.height - finger.position.y);
+			if(finger.phase == TouchPhase.Began) beginDrag(fingerPos);
+			else if(finger.phase == TouchPhase.Moved) moveDrag(fingerPos);
+			else if(finger.phase == TouchPhase.Ended) endDrag(fingerPos);
+		}
 		
 		if (previewMode){
 			if (Screen.height > Screen.width)
