@@ -18,6 +18,8 @@ namespace Host
             Application.Requests.Clear();
             Unibiller.Reset();
             Application.LevelBuilder = BuildExtraScene;
+            EtceteraAndroid.OpenAlerts.Clear();
+            guiMenu.ClearBackFunction();
             if (device == "phone") Screen.SetResolution(1136, 640, true);
             else Screen.SetResolution(1024, 768, true);
             Screen.orientation = ScreenOrientation.LandscapeLeft;
@@ -45,6 +47,7 @@ namespace Host
             GameObject camera = Inactive("Main Camera");
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>().fieldOfView = 30;
+            camera.GetComponent<Camera>().backgroundColor = Color.white; // the light skin the menu starts in
             camera.AddComponent<AudioSource>();
             references.objectInspectionCameraScript = camera.AddComponent<ObjectInspectionCamera>();
             var keyLight = new GameObject("Key light");
@@ -122,6 +125,8 @@ namespace Host
             tablet.AddComponent<CanvasScaler>();
             references.uiBarManagerScript = Panel<UIBarManager>(tablet, "Bars", typeof(CanvasScaler));
             references.systemsTabManagerScript = Panel<SystemsTabManager>(tablet, "SystemsTab");
+            // the share panel's bottom area takes the bars' colour
+            Wiring.Add(Child<Image>(references.uiBarManagerScript.shareScreen, "Bottom Area").gameObject, typeof(global::Toggle));
 
             GameObject phone = Inactive("iPhoneCanvas", true);
             phone.AddComponent<Canvas>();
