@@ -66,6 +66,7 @@ namespace Host
                     Frames(2);
                     break;
                 case "click": return Click(string.Join(" ", a.Skip(1)));
+                case "type": Type(string.Join(" ", a.Skip(1))); break;
                 case "press": return Press(a.Skip(1).ToArray());
                 case "wait": Frames(a.Length > 1 ? int.Parse(a[1]) : 1); break;
                 case "screen": return ScreenText();
@@ -123,6 +124,15 @@ namespace Host
             int longSide = Math.Max(Screen.width, Screen.height), shortSide = Math.Min(Screen.width, Screen.height);
             Screen.SetResolution(portrait ? shortSide : longSide, portrait ? longSide : shortSide, true);
             Screen.orientation = portrait ? ScreenOrientation.Portrait : ScreenOrientation.LandscapeLeft;
+            Frames(2);
+        }
+
+        // Text typed into the open on-screen keyboard (closed with Done), else into the focused uGUI input field.
+        void Type(string text)
+        {
+            if (!TouchScreenKeyboard.Type(text))
+                foreach (InputField field in UnityEngine.Object.FindObjectsOfType<InputField>())
+                    if (field.isFocused) field.text = text;
             Frames(2);
         }
 

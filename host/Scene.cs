@@ -80,6 +80,7 @@ namespace Host
             references.timelineManagerScript = body.AddComponent<TimelineManagerFunctions>();
             body.AddComponent<MovieImageAssetFunctions>();
             body.AddComponent<LabelFunctions>();
+            body.AddComponent<QuickviewMaker>();
             references.pinControlsScript = body.AddComponent<PinControls>();
             references.guiFunctionsScript = body.AddComponent<GUIFunctions>();
             body.AddComponent<mobileControlFunctions>();

@@ -76,7 +76,7 @@ public class LabelFunctions : MonoBehaviour {
 			baseObject = xmlFunctionsReference.gameobjectIDHash[entityID] as GameObject;
 		if(baseObject.transform.childCount == 0) {
 			labelStructure newLabel = new labelStructure(new Vector2(0,0), new Vector2(0,0), baseObject.name, utilityFunctionsReference.getID(baseObject.gameObject), new Color(0,0,0,0), 120, 20, baseObject.gameObject, 0, false);
-			labelHash[newLabel.labelID] = newLabel;
+			labelHash[UnityScript.Lang.UnityBuiltins.parseInt(newLabel.labelID)] = newLabel;
 		}
 	}
 	public virtual void createPinLabelByID(string inValue) {
@@ -89,7 +89,7 @@ public class LabelFunctions : MonoBehaviour {
 			baseObject = xmlFunctionsReference.gameobjectIDHash[entityID] as GameObject;
 		if(baseObject.transform.childCount == 0) {
 			labelStructure newLabel = new labelStructure(new Vector2(0,0), new Vector2(0,0), baseObject.name, utilityFunctionsReference.getID(baseObject.gameObject), new Color(0,0,0,0), 120, 20, baseObject.gameObject, 0, true);
-			labelHash[newLabel.labelID] = newLabel;
+			labelHash[UnityScript.Lang.UnityBuiltins.parseInt(newLabel.labelID)] = newLabel;
 			drawLabels = true;
 		}
 	}
@@ -119,7 +119,7 @@ public class LabelFunctions : MonoBehaviour {
 		if(baseObject.transform.childCount == 0) {
 			labelStructure newLabel = new labelStructure(new Vector2(Screen.width-125,0), new Vector2(0,0), baseObject.name, utilityFunctionsReference.getID(baseObject.gameObject), new Color(0,0,0,0), 120, 20, baseObject.gameObject, 0, true);
 			pinStructure newPin = new pinStructure(new Vector2(Screen.width-25, 0), entityID.ToString(), newLabel);
-			pinHash[newPin.pinID] = newPin;
+			pinHash[UnityScript.Lang.UnityBuiltins.parseInt(newPin.pinID)] = newPin;
 			float i = 0;
 			pinStructure thisPin;
 			foreach(System.Collections.DictionaryEntry de in pinHash) {
@@ -141,7 +141,7 @@ public class LabelFunctions : MonoBehaviour {
 		if(baseObject.transform.childCount == 0) {
 			labelStructure newLabel = new labelStructure(new Vector2(Screen.width-125,0), new Vector2(0,0), labelText, utilityFunctionsReference.getID(baseObject.gameObject), new Color(0,0,0,0), 120, 20, baseObject.gameObject, 0, true);
 			pinStructure newPin = new pinStructure(new Vector2(Screen.width-25, 0), utilityFunctionsReference.getID(baseObject.gameObject), newLabel);
-			pinHash[newPin.pinID] = newPin;
+			pinHash[UnityScript.Lang.UnityBuiltins.parseInt(newPin.pinID)] = newPin;
 			float i = 0;
 			pinStructure thisPin;
 			foreach(System.Collections.DictionaryEntry de in pinHash) {
@@ -195,6 +195,32 @@ public class LabelFunctions : MonoBehaviour {
 			}
 		}
 		Application.ExternalCall("unitySetPinnedObjects", new object[] { r });
+	}
+	// draws the labels, each on the circle round the body with a line to its structure, and the pins down the right
+	// edge, each with its label and a line to its structure; where a structure lies on the screen, and its secret
+	// colour there (what requestPinnedObjects reads back), are taken as they are drawn
+	public virtual void OnGUI() {
+		GUI.skin = refMan.guiMenu().getSkin();
+		if(drawLabels) {
+			foreach(labelStructure thisLabel in labelHash.Values) {
+				placeLabel(thisLabel);
+				drawGUILine(thisLabel.startPoint, thisLabel.endPoint);
+				GUI.Label(new Rect(thisLabel.startPoint.x, thisLabel.startPoint.y - thisLabel.labelHeight / 2, thisLabel.labelWidth, thisLabel.labelHeight), thisLabel.labelText, "labelStyle");
+			}
+		}
+		if(drawPins) {
+			foreach(pinStructure thisPin in pinHash.Values) {
+				placeLabel(thisPin.pinLabel);
+				drawGUILine(thisPin.pinPosition, thisPin.pinLabel.endPoint);
+				GUI.Box(new Rect(thisPin.pinPosition.x, thisPin.pinPosition.y, pinWidth, pinHeight), String.Empty, "pinStyle");
+				GUI.Label(new Rect(thisPin.pinPosition.x - thisPin.pinLabel.labelWidth - 5, thisPin.pinPosition.y, thisPin.pinLabel.labelWidth, thisPin.pinLabel.labelHeight), thisPin.pinLabel.labelText, "labelStyle");
+			}
+		}
+	}
+	private void placeLabel(labelStructure thisLabel) {
+		Renderer r = thisLabel.labelObject.renderer;
+		Vector3 screenPoint = refMan.main_VB().getMainCameraObj().camera.WorldToScreenPoint(r.bounds.center);
+		calculateLabelProperties(thisLabel, new Vector2(screenPoint.x, Screen.height - screenPoint.y), r.material.GetColor("_SecretColor"));
 	}
 	public virtual void calculateLabelProperties(labelStructure thisLabel, Vector2 endPoint, Color pixelColor) {
 		Vector2 circleCenter = new Vector2(Screen.width / 2 + 60, Screen.height / 2);

@@ -81,6 +81,7 @@ public partial class guiMenu : MonoBehaviour
 	protected int searchResultsAddWidth = 0;
 	protected int searchResultsSelectWidth = 0;
 	protected int searchResultsGoToWidth = 0;
+	protected string searchLetter = string.Empty;	// the letter picked in the A–Z index ("" for all)
 
 	// keyboard, renaming, screenshots and notecards
 	protected TouchScreenKeyboard keyboard;

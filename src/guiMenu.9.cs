@@ -67,6 +67,8 @@ public partial class guiMenu : MonoBehaviour
 				displayTopBar(new Rect(0, 0, Screen.width, topBarHeight));
 			if (refMan.main_VB().getMenuVisible() && refMan.quickviewLoader().quickviewsSelection == string.Empty && !drawFlag && !previewMode && screenMode == "MAX")
 				displayNavButtons();
+			if (!previewMode)
+				searchCheck();
 
 			if (addedGenderDisplay != string.Empty && (Time.time - addedGenderTime) < 3)
 				displayAddedInfo(addedGenderDisplay, string.Empty);
@@ -479,5 +481,144 @@ public partial class guiMenu : MonoBehaviour
 		PlayerPrefs.SetString("_saveScreenString", "Screen Shot " + rightNow);
 		StartCoroutine(new SaveScreenshotRoutine(this).GetEnumerator());
 		return true;
+	}
+
+	// the Other Apps window (displayOtherApps loads the list the first time it is drawn)
+	public virtual void otherAppsButton() {
+		bool open = !otherAppsFlag;
+		toggleButtons(string.Empty);
+		otherAppsFlag = open;
+	}
+
+	// the search (the bar's search button, or the device's search key): a field over a column of results on the right,
+	// between the bars (touchingSearchResults); the term is typed on the keyboard, searched for once it closes
+	public virtual void searchButton(bool open) {
+		toggleButtons(string.Empty);
+		showSearch = open;
+		searchFlag = open;
+		kbIsSearching = false;
+		openedKeyboard = false;
+		showSearchResults = false;
+		showSearchAZIndex = false;
+		stringTooSmall = false;
+	}
+
+	public virtual void searchCheck() {
+		if (Input.GetKeyDown(KeyCode.F2) && !isQuizModeActive && !refMan.quizManager().isQuizInProgress())
+			searchButton(true);
+		if (showSearch)
+			searchDisplay();
+		if (openedKeyboard && !TouchScreenKeyboard.visible)
+			keyboardRemovalCheck();
+		if (refMan.searchFunctions().isSearching())
+			searchingTextDisplay();
+		else if (showSearchResults || showSearchAZIndex) {
+			UnityScript.Lang.Array results = refMan.searchFunctions().getLatestResults();
+			if (results == null || results.length == 0)
+				noResultsDisplay();
+			else
+				showSearchResultsDisplay();
+		}
+		if (stringTooSmall)
+			searchTooSmallDisplay();
+	}
+
+	protected virtual Rect searchColumn() {
+		return new Rect(Screen.width - searchResultsWidth, topBarHeight, searchResultsWidth, Screen.height - topBarHeight - bottomBarHeight);
+	}
+
+	// the field (tapped, the keyboard opens on it again) and the A–Z index button
+	public virtual void searchDisplay() {
+		Rect column = searchColumn();
+		if (searchFlag && !kbIsSearching && !openedKeyboard) {
+			keyboard = TouchScreenKeyboard.Open(searchString, TouchScreenKeyboardType.Default, false, false, false, false, "Search");
+			kbIsSearching = true;
+		}
+		if (GUI.Button(new Rect(column.x, column.y, column.width - 60 * getRetinaFactor(), 40 * getRetinaFactor()), searchString, "searchField"))
+			searchFlag = true;
+		if (GUI.Button(new Rect(column.xMax - 60 * getRetinaFactor(), column.y, 60 * getRetinaFactor(), 40 * getRetinaFactor()), "A-Z", "searchIndexButton")) {
+			showSearchResults = false;
+			stringTooSmall = false;
+			showSearchAZIndex = true;
+			searchLetter = string.Empty;
+			searchScrollPosition = Vector2.zero;
+			refMan.searchFunctions().returnAlphabeticalIndex();
+		}
+	}
+
+	// the keyboard has closed: the term is searched for, unless no word of it is as long as the search takes (3 letters)
+	public virtual void keyboardRemovalCheck() {
+		openedKeyboard = false;
+		searchFlag = false;
+		if (keyboard == null || keyboard.wasCanceled)
+			return;
+		searchString = keyboard.text;
+		stringTooSmall = true;
+		foreach (string word in searchString.Split(' '))
+			if (word.Length >= 3)
+				stringTooSmall = false;
+		showSearchAZIndex = false;
+		showSearchResults = !stringTooSmall;
+		searchScrollPosition = Vector2.zero;
+		if (!stringTooSmall)
+			refMan.searchFunctions().search(searchString);
+	}
+
+	protected virtual Rect searchMessageRect() {
+		Rect column = searchColumn();
+		return new Rect(column.x, column.y + 45 * getRetinaFactor(), column.width, 40 * getRetinaFactor());
+	}
+
+	public virtual void searchingTextDisplay() {
+		GUI.Box(searchMessageRect(), "Searching...", "searchMessage");
+	}
+
+	public virtual void noResultsDisplay() {
+		GUI.Box(searchMessageRect(), "No results found for \"" + searchString + "\".", "searchMessage");
+	}
+
+	public virtual void searchTooSmallDisplay() {
+		GUI.Box(searchMessageRect(), "Please type at least 3 letters.", "searchMessage");
+	}
+
+	// the results best first, or the A–Z index with its letters beside it (a letter lists the structures under it);
+	// tapping one selects it and goes to it
+	public virtual void showSearchResultsDisplay() {
+		Rect column = searchColumn();
+		float top = column.y + 45 * getRetinaFactor();
+		float rowHeight = 40 * getRetinaFactor();
+		float letterWidth = 0;
+		if (showSearchAZIndex) {
+			letterWidth = 25 * getRetinaFactor();
+			float letterHeight = (column.yMax - top) / 26;
+			for (int i = 0; i < 26; i++) {
+				string letter = ((char)('A' + i)).ToString();
+				if (GUI.Button(new Rect(column.xMax - letterWidth, top + i * letterHeight, letterWidth, letterHeight), letter, "searchIndexLetter")) {
+					searchLetter = letter;
+					searchScrollPosition = Vector2.zero;
+				}
+			}
+		}
+		List<ResultObject> rows = new List<ResultObject>();
+		foreach (ResultObject result in refMan.searchFunctions().getLatestResults())
+			if (!showSearchAZIndex || result.origStr.ToUpper().StartsWith(searchLetter))
+				rows.Add(result);
+		Rect view = new Rect(column.x, top, column.width - letterWidth, column.yMax - top);
+		verticalMaxScroll = Mathf.Max(0, rows.Count * rowHeight - view.height);
+		searchScrollPosition = GUI.BeginScrollView(view, searchScrollPosition, new Rect(0, 0, view.width, rows.Count * rowHeight));
+		for (int i = 0; i < rows.Count; i++)
+			if (GUI.Button(new Rect(0, i * rowHeight, view.width, rowHeight), rows[i].origStr, "menuItemSearch"))
+				goToSearchResult(rows[i].val);
+		GUI.EndScrollView();
+	}
+
+	// as the app's go-to does: the structure selected and shown alone, the camera flown to it, the history told
+	protected virtual void goToSearchResult(string id) {
+		refMan.selectionFunctions().deselectAll("placeholder");
+		refMan.selectionFunctions().selectObjectByID(id);
+		refMan.visibilityFunctions().hideAllSystems();
+		refMan.visibilityFunctions().showObjectByID(id);
+		refMan.visibilityFunctions().zoomObjectByID(id);
+		StartCoroutine(refMan.historyManager().recordStateFromGoTo(id));
 	}
 }

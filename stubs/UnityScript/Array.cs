@@ -59,6 +59,12 @@ namespace UnityScript.Lang
 			return items.Contains(value);
 		}
 
+		// As UnityScript's: the elements joined by commas.
+		public override string ToString()
+		{
+			return string.Join(",", items);
+		}
+
 		public IEnumerator GetEnumerator()
 		{
 			return items.GetEnumerator();
