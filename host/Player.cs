@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -128,7 +129,13 @@ namespace Host
 
         string Click(string text)
         {
+            if (EtceteraAndroid.ClickAlertButton(text) || DialogManager.Click(text)) { Frames(2); return ""; }
             GUIRecord rec = GUI.Drawn.LastOrDefault(r => r.text == text || r.style == text);
+            // else the uGUI control showing that text (a button whose Text says it)
+            Text label = rec != null ? null : UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.enabled && Regex.Replace(t.text ?? "", "<[^>]*>", "") == text);
+            Selectable control = null;
+            for (Transform t = label?.transform; t != null && control == null; t = t.parent) control = t.GetComponent<Selectable>();
+            if (control != null) { control.Tap(); Frames(2); return ""; }
             if (rec == null) return "nothing drawn with \"" + text + "\"\n";
             Tap(new Vector2(rec.rect.center.x, Screen.height - rec.rect.center.y));
             return "";
@@ -175,6 +182,8 @@ namespace Host
                 if (s.enabled)
                     sb.Append("ui ").Append(Path(s.transform)).Append(s is Toggle tg ? (tg.isOn ? " toggle on" : " toggle off") : " button")
                       .Append(s.interactable ? "" : " disabled").Append('\n');
+            foreach (Image im in UnityEngine.Object.FindObjectsOfType<Image>())
+                if (im.enabled && im.color.a < 1) sb.Append("ui ").Append(Path(im.transform)).Append(" image ").Append(im.sprite ? im.sprite.name : "").Append(" dimmed\n");
             ReferenceManager refMan = GameObject.Find("RefMan")?.GetComponent<ReferenceManager>();
             GameObject model = GameObject.Find("component");
             if (refMan != null && model != null)

@@ -17,6 +17,7 @@ namespace Host
             Engine.Reset();
             Application.Requests.Clear();
             Unibiller.Reset();
+            FingerGestures.Reset();
             if (device == "phone") Screen.SetResolution(1136, 640, true);
             else Screen.SetResolution(1024, 768, true);
             Screen.orientation = ScreenOrientation.LandscapeLeft;
@@ -89,7 +90,9 @@ namespace Host
             references.mainScript = main;
 
             GameObject[] ui = BuildScreens(references);
+            BuildStore(ui[0].transform.Find("Store").GetComponent<IAPManager>(), device == "phone");
             Engine.Load(new[] { refMan, camera, guiCamera, fps, joystick, wheel, fadePlane, gestures, gui, body, ui[0], ui[1], ui[2] });
+            if (device == "phone") IAPManager.instance.gameObject.SetActive(false);    // the phone's bars open it (the tablet's hide it at their start)
             BuildLoadingScreen();
         }
 
@@ -106,6 +109,8 @@ namespace Host
             GridScreen grid = Panel<GridScreen>(shared, "GridScreen");
             references.gridScreenScript = grid;
             grid.libraryButtonPrefab = Prefab<MyLibraryElement>("LibraryButton").gameObject;
+            grid.thumbnailButton = ThumbnailButton();
+            GridPages(grid);
             QuizUIScreen quiz = Panel<QuizUIScreen>(shared, "QuizScreen", typeof(Animation));
             references.quizUIScreenScript = quiz;
             references.indexUIScreenScript = Panel<IndexUIScreen>(shared, "IndexScreen", typeof(Animation));
@@ -148,6 +153,25 @@ namespace Host
             T component = Wiring.Wire(go.AddComponent<T>());
             Engine.Template(go);
             return component;
+        }
+
+        // The grid's thumbnail (a prefab): a button with its picture, "Thumbnail", and its name in the text of "Bottom".
+        static GameObject ThumbnailButton()
+        {
+            GameObject button = Inactive("ThumbnailButton", true);
+            Wiring.Add(button, typeof(Button));
+            Child<Image>(button, "Thumbnail");
+            Child<Text>(Child<RectTransform>(button, "Bottom").gameObject, "Name");
+            return Engine.Template(button);
+        }
+
+        // The grid's pages: its thumbnails are the content of a scroll view that snaps a page at a time.
+        static void GridPages(GridScreen grid)
+        {
+            RectTransform pages = Child<RectTransform>(grid.gameObject, "Pages");
+            grid.thumbsParent.SetParent(pages, false);
+            pages.gameObject.AddComponent<ScrollRect>().content = (RectTransform)grid.thumbsParent;
+            pages.gameObject.AddComponent<ScrollSnap>();
         }
 
         // The placeholder model, built from the app's structure data as the body scene would hold it:
@@ -210,12 +234,48 @@ namespace Host
             return go;
         }
 
+        // The store's pages (IAPManager.sections): the skeletal and muscle pages (the phone's with their banner art)
+        // and the animation packs' page, whose two subsections slide in turn; its section buttons copy a template toggle.
+        static void BuildStore(IAPManager store, bool phone)
+        {
+            var pages = new List<InAppPurchaseSectionBase>();
+            string[] art = { "skeletal_landmarks", "muscular_features" };
+            for (int id = 0; id < 2; id++)
+            {
+                InAppPurchaseSectionWithBuyBtn page = phone ? Child<iPhoneUnlockInAppPurchaseSection>(store.gameObject, art[id]) : Child<InAppPurchaseSectionWithBuyBtn>(store.gameObject, art[id]);
+                page.id = id;
+                page.showBuyRestore = true;
+                page.content = new[] { Child<Text>(page.gameObject, "content") };
+                if (page is iPhoneUnlockInAppPurchaseSection banner)
+                {
+                    banner.landscapeImgStr = art[id] + "_long";
+                    banner.portraitImgStr = art[id] + "_tall";
+                    banner.image = Child<Image>(page.gameObject, "image");
+                    banner.image.gameObject.AddComponent<AspectRatioFitter>();
+                }
+                pages.Add(Wiring.Wire(page));
+            }
+            store.restoreBtn.onClick.AddListener(store.Restore);
+            AnimationInAppPurchaseSection packs = Child<AnimationInAppPurchaseSection>(store.gameObject, "animations");
+            packs.showBuyRestore = true;
+            packs.subSections = new[] { Child<AnimationInAppPurchaseSubsection>(packs.gameObject, "pack0"), Child<AnimationInAppPurchaseSubsection>(packs.gameObject, "pack1") };
+            foreach (AnimationInAppPurchaseSubsection pack in packs.subSections) pack.content = new[] { Child<Text>(Wiring.Wire(pack).gameObject, "content") };
+            pages.Add(packs);
+            store.sections = pages.ToArray();
+            store.sectionBtnArea.gameObject.AddComponent<ToggleGroup>();
+            store.sectionBtnPrefab.transform.SetParent(null);
+            var toggle = new GameObject("Toggle", typeof(RectTransform));
+            toggle.transform.SetParent(store.sectionBtnPrefab.transform, false);
+            Wiring.Add(toggle, typeof(global::Toggle));
+            Engine.Template(store.sectionBtnPrefab);
+        }
+
         // A new child object holding one component, for a reference the Inspector would fill.
         static T Child<T>(GameObject parent, string name) where T : Component
         {
             var go = new GameObject(name, typeof(RectTransform));
             go.transform.SetParent(parent.transform, false);
-            return go.AddComponent<T>();
+            return go.GetComponent<T>() ?? go.AddComponent<T>();
         }
     }
 }

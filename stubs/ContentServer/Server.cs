@@ -1,5 +1,6 @@
 // Stand-in for the maker's content server: a tiny static-file HTTP server on 127.0.0.1 serving the files of www/
-// beside it (the other-apps list that ExternalAssetFunctions reads, and placeholder images). The app's WWW sends
+// beside it (the other-apps list that ExternalAssetFunctions reads, placeholder images, and index.html: a root page,
+// which also stands for the page the app loads to know it is online). The app's WWW sends
 // its requests for the maker's hosts here when the setting ATLAS_CONTENT_SERVER names it (http://127.0.0.1:PORT).
 // By hand: `dotnet run --project stubs/ContentServer -- --port 8080` (prints the setting; Ctrl+C stops it);
 // in a test: `using var server = ContentServer.Server.Start();` then set ATLAS_CONTENT_SERVER to server.Url.
@@ -60,6 +61,7 @@ namespace ContentServer
                 while (!head.ToString().EndsWith("\r\n\r\n") && (b = stream.ReadByte()) >= 0) head.Append((char)b);
                 string[] request = head.ToString().Split(' ');
                 string path = request.Length > 1 ? Uri.UnescapeDataString(request[1].Split('?')[0]) : "/";
+                if (path.EndsWith("/")) path += "index.html";
                 string file = Path.GetFullPath(Path.Combine(root, path.TrimStart('/')));
                 byte[] body;
                 string status = "200 OK";

@@ -14,6 +14,12 @@ public class FingerGestures : MonoBehaviour
 
     public float minDistance = 50f;
 
+    // A new start of the app: no listeners left from the last one (the host calls it, as Unibiller.Reset).
+    public static void Reset()
+    {
+        OnSwipe = null;
+    }
+
     bool tracking;
     Vector2 startPos;
     float startTime;

@@ -77,9 +77,10 @@ public static class Unibiller
         return purchased.Contains(id) ? 1 : 0;
     }
 
-    // The store turns the purchase down: it fails and does not complete.
+    // The store turns the purchase down: it fails and does not complete (recorded, as the store's own message, for `screen`).
     public static void initiatePurchase(PurchasableItem item, string developerPayload)
     {
+        Application.Requests.Add("purchase " + item.Id + " failed");
         if (onPurchaseFailed != null) onPurchaseFailed(item);
     }
 

@@ -1,0 +1,152 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Atlas.Tests
+{
+    // The store (Canvas/Store) and the animation packs of the grid: nothing is bought unless a test marks it so.
+    public class StoreTests : AppTest
+    {
+        static string Open(Host.Player app, string device)
+        {
+            app.Run("wait 5");
+            return app.Run(device == "phone" ? "press BottomBarControl.store Store" : "press UIBarManager.store");
+        }
+
+        // The animations page of the grid: the tablet's bar button; the phone's menu, then its animations tab.
+        static void Packs(Host.Player app, string device)
+        {
+            app.Run("wait 5");
+            if (device == "phone")
+            {
+                app.Run("press BottomBarControl.ToggleMenu");
+                app.Run("press GridScreen.SetMode animations");
+            }
+            else app.Run("press UIBarManager.animations");
+        }
+
+        [Theory]
+        [InlineData("tablet")]
+        [InlineData("phone")]
+        public void StoreShowsItsPagesWithPricesAndSwipesBetweenThem(string device)
+        {
+            using var online = ContentServer.Server.Start();
+            Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", online.Url);
+            try
+            {
+                var app = Start(device);
+                Open(app, device);
+                app.Run("wait 5");
+                string first = app.Run("screen");
+                Assert.Contains("ui Canvas/Store/skeletal_landmarks/titleText \"Skeletal Landmarks\"", first);
+                Assert.Contains("ui Canvas/Store/skeletal_landmarks/buyText \"$2.99\"", first);
+                Assert.Equal(10, first.Split('\n').Count(l => l.StartsWith("ui Canvas/Store/sectionBtnArea/")));
+                for (int swipe = 0; swipe < 2; swipe++)
+                {
+                    app.Run("drag 800 400 200 400");
+                    app.Run("wait 40");
+                }
+                string packs = app.Run("screen");
+                Assert.DoesNotContain("Skeletal Landmarks", packs);
+                Assert.Contains("ui Canvas/Store/animations/pack0/titleText \"Bones and Skeletal Muscles\"", packs);
+                Assert.Contains("ui Canvas/Store/animations/pack0/buyText \"$1.99\"", packs);
+                app.Run("drag 200 400 800 400");
+                app.Run("wait 40");
+                Assert.Contains("muscular_features/titleText \"Muscular Features\"", app.Run("screen"));
+            }
+            finally { Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", null); }
+        }
+
+        [Theory]
+        [InlineData("tablet")]
+        [InlineData("phone")]
+        public void BuyingFailsAndRestoreFindsNothing(string device)
+        {
+            var app = Start(device);
+            Open(app, device);
+            app.Run("wait 5");
+            app.Run("press Canvas/Store/skeletal_landmarks/buyBtn");
+            string bought = app.Run("screen");
+            Assert.Contains("purchase skeletallandmarks failed", bought);
+            Assert.Contains("ui Canvas/Store/skeletal_landmarks/buyText \"Buy\"", bought);
+            Assert.False(IAPProductManager.instance.GetPurchased(IAPProductManager.SKELETON_ID));
+            app.Run("press Canvas/Store/restoreBtn");
+            Assert.Contains("alert Nothing to restore", app.Run("screen"));
+            Assert.Equal("", app.Run("click OK"));
+            Assert.Null(DialogManager.OpenButtons);
+        }
+
+        [Theory]
+        [InlineData("tablet")]
+        [InlineData("phone")]
+        public void BoughtPackDownloadsFromTheMovieServerAndItsPaidMoviePlays(string device)
+        {
+            using var server = MovieServer.Start();
+            Environment.SetEnvironmentVariable("ATLAS_MOVIE_SERVER", server.Url);
+            try
+            {
+                var app = Start(device);
+                Packs(app, device);
+                app.Run("press GridScreen.PopulateThumbnails Bones and Skeletal Muscles");
+                Assert.Contains("anipack1_thumb_02 dimmed", app.Run("screen"));
+                Unibiller.MarkPurchasedForTest("bonesskeletal");
+                app.Run("wait 10");
+                string done = app.Run("screen");
+                Assert.Contains("Bones and Skeletal Muscles", done.Split('\n').Single(l => l.StartsWith("alert")));
+                app.Run("press GridScreen.PopulateThumbnails Bones and Skeletal Muscles");
+                Assert.DoesNotContain("dimmed", app.Run("screen"));
+                app.Run("click Skeletal Muscle Contraction");
+                Assert.Contains("/movies/bonesskeletal/muscle_contraction.mp4", app.Run("screen"));
+            }
+            finally { Environment.SetEnvironmentVariable("ATLAS_MOVIE_SERVER", null); }
+        }
+
+        [Theory]
+        [InlineData("tablet")]
+        [InlineData("phone")]
+        public void PacksShowTheirMoviesFreeOnesPlayPaidOnesAreDimmedAndOpenTheStore(string device)
+        {
+            var app = Start(device);
+            Packs(app, device);
+            app.Run("press GridScreen.PopulateThumbnails Cells and Tissues");
+            string pack = app.Run("screen");
+            Assert.Contains("ui Canvas/GridScreen/titleText \"Cells and Tissues\"", pack);
+            Assert.Contains("Name \"Protein Synthesis\"", pack);
+            Assert.Contains("anipack2_thumb_02 dimmed", pack);
+            Assert.DoesNotContain("anipack2_thumb_01 dimmed", pack);
+            app.Run("click Cell Division: Mitosis");
+            Assert.Contains("movie cell_division.mp4", app.Run("screen"));
+            app.Run("click Protein Synthesis");
+            app.Run("wait 40");
+            string store = app.Run("screen");
+            Assert.Contains("ui Canvas/Store/animations/pack0/titleText \"Cells and Tissues\"", store);
+            Assert.DoesNotContain("movie protein_synthesis", store);
+        }
+
+        [Fact]
+        public void DownloadThatFailsWaitsForTheBuyButtonToTryAgain()
+        {
+            var app = Start("tablet");
+            Open(app, "tablet");
+            Unibiller.MarkPurchasedForTest("cellstissues");
+            app.Run("wait 5");
+            Assert.Contains("alert Download error", app.Run("screen"));
+            for (int swipe = 0; swipe < 3; swipe++)
+            {
+                app.Run("drag 800 400 200 400");
+                app.Run("wait 40");
+            }
+            Assert.Contains("pack1/buyText \"Download\"", app.Run("screen"));
+            using var server = MovieServer.Start();
+            Environment.SetEnvironmentVariable("ATLAS_MOVIE_SERVER", server.Url);
+            try
+            {
+                app.Run("click OK");
+                app.Run("press Canvas/Store/animations/pack1/buyBtn");
+                app.Run("wait 5");
+                Assert.Contains("pack1/buyText \"Purchased\"", app.Run("screen"));
+            }
+            finally { Environment.SetEnvironmentVariable("ATLAS_MOVIE_SERVER", null); }
+        }
+    }
+}
