@@ -20,6 +20,7 @@ namespace Host
             Application.LevelBuilder = BuildExtraScene;
             EtceteraAndroid.OpenAlerts.Clear();
             guiMenu.ClearBackFunction();
+            FingerGestures.Reset();
             if (device == "phone") Screen.SetResolution(1136, 640, true);
             else Screen.SetResolution(1024, 768, true);
             Screen.orientation = ScreenOrientation.LandscapeLeft;
@@ -95,7 +96,9 @@ namespace Host
             references.mainScript = main;
 
             GameObject[] ui = BuildScreens(references);
+            BuildStore(ui[0].transform.Find("Store").GetComponent<IAPManager>(), device == "phone");
             Engine.Load(new[] { refMan, camera, guiCamera, fps, joystick, wheel, fadePlane, gestures, gui, body, ui[0], ui[1], ui[2] });
+            if (device == "phone") IAPManager.instance.gameObject.SetActive(false);    // the phone's bars open it (the tablet's hide it at their start)
             BuildLoadingScreen();
         }
 
@@ -260,6 +263,42 @@ namespace Host
             GameObject go = ui ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
             go.SetActive(false);
             return go;
+        }
+
+        // The store's pages (IAPManager.sections): the skeletal and muscle pages (the phone's with their banner art)
+        // and the animation packs' page, whose two subsections slide in turn; its section buttons copy a template toggle.
+        static void BuildStore(IAPManager store, bool phone)
+        {
+            var pages = new List<InAppPurchaseSectionBase>();
+            string[] art = { "skeletal_landmarks", "muscular_features" };
+            for (int id = 0; id < 2; id++)
+            {
+                InAppPurchaseSectionWithBuyBtn page = phone ? Child<iPhoneUnlockInAppPurchaseSection>(store.gameObject, art[id]) : Child<InAppPurchaseSectionWithBuyBtn>(store.gameObject, art[id]);
+                page.id = id;
+                page.showBuyRestore = true;
+                page.content = new[] { Child<Text>(page.gameObject, "content") };
+                if (page is iPhoneUnlockInAppPurchaseSection banner)
+                {
+                    banner.landscapeImgStr = art[id] + "_long";
+                    banner.portraitImgStr = art[id] + "_tall";
+                    banner.image = Child<Image>(page.gameObject, "image");
+                    banner.image.gameObject.AddComponent<AspectRatioFitter>();
+                }
+                pages.Add(Wiring.Wire(page));
+            }
+            store.restoreBtn.onClick.AddListener(store.Restore);
+            AnimationInAppPurchaseSection packs = Child<AnimationInAppPurchaseSection>(store.gameObject, "animations");
+            packs.showBuyRestore = true;
+            packs.subSections = new[] { Child<AnimationInAppPurchaseSubsection>(packs.gameObject, "pack0"), Child<AnimationInAppPurchaseSubsection>(packs.gameObject, "pack1") };
+            foreach (AnimationInAppPurchaseSubsection pack in packs.subSections) pack.content = new[] { Child<Text>(Wiring.Wire(pack).gameObject, "content") };
+            pages.Add(packs);
+            store.sections = pages.ToArray();
+            store.sectionBtnArea.gameObject.AddComponent<ToggleGroup>();
+            store.sectionBtnPrefab.transform.SetParent(null);
+            var toggle = new GameObject("Toggle", typeof(RectTransform));
+            toggle.transform.SetParent(store.sectionBtnPrefab.transform, false);
+            Wiring.Add(toggle, typeof(global::Toggle));
+            Engine.Template(store.sectionBtnPrefab);
         }
 
         // A new child object holding one component, for a reference the Inspector would fill.
