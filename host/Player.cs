@@ -65,6 +65,13 @@ namespace Host
                     Input.SetKeys();
                     Frames(2);
                     break;
+                case "type":
+                    {
+                        string text = string.Join(" ", a.Skip(1));
+                        if (!TouchScreenKeyboard.Type(text) && !InputField.Type(text)) return "no keyboard or field to type into\n";
+                        Frames(2);
+                        break;
+                    }
                 case "click": return Click(string.Join(" ", a.Skip(1)));
                 case "press": return Press(a.Skip(1).ToArray());
                 case "wait": Frames(a.Length > 1 ? int.Parse(a[1]) : 1); break;

@@ -89,6 +89,11 @@ namespace Host
             references.mainScript = main;
 
             GameObject[] ui = BuildScreens(references);
+            foreach (Transform system in body.transform.Find("component"))    // the systems' toggles of the tab and the wheel
+            {
+                references.systemsTabManagerScript.systemToggles.Add((global::Toggle)Wiring.Add(Child<Image>(references.systemsTabManagerScript.gameObject, system.name).gameObject, typeof(global::Toggle)));
+                references.systemWheelScript.systemButtons.Add((global::Toggle)Wiring.Add(Child<Image>(references.systemWheelScript.gameObject, system.name).gameObject, typeof(global::Toggle)));
+            }
             Engine.Load(new[] { refMan, camera, guiCamera, fps, joystick, wheel, fadePlane, gestures, gui, body, ui[0], ui[1], ui[2] });
             BuildLoadingScreen();
         }
@@ -105,7 +110,11 @@ namespace Host
             references.muscleActionsScript.playPauseToggle = references.contentBoxScript.GetComponent<ContentBoxIPhone>().playPauseToggle;
             GridScreen grid = Panel<GridScreen>(shared, "GridScreen");
             references.gridScreenScript = grid;
-            grid.libraryButtonPrefab = Prefab<MyLibraryElement>("LibraryButton").gameObject;
+            grid.libraryButtonPrefab = LibraryButton();
+            ScrollRect pages = Child<ScrollRect>(grid.gameObject, "thumbsScroll");    // the thumbnails scroll page by page
+            pages.gameObject.AddComponent<ScrollSnap>();
+            grid.thumbsParent.SetParent(pages.transform, false);
+            pages.content = (RectTransform)grid.thumbsParent;
             QuizUIScreen quiz = Panel<QuizUIScreen>(shared, "QuizScreen", typeof(Animation));
             references.quizUIScreenScript = quiz;
             references.indexUIScreenScript = Panel<IndexUIScreen>(shared, "IndexScreen", typeof(Animation));
@@ -118,6 +127,7 @@ namespace Host
             tablet.AddComponent<CanvasScaler>();
             references.uiBarManagerScript = Panel<UIBarManager>(tablet, "Bars", typeof(CanvasScaler));
             references.systemsTabManagerScript = Panel<SystemsTabManager>(tablet, "SystemsTab");
+            BuildLibrary(grid, references.uiBarManagerScript, references.GetComponent<FavoritesManager>());
 
             GameObject phone = Inactive("iPhoneCanvas", true);
             phone.AddComponent<Canvas>();
@@ -130,6 +140,37 @@ namespace Host
             references.universalMaster.iPadCanvas = tablet;
             references.universalMaster.iPhoneCanvas = phone;
             return new[] { shared, tablet, phone };
+        }
+
+        // The library's controls: the favourites page's system toggle, sort button and edit toggle, and the bars'
+        // view and notecard creators, whose field saves when its edit ends (the keyboard's Done).
+        static void BuildLibrary(GridScreen grid, UIBarManager bars, FavoritesManager favorites)
+        {
+            grid.viewToggles.Add((global::Toggle)Wiring.Add(Child<Image>(grid.gameObject, "favorites").gameObject, typeof(global::Toggle)));
+            ((Button)Wiring.Add(grid.sortButton, typeof(Button))).onClick.AddListener(grid.ToggleSortMode);
+            ((global::Toggle)Wiring.Add(grid.editToggle, typeof(global::Toggle))).onValueChanged.AddListener(grid.ToggleEditMode);
+            Child<Text>(grid.sortButton, "Text");
+            Child<Text>(grid.editToggle, "Text");
+            foreach (GameObject creator in new[] { bars.viewCreator, bars.notecardCreator })
+            {
+                LibraryCreationUIScreen screen = Wiring.Wire(creator.GetComponent<LibraryCreationUIScreen>());
+                screen.nameTextBox = screen.inputField.textComponent;
+                Wiring.Add(Child<Image>(creator, "Bottom").gameObject, typeof(global::Toggle));
+            }
+            bars.viewCreator.GetComponent<LibraryCreationUIScreen>().inputField.onEndEdit.AddListener(favorites.StartMakeNewView);
+            bars.viewCreator.GetComponent<LibraryCreationUIScreen>().inputField.onEndEdit.AddListener(name => bars.favoriteOff());
+            bars.notecardCreator.GetComponent<NotecardCreationUIScreen>().inputField.onEndEdit.AddListener(name => bars.notecardCreator.GetComponent<NotecardCreationUIScreen>().MakeNewNotecard());
+        }
+
+        // The library's element prefab: its thumbnail button (a child "Thumbnail"), its name button (a child Text).
+        static GameObject LibraryButton()
+        {
+            MyLibraryElement element = Wiring.Wire(Inactive("LibraryButton", true).AddComponent<MyLibraryElement>());
+            Child<Image>(element.activateBtn.gameObject, "Thumbnail");
+            Child<Text>(element.renameBtn.gameObject, "Text");
+            element.deleteBtn.gameObject.SetActive(false);    // out of edit mode
+            element.renameBtn.interactable = false;
+            return Engine.Template(element.gameObject);
         }
 
         // A screen's object under the canvas, its component wired as the Inspector would.

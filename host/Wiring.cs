@@ -40,6 +40,8 @@ namespace Host
             { "gridOverlay", new[] { typeof(Animation) } },
             { "viewCreator", new[] { typeof(LibraryCreationUIScreen) } },
             { "notecardCreator", new[] { typeof(NotecardCreationUIScreen) } },
+            { "activateBtn", new[] { typeof(Button), typeof(global::Toggle) } },
+            { "renameBtn", new[] { typeof(Image) } },
             // the content box (ContentBoxIPhone) and the quiz and index screens
             { "backgroundImage", new[] { typeof(global::Toggle) } },
             { "visibilityObject", new[] { typeof(global::Toggle) } },

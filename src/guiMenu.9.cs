@@ -370,6 +370,12 @@ public partial class guiMenu : MonoBehaviour
 		}
 	}
 
+	// the notecard menu ("My Notecards"): the library's notecards, each shown on tapping it, then the previous and the next
+	public virtual void notecardsButton() {
+		notecardFlag = true;
+		refMan.notecardSaver().loadNotecardThumbs();
+	}
+
 	public virtual void ConvertAndRunCustomView(ViewLibraryEntry entry) {
 		CustomView view = new CustomView(entry.name, entry.timeline, string.Empty, entry.gender, string.Empty, string.Empty, false, string.Empty);
 		view.scene = entry.scene;

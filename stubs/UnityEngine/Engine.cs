@@ -35,6 +35,7 @@ namespace UnityEngine
             Random.reset();
             Input.reset();
             GUI.reset();
+            UI.InputField.reset();
             PlayerPrefs.reload();
         }
 

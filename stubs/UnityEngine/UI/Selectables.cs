@@ -129,5 +129,23 @@ namespace UnityEngine.UI
         public void Select() { focused = this; }
 
         public override void Tap() { if (tappable) Select(); }
+
+        public class SubmitEvent : UnityEvent<string> { }
+
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+
+        // Host-facing: the text typed into the focused field, the edit ended (the keyboard's Done): onEndEdit fires.
+        // False when no field has the focus.
+        public static bool Type(string text)
+        {
+            if (focused == null || !focused.isFocused) return false;
+            InputField field = focused;
+            focused = null;
+            field.text = text;
+            field.onEndEdit.Invoke(text);
+            return true;
+        }
+
+        internal static void reset() { focused = null; }
     }
 }
