@@ -69,8 +69,14 @@ namespace Host
                     Input.SetKeys();
                     Frames(2);
                     break;
+                case "type":
+                    {
+                        string text = string.Join(" ", a.Skip(1));
+                        if (!TouchScreenKeyboard.Type(text) && !InputField.Type(text)) return "no keyboard or field to type into\n";
+                        Frames(2);
+                        break;
+                    }
                 case "click": return Click(string.Join(" ", a.Skip(1)));
-                case "type": Type(string.Join(" ", a.Skip(1))); break;
                 case "press": return Press(a.Skip(1).ToArray());
                 case "wait": Frames(a.Length > 1 ? int.Parse(a[1]) : 1); break;
                 case "screen": return ScreenText();
@@ -132,14 +138,6 @@ namespace Host
         }
 
         // Text typed into the open on-screen keyboard (closed with Done), else into the focused uGUI input field.
-        void Type(string text)
-        {
-            if (!TouchScreenKeyboard.Type(text))
-                foreach (InputField field in UnityEngine.Object.FindObjectsOfType<InputField>())
-                    if (field.isFocused) field.text = text;
-            Frames(2);
-        }
-
         string Click(string text)
         {
             if (EtceteraAndroid.ClickAlertButton(text) || DialogManager.Click(text)) { Frames(2); return ""; }

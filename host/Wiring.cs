@@ -42,6 +42,8 @@ namespace Host
             { "notecardCreator", new[] { typeof(NotecardCreationUIScreen) } },
             { "closeSearchButton", new[] { typeof(Button) } },
             { "closeFavoritesButton", new[] { typeof(Button) } },
+            { "activateBtn", new[] { typeof(Button), typeof(global::Toggle) } },
+            { "renameBtn", new[] { typeof(Image) } },
             // the content box (ContentBoxIPhone) and the quiz and index screens
             { "backgroundImage", new[] { typeof(global::Toggle) } },
             { "visibilityObject", new[] { typeof(global::Toggle) } },
