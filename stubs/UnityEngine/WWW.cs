@@ -4,8 +4,6 @@
 // any other request fails as one to an unreachable host does (error set, isDone true, no data).
 // The request starts when the WWW is made, and the answer is there from the next frame on, never in the frame that
 // made it (a coroutine that yields the WWW is resumed once it is done), so that runs repeat frame by frame.
-// A request to this machine itself (a replacement server whose address a setting gave the app, as ATLAS_MOVIE_SERVER
-// for IAPProductManager's downloads) is sent as it is.
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -84,7 +82,6 @@ namespace UnityEngine
         // The address on the replacement server for a request to the maker's hosts, or null.
         static string replacement(string url)
         {
-            if (Uri.TryCreate(url, UriKind.Absolute, out Uri local) && local.IsLoopback) return url;
             string server = Environment.GetEnvironmentVariable("ATLAS_CONTENT_SERVER");
             if (string.IsNullOrEmpty(server) || !Uri.TryCreate(server, UriKind.Absolute, out Uri serverUri) || !serverUri.IsLoopback) return null;
             if (!Uri.TryCreate(url, UriKind.Absolute, out Uri uri) || Array.IndexOf(makerHosts, uri.Host) < 0) return null;

@@ -79,10 +79,10 @@ namespace Atlas.Tests
         [Theory]
         [InlineData("tablet")]
         [InlineData("phone")]
-        public void BoughtPackDownloadsFromTheMovieServerAndItsPaidMoviePlays(string device)
+        public void BoughtPackDownloadsFromTheContentServerAndItsPaidMoviePlays(string device)
         {
-            using var server = MovieServer.Start();
-            Environment.SetEnvironmentVariable("ATLAS_MOVIE_SERVER", server.Url);
+            using var server = ContentServer.Server.Start();
+            Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", server.Url);
             try
             {
                 var app = Start(device);
@@ -98,7 +98,7 @@ namespace Atlas.Tests
                 app.Run("click Skeletal Muscle Contraction");
                 Assert.Contains("/movies/bonesskeletal/muscle_contraction.mp4", app.Run("screen"));
             }
-            finally { Environment.SetEnvironmentVariable("ATLAS_MOVIE_SERVER", null); }
+            finally { Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", null); }
         }
 
         [Theory]
@@ -137,8 +137,8 @@ namespace Atlas.Tests
                 app.Run("wait 40");
             }
             Assert.Contains("pack1/buyText \"Download\"", app.Run("screen"));
-            using var server = MovieServer.Start();
-            Environment.SetEnvironmentVariable("ATLAS_MOVIE_SERVER", server.Url);
+            using var server = ContentServer.Server.Start();
+            Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", server.Url);
             try
             {
                 app.Run("click OK");
@@ -146,7 +146,7 @@ namespace Atlas.Tests
                 app.Run("wait 5");
                 Assert.Contains("pack1/buyText \"Purchased\"", app.Run("screen"));
             }
-            finally { Environment.SetEnvironmentVariable("ATLAS_MOVIE_SERVER", null); }
+            finally { Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", null); }
         }
     }
 }
