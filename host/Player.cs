@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -129,6 +130,13 @@ namespace Host
         string Click(string text)
         {
             GUIRecord rec = GUI.Drawn.LastOrDefault(r => r.text == text || r.style == text);
+            // else the uGUI control showing that text (a button whose Text says it)
+            Selectable control = null;
+            if (rec == null)
+                foreach (Text label in UnityEngine.Object.FindObjectsOfType<Text>())
+                    if (label.enabled && Regex.Replace(label.text ?? "", "<[^>]*>", "") == text)
+                        for (Transform t = label.transform; t != null && control == null; t = t.parent) control = t.GetComponent<Selectable>();
+            if (control != null) { control.Tap(); Frames(2); return ""; }
             if (rec == null) return "nothing drawn with \"" + text + "\"\n";
             Tap(new Vector2(rec.rect.center.x, Screen.height - rec.rect.center.y));
             return "";

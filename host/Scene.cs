@@ -89,7 +89,16 @@ namespace Host
             references.mainScript = main;
 
             GameObject[] ui = BuildScreens(references);
+            // the systems tab's toggles (tablet) and the wheel's buttons (phone): one per system of the body
+            foreach (Transform system in body.transform.Find("component"))
+            {
+                references.systemsTabManagerScript.systemToggles.Add((global::Toggle)Wiring.Add(Child<Image>(references.systemsTabManagerScript.systemsPanel, system.name).gameObject, typeof(global::Toggle)));
+                references.systemWheelScript.systemButtons.Add((global::Toggle)Wiring.Add(Child<Image>(references.systemWheelScript.wheel, system.name).gameObject, typeof(global::Toggle)));
+            }
             Engine.Load(new[] { refMan, camera, guiCamera, fps, joystick, wheel, fadePlane, gestures, gui, body, ui[0], ui[1], ui[2] });
+            // the store and the quiz screen wake with the scene, then are closed until opened (the phone has no bars to close them)
+            IAPManager.instance.gameObject.SetActive(false);
+            references.quizUIScreenScript.gameObject.SetActive(false);
             BuildLoadingScreen();
         }
 
@@ -103,6 +112,25 @@ namespace Host
 
             references.contentBoxScript = Panel<ContentBoxIPhone>(shared, "ContentBox", typeof(Animation));
             references.muscleActionsScript.playPauseToggle = references.contentBoxScript.GetComponent<ContentBoxIPhone>().playPauseToggle;
+            // its prefabs: a breadcrumb and a disease are a Text with a Button, a disease's arrow a Toggle, a muscle
+            // action's thumbnail a Button over its picture and its title on a gray bottom
+            var box = (ContentBoxIPhone)references.contentBoxScript;
+            box.breadcrumbPrefab = Template(box.breadcrumbPrefab, typeof(Text), typeof(Button));
+            box.nihPrefab = Template(box.nihPrefab, typeof(Text), typeof(Button));
+            box.nihArrowPrefab = Template(box.nihArrowPrefab, typeof(global::Toggle));
+            Child<Text>(Child<Image>(box.muscleThumbPrefab, "Gray Bottom").gameObject, "Title");
+            Child<Image>(box.muscleThumbPrefab, "Thumbnail");
+            box.muscleThumbPrefab = Template(box.muscleThumbPrefab, typeof(Image), typeof(Button));
+            // its buttons as the scene wires them
+            var audio = box.audioButton.GetComponent<global::Toggle>();
+            audio.onValueChanged.AddListener(on => box.AudioButton(audio));
+            box.definitionButton.GetComponent<Button>().onClick.AddListener(box.DefinitionButton);
+            box.diseasesButton.GetComponent<Button>().onClick.AddListener(box.DiseasesButton);
+            box.iapButton.GetComponent<Button>().onClick.AddListener(box.IAPButton);
+            box.hideToggle.onValueChanged.AddListener(on => box.Hide());
+            box.fadeToggle.onValueChanged.AddListener(on => box.Fade());
+            box.hideOthersToggle.onValueChanged.AddListener(on => box.HideOthers());
+            box.fadeOthersToggle.onValueChanged.AddListener(on => box.FadeOthers());
             GridScreen grid = Panel<GridScreen>(shared, "GridScreen");
             references.gridScreenScript = grid;
             grid.libraryButtonPrefab = Prefab<MyLibraryElement>("LibraryButton").gameObject;
@@ -127,6 +155,14 @@ namespace Host
             references.systemWheelScript = Panel<SystemWheel>(phone, "SystemWheel");
             Panel<iPhoneOrientationManager>(phone, "Layout");
 
+            // the history buttons: the tablet's bars and each of the phone's bottom bars
+            references.uiBarManagerScript.historyBackwardButton.onClick.AddListener(references.uiBarManagerScript.HistoryBackward);
+            references.uiBarManagerScript.historyForwardButton.onClick.AddListener(references.uiBarManagerScript.HistoryForward);
+            foreach (BottomBarControl bar in new[] { references.bottomBarLandScript, references.bottomBarPortScript })
+            {
+                bar.historyBackwardButton.onClick.AddListener(references.historyManagerScript.stepBack);
+                bar.historyForwardButton.onClick.AddListener(references.historyManagerScript.stepForward);
+            }
             references.universalMaster.iPadCanvas = tablet;
             references.universalMaster.iPhoneCanvas = phone;
             return new[] { shared, tablet, phone };
@@ -139,6 +175,14 @@ namespace Host
             go.transform.SetParent(canvas.transform, false);
             foreach (System.Type t in with) Wiring.Add(go, t);
             return Wiring.Wire(go.AddComponent<T>());
+        }
+
+        // A wired child made a prefab: taken out of the scene with the components it holds.
+        static GameObject Template(GameObject go, params System.Type[] with)
+        {
+            go.transform.SetParent(null, false);
+            foreach (System.Type t in with) Wiring.Add(go, t);
+            return Engine.Template(go);
         }
 
         // A prefab: an object built in code and kept out of the scene, that Instantiate copies.

@@ -54,6 +54,9 @@ namespace Host
             { "fadeButton", new[] { typeof(global::Toggle) } },
             { "hideOthersButton", new[] { typeof(global::Toggle) } },
             { "fadeOthersButton", new[] { typeof(global::Toggle) } },
+            { "audioButton", new[] { typeof(global::Toggle) } },
+            { "definitionButton", new[] { typeof(Button) } },
+            { "diseasesButton", new[] { typeof(Button) } },
         };
 
         // Wires every unset public field of the component (and, for templates, of the components they hold).

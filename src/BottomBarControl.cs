@@ -33,6 +33,7 @@ public class BottomBarControl : MonoBehaviour, IBarController
 
 	// while the content box shows an IAP view or a muscle action, the buttons that would leave it are off
 	public virtual void DisableForIAPView(bool val) {
+		if (refMan == null) Awake(); // on a tablet the phone's bars never woke (their canvas is off), yet the content box keeps them in step
 		menuToggle.interactable = !val;
 		atlasToggle.interactable = !val;
 		storeToggle.interactable = !val;

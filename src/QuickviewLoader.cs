@@ -92,10 +92,11 @@ public class QuickviewLoader : MonoBehaviour
 		executeView((iapMuscleViews[id] as MuscleView).all);
 	}
 
-	// the view a muscle action plays in (none for an action the data has no view for)
+	// the view a muscle action plays in (none for an action the data has no view for), then the action plays
 	public virtual void executeAction(ActionAnimationObject action) {
 		QuickviewObject view = actionViews[action.name] as QuickviewObject;
 		if (view != null) executeView(view);
+		refMan.muscleActions().playAction(action);
 	}
 
 	// the current view from its start: what it shows and where its camera is

@@ -32,6 +32,8 @@ public class SystemLoader : MonoBehaviour
 		GetComponent<ReferenceManager>().searchFunctions().initialize();
 		// the app opens on the current (default) view
 		GetComponent<ReferenceManager>().quickviewLoader().reloadCurrentView();
+		// which is the first state of the history
+		GetComponent<ReferenceManager>().historyManager().recordState(GetComponent<ReferenceManager>().quickviewLoader().currQuickviewsTimeline);
 		finishedLoading = true;
 	}
 

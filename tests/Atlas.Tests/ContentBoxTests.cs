@@ -1,0 +1,112 @@
+using Xunit;
+
+namespace Atlas.Tests
+{
+    // The content box (Canvas/ContentBox) on the selected structure. On the tablet Frontal Bone is at (297,133),
+    // Mandible at (297,219) and Biceps Brachii at (440,133).
+    public class ContentBoxTests : AppTest
+    {
+        const string Box = "ui Canvas/ContentBox/";
+
+        [Fact]
+        public void ShowsNameLatinAndParentChainWhoseParentCanBeSelected()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            app.Run("tap 389 111");
+            app.Run("press ContentBoxIPhone.BreadcrumbButton");
+            string chain = app.Run("screen");
+            Assert.Contains(Box + "normalTitleText \"Frontal Bone\"", chain);
+            Assert.Contains(Box + "normalLatinText \"Os frontale\"", chain);
+            Assert.Contains(Box + "breadcrumbParent/breadcrumbPrefab(Clone) \"Skull\"", chain);
+            app.Run("click Skull");
+            string parent = app.Run("screen");
+            Assert.Contains(Box + "normalTitleText \"Skull\"", parent);
+            Assert.Contains("body Mandible~002102 shown selected", parent);
+        }
+
+        [Fact]
+        public void DefinitionAndDiseasesOnlyWhereThereAreSome()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("tap 297 133");
+            app.Run("press Canvas/ContentBox/definitionButton");
+            app.Run("wait 30");
+            Assert.Contains(Box + "contentText \"The frontal bone is the bone of the forehead.", app.Run("screen"));
+            app.Run("press Canvas/ContentBox/diseasesButton");
+            app.Run("wait 30");
+            app.Run("click Skull Fracture");
+            Assert.Contains("Skull Fracture</size>\n\nA break in one of the bones of the skull", app.Run("screen"));
+            app.Run("tap 297 219");
+            string mandible = app.Run("screen");
+            Assert.Contains(Box + "definitionButton button", mandible);
+            Assert.DoesNotContain(Box + "diseasesButton", mandible);
+        }
+
+        [Fact]
+        public void AudioButtonPlaysThePronunciation()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("tap 297 133");
+            app.Run("press Canvas/ContentBox/audioButton");
+            Assert.Contains("sound frontal_bone", app.Run("screen"));
+        }
+
+        [Fact]
+        public void VisibilityTogglesChangeTheBodyAndRecordHistory()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("tap 297 133");
+            app.Run("press Canvas/ContentBox/hideToggle");
+            string hidden = app.Run("screen");
+            Assert.Contains("body Frontal Bone~002101 hidden selected", hidden);
+            Assert.Contains("ui iPadCanvas/Bars/historyBackwardButton button\n", hidden);
+            app.Run("press Canvas/ContentBox/hideToggle");
+            Assert.Contains("body Frontal Bone~002101 shown selected", app.Run("screen"));
+            app.Run("press Canvas/ContentBox/fadeToggle");
+            Assert.Contains("body Frontal Bone~002101 faded selected", app.Run("screen"));
+            app.Run("press Canvas/ContentBox/hideOthersToggle");
+            string others = app.Run("screen");
+            Assert.Contains("body Frontal Bone~002101 shown selected", others);
+            Assert.Contains("body Mandible~002102 hidden", others);
+            app.Run("press Canvas/ContentBox/hideOthersToggle");
+            Assert.Contains("body Mandible~002102 shown", app.Run("screen"));
+            app.Run("tap 297 133");
+            app.Run("press Canvas/ContentBox/fadeOthersToggle");
+            Assert.Contains("body Mandible~002102 faded", app.Run("screen"));
+        }
+
+        [Fact]
+        public void LandmarksAndMuscleViewsAreLockedUntilBought()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("tap 297 133");
+            app.Run("press Canvas/ContentBox/iapButton");
+            string store = app.Run("screen");
+            Assert.Contains("ui Canvas/Store/restoreBtn button", store);
+            Assert.DoesNotContain("Tap a landmark", store);
+            Unibiller.MarkPurchasedForTest("skeletallandmarks");
+            Unibiller.MarkPurchasedForTest("muscularfeatures");
+            app.Run("press Canvas/ContentBox/iapButton");
+            app.Run("wait 30");
+            Assert.Contains(Box + "contentText \"Tap a landmark on the bone to learn about it.\"", app.Run("screen"));
+            app.Run("press ContentBoxIPhone.IAPButton");
+            app.Run("wait 60");
+            app.Run("tap 440 133");
+            app.Run("wait 30");
+            app.Run("press Canvas/ContentBox/iapButton");
+            app.Run("wait 30");
+            Assert.Contains(Box + "musclesTitleText \"Origins and Insertions: Biceps Brachii\"", app.Run("screen"));
+            app.Run("click Elbow Flexion");
+            app.Run("wait 30");
+            string action = app.Run("screen");
+            Assert.Contains(Box + "actionObject toggle", action);
+            Assert.Contains("body Triceps Brachii~003102 shown", action);
+            Assert.Contains("body Frontal Bone~002101 hidden", action);
+        }
+    }
+}
