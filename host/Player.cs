@@ -137,15 +137,16 @@ namespace Host
             Frames(2);
         }
 
-        // Text typed into the open on-screen keyboard (closed with Done), else into the focused uGUI input field.
         string Click(string text)
         {
             if (EtceteraAndroid.ClickAlertButton(text) || DialogManager.Click(text)) { Frames(2); return ""; }
             GUIRecord rec = GUI.Drawn.LastOrDefault(r => r.text == text || r.style == text);
             // else the uGUI control showing that text (a button whose Text says it)
-            Text label = rec != null ? null : UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.enabled && Regex.Replace(t.text ?? "", "<[^>]*>", "") == text);
             Selectable control = null;
-            for (Transform t = label?.transform; t != null && control == null; t = t.parent) control = t.GetComponent<Selectable>();
+            if (rec == null)
+                foreach (Text label in UnityEngine.Object.FindObjectsOfType<Text>())
+                    if (label.enabled && Regex.Replace(label.text ?? "", "<[^>]*>", "") == text)
+                        for (Transform t = label.transform; t != null && control == null; t = t.parent) control = t.GetComponent<Selectable>();
             if (control != null) { control.Tap(); Frames(2); return ""; }
             if (rec == null) return "nothing drawn with \"" + text + "\"\n";
             Tap(new Vector2(rec.rect.center.x, Screen.height - rec.rect.center.y));
