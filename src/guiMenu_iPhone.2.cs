@@ -369,7 +369,7 @@ public partial class guiMenu_iPhone : guiMenu
 						
 						if(quickviewsSelection == string.Empty)
 						{
-							if(refMan.main_VB().getMenuVisible() == true && drawFlag != true && !showSearchResults && !showSearchAZIndex && !this.noResultsShowing && !previewMode)
+							if(drawFlag != true && !showSearchResults && !showSearchAZIndex && !this.noResultsShowing && !previewMode)
 							{
 								drawTopBar();
 							}
@@ -377,7 +377,7 @@ public partial class guiMenu_iPhone : guiMenu
 							{
 							}
 							
-							else if(refMan.main_VB().getMenuVisible() == true && !this.noResultsShowing && !hasQuizBeenChosen && !previewMode && !tookScreenshot && waitUntilNextUpdateForScreenshot == -1 && !refMan.notecardSaver().isCurrentlySaving())
+							else if(!this.noResultsShowing && !hasQuizBeenChosen && !previewMode && !tookScreenshot && waitUntilNextUpdateForScreenshot == -1 && !refMan.notecardSaver().isCurrentlySaving())
 							{
 								drawBottomBar();
 							}

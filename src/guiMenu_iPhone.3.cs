@@ -195,7 +195,7 @@ public partial class guiMenu_iPhone : guiMenu
 
 	
 	/*//SEARCH METHODS*/
-	public void searchCheck (){
+	public override void searchCheck (){
 		var bool1 = true;
 		
 		

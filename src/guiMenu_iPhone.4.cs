@@ -512,6 +512,7 @@ public partial class guiMenu_iPhone : guiMenu
 					lastQuickviewsSelection = preQuizSystemName;
 					hasViewBeenSelected = true;
 					quickviewsFlag = false;
+					hasQuizBeenChosen = true;
 					
 					refMan.quizManager().startQuiz(systemToShow[i]);
 				}

@@ -117,5 +117,6 @@ public partial class guiMenu_iPhone : guiMenu
 		menuItemHeight *= getRetinaFactor();
 		searchItemHeight *= getRetinaFactor();
 		breadcrumbHeight *= getRetinaFactor();
+		toggleButtons("home");	// the phone starts on its home screen
 	}
 }

@@ -124,8 +124,7 @@ public partial class guiMenu_iPhone : guiMenu
 					systemSelectionIndex = -1;
 				} else if (entries[i] == "Quizzes") {
 					leaveHomeScreen();
-					quickviewsFlag = true;
-					isQuizModeActive = true;
+					enterQuizMenuMode();
 					quizSystemName = string.Empty;
 				} else if (entries[i] == "Animations") {
 					PlayerPrefs.SetInt("_gui_buttonPress_animations", 1);
@@ -749,7 +748,7 @@ public partial class guiMenu_iPhone : guiMenu
 	// ------------ Search (searchCheck) ---------------
 
 	// The search bar over the top bar with what is typed; the keyboard opens for the search term
-	public virtual void searchDisplay()
+	public override void searchDisplay()
 	{
 		if (!kbWasOpened) {
 			keyboard = TouchScreenKeyboard.Open(string.Empty, TouchScreenKeyboardType.Default, false, false, false, false, "Search");
@@ -761,7 +760,7 @@ public partial class guiMenu_iPhone : guiMenu
 
 	// The search keyboard has closed: search for what was typed (three letters at least), or say that it is too short
 	// and let the keyboard open again
-	public virtual void keyboardRemovalCheck()
+	public override void keyboardRemovalCheck()
 	{
 		if (keyboard != null && TouchScreenKeyboard.visible)
 			return;
@@ -787,14 +786,14 @@ public partial class guiMenu_iPhone : guiMenu
 	}
 
 	// The search runs
-	public virtual void searchingTextDisplay()
+	public override void searchingTextDisplay()
 	{
 		GUI.Box(new Rect(searchResultsRect.x, Screen.height - bottomBarHeight - searchItemHeight, searchResultsRect.width, searchItemHeight), "Searching for \"" + searchString + "\"...", "addedObject");
 	}
 
 	// The results of the last search in the list above the bottom bar; one tapped goes to its structure, alone
 	// (as guiMenu's Update goes to a search result); no result shows noResultsDisplay
-	public virtual void showSearchResultsDisplay()
+	public override void showSearchResultsDisplay()
 	{
 		UnityScript.Lang.Array results = refMan.searchFunctions().getLatestResults();
 		if (results == null || results.length == 0) {
@@ -828,14 +827,14 @@ public partial class guiMenu_iPhone : guiMenu
 	}
 
 	// The last search found nothing; a tap closes the message
-	public virtual void noResultsDisplay()
+	public override void noResultsDisplay()
 	{
 		if (GUI.Button(new Rect(searchResultsRect.x, Screen.height - bottomBarHeight - searchItemHeight, searchResultsRect.width, searchItemHeight), "No results for \"" + searchString + "\".", "addedObject"))
 			noResultsShowing = false;
 	}
 
 	// The search term is too short (searchCheck shows this for five seconds)
-	public virtual void searchTooSmallDisplay()
+	public override void searchTooSmallDisplay()
 	{
 		GUI.Box(new Rect(searchResultsRect.x, Screen.height - bottomBarHeight - searchItemHeight, searchResultsRect.width, searchItemHeight), "Type at least three letters to search.", "addedObject");
 	}

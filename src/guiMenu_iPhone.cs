@@ -91,7 +91,11 @@ public partial class guiMenu_iPhone : guiMenu
             else if (Input.GetKeyDown(KeyCode.Escape))
             {
                 Debug.Log("Back pressed.");
-                if (!isFullScreenGUIShowing())
+                if (backFunction != null)
+                {
+                    backFunction();
+                }
+                else if (!isFullScreenGUIShowing())
                 {
                     EtceteraAndroid.showAlert("Close App?", "Do you want to close Human Anatomy Atlas?", "Close", "Cancel");
                     if (!homeFlag)
@@ -393,6 +397,9 @@ public partial class guiMenu_iPhone : guiMenu
                     touchY = Input.GetTouch(0).position.y;
                     if ((ppOrientation < 2 && (touchY <= bottomBarHeight || touchY >= 960 - topBarHeight)) ||
                          (ppOrientation >= 2 && (touchY <= bottomBarHeight || touchY >= 640 - topBarHeight)))
+                        touchingGUI = true;
+                    // a touch on the quiz panel or on a screen over the body is on the GUI too: it must not deselect what is selected
+                    if (isFullScreenGUIShowing() || refMan.quizManager().isQuizInProgress() && quizPanelRect.Contains(new Vector2(Input.GetTouch(0).position.x, Screen.height - touchY)))
                         touchingGUI = true;
                     touchPos = Input.GetTouch(0).position;
                 }

@@ -4,11 +4,11 @@ using Xunit;
 namespace Atlas.Tests
 {
     // Quizzes, on both devices: "Bones of the Skull" shows the Skull (Frontal Bone above the Mandible) and asks
-    // for each of them, in an order the quiz draws. The tablet picks it in its quiz grid, the phone in guiMenu's
-    // quiz gallery (the phone's own menu, guiMenu_iPhone, is not in the build yet).
+    // for each of them, in an order the quiz draws. The tablet picks it in its quiz grid, the phone in its menu's
+    // Quizzes (home screen) > Skeletal > Skull.
     public class QuizTests : AppTest
     {
-        static readonly string[] Frontal = { "512 115", "568 96" }, Mandible = { "512 330", "568 275" };
+        static readonly string[] Frontal = { "512 115", "568 150" }, Mandible = { "512 330", "568 275" };
 
         Player ChooseSkullQuiz(string device)
         {
@@ -21,8 +21,10 @@ namespace Atlas.Tests
             }
             else
             {
-                app.Run("press guiMenu.enterQuizMenuMode");
-                app.Run("click Skull");
+                app.Run("click Accept");
+                app.Run("click Quizzes");
+                app.Run("click Skeletal");
+                app.Run("tap 568 260");  // the first quiz's row, "Skull"
             }
             app.Run("wait 60");
             return app;

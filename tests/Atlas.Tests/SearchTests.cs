@@ -9,7 +9,7 @@ namespace Atlas.Tests
     {
         static string[] Results(string screen)
         {
-            return screen.Split('\n').Where(l => l.EndsWith("style=menuItemSearch")).Select(l => l.Split('"')[1]).ToArray();
+            return screen.Split('\n').Where(l => l.StartsWith("gui button") && l.Contains("style=menuItemSearch")).Select(l => l.Split('"')[1]).ToArray();
         }
 
         [Fact]
@@ -62,6 +62,8 @@ namespace Atlas.Tests
         {
             var app = Start("phone");
             app.Run("wait 5");
+            app.Run("click Accept");
+            app.Run("click Atlas");
             app.Run("key f2");
             app.Run("type brachii");
             Assert.Equal(new[] { "Biceps Brachii", "Triceps Brachii" }, Results(app.Run("screen")));

@@ -14,14 +14,17 @@ namespace Atlas.Tests
         {
             bool tablet = device == "tablet";
             app.Run("wait 5");
+            if (!tablet) { app.Run("click Accept"); app.Run("click Atlas"); }
             app.Run(tablet ? "tap 297 133" : "tap 389 111");
             app.Run("key h");
             app.Run(tablet ? "tap 297 250" : "tap 389 208");
             app.Run("key v");
             app.Run(tablet ? "tap 297 367" : "tap 389 305");
             app.Run(tablet ? "drag 512 700 612 650" : "drag 568 500 668 460");
-            if (tablet) app.Run("press UIBarManager.share");
-            app.Run(tablet ? "press UIBarManager.email" : "press guiMenu.EmailButton");
+            // the phone shares through More (its list scrolled) > Share
+            foreach (string step in tablet ? new[] { "press UIBarManager.share", "press UIBarManager.email" }
+                     : new[] { "click moreBtn", "drag 568 600 568 100", "click Share", "click Email Screenshot with Link" })
+                app.Run(step);
             app.Run("wait 5");
             return Regex.Match(app.Run("screen"), "email .* body=\".*href=\\\\?\"http://[^\"]*\\?target=([^\"\\\\]+)").Groups[1].Value;
         }

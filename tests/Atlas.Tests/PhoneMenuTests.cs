@@ -1,0 +1,90 @@
+using Host;
+using Xunit;
+
+namespace Atlas.Tests
+{
+    // The phone's own menu (guiMenu_iPhone): the licence, the home screen, the bars and their menus, the Back and Menu keys.
+    public class PhoneMenuTests : AppTest
+    {
+        const string Home = "\"Atlas\" style=homeButton", Bars = "style=moreBtn";
+
+        Player Atlas()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            app.Run("click Accept");
+            app.Run("click Atlas");
+            return app;
+        }
+
+        [Fact]
+        public void FirstStartShowsTheLicenceAndAcceptingItIsRemembered()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            Assert.Contains("\"End User License Agreement\"", app.Run("screen"));
+            app.Run("click Accept");
+            Assert.Contains(Home, app.Run("screen"));
+            app = Start("phone");
+            app.Run("wait 5");
+            string again = app.Run("screen");
+            Assert.Contains(Home, again);
+            Assert.DoesNotContain("License", again);
+        }
+
+        [Fact]
+        public void TheBarsOpenTheMenusAndTheirBackButtonsReturn()
+        {
+            var app = Atlas();
+            // the button, the menu's header, what its back button returns to (the home screen while no view was chosen)
+            foreach (var (button, header, back) in new[] {
+                ("animationsBtn", "\"Animations\" style=animationsHeader", Bars), ("actionsBtn", "\"Tools\" style=viewsHeader", Bars),
+                ("moreBtn", "\"More\" style=viewsHeader", Bars), ("viewsBtn", "\"Views\" style=viewsHeader", Home),
+                ("Quizzes", "\"Quizzes\" style=viewsHeader", Home), ("My Library", "\"My Library\" style=viewsHeader", Home) })
+            {
+                app.Run("click " + button);
+                Assert.Contains(header, app.Run("screen"));
+                app.Run("click menuButtonBack");
+                Assert.Contains(back, app.Run("screen"));
+            }
+            app.Run("click Atlas");
+            foreach (string step in new[] { "click moreBtn", "drag 568 600 568 100", "drag 568 600 568 100", "click Contact Us" })
+                app.Run(step);
+            Assert.Contains("\"Contact Us\" style=menuHeader", app.Run("screen"));
+            app.Run("click menuButtonBack");
+            Assert.Contains("\"More\" style=viewsHeader", app.Run("screen"));
+        }
+
+        [Fact]
+        public void BackLeavesAMenuAndAsksToCloseOnTheHomeScreenMenuKeyShowsTheControls()
+        {
+            var app = Atlas();
+            app.Run("click moreBtn");
+            app.Run("key escape");
+            string atlas = app.Run("screen");
+            Assert.Contains(Bars, atlas);
+            Assert.DoesNotContain("alert", atlas);
+            // the menu-visible state is a constant false: the Menu key always shows the controls, the bars stay
+            app.Run("key menu");
+            app.Run("key menu");
+            Assert.Contains(Bars, app.Run("screen"));
+            app.Run("click homeBtn");
+            app.Run("key escape");
+            Assert.Contains("alert \"Close App?\"", app.Run("screen"));
+            app.Run("click Close");
+            Assert.Contains("quit", app.Run("screen"));
+        }
+
+        [Fact]
+        public void BackClosesWhatRegisteredItsBackFunctionFirst()
+        {
+            var app = Atlas();
+            app.Run("press BottomBarControl.store bar");
+            Assert.Contains("ui Canvas/Store/", app.Run("screen"));
+            app.Run("key escape");
+            string screen = app.Run("screen");
+            Assert.DoesNotContain("ui Canvas/Store/", screen);
+            Assert.DoesNotContain("alert", screen);
+        }
+    }
+}
