@@ -141,7 +141,7 @@ namespace Host
         string Click(string text)
         {
             if (EtceteraAndroid.ClickAlertButton(text) || DialogManager.Click(text)) { Frames(2); return ""; }
-            GUIRecord rec = GUI.Drawn.LastOrDefault(r => r.text == text || r.style == text);
+            GUIRecord rec = GUI.Drawn.LastOrDefault(r => r.text?.Trim() == text || r.style == text);
             // else the uGUI control showing that text (a button whose Text says it)
             Text label = rec != null ? null : UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.enabled && Regex.Replace(t.text ?? "", "<[^>]*>", "") == text);
             Selectable control = null;

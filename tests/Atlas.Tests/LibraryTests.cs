@@ -8,6 +8,8 @@ namespace Atlas.Tests
 {
     // The library of saved views and notecards on the tablet: saved through the bars' favourites panel, listed on the
     // grid's favourites page; files under ATLAS_DATA/ViewsAndNotecards. Frontal Bone is at (297,133).
+    // On the phone: saved through guiMenu_iPhone's More menu (its keyboard takes the name), listed in its My Library;
+    // its menu button opens the grid, whose favourites page sorts. Frontal Bone is at (389,111).
     public class LibraryTests : AppTest
     {
         const string Page = "Canvas/GridScreen/Pages/thumbsParent/LibraryButton(Clone)/";
@@ -122,6 +124,131 @@ namespace Atlas.Tests
             string menu = app.Run("screen");
             Assert.Contains("\"Skull\" style=notecardThumb", menu);
             Assert.Contains("\"Notecard\" style=notecardThumb", menu);
+            app.Run("click Skull");
+            string shown = app.Run("screen");
+            Assert.Contains("\"Skull\" style=NotecardTitle", shown);
+            Assert.DoesNotContain("NotecardScreenBack", shown);
+            app.Run("click NotecardScreenNext");
+            string next = app.Run("screen");
+            Assert.Contains("\"Notecard\" style=NotecardTitle", next);
+            Assert.DoesNotContain("NotecardScreenNext", next);
+            app.Run("click NotecardScreenBack");
+            Assert.Contains("\"Skull\" style=NotecardTitle", app.Run("screen"));
+        }
+
+        // the phone past its licence and its first menu, on the body
+        Player Phone()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            app.Run("click Accept");
+            app.Run("click menuButtonBack");
+            app.Run("click Atlas");
+            app.Run("wait 20");
+            return app;
+        }
+
+        // an item of the phone's More menu (the bottom bar's More), its list scrolled up to the lower items
+        static void More(Player app, string item)
+        {
+            app.Run("press guiMenu_iPhone.toggleButtons more");
+            if (item != "Save View") app.Run("drag 568 600 568 300");
+            app.Run("wait 30");
+            app.Run("click " + item);
+        }
+
+        static void PhoneSave(Player app, string name)
+        {
+            More(app, "Save View");
+            app.Run("type " + name);
+            app.Run("wait 10");
+        }
+
+        // the phone's My Library, at "My Views" or "My Notecards": the names it lists, in its order
+        static string[] PhoneLibrary(Player app, string section)
+        {
+            More(app, "My Library");
+            app.Run("click " + section);
+            app.Run("wait 5");
+            return PhoneListed(app.Run("screen"));
+        }
+
+        static string[] PhoneListed(string screen)
+        {
+            return screen.Split('\n').Where(l => l.Contains("style=quickviewsThumb")).Select(l => l.Split('"')[1].Trim()).ToArray();
+        }
+
+        [Fact]
+        public void PhoneSavesViewsWithTypedAndDefaultNamesListsThemAndOpensOne()
+        {
+            var app = Phone();
+            app.Run("tap 389 111");
+            app.Run("key h");
+            app.Run("drag 568 300 768 300");
+            PhoneSave(app, "Heart");
+            PhoneSave(app, "");
+            PhoneSave(app, "");
+            app.Run("key end");
+            app.Run("key home");
+            app.Run("tap 568 300");
+            Assert.Contains("body Frontal Bone~002101 shown", app.Run("screen"));
+            Assert.Equal(new[] { "Heart", "Saved View", "Saved View 1" }, PhoneLibrary(app, "My Views"));
+            app.Run("click Heart");
+            app.Run("wait 60");
+            string opened = app.Run("screen");
+            Assert.Contains("body Frontal Bone~002101 hidden selected", opened);
+            Assert.Contains("camera x=60 ", opened);
+        }
+
+        [Fact]
+        public void PhoneSortsOnTheGridsFavouritesPageAndMyViewsKeepsTheOrderAfterARestart()
+        {
+            var app = Phone();
+            PhoneSave(app, "Spine");
+            PhoneSave(app, "Arm");
+            app.Run("press BottomBarControl.ToggleMenu");
+            app.Run("press GridScreen.PopulateThumbnails favorites");
+            Assert.Equal(new[] { "Spine", "Arm" }, Listed(app.Run("screen")));
+            app.Run("press Canvas/GridScreen/sortButton");
+            Assert.Equal(new[] { "Arm", "Spine" }, Listed(app.Run("screen")));
+
+            app = Start("phone");
+            app.Run("wait 5");
+            Assert.Equal(new[] { "Arm", "Spine" }, PhoneLibrary(app, "My Views"));
+        }
+
+        [Fact]
+        public void PhoneRenamesAndDeletesInMyViewsEditModeTheListAndTheFilesFollow()
+        {
+            var app = Phone();
+            PhoneSave(app, "Spine");
+            PhoneSave(app, "Arm");
+            PhoneLibrary(app, "My Views");
+            app.Run("click menuButtonEdit");
+            app.Run("tap 568 260");
+            app.Run("type Lungs");
+            Assert.Equal(new[] { "Lungs", "Arm" }, PhoneListed(app.Run("screen")));
+            Assert.Contains(Directory.GetFiles(Folder, "*.view"), f => File.ReadAllText(f).Contains("<name>Lungs</name>"));
+            app.Run("click menuMinus");
+            Assert.Equal(new[] { "Lungs" }, PhoneListed(app.Run("screen")));
+            Assert.Contains("<name>Lungs</name>", File.ReadAllText(Directory.GetFiles(Folder, "*.view").Single()));
+            Assert.Single(Directory.GetFiles(Path.Combine(Folder, "thumbs")));
+        }
+
+        [Fact]
+        public void PhoneNotecardMadeInCreateNotecardIsShownInMyNotecardsAndStepsToTheNextAndPrevious()
+        {
+            var app = Phone();
+            More(app, "Create Notecard");
+            if (!app.Run("screen").Contains("\"Save\" style=drawButton")) app.Run("key menu");   // the controls hidden: Menu shows them
+            app.Run("click Save");
+            app.Run("type Skull");
+            app.Run("wait 180");    // the saved message over the drawing bar
+            app.Run("click Save");
+            app.Run("type");
+            app.Run("wait 10");
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(Folder, "imgs")).Length);
+            Assert.Equal(new[] { "Skull", "Notecard" }, PhoneLibrary(app, "My Notecards"));
             app.Run("click Skull");
             string shown = app.Run("screen");
             Assert.Contains("\"Skull\" style=NotecardTitle", shown);
