@@ -410,7 +410,7 @@ public partial class guiMenu_iPhone : guiMenu
 								}
 								
 								if(!tookScreenshot && !screenshotMessage &&
-									refMan.main_VB().getMenuVisible() && waitUntilNextUpdateForScreenshot == -1 && !refMan.notecardSaver().isCurrentlySaving() &&
+									waitUntilNextUpdateForScreenshot == -1 && !refMan.notecardSaver().isCurrentlySaving() &&
 									PlayerPrefs.GetString("_saveScreenString") == string.Empty)
 								{
 									refMan.telestrater().updateOffLimitZone( "drawBubble", new Rect(drawRect.x * scaleRatioX, drawRect.y*scaleRatioY, drawRect.width*scaleRatioX, drawRect.height*scaleRatioY));
