@@ -35,14 +35,16 @@ namespace Atlas.Tests
         {
             var app = Start("phone");
             app.Run("wait 5");
-            app.Run("press BottomBarControl.ToggleMenu");
-            app.Run("press BottomBarControl.atlas");
-            app.Run("press Thoracic Cage");
+            foreach (string item in new[] { "Accept", "Views", "Nervous", "Brain" })
+            {
+                app.Run("click " + item);
+                app.Run("wait 3");
+            }
             app.Run("wait 60");
             string screen = app.Run("screen");
-            Assert.Contains("body Sternum~002201 shown", screen);
-            Assert.Contains("body Mandible~002102 hidden", screen);
-            Assert.Contains("view skeletal \"2. Thoracic Cage\"", screen);
+            Assert.Contains("body Cerebrum~005101 shown", screen);
+            Assert.Contains("body Frontal Bone~002101 hidden", screen);
+            Assert.Contains("distance=8 pivot=(3.0, 2.9, 0.0)", screen);
         }
 
         [Fact]
