@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host
@@ -116,17 +117,38 @@ namespace Host
 
         const int Steps = 20;
 
-        // Fingers go down at `from`, move to `to` over several frames, and lift.
+        // Fingers go down at `from`, move to `to` over several frames, and lift; one finger drags the uGUI object
+        // under it that takes drags, as the EventSystem does.
         void Move(Vector2[] from, Vector2[] to)
         {
             const int steps = Steps;
+            GameObject target = from.Length == 1 ? DragTarget(from[0]) : null;
+            var data = new PointerEventData { position = from[0] };
             for (int s = 0; s <= steps; s++)
             {
                 Input.SetTouches(from.Select((f, i) => Vector2.Lerp(f, to[i], s / (float)steps)).ToArray());
+                if (target != null && s > 0)
+                {
+                    Vector2 p = Vector2.Lerp(from[0], to[0], s / (float)steps);
+                    data.delta = p - data.position;
+                    data.position = p;
+                    if (s == 1) foreach (var h in target.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+                    foreach (var h in target.GetComponents<IDragHandler>()) h.OnDrag(data);
+                }
                 Frames(1);
             }
             Input.SetTouches();
+            if (target != null) foreach (var h in target.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
             Frames(2);
+        }
+
+        // The topmost (last made) uGUI object under the point that takes drags, or null.
+        static GameObject DragTarget(Vector2 p)
+        {
+            GameObject found = null;
+            foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+                if ((mb is IDragHandler || mb is IBeginDragHandler) && mb.transform is RectTransform rt && rt.screenRect.Contains(p)) found = mb.gameObject;
+            return found;
         }
 
         void Turn(bool portrait)
@@ -191,6 +213,13 @@ namespace Host
 
         static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
+        // A uGUI control laid out wholly outside the screen (the phone's bar of the other orientation).
+        static bool OffScreen(Transform t)
+        {
+            Rect r = t is RectTransform rt ? rt.screenRect : new Rect(0, 0, 1, 1);
+            return r.xMax <= 0 || r.yMax <= 0 || r.xMin >= Screen.width || r.yMin >= Screen.height;
+        }
+
         // One line per item that the last frame shows, each beginning with its kind.
         public string ScreenText()
         {
@@ -201,7 +230,7 @@ namespace Host
             foreach (Selectable s in UnityEngine.Object.FindObjectsOfType<Selectable>())
                 if (s.enabled)
                     sb.Append("ui ").Append(Path(s.transform)).Append(s is Toggle tg ? (tg.isOn ? " toggle on" : " toggle off") : " button")
-                      .Append(s.interactable ? "" : " disabled").Append('\n');
+                      .Append(s.interactable ? "" : " disabled").Append(OffScreen(s.transform) ? " offscreen" : "").Append('\n');
             foreach (Image im in UnityEngine.Object.FindObjectsOfType<Image>())
                 if (im.enabled && im.color.a < 1) sb.Append("ui ").Append(Path(im.transform)).Append(" image ").Append(im.sprite ? im.sprite.name : "").Append(" dimmed\n");
             ReferenceManager refMan = GameObject.Find("RefMan")?.GetComponent<ReferenceManager>();

@@ -139,7 +139,19 @@ namespace Host
             references.bottomBarLandScript = Panel<BottomBarControl>(phone, "BottomBarLandscape");
             references.bottomBarPortScript = Panel<BottomBarControl>(phone, "BottomBarPortrait");
             references.systemWheelScript = Panel<SystemWheel>(phone, "SystemWheel");
-            Panel<iPhoneOrientationManager>(phone, "Layout");
+            // the phone's layout for each orientation: its bars, and the content box with its buttons, that move between them
+            iPhoneOrientationManager layout = Panel<iPhoneOrientationManager>(phone, "Layout");
+            ContentBoxIPhone box = references.contentBoxScript.GetComponent<ContentBoxIPhone>();
+            layout.bottomBarLandscape = (RectTransform)references.bottomBarLandScript.transform;
+            layout.bottomBarPortrait = (RectTransform)references.bottomBarPortScript.transform;
+            layout.contentBox = (RectTransform)box.transform;
+            layout.visibilityButtons = (RectTransform)box.visibilityObject.transform;
+            layout.muscleAction = (RectTransform)box.actionObject.transform;
+            layout.viewSavedObj = (RectTransform)box.viewSavedObj.transform;
+            // a help toggle shows the tips for what is on screen, or takes them away (the tablet's bars turn them on with help())
+            HelpToggle(references.uiBarManagerScript.helpToggle, references.helpTipsScript, references.uiBarManagerScript.help);
+            foreach (BottomBarControl bar in new[] { references.bottomBarLandScript, references.bottomBarPortScript })
+                HelpToggle(bar.helpToggle, references.helpTipsScript, () => references.helpTipsScript.showTips(true));
             // a toggle per system of the body, on the tablet's systems tab and on the phone's wheel
             foreach (Transform system in references.xmlFunctionsScript.transform.Find("component"))
             {
@@ -150,6 +162,11 @@ namespace Host
             references.universalMaster.iPadCanvas = tablet;
             references.universalMaster.iPhoneCanvas = phone;
             return new[] { shared, tablet, phone };
+        }
+
+        static void HelpToggle(UnityEngine.UI.Toggle toggle, HelpTipsManager tips, UnityEngine.Events.UnityAction show)
+        {
+            toggle.onValueChanged.AddListener(on => { if (tips.gameObject.activeSelf) tips.showTips(false); else show(); });
         }
 
         // The library's controls: the favourites page's system toggle, sort button and edit toggle, and the bars'
@@ -205,6 +222,8 @@ namespace Host
         static GameObject ThumbnailButton()
         {
             GameObject button = Inactive("ThumbnailButton", true);
+            var corner = (RectTransform)button.transform;    // placed from the top left of its page
+            corner.anchorMin = corner.anchorMax = corner.pivot = new Vector2(0, 1);
             Wiring.Add(button, typeof(Button));
             Child<Image>(button, "Thumbnail");
             Child<Text>(Child<RectTransform>(button, "Bottom").gameObject, "Name");
@@ -218,6 +237,23 @@ namespace Host
             grid.thumbsParent.SetParent(pages, false);
             pages.gameObject.AddComponent<ScrollRect>().content = (RectTransform)grid.thumbsParent;
             pages.gameObject.AddComponent<ScrollSnap>();
+            // the pages fill the screen (so do the grid and its canvas), their content spans them; a drag on them is
+            // the user's (ScrollRectManager); a marker (a toggle) per page; the system buttons the help tips point at
+            pages.GetComponent<ScrollRect>().vertical = false;
+            pages.gameObject.AddComponent<ScrollRectManager>();
+            foreach (RectTransform fill in new[] { (RectTransform)grid.transform.parent, (RectTransform)grid.transform, pages, (RectTransform)grid.thumbsParent })
+            {
+                fill.anchorMin = Vector2.zero;
+                fill.anchorMax = Vector2.one;
+                fill.sizeDelta = Vector2.zero;
+            }
+            grid.pageMarkerPrefab.transform.SetParent(null);
+            Wiring.Add(grid.pageMarkerPrefab, typeof(global::Toggle));
+            Engine.Template(grid.pageMarkerPrefab);
+            Child<RectTransform>(grid.viewButtons, "Regional");
+            Child<RectTransform>(grid.viewButtons, "FavoritesSystem");
+            Child<RectTransform>(grid.quizButtons, "SkeletonSystem");
+            Child<RectTransform>(grid.animationButtons, "SkeletonSystem");
         }
 
         // The placeholder model, built from the app's structure data as the body scene would hold it:

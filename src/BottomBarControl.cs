@@ -89,6 +89,9 @@ public class BottomBarControl : MonoBehaviour, IBarController
 		barUp = !barUp;
 		menuToggle.setState(barUp);
 		menu.SetActive(barUp);
+		// the help tips are the atlas's while the menu is up, the main screen's once it is down
+		refMan.helpTips().updateStatus(ContentFlags.mainScreenFlag, !barUp);
+		refMan.helpTips().updateStatus(ContentFlags.atlasFlag, barUp);
 		if (barUp) {
 			guiMenu.RegisterBackFunction(ToggleMenu);
 		}

@@ -4,13 +4,15 @@ using UnityEngine;
 // a sideways drag over a row of thumbnails moves the row, an up-and-down drag moves the menu's page, the search
 // results or the phone's list; a sideways swipe over the store turns its page. Let go, the menu keeps sliding (a
 // swipe) and slows down until it stops, reaches its end (stopSwipe) or a finger stops it, and the tap of that
-// finger does not press what lies under it (getSwipeStopPos).
+// finger does not press what lies under it (getSwipeStopPos). A sideways drag elsewhere drags the atlas grid's pages
+// (ScrollSnap): let go fast, it swipes a page on or back; slowly, the grid settles on a page.
 [System.Serializable]
 public class MenuSwipeController : MonoBehaviour
 {
 	private const float dragThreshold = 10; // pixels a finger moves before it drags rather than taps
 	private const float friction = 0.9f; // the part of its speed a swipe keeps from one frame to the next
 	private const float stopSpeed = 0.5f; // pixels a frame under which a swipe stops
+	private const float swipeSpeed = 1000; // pixels a second a finger lifts from the grid at, at least, to swipe a page
 
 	private ReferenceManager refMan;
 	private bool fingerDown = false;
@@ -43,6 +45,7 @@ public class MenuSwipeController : MonoBehaviour
 				area = areaUnderFinger(menu, pos - startPos);
 				dragging = area != string.Empty;
 				if (dragging) menu.setBeingDragged(true);
+				if (area == "grid") gridPages().OnDragBegin(pos, startPos);
 			}
 			if (dragging) {
 				velocity = pos - lastPos;
@@ -57,6 +60,8 @@ public class MenuSwipeController : MonoBehaviour
 				// the store turns a page; anything else slides on (at least through this frame, so the lifted
 				// finger does not press what it lies over)
 				if (area == "store") menu.swipeStore(lastPos.x < startPos.x ? 1 : -1);
+				else if (area == "grid" && Vector2.Distance(velocity, Vector2.zero) / Time.deltaTime >= swipeSpeed) gridPages().OnSwipe(velocity.x > 0);
+				else if (area == "grid") gridPages().OnDragEnd(pos);
 				else swiping = true;
 			}
 		} else if (swiping) {
@@ -99,7 +104,13 @@ public class MenuSwipeController : MonoBehaviour
 			if (menu.touchingQuizzesVerticalScroll()) return "quizzesVertical";
 			if (menu.touchingTableUI()) return "table";
 		}
-		return string.Empty;
+		return sideways && gridPages() != null ? "grid" : string.Empty;
+	}
+
+	// the atlas grid's pages (the snapping scroll view its thumbnails lie in), while the grid is there
+	private ScrollSnap gridPages() {
+		GridScreen grid = refMan.gridScreen();
+		return grid != null && grid.gameObject.activeInHierarchy ? grid.thumbsParent.parent.GetComponent<ScrollSnap>() : null;
 	}
 
 	// moves what the finger drags by delta (screen pixels, y up); fingerPos zero: where the finger last was

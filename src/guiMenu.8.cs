@@ -285,9 +285,11 @@ public partial class guiMenu : MonoBehaviour
 		return retinaDisplay ? 2 : 1;
 	}
 
-	// the touch began on the menu's bars (see Update), so the body leaves it alone
+	// the touch began on the menu's bars (see Update), on the tool column (unless excluded), on an open pop-up or
+	// while a popup waits for an answer, so the body leaves it alone
 	public virtual bool checkTouch(bool excludeNav) {
-		return touchingGUI;
+		Vector2 pos = pointerPosition();
+		return touchingGUI || isPopupDisplayed() || (!excludeNav && controlRect.Contains(pos)) || (addSystemsFlag && addSystemsPopUpRect.Contains(pos)) || (selectSystemsFlag && selectSystemsPopUpRect.Contains(pos));
 	}
 
 	public virtual bool DrawActive() {

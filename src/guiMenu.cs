@@ -252,8 +252,6 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 					System.GC.Collect();
 				}
 	
-				EtceteraAndroid.showAlert("Close App?", "Do you want to close Human Anatomy Atlas?", "Close", "Cancel");
-				
 				selectionFunctionsReference.deselectAll(string.Empty);
 				
 				if(helpFlag) {

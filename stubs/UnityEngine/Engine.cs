@@ -24,7 +24,11 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject go in GameObject.all.ToArray()) go.destroyed = true;
+            foreach (GameObject go in GameObject.all.ToArray())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;    // a singleton of the last scene is gone too
+            }
             GameObject.all.Clear();
             behaviours.Clear();
             states.Clear();

@@ -1,15 +1,21 @@
 // Stand-in for the Unity engine: ScrollRect, its content and normalized scroll position.
 // The normalized position is where the content stands in the ScrollRect's own rect (0 when the content's left or
 // bottom edge is at the view's, 1 when its right or top edge is): reading it measures the content, setting it moves
-// the content's anchoredPosition, as in Unity. No drag, elasticity or inertia is run.
+// the content's anchoredPosition, as in Unity. A finger's drag moves the content along the axes it scrolls on; no
+// elasticity or inertia is run.
 namespace UnityEngine.UI
 {
-    public class ScrollRect : MonoBehaviour
+    public class ScrollRect : MonoBehaviour, EventSystems.IDragHandler
     {
         public RectTransform content { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
         public bool inertia { get; set; } = true;
+
+        public void OnDrag(EventSystems.PointerEventData eventData)
+        {
+            if (content != null) content.anchoredPosition += new Vector2(horizontal ? eventData.delta.x : 0, vertical ? eventData.delta.y : 0);
+        }
 
         public float horizontalNormalizedPosition
         {

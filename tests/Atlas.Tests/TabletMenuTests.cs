@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Atlas.Tests
+{
+    // The tablet's immediate-mode menu (guiMenu): its top bar, its tool column, the thumbnail rows of the atlas
+    // (opened as the "Return to Atlas" alert button does), its pop-ups, the tips and the Menu and Back keys.
+    public class TabletMenuTests : AppTest
+    {
+        [Fact]
+        public void BarsAndColumnOpenAndCloseTheirPanelsAndTheMenuKeyShowsTheControls()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            string start = app.Run("screen");
+            Assert.Contains("gui box [0,0 1024x50] \"\" style=topBarBackground", start);
+            Assert.Contains("gui button [52,122 120x30] \"Systems\" style=navButton", start);
+            app.Run("click Systems");
+            Assert.Contains("\"Systems\" style=popUpTitle", app.Run("screen"));
+            app.Run("click Systems");
+            Assert.DoesNotContain("popUpTitle", app.Run("screen"));
+            app.Run("press guiMenu.AlertButtonClicked Return to Atlas");
+            app.Run("tap 145 25");
+            app.Run("click Muscular");
+            Assert.Contains("gui box [29,65.846 995x20] \"Muscular Views\"", app.Run("screen"));
+            app.Run("click Arm");
+            Assert.Contains("\"Nav_Overlay_Landscape\"", app.Run("screen"));
+            app.Run("tap 500 400");
+            string closed = app.Run("screen");
+            Assert.DoesNotContain("Nav_Overlay", closed);
+            Assert.DoesNotContain(" selected", closed);
+            TextWriter console = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try { app.Run("key menu"); app.Run("key menu"); }
+            finally { Console.SetOut(console); }
+            Assert.Equal(2, log.ToString().Split("showing the controls").Length - 1);
+            Assert.Contains("style=topBarBackground", app.Run("screen"));
+        }
+
+        [Fact]
+        public void RowsScrollAThumbnailOpensItsViewAndThePopUpAddsASystem()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("press guiMenu.AlertButtonClicked Return to Atlas");
+            Assert.DoesNotContain("\"Pelvis\"", app.Run("screen"));
+            app.Run("drag 900 170 500 170");
+            app.Run("wait 60");
+            app.Run("click Pelvis");
+            app.Run("wait 60");
+            string pelvis = app.Run("screen");
+            Assert.Contains("view regional \"9. Pelvis\"", pelvis);
+            Assert.Contains("body Frontal Bone~002101 hidden", pelvis);
+            app.Run("tap 297 133");
+            app.Run("click Systems");
+            app.Run("tap 346 140");
+            string added = app.Run("screen");
+            Assert.Contains("body Frontal Bone~002101 shown", added);
+            Assert.Contains("body Sternum~002201 shown", added);
+            Assert.DoesNotContain(" selected", added);
+        }
+
+        [Fact]
+        public void BackClosesTheOpenPanelThenAsksAndCloseQuits()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("key f2");
+            app.Run("type cer");
+            Assert.Contains("\"Cerebrum\" style=menuItemSearch", app.Run("screen"));
+            app.Run("key escape");
+            string closed = app.Run("screen");
+            Assert.DoesNotContain("menuItemSearch", closed);
+            Assert.DoesNotContain("Close App?", closed);
+            app.Run("key escape");
+            Assert.Contains("alert \"Close App?\" \"Do you want to close Human Anatomy Atlas?\" [Close] [Cancel]", app.Run("screen"));
+            app.Run("click Close");
+            Assert.EndsWith("alert button \"Close\"\nquit\n", app.Run("screen"));
+        }
+    }
+}
