@@ -162,7 +162,6 @@ namespace Host
             references.systemWheelScript = Panel<SystemWheel>(phone, "SystemWheel");
             // the phone's layout for each orientation: its bars, and the content box with its buttons, that move between them
             iPhoneOrientationManager layout = Panel<iPhoneOrientationManager>(phone, "Layout");
-            ContentBoxIPhone box = references.contentBoxScript.GetComponent<ContentBoxIPhone>();
             layout.bottomBarLandscape = (RectTransform)references.bottomBarLandScript.transform;
             layout.bottomBarPortrait = (RectTransform)references.bottomBarPortScript.transform;
             layout.contentBox = (RectTransform)box.transform;

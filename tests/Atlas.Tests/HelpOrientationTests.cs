@@ -50,10 +50,11 @@ namespace Atlas.Tests
             var app = Start("phone");
             app.Run("wait 5");
             app.Run("click Accept");
+            app.Run("click Atlas");
             app.Run("press iPhoneCanvas/BottomBarLandscape/helpToggle");
             app.Run("turn portrait");
             string portrait = app.Run("screen");
-            Assert.Contains("gui box [0,0 640x160] \"\" style=menuHeader", portrait);
+            Assert.Contains("gui box [0,0 640x100] \"\" style=topBarBackground", portrait);
             Assert.Contains("ui iPhoneCanvas/BottomBarLandscape/menuToggle toggle off offscreen", portrait);
             Assert.Contains("ui iPhoneCanvas/BottomBarPortrait/menuToggle toggle off\n", portrait);
             Assert.Contains("ui Canvas/HelpTips/helpParent/MainScreenTipsPortrait(Clone)/MovePanel P1/Tip", portrait);
