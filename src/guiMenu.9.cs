@@ -19,7 +19,7 @@ public partial class guiMenu : MonoBehaviour
 	public virtual void OnGUI() {
 		GUI.skin = vbSkin;
 		if (showingDrawPopupWarning) {
-			displayDrawWarning();
+			displayDrawWarning(Screen.width, Screen.height);
 			GUI.enabled = false;
 		}
 
@@ -101,9 +101,10 @@ public partial class guiMenu : MonoBehaviour
 			displaySpinner();
 	}
 
-	// the "Leaving Create Notecard" question where the device has no alert of its own (the editor)
-	public virtual void displayDrawWarning() {
-		Rect popup = new Rect((Screen.width - 400 * getRetinaFactor()) / 2, (Screen.height - 160 * getRetinaFactor()) / 2, 400 * getRetinaFactor(), 160 * getRetinaFactor());
+	// the "Leaving Create Notecard" question where the device has no alert of its own (the editor), centred on a
+	// screen of that size
+	public virtual void displayDrawWarning(float width, float height) {
+		Rect popup = new Rect((width - 400 * getRetinaFactor()) / 2, (height - 160 * getRetinaFactor()) / 2, 400 * getRetinaFactor(), 160 * getRetinaFactor());
 		GUI.Box(popup, "Leaving Create Notecard\n" + (refMan.systemLoader().uiTextHash["draw_warning"] as string) + " " + (refMan.systemLoader().uiTextHash["draw_warning_go_ahead"] as string), "popupBox");
 		if (GUI.Button(new Rect(popup.x + 20 * getRetinaFactor(), popup.yMax - 50 * getRetinaFactor(), 170 * getRetinaFactor(), 40 * getRetinaFactor()), "Ok")) {
 			showingDrawPopupWarning = false;

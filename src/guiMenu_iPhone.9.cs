@@ -605,14 +605,7 @@ public partial class guiMenu_iPhone : guiMenu
 	public virtual void drawDrawing()
 	{
 		if (showingDrawPopupWarning) {
-			Rect popup = new Rect((standardWidth - 400 * getRetinaFactor()) / 2, (standardHeight - 160 * getRetinaFactor()) / 2, 400 * getRetinaFactor(), 160 * getRetinaFactor());
-			GUI.Box(popup, "Leaving Create Notecard\n" + (refMan.systemLoader().uiTextHash["draw_warning"] as string) + " " + (refMan.systemLoader().uiTextHash["draw_warning_go_ahead"] as string), "popupBox");
-			if (GUI.Button(new Rect(popup.x + 20 * getRetinaFactor(), popup.yMax - 50 * getRetinaFactor(), 170 * getRetinaFactor(), 40 * getRetinaFactor()), "Ok")) {
-				showingDrawPopupWarning = false;
-				AlertButtonClicked("Ok");
-			}
-			if (GUI.Button(new Rect(popup.xMax - 190 * getRetinaFactor(), popup.yMax - 50 * getRetinaFactor(), 170 * getRetinaFactor(), 40 * getRetinaFactor()), "Cancel"))
-				showingDrawPopupWarning = false;
+			displayDrawWarning(standardWidth, standardHeight);
 			return;
 		}
 
