@@ -250,6 +250,8 @@ namespace Host
                   .Append(refMan.guiMenu().GetCurrExtraScene() != "" ? " scene " + refMan.guiMenu().GetCurrExtraScene() : "").Append('\n');
                 ObjectInspectionCamera orbit = refMan.objectInspectionCamera();
                 sb.Append(FormattableString.Invariant($"camera x={orbit.x:0.#} y={orbit.y:0.#} distance={orbit.distance:0.##} pivot={orbit.pivotPosition} body={model.transform.parent.position} background={refMan.main_VB().getMainCameraObj().camera.backgroundColor}")).Append('\n');
+                if (refMan.main_VB().getJoystickEnabled())
+                    sb.Append(FormattableString.Invariant($"joystick at ({refMan.main_VB().getP().x:0},{Screen.height - refMan.main_VB().getP().y:0})")).Append('\n');
                 foreach (Telestrater.Stroke st in refMan.telestrater().strokes)
                     sb.Append(FormattableString.Invariant($"stroke {st.points.Count} points from {st.points[0]} to {st.points[st.points.Count - 1]}")).Append('\n');
             }

@@ -61,7 +61,7 @@ namespace Host
             fps.AddComponent<FPSCounter>();
             GameObject joystick = Inactive("Joystick");
             joystick.AddComponent<Renderer>();
-            joystick.AddComponent<BoxCollider>();
+            joystick.AddComponent<BoxCollider>().enabled = false; // hidden at start, as Main_VB.Start leaves it
             GameObject wheel = Inactive("Wheel");
             wheel.AddComponent<GUITexture>();
             GameObject fadePlane = Inactive("fadePlane");

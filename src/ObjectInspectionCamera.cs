@@ -47,6 +47,12 @@ public class ObjectInspectionCamera : MonoBehaviour
 			lastMousePosition = Input.mousePosition;
 		}
 		dragging = orbiting;
+		// a finger held on the on-screen joystick moves the body the way it is pushed, faster the further from where it went down
+		GUIFunctions guiFunctions = refMan.guiFunctions();
+		if (guiFunctions.joystickClicked && Input.GetMouseButton(0) && main.getJoystickEnabled()) {
+			Vector3 push = Input.mousePosition - guiFunctions.initJoystickClick;
+			guiFunctions.dragBody(push.x * main.getDragBodySpeed() / 50, push.y * main.getDragBodySpeed() / 50);
+		}
 		updateCamera();
 	}
 

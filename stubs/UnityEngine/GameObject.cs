@@ -38,6 +38,7 @@ namespace UnityEngine
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Light light { get { return GetComponent<Light>(); } }
 

@@ -49,6 +49,21 @@ namespace Atlas.Tests
             Assert.True(Camera(app.Run("screen"), "body") > 0.5f);
         }
 
+        // English hides the joystick (Main_VB.setJoystickEnabled); another language's build shows it with the controls
+        [Fact]
+        public void MenuShowsTheJoystickAndPushingItMovesTheBody()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("key menu");
+            Assert.DoesNotContain("joystick", app.Run("screen"));
+            UnityEngine.GameObject.Find("RefMan").GetComponent<SystemLoader>().currentLanguage = "de";
+            app.Run("key menu");
+            Assert.Contains("joystick at (146,170)", app.Run("screen"));
+            app.Run("drag 146 170 196 170");
+            Assert.True(Camera(app.Run("screen"), "pivot") < 0);
+        }
+
         [Fact]
         public void PresetViewsStoredViewsAndHome()
         {
