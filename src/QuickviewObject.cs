@@ -27,9 +27,11 @@ public class QuickviewObject : MenuObject
 		return MakeThumbSprite(Resources.Load(thumbPath) as Texture2D);
 	}
 
-	// picked in the grid of system's views: the view runs (in its extra scene, loaded first if another is in),
-	// and becomes a step of the history
+	// picked in the grid of system's views: the grid closes on the body, the view runs (in its extra scene,
+	// loaded first if another is in), and becomes a step of the history
 	public override void OnClick(string system, ReferenceManager refMan) {
+		if (refMan.universalMaster.getActiveVersion() == "IPAD") refMan.uiBarManager().atlas();
+		else if (refMan.activeBottomBar().isBarUP()) refMan.activeBottomBar().ToggleMenu();
 		refMan.quickviewLoader().quickviewsSelection = system;
 		if (scene != refMan.guiMenu().GetCurrExtraScene()) {
 			refMan.guiMenu().ReloadSceneFromPreviousView(scene, timeline, string.Empty);

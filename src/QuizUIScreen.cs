@@ -34,6 +34,7 @@ public class QuizUIScreen : UIScreen
 
 	public virtual void StartQuiz() {
 		gameObject.SetActive(true);
+		refMan.gridScreen().SetExitMode("view"); // closing the grid again only shows the body
 		refMan.quizManager().startQuiz(chosenQuiz);
 		titleText.text = refMan.quizManager().quizFullName;
 		questionText.text = refMan.quizManager().getCurrentQuestion().prompt;

@@ -19,6 +19,7 @@ namespace Atlas.Tests
             Assert.Contains("body Biceps Brachii~003101 shown", arm);
             Assert.Contains("body Frontal Bone~002101 hidden", arm);
             Assert.Contains("view muscular \"1. Muscles of the Arm\"", arm);
+            Assert.Contains("ui iPadCanvas/Bars/bottomBar toggle", arm); // the grid has closed on the body
             Assert.Contains("distance=8 pivot=(-1.0, 2.9, 0.0)", arm);
 
             app.Run("press guiMenu.AlertButtonClicked Return to Atlas");
@@ -84,7 +85,6 @@ namespace Atlas.Tests
             Assert.Contains("view senses \"1. The Eye\" scene eye", eye);
 
             app.Run("press UIBarManager.atlas");
-            app.Run("press UIBarManager.atlas");
             app.Run("press GridScreen.PopulateThumbnails skeletal");
             app.Run("press Skull");
             app.Run("wait 60");
@@ -104,7 +104,6 @@ namespace Atlas.Tests
             app.Run("press GridScreen.PopulateThumbnails senses");
             app.Run("press Eye");
             app.Run("wait 60");
-            app.Run("press UIBarManager.atlas");
             app.Run("press UIBarManager.atlas");
             app.Run("press Lens and Retina");
             app.Run("wait 60");

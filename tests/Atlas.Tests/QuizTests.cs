@@ -94,5 +94,18 @@ namespace Atlas.Tests
             Assert.DoesNotContain("Canvas/QuizScreen", screen);
             Assert.Contains("body Sternum~002201 shown", screen);
         }
+
+        // the grid only starts the quiz picked in it: opening and closing it afterwards just shows the body
+        [Fact]
+        public void ClosingTheGridAfterAQuizDoesNotStartItAgain()
+        {
+            var app = ChooseSkullQuiz("tablet");
+            app.Run("click End Quiz");
+            app.Run("wait 60");
+            app.Run("press UIBarManager.atlas");
+            app.Run("press UIBarManager.atlas");
+            app.Run("wait 60");
+            Assert.DoesNotContain("Question 1 of 2", app.Run("screen"));
+        }
     }
 }
