@@ -70,6 +70,18 @@ namespace Atlas.Tests
         }
 
         [Fact]
+        public void TurningTheTabletSwapsTheAtlasTipsToTheNewLayout()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("press UIBarManager.atlas");
+            app.Run("press iPadCanvas/Bars/helpToggle");
+            app.Run("turn portrait");
+            app.Run("wait 5");
+            Assert.Contains("ui Canvas/HelpTips/helpParent/AtlasAllTips(Clone)/AltPanel P1/Tip \"Tap a system to see its views.\"", app.Run("screen"));
+        }
+
+        [Fact]
         public void SwipesTurnTheGridsPagesAndASlowDragSettlesOnTheNearest()
         {
             var app = Start("tablet");
