@@ -233,7 +233,7 @@ namespace Host
                     sb.Append("ui ").Append(Path(s.transform)).Append(s is Toggle tg ? (tg.isOn ? " toggle on" : " toggle off") : " button")
                       .Append(s.interactable ? "" : " disabled").Append(OffScreen(s.transform) ? " offscreen" : "").Append('\n');
             foreach (Image im in UnityEngine.Object.FindObjectsOfType<Image>())
-                if (im.enabled && im.color.a < 1) sb.Append("ui ").Append(Path(im.transform)).Append(" image ").Append(im.sprite ? im.sprite.name : "").Append(" dimmed\n");
+                if (im.enabled && (im.color.a < 1 || im.sprite)) sb.Append("ui ").Append(Path(im.transform)).Append(" image ").Append(im.sprite ? im.sprite.name : "").Append(im.color.a < 1 ? " dimmed\n" : "\n");
             ReferenceManager refMan = GameObject.Find("RefMan")?.GetComponent<ReferenceManager>();
             GameObject model = GameObject.Find("component");
             if (refMan != null && model != null)

@@ -182,6 +182,7 @@ namespace Host
             // the history buttons: the tablet's bars and each of the phone's bottom bars
             references.uiBarManagerScript.historyBackwardButton.onClick.AddListener(references.uiBarManagerScript.HistoryBackward);
             references.uiBarManagerScript.historyForwardButton.onClick.AddListener(references.uiBarManagerScript.HistoryForward);
+            references.uiBarManagerScript.topBarMaleFemale.GetComponent<Button>().onClick.AddListener(references.uiBarManagerScript.switchGender);
             foreach (BottomBarControl bar in new[] { references.bottomBarLandScript, references.bottomBarPortScript })
             {
                 bar.historyBackwardButton.onClick.AddListener(references.historyManagerScript.stepBack);

@@ -1,6 +1,7 @@
 // Fills the serialized references of the app's components as the Inspector would: each unset public field of an
 // engine type gets a new child object named after the field, holding that component (and the extra components
-// the scene gives such an object, listed per field); uGUI objects get the parts a person's tap needs.
+// the scene gives such an object, listed per field), a sprite field a placeholder picture named after it; uGUI
+// objects get the parts a person's tap needs (an app toggle its up and down pictures).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -73,7 +74,8 @@ namespace Host
                 // lists and arrays the Inspector shows are empty, never missing
                 if (f.GetValue(component) == null && t.IsArray) f.SetValue(component, Array.CreateInstance(t.GetElementType(), 0));
                 if (f.GetValue(component) == null && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(component, Activator.CreateInstance(t));
-                if (t == typeof(GameObject)) f.SetValue(component, Child(component.transform, f.Name, null).gameObject);
+                if (t == typeof(Sprite)) f.SetValue(component, new Sprite { name = f.Name });
+                else if (t == typeof(GameObject)) f.SetValue(component, Child(component.transform, f.Name, null).gameObject);
                 else if (t == typeof(Transform)) f.SetValue(component, Child(component.transform, f.Name, null));
                 else if (typeof(Component).IsAssignableFrom(t) && t != typeof(Transform) && !t.IsAbstract)
                     f.SetValue(component, t == typeof(RectTransform) ? Child(component.transform, f.Name, null) : Child(component.transform, f.Name, t).GetComponent(t));
@@ -98,6 +100,7 @@ namespace Host
             if (type == typeof(global::Toggle) && go.GetComponent<Image>() == null) go.AddComponent<Image>();
             Component c = go.AddComponent(type);
             if (c is Selectable s && s.targetGraphic == null) s.targetGraphic = go.GetComponent<Graphic>();
+            if (c is global::Toggle tg) { tg.upSprite = new Sprite { name = "upSprite" }; tg.downSprite = new Sprite { name = "downSprite" }; }
             if (c is Animation a) a.clip = new AnimationClip();
             if (c is ScrollRect sr) sr.content = Child(go.transform, "Content", null) as RectTransform;
             if (c is InputField field) field.textComponent = Child(go.transform, "Text", typeof(Text)).GetComponent<Text>();

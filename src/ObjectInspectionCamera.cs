@@ -41,6 +41,7 @@ public class ObjectInspectionCamera : MonoBehaviour
 			float dx = (Input.mousePosition.x - from.x) * xSpeed;
 			float dy = (Input.mousePosition.y - from.y) * ySpeed;
 			x += dx;
+			if (y > 180) y -= 360; // the view from below (270) turns on from -90
 			y = Mathf.Clamp(y - dy, yMinLimit, yMaxLimit);
 			xRotationTotal += Mathf.Abs(dx);
 			yRotationTotal += Mathf.Abs(dy);

@@ -104,12 +104,11 @@ public class QuickviewLoader : MonoBehaviour
 		StartCoroutine(refMan.timelineManager().initTimeline(currQuickviewsTimeline));
 	}
 
-	// everything the current view shows, shown again, leaving the camera where it is
+	// everything the current view shows, shown again, leaving the camera and the selection as they are (the content
+	// box, told of the selection again, keeps its page: ContentBoxIPhone.justPressedShowOthers)
 	public virtual void showAllCurrentView() {
-		string timeline = string.Empty;
-		foreach (string command in currQuickviewsTimeline.Split('}'))
-			if (command.Length > 0 && command.IndexOf("|cameraMove|") < 0) timeline += command + "}";
-		StartCoroutine(refMan.timelineManager().initTimeline(timeline));
+		refMan.timelineManager().showTimeline(currQuickviewsTimeline);
+		refMan.selectionFunctions().setLastSelectedObject(refMan.selectionFunctions().lastSelectedObject, string.Empty);
 	}
 
 	private void run(string timeline) {

@@ -46,10 +46,14 @@ public class SelectionFunctions : MonoBehaviour
 		selectObject(obj);
 	}
 
-	// selects a whole group (P with a double tap)
+	// selects a whole group (P with a double tap): its structures, the group as last selected object
 	public virtual void selectParent(Transform parent) {
 		deselectAll(string.Empty);
-		selectObject(parent.gameObject);
+		foreach (Renderer r in parent.GetComponentsInChildren<Renderer>()) {
+			selectedObjects.push(r.gameObject);
+			tint(r.gameObject, true);
+		}
+		setLastSelectedObject(parent.gameObject, string.Empty);
 	}
 
 	// the content box follows the selection, unless the caller says not to ("doNotUpdateContentBox")

@@ -168,22 +168,41 @@ public class TimelineManagerFunctions : MonoBehaviour
 		selectionHash = new Hashtable();
 		visibilityHash = new Hashtable();
 		refMan.systemLoader().transparentHash.Clear();
-		XMLFunctions xmlFunctions = refMan.xmlFunctions();
 		Component[] renderers = refMan.main_VB().getAllRenderers();
 		if (renderers == null) return;
 		for (int i = 0; i < renderers.Length; i++) {
 			Renderer r = renderers[i] as Renderer;
 			if (r == null) continue;
 			r.enabled = false;
-			foreach (Material m in r.materials) {
-				Shader original = (xmlFunctions.extraShaderHash.ContainsKey(m.name) ? xmlFunctions.extraShaderHash[m.name] : xmlFunctions.shaderHash[m.name]) as Shader;
-				if (original != null) m.shader = original;
-				Color c = m.color;
-				c.a = 1;
-				m.color = c;
-			}
-			r.transform.tag = "solidObject";
+			makeSolid(r);
 		}
+	}
+
+	// shows again, solid, each structure the timeline shows (its enableRender commands), leaving the selection, the
+	// camera and the rest of the scene as they are
+	public virtual void showTimeline(string timeline) {
+		UnityScript.Lang.Array frames = readTimeline(timeline);
+		for (int i = 0; i < frames.length; i++)
+			foreach (actionObject action in (frames[i] as keyframeObject).actions) {
+				GameObject target = findObject(action.obj as string);
+				if (target != null && action.visibility == 0)
+					foreach (Renderer r in target.GetComponentsInChildren<Renderer>(true)) {
+						r.enabled = true;
+						makeSolid(r);
+					}
+			}
+	}
+
+	private void makeSolid(Renderer r) {
+		XMLFunctions xmlFunctions = refMan.xmlFunctions();
+		foreach (Material m in r.materials) {
+			Shader original = (xmlFunctions.extraShaderHash.ContainsKey(m.name) ? xmlFunctions.extraShaderHash[m.name] : xmlFunctions.shaderHash[m.name]) as Shader;
+			if (original != null) m.shader = original;
+			Color c = m.color;
+			c.a = 1;
+			m.color = c;
+		}
+		r.transform.tag = "solidObject";
 	}
 
 	// "~id" and "Name#suffix~id" by their id, else by the object's name (or an id given alone)

@@ -71,6 +71,7 @@ public class mobileControlFunctions : MonoBehaviour {
 				if(Input.touchCount == 0 || Input.touchCount > 2) {
 					isZooming = false;
 					isPanning = false;
+					twoFingerPan = false;
 				}
 				
 				if(Input.touchCount == 2 && totalTouches < 3) {
@@ -78,6 +79,8 @@ public class mobileControlFunctions : MonoBehaviour {
 					
 					t1 = Input.touches[0];
 					t2 = Input.touches[1];
+					// two fingers down: a one-finger turn before them doesn't stop the gesture
+					if(t1.phase == TouchPhase.Began || t2.phase == TouchPhase.Began) objectInspectionScript.xRotationTotal = objectInspectionScript.yRotationTotal = 0;
 					// if both touches end together and no gesture is in progress
 					if(t1.phase == TouchPhase.Ended && t2.phase == TouchPhase.Ended && !isZooming && !isPanning)
 					{

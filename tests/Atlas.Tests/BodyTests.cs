@@ -87,6 +87,48 @@ namespace Atlas.Tests
         }
 
         [Fact]
+        public void ADragAfterTheViewFromBelowTurnsOnFromBelow()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("key 6");
+            app.Run("wait 60");
+            app.Run("drag 512 700 530 700");
+            Assert.Equal(-90, Camera(app.Run("screen"), "y"));
+        }
+
+        [Fact]
+        public void HAndTheColumnHideAndFadeAGroupSelectedWithP()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("doubletap 440 305 p");
+            app.Run("wait 60");
+            app.Run("key h");
+            string hidden = app.Run("screen");
+            Assert.Contains("body Rectus Femoris~003201 hidden selected", hidden);
+            Assert.Contains("body Sartorius~003202 hidden selected", hidden);
+            app.Run("click Show");
+            app.Run("click Fade");
+            Assert.Contains("body Sartorius~003202 faded selected", app.Run("screen"));
+        }
+
+        [Fact]
+        public void PhoneASecondPanAndAPinchAfterATurnMoveOnFromWhereTheBodyIs()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            app.Run("click Accept");
+            app.Run("click Atlas");
+            app.Run("twofinger 568 400 668 400");
+            app.Run("twofinger 568 400 568 300");
+            Assert.Contains("body=(1.6, 1.6, 0.0)", app.Run("screen"));
+            app.Run("drag 568 450 668 450");
+            app.Run("pinch 568 400 100 300");
+            Assert.True(Camera(app.Run("screen"), "distance") < 10);
+        }
+
+        [Fact]
         public void TapSelectsDoubleTapFliesAndPSelectsTheGroup()
         {
             var app = Start("tablet");

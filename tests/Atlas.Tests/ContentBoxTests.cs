@@ -54,6 +54,30 @@ namespace Atlas.Tests
             Assert.Contains("sound frontal_bone", app.Run("screen"));
         }
 
+        // after a history step the current view is the recorded state, in which Sternum was hidden
+        [Fact]
+        public void ShowingTheOthersAgainKeepsTheSelectionAndWhatWasShown()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("tap 297 305");
+            app.Run("press Canvas/ContentBox/hideToggle");
+            app.Run("tap 297 133");
+            app.Run("press Canvas/ContentBox/hideToggle");
+            app.Run("press iPadCanvas/Bars/historyBackwardButton");
+            app.Run("press Canvas/ContentBox/hideToggle");
+            app.Run("press Canvas/ContentBox/hideOthersToggle");
+            app.Run("press Canvas/ContentBox/hideOthersToggle");
+            string shown = app.Run("screen");
+            Assert.Contains("body Sternum~002201 shown selected", shown);
+            Assert.Contains("body Mandible~002102 shown", shown);
+            app.Run("press Canvas/ContentBox/fadeOthersToggle");
+            app.Run("press Canvas/ContentBox/fadeOthersToggle");
+            string solid = app.Run("screen");
+            Assert.Contains("body Sternum~002201 shown selected", solid);
+            Assert.Contains("body Mandible~002102 shown", solid);
+        }
+
         [Fact]
         public void VisibilityTogglesChangeTheBodyAndRecordHistory()
         {

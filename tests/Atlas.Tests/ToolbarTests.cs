@@ -10,6 +10,21 @@ namespace Atlas.Tests
         const string Black = "background=RGBA(0.000, 0.000, 0.000, 1.000)", White = "background=RGBA(1.000, 1.000, 1.000, 1.000)";
 
         [Fact]
+        public void TheGenderButtonSwitchesTheGridsPictureAndItsOwnLook()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("press iPadCanvas/Bars/topBarMaleFemale");
+            string male = app.Run("screen");
+            Assert.Contains("ui Canvas/GridScreen/reproductiveImage image maleSprite", male);
+            Assert.Contains("ui iPadCanvas/Bars/topBarMaleFemale image upSprite", male);
+            app.Run("press iPadCanvas/Bars/topBarMaleFemale");
+            string female = app.Run("screen");
+            Assert.Contains("ui Canvas/GridScreen/reproductiveImage image femaleSprite", female);
+            Assert.Contains("ui iPadCanvas/Bars/topBarMaleFemale image downSprite", female);
+        }
+
+        [Fact]
         public void GenderAndBackgroundSwitchAndBackAndTheBackgroundIsKeptAfterARestart()
         {
             var app = Start("tablet");
