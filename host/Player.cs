@@ -175,14 +175,15 @@ namespace Host
             return "";
         }
 
-        // press PATH taps the uGUI object at that path; press Component.method [arg] calls that handler as its button would.
+        // press PATH taps the uGUI object at that path; press Component.method [arg] calls that method as the web page
+        // hosting the app does (LabelFunctions, the quickview maker).
         string Press(string[] a)
         {
-            GameObject go = GameObject.Find(a[0]);
+            GameObject go = GameObject.Find(string.Join(" ", a));   // a path may hold spaces (a system's toggle)
             if (go != null)
             {
                 Selectable control = go.GetComponent<Selectable>();
-                if (control == null) return a[0] + " is not a control\n";
+                if (control == null) return string.Join(" ", a) + " is not a control\n";
                 control.Tap();
                 Frames(2);
                 return "";
@@ -221,6 +222,13 @@ namespace Host
             return r.xMax <= 0 || r.yMax <= 0 || r.xMin >= Screen.width || r.yMin >= Screen.height;
         }
 
+        // A toggle's state as the app keeps it: the project's Toggle its own (getState), the engine's (and one in a
+        // toggle group, whose selection it is) isOn.
+        static bool On(UnityEngine.UI.Toggle toggle)
+        {
+            return toggle is global::Toggle own && toggle.group == null ? own.getState() : toggle.isOn;
+        }
+
         // One line per item that the last frame shows, each beginning with its kind.
         public string ScreenText()
         {
@@ -230,7 +238,7 @@ namespace Host
                 if (g.enabled && g is Text t && t.text != "") sb.Append("ui ").Append(Path(t.transform)).Append(" \"").Append(t.text).Append("\"\n");
             foreach (Selectable s in UnityEngine.Object.FindObjectsOfType<Selectable>())
                 if (s.enabled)
-                    sb.Append("ui ").Append(Path(s.transform)).Append(s is Toggle tg ? (tg.isOn ? " toggle on" : " toggle off") : " button")
+                    sb.Append("ui ").Append(Path(s.transform)).Append(s is UnityEngine.UI.Toggle tg ? (On(tg) ? " toggle on" : " toggle off") : " button")
                       .Append(s.interactable ? "" : " disabled").Append(OffScreen(s.transform) ? " offscreen" : "").Append('\n');
             foreach (Image im in UnityEngine.Object.FindObjectsOfType<Image>())
                 if (im.enabled && im.color.a < 1) sb.Append("ui ").Append(Path(im.transform)).Append(" image ").Append(im.sprite ? im.sprite.name : "").Append(" dimmed\n");

@@ -133,6 +133,13 @@ namespace Host
             box.fadeToggle.onValueChanged.AddListener(on => box.Fade());
             box.hideOthersToggle.onValueChanged.AddListener(on => box.HideOthers());
             box.fadeOthersToggle.onValueChanged.AddListener(on => box.FadeOthers());
+            box.breadcrumbExpandButton.GetComponent<global::Toggle>().onValueChanged.AddListener(on => box.BreadcrumbButton());
+            box.iapBackButton.GetComponent<Button>().onClick.AddListener(box.IAPButton);
+            foreach (var (toggle, view) in new (global::Toggle, UnityEngine.Events.UnityAction)[] {
+                (box.attachmentsToggle, box.AttachmentsView), (box.attachmentsIcon, box.AttachmentsView), (box.bloodToggle, box.BloodSupplyView),
+                (box.bloodIcon, box.BloodSupplyView), (box.nerveToggle, box.InnervationView), (box.nerveIcon, box.InnervationView),
+                (box.detailsToggle, box.DetailsView), (box.detailsIcon, box.DetailsView) })
+                toggle.onValueChanged.AddListener(on => view());
             GridScreen grid = Panel<GridScreen>(shared, "GridScreen");
             references.gridScreenScript = grid;
             grid.libraryButtonPrefab = LibraryButton();
@@ -142,7 +149,8 @@ namespace Host
             references.quizUIScreenScript = quiz;
             references.indexUIScreenScript = Panel<IndexUIScreen>(shared, "IndexScreen", typeof(Animation));
             references.helpTipsScript = Panel<HelpTipsManager>(shared, "HelpTips");
-            Panel<NotecardDisplayUIScreen>(shared, "NotecardDisplay");
+            NotecardDisplayUIScreen notecard = Panel<NotecardDisplayUIScreen>(shared, "NotecardDisplay");
+            notecard.xButton.GetComponent<Button>().onClick.AddListener(notecard.DeactivateNotecardDisplay);
             IAPManager store = Panel<IAPManager>(shared, "Store", typeof(Animation));
 
             GameObject tablet = Inactive("iPadCanvas", true);
@@ -172,12 +180,25 @@ namespace Host
             HelpToggle(references.uiBarManagerScript.helpToggle, references.helpTipsScript, references.uiBarManagerScript.help);
             foreach (BottomBarControl bar in new[] { references.bottomBarLandScript, references.bottomBarPortScript })
                 HelpToggle(bar.helpToggle, references.helpTipsScript, () => references.helpTipsScript.showTips(true));
-            // a toggle per system of the body, on the tablet's systems tab and on the phone's wheel
+            // a toggle per system of the body, on the tablet's systems tab and on the phone's wheel, that shows or hides
+            // it; the tab (the bars' systems button) opens the panel, the wheel's tab the wheel, both closed at first
+            SystemsTabManager tab = references.systemsTabManagerScript;
+            SystemWheel wheel = references.systemWheelScript;
             foreach (Transform system in references.xmlFunctionsScript.transform.Find("component"))
             {
-                references.systemsTabManagerScript.systemToggles.Add((global::Toggle)Wiring.Add(Child<RectTransform>(references.systemsTabManagerScript.systemsPanel, system.name).gameObject, typeof(global::Toggle)));
-                references.systemWheelScript.systemButtons.Add((global::Toggle)Wiring.Add(Child<RectTransform>(references.systemWheelScript.wheel, system.name).gameObject, typeof(global::Toggle)));
+                int index = tab.systemToggles.Count;
+                tab.systemToggles.Add((global::Toggle)Wiring.Add(Child<RectTransform>(tab.systemsPanel, system.name).gameObject, typeof(global::Toggle)));
+                wheel.systemButtons.Add((global::Toggle)Wiring.Add(Child<RectTransform>(wheel.wheel, system.name).gameObject, typeof(global::Toggle)));
+                tab.systemToggles[index].onValueChanged.AddListener(on => tab.toggleSystem(index));
+                wheel.systemButtons[index].onValueChanged.AddListener(on => wheel.toggleSystem(index));
             }
+            references.uiBarManagerScript.systemsButtonToggle.onValueChanged.AddListener(on => tab.toggleTab());
+            wheel.tab.GetComponent<Button>().onClick.AddListener(wheel.ToggleWheel);
+            wheel.lockToggle.onValueChanged.AddListener(on => wheel.ToggleLock());
+            tab.systemsPanel.SetActive(false);
+            wheel.wheel.SetActive(false);
+            WireBars(references.uiBarManagerScript);
+            WireBars(references.bottomBarLandScript, references.bottomBarPortScript);
 
             // the history buttons: the tablet's bars and each of the phone's bottom bars
             references.uiBarManagerScript.historyBackwardButton.onClick.AddListener(references.uiBarManagerScript.HistoryBackward);
@@ -192,16 +213,54 @@ namespace Host
             return new[] { shared, tablet, phone };
         }
 
+        // The tablet's bars: each button to the handler its name gives; the search and favourites panels' close
+        // buttons, the favourites pop-up's add and go-to buttons and the share panel's e-mail, rate and save buttons.
+        static void WireBars(UIBarManager bars)
+        {
+            foreach (var (button, handler) in new (GameObject, UnityEngine.Events.UnityAction)[] {
+                (bars.topBarMaleFemale, bars.switchGender), (bars.topBarBlackWhite, bars.switchBackground), (bars.topBarMaxMin, bars.maxMin),
+                (bars.topBarFavorite, bars.favorite), (bars.topBarHistory, bars.History), (bars.topBarAtlas, bars.atlas), (bars.topBarHelp, bars.help),
+                (bars.bottomBarMultiSelect, bars.multiSelect), (bars.bottomBarDraw, bars.draw), (bars.bottomBarNotes, bars.notesButton),
+                (bars.bottomBarSearch, bars.search), (bars.bottomBarShare, bars.share), (bars.bottomBarQuiz, bars.quiz),
+                (bars.bottomBarAnimations, bars.animations), (bars.bottomBarStore, bars.store),
+                (bars.closeSearchButton, bars.search), (bars.closeFavoritesButton, bars.favoriteOff),
+                (Child<Button>(bars.favoritesPopup, "addToFavoritesButton").gameObject, bars.AddToFavorites),
+                (Child<Button>(bars.favoritesPopup, "goToFavoritesButton").gameObject, bars.GoToFavorites),
+                (Child<Button>(bars.shareScreen, "emailButton").gameObject, bars.email),
+                (Child<Button>(bars.shareScreen, "rateUsButton").gameObject, bars.rateUs),
+                (Child<Button>(bars.shareScreen, "saveToPhotosButton").gameObject, bars.saveToPhotos) })
+            {
+                // a tap reaches the first control of the object (a button before the toggle that shows its state)
+                if (button.GetComponent<Selectable>() is Button b) b.onClick.AddListener(handler);
+                else button.GetComponent<global::Toggle>().onValueChanged.AddListener(on => handler());
+            }
+        }
+
+        // The phone's bottom bars: each button to its bar's handler; the bar not shown keeps its atlas, gender and
+        // full screen buttons in step.
+        static void WireBars(BottomBarControl land, BottomBarControl port)
+        {
+            foreach (BottomBarControl bar in new[] { land, port })
+            {
+                BottomBarControl other = bar == land ? port : land;
+                bar.menuToggle.onValueChanged.AddListener(on => bar.ToggleMenu());
+                bar.atlasToggle.onValueChanged.AddListener(on => { bar.atlas(); other.atlas(); });
+                bar.storeToggle.onValueChanged.AddListener(on => bar.store(bar.isBarUP() ? "Menu Screen" : "3D Screen"));
+                bar.genderToggle.onValueChanged.AddListener(on => { bar.switchGender(); other.switchGenderToggle(); });
+                bar.favoritesToggle.onValueChanged.AddListener(on => bar.favorites());
+                bar.fullscreenButton.onValueChanged.AddListener(on => { bar.FullscreenToggle(); other.FullscreenToggle(); });
+            }
+        }
+
         static void HelpToggle(UnityEngine.UI.Toggle toggle, HelpTipsManager tips, UnityEngine.Events.UnityAction show)
         {
             toggle.onValueChanged.AddListener(on => { if (tips.gameObject.activeSelf) tips.showTips(false); else show(); });
         }
 
-        // The library's controls: the favourites page's system toggle, sort button and edit toggle, and the bars'
+        // The library's controls: the favourites page's sort button and edit toggle, and the bars'
         // view and notecard creators, whose field saves when its edit ends (the keyboard's Done).
         static void BuildLibrary(GridScreen grid, UIBarManager bars, FavoritesManager favorites)
         {
-            grid.viewToggles.Add((global::Toggle)Wiring.Add(Child<Image>(grid.gameObject, "favorites").gameObject, typeof(global::Toggle)));
             ((Button)Wiring.Add(grid.sortButton, typeof(Button))).onClick.AddListener(grid.ToggleSortMode);
             ((global::Toggle)Wiring.Add(grid.editToggle, typeof(global::Toggle))).onValueChanged.AddListener(grid.ToggleEditMode);
             Child<Text>(grid.sortButton, "Text");
@@ -284,12 +343,28 @@ namespace Host
                 fill.sizeDelta = Vector2.zero;
             }
             grid.pageMarkerPrefab.transform.SetParent(null);
-            Wiring.Add(grid.pageMarkerPrefab, typeof(global::Toggle));
+            Wiring.Add(grid.pageMarkerPrefab, typeof(UnityEngine.UI.Toggle));   // the grid moves its markers' isOn
             Engine.Template(grid.pageMarkerPrefab);
-            Child<RectTransform>(grid.viewButtons, "Regional");
-            Child<RectTransform>(grid.viewButtons, "FavoritesSystem");
-            Child<RectTransform>(grid.quizButtons, "SkeletonSystem");
-            Child<RectTransform>(grid.animationButtons, "SkeletonSystem");
+            Categories(grid, grid.viewButtons, "regional", "skeletal", "digestive", "circulatory", "nervous", "muscular", "reproductive", "respiratory", "urinary", "lymphatic", "endocrine", "senses", "favorites");
+            Categories(grid, grid.quizButtons, "skeletal", "digestive", "circulatory", "nervous", "muscular", "reproductive", "respiratory", "urinary");
+            Categories(grid, grid.animationButtons, "Bones and Skeletal Muscles", "Cells and Tissues", "Respiration and Circulation", "Nutrition and Elimination",
+                "System Overviews", "Respiratory & Circulatory Pathologies", "Digestive & Urinary Pathologies", "Muscle & Bone Pathologies", "Muscle Actions");
+        }
+
+        // A page's system buttons: a toggle per category key, labelled, that fills the grid with the category's
+        // thumbnails (the views' are the grid's viewToggles, the favourites last). The help tips point at the first
+        // skeletal ones and the favourites by their names.
+        static void Categories(GridScreen grid, GameObject page, params string[] keys)
+        {
+            foreach (string key in keys)
+            {
+                string label = key == "favorites" ? "Favorites" : char.ToUpper(key[0]) + key.Substring(1);
+                string name = key == "favorites" ? "FavoritesSystem" : page != grid.viewButtons && key == keys[0] ? "SkeletonSystem" : label;
+                var toggle = (global::Toggle)Wiring.Add(Child<RectTransform>(page, name).gameObject, typeof(global::Toggle));
+                Child<Text>(toggle.gameObject, "Text").text = label;
+                toggle.onValueChanged.AddListener(on => grid.PopulateThumbnails(key));
+                if (page == grid.viewButtons) grid.viewToggles.Add(toggle);
+            }
         }
 
         // The placeholder model, built from the app's structure data as the body scene would hold it:

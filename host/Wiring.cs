@@ -52,6 +52,7 @@ namespace Host
             { "breadcrumbExpandButton", new[] { typeof(global::Toggle) } },
             { "helpButton", new[] { typeof(global::Toggle) } },
             { "iapButton", new[] { typeof(Button) } },
+            { "iapBackButton", new[] { typeof(Button) } },
             { "falseButton", new[] { typeof(LayoutElement) } },
             { "viewSavedObj", new[] { typeof(Animation) } },
             { "hideButton", new[] { typeof(global::Toggle) } },
@@ -61,6 +62,9 @@ namespace Host
             { "audioButton", new[] { typeof(global::Toggle) } },
             { "definitionButton", new[] { typeof(Button) } },
             { "diseasesButton", new[] { typeof(Button) } },
+            // the notecard display's close button and the phone's wheel's tab
+            { "xButton", new[] { typeof(Button) } },
+            { "tab", new[] { typeof(Button) } },
         };
 
         // Wires every unset public field of the component (and, for templates, of the components they hold).

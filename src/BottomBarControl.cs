@@ -85,6 +85,16 @@ public class BottomBarControl : MonoBehaviour, IBarController
 		AssetStoreAnalytics.queue.queueMajorSectionHit("Atlas", false);
 	}
 
+	// the menu's favourites page: the views and notecards the user saved (the menu opens first if it is down)
+	public virtual void favorites() {
+		if (!barUp)
+			ToggleMenu();
+		refMan.gridScreen().SetMode("views");
+		refMan.gridScreen().UntoggleSelectedSystem();
+		refMan.gridScreen().ActivateFavoritesSystem();
+		refMan.gridScreen().PopulateThumbnails("favorites");
+	}
+
 	// opens the menu with the bar raised over it, or closes it and comes back as the exit mode says
 	public virtual void ToggleMenu() {
 		barUp = !barUp;

@@ -28,6 +28,28 @@ public class SystemWheel : MonoBehaviour
 		foreach (Toggle button in systemButtons) button.setState(on);
 	}
 
+	// a system's button tapped: the whole system shows, or hides while something of it shows (through the visibility
+	// functions, as guiMenu's Systems pop-up does); the state recorded in the history sets the buttons anew
+	public virtual void toggleSystem(int index) {
+		ReferenceManager refMan = GameObject.Find("RefMan").GetComponent<ReferenceManager>();
+		string id = refMan.utilityFunctions().getID(getSystemNames()[index]);
+		if (systemButtons[index].getState())
+			refMan.visibilityFunctions().hideObjectByID(id);
+		else
+			refMan.visibilityFunctions().showObjectByID(id);
+		refMan.historyManager().recordState();
+	}
+
+	// the tab tapped: the wheel opens, or closes unless it is locked open
+	public virtual void ToggleWheel() {
+		if (!wheel.activeSelf || !IsWheelLocked())
+			wheel.SetActive(!wheel.activeSelf);
+	}
+
+	public virtual void ToggleLock() {
+		lockToggle.setState(!lockToggle.getState());
+	}
+
 	public virtual void HideWheel(bool hide) {
 		gameObject.SetActive(!hide);
 	}

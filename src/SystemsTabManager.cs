@@ -26,6 +26,23 @@ public class SystemsTabManager : MonoBehaviour
 		foreach (Toggle toggle in systemToggles) toggle.setState(on);
 	}
 
+	// a system's toggle tapped: the whole system shows, or hides while something of it shows (through the visibility
+	// functions, as guiMenu's Systems pop-up does); the state recorded in the history sets the toggles anew
+	public virtual void toggleSystem(int index) {
+		ReferenceManager refMan = GameObject.Find("RefMan").GetComponent<ReferenceManager>();
+		string id = refMan.utilityFunctions().getID(getSystemNames()[index]);
+		if (systemToggles[index].getState())
+			refMan.visibilityFunctions().hideObjectByID(id);
+		else
+			refMan.visibilityFunctions().showObjectByID(id);
+		refMan.historyManager().recordState();
+	}
+
+	// the tab tapped: the panel of toggles opens, or closes
+	public virtual void toggleTab() {
+		systemsPanel.SetActive(!systemsPanel.activeSelf);
+	}
+
 	public virtual void hideTab(bool hide) {
 		gameObject.SetActive(!hide);
 	}

@@ -29,7 +29,10 @@ public class ViewLibraryEntry : LibraryEntry {
 		return false;
 	}
 
+	// picked on the grid's favourites page: the grid closes on the body, and the view runs
 	public override void OnClick(string system, ReferenceManager refMan) {
+		if (refMan.universalMaster.getActiveVersion() == "IPAD") refMan.uiBarManager().atlas();
+		else if (refMan.activeBottomBar().isBarUP()) refMan.activeBottomBar().ToggleMenu();
 		refMan.guiMenu().ConvertAndRunCustomView(this);
 	}
 }

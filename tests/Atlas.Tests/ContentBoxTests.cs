@@ -14,7 +14,7 @@ namespace Atlas.Tests
             var app = Start("phone");
             app.Run("wait 5");
             app.Run("tap 389 111");
-            app.Run("press ContentBoxIPhone.BreadcrumbButton");
+            app.Run("press Canvas/ContentBox/breadcrumbExpandButton");
             string chain = app.Run("screen");
             Assert.Contains(Box + "normalTitleText \"Frontal Bone\"", chain);
             Assert.Contains(Box + "normalLatinText \"Os frontale\"", chain);
@@ -94,13 +94,19 @@ namespace Atlas.Tests
             app.Run("press Canvas/ContentBox/iapButton");
             app.Run("wait 30");
             Assert.Contains(Box + "contentText \"Tap a landmark on the bone to learn about it.\"", app.Run("screen"));
-            app.Run("press ContentBoxIPhone.IAPButton");
+            app.Run("press Canvas/ContentBox/iapBackButton");
             app.Run("wait 60");
             app.Run("tap 440 133");
             app.Run("wait 30");
             app.Run("press Canvas/ContentBox/iapButton");
             app.Run("wait 30");
             Assert.Contains(Box + "musclesTitleText \"Origins and Insertions: Biceps Brachii\"", app.Run("screen"));
+            foreach (var (icon, title) in new[] { ("bloodIcon", "Blood Supply:"), ("nerveIcon", "Innervation:"), ("detailsIcon", "Details:"), ("attachmentsIcon", "Origins and Insertions:") })
+            {
+                app.Run("press Canvas/ContentBox/" + icon);
+                app.Run("wait 30");
+                Assert.Contains(Box + "musclesTitleText \"" + title + " Biceps Brachii\"", app.Run("screen"));
+            }
             app.Run("click Elbow Flexion");
             app.Run("wait 30");
             string action = app.Run("screen");

@@ -26,7 +26,7 @@ namespace Atlas.Tests
             Assert.Contains("Tap a structure to select it; double-tap to zoom to it.", Tips(app.Run("screen")));
             app.Run("key escape");
             Assert.Empty(Tips(app.Run("screen")));
-            app.Run("press UIBarManager.atlas");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
             app.Run("press iPadCanvas/Bars/helpToggle");
             string[] atlas = Tips(app.Run("screen"));
             Assert.Contains("Tap a view to open it.", atlas);
@@ -37,7 +37,7 @@ namespace Atlas.Tests
             app = Start("phone");
             app.Run("wait 5");
             app.Run("click Accept");
-            app.Run("press BottomBarControl.ToggleMenu");
+            app.Run("press iPhoneCanvas/BottomBarLandscape/menuToggle");
             app.Run("press iPhoneCanvas/BottomBarLandscape/helpToggle");
             Assert.Contains("Tap a system bubble to see its views.", Tips(app.Run("screen")));
             app.Run("press iPhoneCanvas/BottomBarLandscape/helpToggle");
@@ -74,7 +74,7 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press UIBarManager.atlas");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
             app.Run("press iPadCanvas/Bars/helpToggle");
             app.Run("turn portrait");
             app.Run("wait 5");
@@ -86,8 +86,8 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press UIBarManager.atlas");
-            app.Run("press GridScreen.PopulateThumbnails regional");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("press Regional");
             Assert.Equal(new[] { "on", "off" }, Markers(app.Run("screen")));
             app.Run("drag 900 400 300 400");
             app.Run("wait 60");

@@ -9,7 +9,7 @@ namespace Atlas.Tests
     // The library of saved views and notecards on the tablet: saved through the bars' favourites panel, listed on the
     // grid's favourites page; files under ATLAS_DATA/ViewsAndNotecards. Frontal Bone is at (297,133).
     // On the phone: saved through guiMenu_iPhone's More menu (its keyboard takes the name), listed in its My Library;
-    // its menu button opens the grid, whose favourites page sorts. Frontal Bone is at (389,111).
+    // its bar's favourites button opens the grid's favourites page, which sorts. Frontal Bone is at (389,111).
     public class LibraryTests : AppTest
     {
         const string Page = "Canvas/GridScreen/Pages/thumbsParent/LibraryButton(Clone)/";
@@ -25,15 +25,16 @@ namespace Atlas.Tests
         // saves what the screen shows (a view, or a notecard while drawing) under the name typed ("" = the default)
         static void Save(Player app, string name)
         {
-            app.Run("press UIBarManager.favorite");
-            app.Run("press UIBarManager.AddToFavorites");
+            app.Run("press iPadCanvas/Bars/topBarFavorite");
+            app.Run("press iPadCanvas/Bars/favoritesPopup/addToFavoritesButton");
             app.Run("type " + name);
             app.Run("wait 10");
         }
 
         static string Favorites(Player app)
         {
-            app.Run("press UIBarManager.GoToFavorites");
+            app.Run("press iPadCanvas/Bars/topBarFavorite");
+            app.Run("press iPadCanvas/Bars/favoritesPopup/goToFavoritesButton");
             app.Run("wait 5");
             return app.Run("screen");
         }
@@ -59,6 +60,7 @@ namespace Atlas.Tests
             string opened = app.Run("screen");
             Assert.Contains("body Frontal Bone~002101 hidden selected", opened);
             Assert.Contains("camera x=60 ", opened);
+            Assert.Contains("ui iPadCanvas/Bars/bottomBar toggle", opened); // the grid has closed on the body
         }
 
         [Fact]
@@ -115,10 +117,10 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press UIBarManager.draw");
+            app.Run("press iPadCanvas/Bars/bottomBarDraw");
             Save(app, "Skull");
             Save(app, "");
-            app.Run("press UIBarManager.draw");
+            app.Run("press iPadCanvas/Bars/bottomBarDraw");
             Assert.Equal(2, Directory.GetFiles(Path.Combine(Folder, "imgs")).Length);
             app.Run("press guiMenu.notecardsButton");
             string menu = app.Run("screen");
@@ -136,6 +138,25 @@ namespace Atlas.Tests
             Assert.Contains("\"Skull\" style=NotecardTitle", app.Run("screen"));
         }
 
+        // a notecard of the favourites page shows in the notecard display; its close button or Back closes it
+        [Fact]
+        public void NotecardOpenedOnTheFavouritesPageClosesWithItsButtonOrBack()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("press iPadCanvas/Bars/bottomBarDraw");
+            Save(app, "Skull");
+            app.Run("press iPadCanvas/Bars/bottomBarDraw");
+            Favorites(app);
+            foreach (string close in new[] { "press Canvas/NotecardDisplay/xButton", "key escape" })
+            {
+                app.Run("press " + Page + "activateBtn");
+                Assert.Contains("ui Canvas/NotecardDisplay/textBox \"Skull\"", app.Run("screen"));
+                app.Run(close);
+                Assert.DoesNotContain("Canvas/NotecardDisplay", app.Run("screen"));
+            }
+        }
+
         // the phone past its licence and its first menu, on the body
         Player Phone()
         {
@@ -151,7 +172,7 @@ namespace Atlas.Tests
         // an item of the phone's More menu (the bottom bar's More), its list scrolled up to the lower items
         static void More(Player app, string item)
         {
-            app.Run("press guiMenu_iPhone.toggleButtons more");
+            app.Run("click moreBtn");
             if (item != "Save View") app.Run("drag 568 600 568 300");
             app.Run("wait 30");
             app.Run("click " + item);
@@ -206,8 +227,7 @@ namespace Atlas.Tests
             var app = Phone();
             PhoneSave(app, "Spine");
             PhoneSave(app, "Arm");
-            app.Run("press BottomBarControl.ToggleMenu");
-            app.Run("press GridScreen.PopulateThumbnails favorites");
+            app.Run("press iPhoneCanvas/BottomBarLandscape/favoritesToggle");
             Assert.Equal(new[] { "Spine", "Arm" }, Listed(app.Run("screen")));
             app.Run("press Canvas/GridScreen/sortButton");
             Assert.Equal(new[] { "Arm", "Spine" }, Listed(app.Run("screen")));
@@ -246,7 +266,9 @@ namespace Atlas.Tests
             app.Run("wait 180");    // the saved message over the drawing bar
             app.Run("click Save");
             app.Run("type");
-            app.Run("wait 10");
+            app.Run("wait 180");
+            app.Run("click Done");  // leaving the drawing asks first
+            app.Run("click Ok");
             Assert.Equal(2, Directory.GetFiles(Path.Combine(Folder, "imgs")).Length);
             Assert.Equal(new[] { "Skull", "Notecard" }, PhoneLibrary(app, "My Notecards"));
             app.Run("click Skull");

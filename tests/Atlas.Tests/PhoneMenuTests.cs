@@ -75,11 +75,33 @@ namespace Atlas.Tests
             Assert.Contains("quit", app.Run("screen"));
         }
 
+        // the uGUI bottom bar: the menu's atlas page, the gender and full screen (the other orientation's bar in step)
+        [Fact]
+        public void TheBottomBarsAtlasGenderAndFullScreenButtons()
+        {
+            var app = Atlas();
+            const string Bar = "iPhoneCanvas/BottomBarLandscape/", Other = "ui iPhoneCanvas/BottomBarPortrait/";
+            app.Run("press " + Bar + "menuToggle");
+            app.Run("press " + Bar + "atlasToggle");
+            string atlas = app.Run("screen");
+            Assert.Contains("ui Canvas/GridScreen/titleText \"Skeletal Views\"", atlas);
+            Assert.Contains(Other + "atlasToggle toggle on", atlas);
+            app.Run("press " + Bar + "genderToggle");
+            string male = app.Run("screen");
+            Assert.Contains("body Testicular Artery~004301 shown", male);
+            Assert.Contains(Other + "genderToggle toggle on", male);
+            app.Run("press " + Bar + "menuToggle");
+            app.Run("press " + Bar + "fullscreenButton");
+            string full = app.Run("screen");
+            Assert.Contains("ui " + Bar + "fullscreenButton toggle on", full);
+            Assert.Contains(Other + "fullscreenButton toggle on", full);
+        }
+
         [Fact]
         public void BackClosesWhatRegisteredItsBackFunctionFirst()
         {
             var app = Atlas();
-            app.Run("press BottomBarControl.store bar");
+            app.Run("press iPhoneCanvas/BottomBarLandscape/storeToggle");
             Assert.Contains("ui Canvas/Store/", app.Run("screen"));
             app.Run("key escape");
             string screen = app.Run("screen");

@@ -11,8 +11,8 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press UIBarManager.atlas");
-            app.Run("press GridScreen.PopulateThumbnails muscular");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("press Muscular");
             app.Run("press Arm");
             app.Run("wait 60");
             string arm = app.Run("screen");
@@ -29,6 +29,22 @@ namespace Atlas.Tests
             Assert.Contains("body Cervical Spinal Cord~005201 shown", cord);
             Assert.Contains("body Biceps Brachii~003101 hidden", cord);
             Assert.Contains("view nervous \"2. Spinal Cord\"", cord);
+        }
+
+        // each page of the grid has its systems' buttons: the favourites, a system's quizzes, the muscle actions
+        [Fact]
+        public void TheGridsSystemButtonsFillItsPages()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            foreach (var (page, system, title) in new[] { ("topBarAtlas", "Favorites", "Favorites and Notecards"),
+                ("bottomBarQuiz", "Muscular", "Muscular Quizzes"), ("bottomBarAnimations", "Muscle Actions", "Muscle Actions") })
+            {
+                app.Run("press iPadCanvas/Bars/" + page);
+                app.Run("press " + system);
+                Assert.Contains("ui Canvas/GridScreen/titleText \"" + title + "\"", app.Run("screen"));
+            }
+            Assert.Contains("/Name \"Elbow Flexion\"", app.Run("screen"));
         }
 
         [Fact]
@@ -53,18 +69,18 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press UIBarManager.atlas");
-            app.Run("press GridScreen.PopulateThumbnails reproductive");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("press Reproductive");
             string female = app.Run("screen");
             Assert.Contains("body Ovarian Artery~004302 shown", female);
             Assert.Contains("body Testicular Artery~004301 hidden", female);
             Assert.Contains("\"Female Reproductive Views\"", female);
-            app.Run("press UIBarManager.switchGender");
+            app.Run("press iPadCanvas/Bars/topBarMaleFemale");
             string male = app.Run("screen");
             Assert.Contains("body Testicular Artery~004301 shown", male);
             Assert.Contains("body Ovarian Artery~004302 hidden", male);
             Assert.Contains("/Name \"Testicular Artery\"", male);
-            app.Run("press UIBarManager.switchGender");
+            app.Run("press iPadCanvas/Bars/topBarMaleFemale");
             string back = app.Run("screen");
             Assert.Contains("body Ovarian Artery~004302 shown", back);
             Assert.Contains("/Name \"Ovarian Artery\"", back);
@@ -75,8 +91,8 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press UIBarManager.atlas");
-            app.Run("press GridScreen.PopulateThumbnails senses");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("press Senses");
             app.Run("press Eye");
             app.Run("wait 60");
             string eye = app.Run("screen");
@@ -84,8 +100,8 @@ namespace Atlas.Tests
             Assert.Contains("body Frontal Bone~002101 hidden", eye);
             Assert.Contains("view senses \"1. The Eye\" scene eye", eye);
 
-            app.Run("press UIBarManager.atlas");
-            app.Run("press GridScreen.PopulateThumbnails skeletal");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("press Skeletal");
             app.Run("press Skull");
             app.Run("wait 60");
             string skull = app.Run("screen");
@@ -100,11 +116,11 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press UIBarManager.atlas");
-            app.Run("press GridScreen.PopulateThumbnails senses");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("press Senses");
             app.Run("press Eye");
             app.Run("wait 60");
-            app.Run("press UIBarManager.atlas");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
             app.Run("press Lens and Retina");
             app.Run("wait 60");
             string screen = app.Run("screen");

@@ -16,7 +16,7 @@ namespace Atlas.Tests
             app.Run("wait 5");
             if (device == "tablet")
             {
-                app.Run("press UIBarManager.quiz");
+                app.Run("press iPadCanvas/Bars/bottomBarQuiz");
                 app.Run("press Canvas/GridScreen/Pages/thumbsParent/ThumbnailButton(Clone)");
             }
             else
@@ -102,8 +102,8 @@ namespace Atlas.Tests
             var app = ChooseSkullQuiz("tablet");
             app.Run("click End Quiz");
             app.Run("wait 60");
-            app.Run("press UIBarManager.atlas");
-            app.Run("press UIBarManager.atlas");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
             app.Run("wait 60");
             Assert.DoesNotContain("Question 1 of 2", app.Run("screen"));
         }

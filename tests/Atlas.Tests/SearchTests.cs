@@ -17,7 +17,7 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press UIBarManager.search");
+            app.Run("press iPadCanvas/Bars/bottomBarSearch");
             app.Run("type cer");
             Assert.Equal(new[] { "Cerebrum", "Cerebellum", "Cervical Spinal Cord" }, Results(app.Run("screen")));
             app.Run("click Cerebellum");
@@ -33,7 +33,7 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press UIBarManager.search");
+            app.Run("press iPadCanvas/Bars/bottomBarSearch");
             app.Run("type ab");
             Assert.Contains("\"Please type at least 3 letters.\"", app.Run("screen"));
             app.Run("click ab");
@@ -48,7 +48,7 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press UIBarManager.search");
+            app.Run("press iPadCanvas/Bars/bottomBarSearch");
             app.Run("click A-Z");
             Assert.Equal("Aorta", Results(app.Run("screen"))[0]);
             app.Run("click S");

@@ -22,7 +22,7 @@ namespace Atlas.Tests
             app.Run(tablet ? "tap 297 367" : "tap 389 305");
             app.Run(tablet ? "drag 512 700 612 650" : "drag 568 500 668 460");
             // the phone shares through More (its list scrolled) > Share
-            foreach (string step in tablet ? new[] { "press UIBarManager.share", "press UIBarManager.email" }
+            foreach (string step in tablet ? new[] { "press iPadCanvas/Bars/bottomBarShare", "press iPadCanvas/Bars/shareScreen/emailButton" }
                      : new[] { "click moreBtn", "drag 568 600 568 100", "click Share", "click Email Screenshot with Link" })
                 app.Run(step);
             app.Run("wait 5");

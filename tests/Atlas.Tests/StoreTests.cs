@@ -10,19 +10,16 @@ namespace Atlas.Tests
         static string Open(Host.Player app, string device)
         {
             app.Run("wait 5");
-            return app.Run(device == "phone" ? "press BottomBarControl.store Store" : "press UIBarManager.store");
+            if (device == "phone") app.Run("click Accept");
+            return app.Run(device == "phone" ? "press iPhoneCanvas/BottomBarLandscape/storeToggle" : "press iPadCanvas/Bars/bottomBarStore");
         }
 
-        // The animations page of the grid: the tablet's bar button; the phone's menu, then its animations tab.
-        static void Packs(Host.Player app, string device)
+        // The animations page of the grid: the tablet's bar button (the phone's grid has no animations page; its
+        // packs are in guiMenu_iPhone's Animations menu).
+        static void Packs(Host.Player app)
         {
             app.Run("wait 5");
-            if (device == "phone")
-            {
-                app.Run("press BottomBarControl.ToggleMenu");
-                app.Run("press GridScreen.SetMode animations");
-            }
-            else app.Run("press UIBarManager.animations");
+            app.Run("press iPadCanvas/Bars/bottomBarAnimations");
         }
 
         [Theory]
@@ -76,24 +73,22 @@ namespace Atlas.Tests
             Assert.Null(DialogManager.OpenButtons);
         }
 
-        [Theory]
-        [InlineData("tablet")]
-        [InlineData("phone")]
-        public void BoughtPackDownloadsFromTheContentServerAndItsPaidMoviePlays(string device)
+        [Fact]
+        public void BoughtPackDownloadsFromTheContentServerAndItsPaidMoviePlays()
         {
             using var server = ContentServer.Server.Start();
             Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", server.Url);
             try
             {
-                var app = Start(device);
-                Packs(app, device);
-                app.Run("press GridScreen.PopulateThumbnails Bones and Skeletal Muscles");
+                var app = Start("tablet");
+                Packs(app);
+                app.Run("press Bones and Skeletal Muscles");
                 Assert.Contains("anipack1_thumb_02 dimmed", app.Run("screen"));
                 Unibiller.MarkPurchasedForTest("bonesskeletal");
                 app.Run("wait 10");
                 string done = app.Run("screen");
                 Assert.Contains("Bones and Skeletal Muscles", done.Split('\n').Single(l => l.StartsWith("alert")));
-                app.Run("press GridScreen.PopulateThumbnails Bones and Skeletal Muscles");
+                app.Run("press Bones and Skeletal Muscles");
                 Assert.DoesNotContain("dimmed", app.Run("screen"));
                 app.Run("click Skeletal Muscle Contraction");
                 Assert.Contains("/movies/bonesskeletal/muscle_contraction.mp4", app.Run("screen"));
@@ -101,14 +96,12 @@ namespace Atlas.Tests
             finally { Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", null); }
         }
 
-        [Theory]
-        [InlineData("tablet")]
-        [InlineData("phone")]
-        public void PacksShowTheirMoviesFreeOnesPlayPaidOnesAreDimmedAndOpenTheStore(string device)
+        [Fact]
+        public void PacksShowTheirMoviesFreeOnesPlayPaidOnesAreDimmedAndOpenTheStore()
         {
-            var app = Start(device);
-            Packs(app, device);
-            app.Run("press GridScreen.PopulateThumbnails Cells and Tissues");
+            var app = Start("tablet");
+            Packs(app);
+            app.Run("press Cells and Tissues");
             string pack = app.Run("screen");
             Assert.Contains("ui Canvas/GridScreen/titleText \"Cells and Tissues\"", pack);
             Assert.Contains("Name \"Protein Synthesis\"", pack);
