@@ -35,12 +35,12 @@ public class GenderManager : MonoBehaviour
 		return gender;
 	}
 
-	// the grid's reproductive picture and the bar's gender toggle follow
+	// the grid's reproductive picture and the tablet bar's gender toggle follow
 	public virtual void setGender(string newGender) {
 		gender = newGender;
 		showGenderStructures();
 		refMan.gridScreen().UpdateGender();
-		refMan.uiBarManager().ChangeGender(gender == "female");
+		if (PlayerPrefs.GetInt("deviceType") == 1) refMan.uiBarManager().ChangeGender(gender == "female");
 	}
 
 	// the gender button: the male body, whose views the menus now list
