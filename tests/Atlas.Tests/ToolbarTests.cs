@@ -68,6 +68,7 @@ namespace Atlas.Tests
             string both = app.Run("screen");
             Assert.Contains("body Frontal Bone~002101 shown selected", both);
             Assert.Contains("body Mandible~002102 shown selected", both);
+            Assert.Contains("ui iPadCanvas/Bars/bottomBarMultiSelect toggle on", both);
         }
 
         [Fact]
