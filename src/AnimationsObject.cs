@@ -36,7 +36,7 @@ public class AnimationsObject : MenuObject
 			movies.PlayMovie(file, null);
 			return;
 		}
-		if (IAPProductManager.instance.HasMovieDownloaded(pack, file))
+		if (IAPProductManager.instance.GetPurchased(1, pack) && IAPProductManager.instance.HasMovieDownloaded(pack, file))
 		{
 			movies.PlayMovie(file, IAPProductManager.instance.movieDirectory + IAPProductManager.instance.GetPurchaseID(1, pack) + "/" + System.IO.Path.GetFileNameWithoutExtension(file));
 			return;

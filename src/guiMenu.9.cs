@@ -329,6 +329,39 @@ public partial class guiMenu : MonoBehaviour
 		return true;
 	}
 
+	// a loaded extra scene joins the body, then the view that waits for it runs (Update; the phone's too)
+	public virtual void attachExtraScene() {
+		if(loadingExtraScene && contentLoaded) {	
+			loadingExtraScene = !reparentExtraScene();
+		
+			if(!loadingExtraScene) {
+				unloadThumbTextures();
+			
+				if(!refMan.quizManager().quizInProgress) {
+					if(loadingExtraSceneCustom) {
+						refMan.quickviewLoader().executeCustomView(loadingExtraSceneCustomView);
+						loadingExtraSceneCustom = false;
+					} else if(loadingExtraSceneGoTo != string.Empty) {
+						refMan.selectionFunctions().deselectAll("placeholder");
+						refMan.selectionFunctions().selectObjectByID(loadingExtraSceneGoTo);
+				
+						refMan.visibilityFunctions().hideAllSystems();
+						refMan.visibilityFunctions().showObjectByID(loadingExtraSceneGoTo);
+						refMan.visibilityFunctions().zoomObjectByID(loadingExtraSceneGoTo);
+					
+						if(refMan.xmlFunctions().extraGameobjectIDHash.ContainsKey(loadingExtraSceneGoTo) ) {
+							refMan.selectionFunctions().lastSelectedObject = (GameObject)refMan.xmlFunctions().extraGameobjectIDHash[loadingExtraSceneGoTo];
+						}
+					
+						loadingExtraSceneGoTo = string.Empty;
+					} else {
+						refMan.quickviewLoader().executeView(loadingExtraSceneView);
+					}
+				}
+			}
+		}
+	}
+
 	public virtual void destroyExtraScenes() {
 		if (currExtraScene != string.Empty) {
 			GameObject sceneRoot = GameObject.Find(currExtraScene);

@@ -434,35 +434,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 			}
 		}
 	
-		if(loadingExtraScene && contentLoaded) {	
-			loadingExtraScene = !reparentExtraScene();
-			
-			if(!loadingExtraScene) {
-				unloadThumbTextures();
-				
-				if(!refMan.quizManager().quizInProgress) {
-					if(loadingExtraSceneCustom) {
-						refMan.quickviewLoader().executeCustomView(loadingExtraSceneCustomView);
-						loadingExtraSceneCustom = false;
-					} else if(loadingExtraSceneGoTo != string.Empty) {
-						refMan.selectionFunctions().deselectAll("placeholder");
-						refMan.selectionFunctions().selectObjectByID(loadingExtraSceneGoTo);
-					
-						refMan.visibilityFunctions().hideAllSystems();
-						refMan.visibilityFunctions().showObjectByID(loadingExtraSceneGoTo);
-						refMan.visibilityFunctions().zoomObjectByID(loadingExtraSceneGoTo);
-						
-						if(refMan.xmlFunctions().extraGameobjectIDHash.ContainsKey(loadingExtraSceneGoTo) ) {
-							refMan.selectionFunctions().lastSelectedObject = (GameObject)refMan.xmlFunctions().extraGameobjectIDHash[loadingExtraSceneGoTo];
-						}
-						
-						loadingExtraSceneGoTo = string.Empty;
-					} else {
-						refMan.quickviewLoader().executeView(loadingExtraSceneView);
-					}
-				}
-			}
-		}
+		attachExtraScene();
 		
 		
 		// End of Link Processing

@@ -141,7 +141,7 @@ public partial class guiMenu_iPhone : guiMenu
 				//restore purchase
 				if(GUI.Button( new Rect(8*getRetinaFactor(), 10*getRetinaFactor(), 97*getRetinaFactor(), 38*getRetinaFactor()), string.Empty, "noBG"))
 				{
-					PlayerPrefs.SetInt("_restoringPurchase", 1);
+					Unibiller.restoreTransactions();
 					toggleInAppPurchase(false);
 				}
 				
@@ -160,7 +160,8 @@ public partial class guiMenu_iPhone : guiMenu
 				{
 					if(!purchasedFlags[currentPurchaseScreen] && currencyStrings[currentPurchaseScreen] != "PURCHASED" && currencyStrings[currentPurchaseScreen] != "UNAVAILABLE" && currencyStrings[currentPurchaseScreen] != "DOWNLOADING")
 					{
-						PlayerPrefs.SetInt(purchasingStrings[currentPurchaseScreen], 1);
+						Unibiller.onPurchaseFailed += purchaseFailed;
+						IAPProductManager.instance.Purchase(1, currentPurchaseScreen - animationsPackOffset);
 						toggleInAppPurchase(false);
 						if(!homeFlag)
 						{

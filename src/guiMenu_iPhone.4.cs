@@ -65,7 +65,7 @@ public partial class guiMenu_iPhone : guiMenu
 				if (GUI.Button(new Rect(0, gridHeight, Screen.width, height), new GUIContent(title, thumbMap), "quickviewsThumb")) {
 					
 					if (flag) {
-						Handheld.PlayFullScreenMovie(((AnimationsObject)refMan.animationsLoader().animationsList[i+animationPackOffset]).file);		
+						animation.OnClick(packTitle, refMan);
 					} else {
 						currentPurchaseScreen = animation.pack + animationsPackOffset;
 						toggleInAppPurchase(true);
@@ -364,6 +364,8 @@ public partial class guiMenu_iPhone : guiMenu
 						
 						lastQuickviewsSelection = quickviewsSelection;
 						quickviewsSelection = string.Empty;
+						refMan.quickviewLoader().lastQuickviewsSelection = lastQuickviewsSelection;
+						refMan.quickviewLoader().quickviewsFullName = viewObject.fullName;
 						
 						hasViewBeenSelected = true;
 						quickviewsFlag = false;

@@ -27,8 +27,8 @@ public partial class guiMenu_iPhone : guiMenu
 		drawRect = new Rect(0, topBarHeight, standardWidth, 50 * getRetinaFactor());
 	}
 
-	// What the store and the device keep in PlayerPrefs: the full body bought, each pack bought, being bought or
-	// downloaded, and its price (as guiMenu's Update reads them)
+	// What the store and the device keep: the full body bought, each pack bought (IAPProductManager), being bought or
+	// downloaded, and its price (the one IAPProductManager keeps in PlayerPrefs)
 	public virtual void checkPlayerPrefs()
 	{
 		if (freemium && !purchased && PlayerPrefs.GetInt("_fullBodyPurchased") >= 1) {
@@ -38,13 +38,13 @@ public partial class guiMenu_iPhone : guiMenu
 		}
 
 		for (int i = 0; i < purchasedStrings.Length; i++) {
-			if (PlayerPrefs.GetInt(purchasedStrings[i]) >= 1 && !purchasedFlags[i])
+			if (IAPProductManager.instance.GetPurchased(1, i) && !purchasedFlags[i])
 				purchasedFlags[i] = true;
 
 			if (freemium)
 				currencyStrings[i] = PlayerPrefs.GetString("_currencyString" + i);
 			else
-				currencyStrings[i] = PlayerPrefs.GetString("_currencyString" + (i + 1));
+				currencyStrings[i] = PlayerPrefs.GetString("_currencyString" + IAPProductManager.instance.GetPurchaseID(1, i));
 
 			if (currencyStrings[i] == string.Empty)
 				currencyStrings[i] = "BUY";
@@ -245,6 +245,9 @@ public partial class guiMenu_iPhone : guiMenu
 	{
 		if (PlayerPrefs.GetInt("_gui_buttonPress_animations") != 1)
 			PlayerPrefs.SetInt("_gui_buttonPress_animations", 1);
+		// a popup over the menu (the store's answer) takes the touch
+		if (isPopupDisplayed())
+			GUI.enabled = false;
 		if (animationPackIndex != -1) {
 			displayAnimationsThumbsMenu();
 			return;
@@ -324,6 +327,8 @@ public partial class guiMenu_iPhone : guiMenu
 				}
 			}
 		} else {
+			if (GUI.Button(new Rect(Screen.width - 120 * getRetinaFactor(), 18 * getRetinaFactor(), 110 * getRetinaFactor(), 50 * getRetinaFactor()), string.Empty, editingNotecards ? "menuButtonDone" : "menuButtonEdit"))
+				editingNotecards = !editingNotecards;
 			List<CustomNotecard> notecards = refMan.notecardSaver().notecardList;
 			int height = 100 * getRetinaFactor();
 			if (notecards.Count == 0)
@@ -333,6 +338,16 @@ public partial class guiMenu_iPhone : guiMenu
 				GUIContent content = new GUIContent("   " + notecards[i].actualName, notecards[i].thumb);
 				if (beingDragged) {
 					GUI.Label(new Rect(0, i * height, Screen.width, height), content, "quickviewsThumb");
+				} else if (editingNotecards) {
+					// as My Views' edit mode: a tap renames (Update takes the keyboard's name), the minus deletes
+					GUI.Box(new Rect(0, i * height, Screen.width, height), content, "quickviewsThumbEdit");
+					if (GUI.Button(new Rect(50 * getRetinaFactor(), i * height, Screen.width - 50 * getRetinaFactor(), height), string.Empty, "noBG")) {
+						keyboard = TouchScreenKeyboard.Open(notecards[i].actualName, TouchScreenKeyboardType.Default, false, false, false, false, "Type the notecard title here.");
+						editNotecardIndex = i;
+						editNotecardTitle = true;
+					}
+					if (GUI.Button(new Rect(6 * getRetinaFactor(), i * height + (height - 27 * getRetinaFactor()) / 2, 27 * getRetinaFactor(), 27 * getRetinaFactor()), string.Empty, "menuMinus"))
+						refMan.notecardSaver().removeNotecard(i);
 				} else if (GUI.Button(new Rect(0, i * height, Screen.width, height), content, "quickviewsThumb")) {
 					currNotecard = notecards[i];
 					currNotecardTex = refMan.notecardSaver().loadNotecardImage(currNotecard);
@@ -592,6 +607,14 @@ public partial class guiMenu_iPhone : guiMenu
 		GUI.EndGroup();
 	}
 
+	// The store opens with the prices IAPProductManager asks the store for (as the app's other store does)
+	public override void toggleInAppPurchase(bool inValue)
+	{
+		base.toggleInAppPurchase(inValue);
+		if (inValue)
+			StartCoroutine(IAPProductManager.instance.SetCurrencyStrings());
+	}
+
 	// The store (OnGUI draws its buttons first): the pack's or the full body's purchase screen
 	public virtual void displayInAppPurchase()
 	{
@@ -729,6 +752,13 @@ public partial class guiMenu_iPhone : guiMenu
 			PlayerPrefs.SetInt("_restoredPurchase", 0);
 	}
 
+	// The store turned down the purchase the store's Buy asked for: the popup below says so
+	public virtual void purchaseFailed(PurchasableItem item)
+	{
+		Unibiller.onPurchaseFailed -= purchaseFailed;
+		PlayerPrefs.SetInt("_genericPurchaseError", 1);
+	}
+
 	// A purchase failed ("_genericPurchaseError")
 	public virtual void failedPurchaseDisplay()
 	{
@@ -748,7 +778,15 @@ public partial class guiMenu_iPhone : guiMenu
 			kbWasOpened = true;
 		}
 		GUI.Box(new Rect(0, 0, standardWidth, topBarHeight), string.Empty, "topBarBackground");
-		GUI.Box(new Rect(10 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, standardWidth - 20 * getRetinaFactor(), 34 * getRetinaFactor()), searchString == string.Empty ? "Search" : searchString, "searchField");
+		GUI.Box(new Rect(10 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, standardWidth - 80 * getRetinaFactor(), 34 * getRetinaFactor()), searchString == string.Empty ? "Search" : searchString, "searchField");
+		// the A–Z index: every structure by name, a letter lists those under it (showSearchResultsDisplay)
+		if (GUI.Button(new Rect(standardWidth - 70 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, 60 * getRetinaFactor(), 34 * getRetinaFactor()), "A-Z", "searchIndexButton")) {
+			showSearchAZIndex = showSearchResults = true;
+			searchLetter = string.Empty;
+			calcedSearchHeight = 0;
+			searchScrollPosition = Vector2.zero;
+			refMan.searchFunctions().returnAlphabeticalIndex();
+		}
 	}
 
 	// The search keyboard has closed: search for what was typed (three letters at least), or say that it is too short
@@ -798,10 +836,18 @@ public partial class guiMenu_iPhone : guiMenu
 			calcedSearchHeight = calcSearchHeight();
 
 		GUI.Box(searchResultsRect, string.Empty, "menuItemSearch");
-		searchScrollPosition = GUI.BeginScrollView(searchResultsRect, searchScrollPosition, new Rect(0, 0, searchResultsRect.width, calcedSearchHeight));
+		float letterWidth = showSearchAZIndex ? 25 * getRetinaFactor() : 0;
+		for (int i = 0; letterWidth > 0 && i < 26; i++)
+			if (GUI.Button(new Rect(searchResultsRect.xMax - letterWidth, searchResultsRect.y + i * searchResultsRect.height / 26, letterWidth, searchResultsRect.height / 26), ((char)('A' + i)).ToString(), "searchIndexLetter")) {
+				searchLetter = ((char)('A' + i)).ToString();
+				searchScrollPosition = Vector2.zero;
+			}
+		searchScrollPosition = GUI.BeginScrollView(new Rect(searchResultsRect.x, searchResultsRect.y, searchResultsRect.width - letterWidth, searchResultsRect.height), searchScrollPosition, new Rect(0, 0, searchResultsRect.width - letterWidth, calcedSearchHeight));
 		float y = 0;
 		for (int i = 0; i < results.length; i++) {
 			ResultObject result = results[i] as ResultObject;
+			if (showSearchAZIndex && !result.origStr.ToUpper().StartsWith(searchLetter))
+				continue;
 			float itemHeight = (float)resultsHeights[i];
 			float rowHeight = Mathf.Max(menuItemHeight + itemHeight - searchItemHeight, itemHeight);
 			GUI.Label(new Rect(searchResultsRect.width - 210 * getRetinaFactor(), y, 200 * getRetinaFactor(), rowHeight), result.system, "searchSystem");
@@ -811,7 +857,7 @@ public partial class guiMenu_iPhone : guiMenu
 				refMan.visibilityFunctions().hideAllSystems();
 				refMan.visibilityFunctions().showObjectByID(result.val);
 				refMan.visibilityFunctions().zoomObjectByID(result.val);
-				showSearchResults = false;
+				showSearchResults = showSearchAZIndex = false;
 				calcedSearchHeight = 0;
 			}
 			y += rowHeight;
@@ -858,7 +904,8 @@ public partial class guiMenu_iPhone : guiMenu
 	// A screen covers the body, one the Back key closes (Update)
 	public override bool isFullScreenGUIShowing()
 	{
-		return quickviewsFlag || moreFlag || definitionFlag || contactUsFlag || toolsFlag || helpFlag || searchFlag || showSearchResults || showSearchAZIndex || noResultsShowing || storeFlag;
+		return quickviewsFlag || moreFlag || definitionFlag || contactUsFlag || toolsFlag || helpFlag || searchFlag || showSearchResults || showSearchAZIndex || noResultsShowing || storeFlag ||
+			PlayerPrefs.GetInt("_gui_buttonPress_animations") == 1 || notecardFlag || addSystemsFlag;
 	}
 
 	// A popup waits for an answer, so the bars under it take no touch
@@ -867,6 +914,12 @@ public partial class guiMenu_iPhone : guiMenu
 		return showingDrawPopupWarning || frameRateWarningFlag || askingToLeaveApp || billingDisabledFlag ||
 			PlayerPrefs.GetInt("_restoreFailedFlag") == 1 || PlayerPrefs.GetInt("_noConnectionFlag") == 1 ||
 			PlayerPrefs.GetInt("_restoredPurchase") > 0 || PlayerPrefs.GetInt("_genericPurchaseError") > 0;
+	}
+
+	// The licence, until it is accepted, and the home screen cover the body: no touch reaches it (Update takes the keys' focus too)
+	public override bool checkTouch(bool excludeNav)
+	{
+		return base.checkTouch(excludeNav) || homeFlag || PlayerPrefs.GetInt("_eula_read") == 0;
 	}
 
 	// The finger is on one of the phone's lists: a menu's list under its header, or the search's list (and its

@@ -67,6 +67,7 @@ public partial class guiMenu_iPhone : guiMenu
                 lastPurchased = purchased;
             }
 
+            refMan.keyboardMouseFunctions().keyFocus = !homeFlag && PlayerPrefs.GetInt("_eula_read") != 0;
             if (Input.GetKeyDown(KeyCode.Menu))
             {
                 Debug.Log("Menu pressed.");
@@ -142,6 +143,18 @@ public partial class guiMenu_iPhone : guiMenu
                         }
                     }
 
+                }
+                else if (PlayerPrefs.GetInt("_gui_buttonPress_animations") == 1)
+                {
+                    if (animationPackIndex != -1) animationPackIndex = -1;
+                    else PlayerPrefs.SetInt("_gui_buttonPress_animations", 0);
+                }
+                else if (notecardFlag)
+                {
+                    if (currNotecardTex != null) { currNotecard = null; currNotecardTex = null; refMan.notecardSaver().loadNotecardThumbs(); }
+                    else if (myLibrarySelection == string.Empty) notecardFlag = false;
+                    else if (myLibrarySelection == "My Views") { systemSelectionIndex = -1; editScreensMode = false; customThumbsLoaded = false; viewSaverReference.unloadViewsListThumbs(); myLibrarySelection = string.Empty; }
+                    else { refMan.notecardSaver().unloadNotecardThumbs(); myLibrarySelection = string.Empty; }
                 }
                 else if (moreFlag)
                 {
@@ -235,9 +248,14 @@ public partial class guiMenu_iPhone : guiMenu
                     Resources.UnloadUnusedAssets();
                     System.GC.Collect();
                 }
+                else if (addSystemsFlag)
+                {
+                    addSystemsFlag = false;
+                }
             }
 
             checkPlayerPrefs();
+            attachExtraScene();
             string timeStamp;
             bool isDefaultName;
             if (tookScreenshot)
@@ -401,6 +419,10 @@ public partial class guiMenu_iPhone : guiMenu
                     // a touch on the quiz panel or on a screen over the body is on the GUI too: it must not deselect what is selected
                     if (isFullScreenGUIShowing() || refMan.quizManager().isQuizInProgress() && quizPanelRect.Contains(new Vector2(Input.GetTouch(0).position.x, Screen.height - touchY)))
                         touchingGUI = true;
+                    // a touch on a parent's button of the breadcrumb too (its buttons only: the strip lies over the body)
+                    for (int i = 0; bcRect != null && i < bcRect.Length - 1; i++)
+                        if (bcRect[i].Contains(new Vector2(Input.GetTouch(0).position.x / scaleRatioX, (Screen.height - touchY) / scaleRatioY)))
+                            touchingGUI = true;
                     touchPos = Input.GetTouch(0).position;
                 }
                 else if (Input.GetMouseButtonDown(0))

@@ -1,5 +1,6 @@
 // Stand-in for the maker's content server: a tiny static-file HTTP server on 127.0.0.1 serving the files of www/
-// beside it (the other-apps list that ExternalAssetFunctions reads, placeholder images, and index.html: a root page,
+// beside it (the other-apps and store lists and the promotions of android_tablet_store/ and android_phone_store/ that
+// ExternalAssetFunctions reads, placeholder images, and index.html: a root page,
 // which also stands for the page the app loads to know it is online). The app's WWW sends
 // its requests for the maker's hosts here when the setting ATLAS_CONTENT_SERVER names it (http://127.0.0.1:PORT).
 // By hand: `dotnet run --project stubs/ContentServer -- --port 8080` (prints the setting; Ctrl+C stops it);

@@ -43,6 +43,8 @@ namespace Atlas.Tests
         {
             var app = Start("phone");
             app.Run("wait 5");
+            app.Run("click Accept");
+            app.Run("click Atlas");
             app.Run("pinch 568 500 100 300");
             Assert.True(Camera(app.Run("screen"), "distance") < 10);
             app.Run("twofinger 568 500 668 500");

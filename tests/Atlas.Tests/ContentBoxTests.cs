@@ -13,6 +13,8 @@ namespace Atlas.Tests
         {
             var app = Start("phone");
             app.Run("wait 5");
+            app.Run("click Accept");
+            app.Run("click Atlas");
             app.Run("tap 389 111");
             app.Run("press ContentBoxIPhone.BreadcrumbButton");
             string chain = app.Run("screen");

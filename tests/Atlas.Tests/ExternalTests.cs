@@ -34,6 +34,28 @@ namespace Atlas.Tests
         }
 
         [Fact]
+        public void PhoneOtherAppsAndTheHomeScreensAdComeFromTheContentServer()
+        {
+            using var server = ContentServer.Server.Start();
+            Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", server.Url);
+            try
+            {
+                var app = Start("phone");
+                app.Run("wait 5");
+                app.Run("click Accept");
+                app.Run("wait 20");
+                app.Run("tap 700 300");     // the ad beside the home screen's buttons
+                app.Run("click Continue");
+                Assert.Contains("url http://www.product-site.example/atlas_android_overview/", app.Run("screen"));
+                app.Run("click Other Apps");
+                app.Run("wait 20");
+                app.Run("click Skeleton Premium for Android");
+                Assert.Contains("url https://play.google.com/store/apps/details?id=com.productvendor.skeleton", app.Run("screen"));
+            }
+            finally { Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", null); }
+        }
+
+        [Fact]
         public void PageLabelsAndPinsStructuresAsksForThePinsAndRemovesThem()
         {
             var app = Start("tablet");

@@ -12,6 +12,7 @@ namespace Atlas.Tests
         {
             var app = Start(device);
             app.Run("wait 5");
+            if (device == "phone") foreach (string step in new[] { "click Accept", "click Atlas" }) app.Run(step);
             app.Run("tap " + frontal);
             app.Run("press Canvas/ContentBox/hideToggle");
             app.Run("tap " + mandible);

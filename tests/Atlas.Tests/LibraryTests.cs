@@ -236,7 +236,7 @@ namespace Atlas.Tests
         }
 
         [Fact]
-        public void PhoneNotecardMadeInCreateNotecardIsShownInMyNotecardsAndStepsToTheNextAndPrevious()
+        public void PhoneNotecardMadeInCreateNotecardIsShownInMyNotecardsStepsAndIsRenamedAndDeletedInEditMode()
         {
             var app = Phone();
             More(app, "Create Notecard");
@@ -259,6 +259,15 @@ namespace Atlas.Tests
             Assert.DoesNotContain("NotecardScreenNext", next);
             app.Run("click NotecardScreenBack");
             Assert.Contains("\"Skull\" style=NotecardTitle", app.Run("screen"));
+            // edit mode: a tap renames, the minus deletes
+            app.Run("click NotecardCloseBtn");
+            app.Run("click menuButtonEdit");
+            app.Run("tap 568 260");
+            app.Run("type Lungs");
+            Assert.Equal(new[] { "Lungs", "Notecard" }, PhoneListed(app.Run("screen")));
+            app.Run("click menuMinus");
+            Assert.Equal(new[] { "Lungs" }, PhoneListed(app.Run("screen")));
+            Assert.Single(Directory.GetFiles(Folder, "*.notecard"));
         }
     }
 }

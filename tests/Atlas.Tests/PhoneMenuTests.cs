@@ -76,6 +76,52 @@ namespace Atlas.Tests
         }
 
         [Fact]
+        public void LicenceAndHomeScreenKeepTouchesAndKeysOffTheBody()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            // Frontal Bone under the licence; Biceps Brachii beside the home screen's buttons
+            foreach (string step in new[] { "tap 389 111", "drag 568 300 768 300", "key 2", "click Accept", "tap 465 111", "pinch 460 300 100 300", "key 2" })
+                app.Run(step);
+            string screen = app.Run("screen");
+            Assert.DoesNotContain("shown selected", screen);
+            Assert.Contains("camera x=0 y=0 distance=20 ", screen);
+        }
+
+        [Fact]
+        public void BackClosesTheAnimationsMenuMyLibraryAndSystemsAsTheirBackButtonsDo()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            string animations = "\"Animations\" style=animationsHeader", library = "\"My Library\" style=viewsHeader";
+            // a step, then what the screen shows after it (null: not looked at)
+            foreach (var (step, shown) in new[] {
+                ("click Accept", null), ("click Animations", null), ("click Cells and Tissues", null), ("key escape", animations), ("key escape", Home),
+                ("click My Library", null), ("click My Views", null), ("key escape", library), ("click My Notecards", null), ("key escape", library),
+                ("key escape", Home), ("click Atlas", null), ("click moreBtn", null), ("click Systems", null), ("key escape", Bars) })
+            {
+                app.Run(step);
+                if (shown == null) continue;
+                string screen = app.Run("screen");
+                Assert.Contains(shown, screen);
+                Assert.DoesNotContain("alert", screen);
+            }
+        }
+
+        [Fact]
+        public void BreadcrumbButtonsSelectTheParentAndTheStripBesideThemIsTheBodys()
+        {
+            var app = Atlas();
+            app.Run("tap 389 111");
+            app.Run("click Skull");
+            Assert.Contains("body Mandible~002102 shown selected", app.Run("screen"));
+            app.Run("tap 389 130");     // Frontal Bone, under the strip beside its buttons
+            string screen = app.Run("screen");
+            Assert.Contains("body Frontal Bone~002101 shown selected", screen);
+            Assert.DoesNotContain("Mandible~002102 shown selected", screen);
+        }
+
+        [Fact]
         public void BackClosesWhatRegisteredItsBackFunctionFirst()
         {
             var app = Atlas();

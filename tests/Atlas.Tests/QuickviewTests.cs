@@ -46,6 +46,23 @@ namespace Atlas.Tests
             Assert.Contains("body Cerebrum~005101 shown", screen);
             Assert.Contains("body Frontal Bone~002101 hidden", screen);
             Assert.Contains("distance=8 pivot=(3.0, 2.9, 0.0)", screen);
+            Assert.Contains("view nervous \"1. Brain\"", screen);
+        }
+
+        [Fact]
+        public void PhoneEyeViewShowsTheEyesScene()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            foreach (string item in new[] { "Accept", "Views", "Senses", "Eye" })
+            {
+                app.Run("click " + item);
+                app.Run("wait 3");
+            }
+            app.Run("wait 60");
+            string eye = app.Run("screen");
+            Assert.Contains("body Lens~006102 shown", eye);
+            Assert.Contains("body Frontal Bone~002101 hidden", eye);
         }
 
         [Fact]

@@ -58,6 +58,20 @@ namespace Atlas.Tests
         }
 
         [Fact]
+        public void PhoneAToZIndexListsTheStructuresUnderALetter()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            app.Run("click Accept");
+            app.Run("click Atlas");
+            app.Run("key f2");
+            app.Run("click A-Z");
+            Assert.Equal("Aorta", Results(app.Run("screen"))[0]);
+            app.Run("click S");
+            Assert.Equal(new[] { "Sartorius", "Sternum", "Superior Vena Cava" }, Results(app.Run("screen")));
+        }
+
+        [Fact]
         public void PhoneSearchKeySearchesAWordInsideNames()
         {
             var app = Start("phone");

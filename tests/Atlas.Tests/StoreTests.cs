@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -106,6 +107,10 @@ namespace Atlas.Tests
         [InlineData("phone")]
         public void PacksShowTheirMoviesFreeOnesPlayPaidOnesAreDimmedAndOpenTheStore(string device)
         {
+            // a copy of the paid movie in the data folder does not make it play: it was never bought
+            string copy = Path.Combine(Environment.GetEnvironmentVariable("ATLAS_DATA"), "movies", "cellstissues");
+            Directory.CreateDirectory(copy);
+            File.WriteAllText(Path.Combine(copy, "protein_synthesis"), "movie");
             var app = Start(device);
             Packs(app, device);
             app.Run("press GridScreen.PopulateThumbnails Cells and Tissues");
@@ -121,6 +126,57 @@ namespace Atlas.Tests
             string store = app.Run("screen");
             Assert.Contains("ui Canvas/Store/animations/pack0/titleText \"Cells and Tissues\"", store);
             Assert.DoesNotContain("movie protein_synthesis", store);
+        }
+
+        // the phone's own menu: Animations, a pack, a locked movie opens the menu's store at the pack
+        static void PhonePack(Host.Player app)
+        {
+            foreach (string step in new[] { "wait 5", "click Accept", "click Animations", "click Bones and Skeletal Muscles" })
+                app.Run(step);
+        }
+
+        [Fact]
+        public void PhoneMenusStoreShowsThePriceBuyingFailsWithItsPopupRestoreFindsNothing()
+        {
+            using var online = ContentServer.Server.Start();
+            Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", online.Url);
+            try
+            {
+                var app = Start("phone");
+                PhonePack(app);
+                app.Run("click Muscle Contraction");
+                app.Run("wait 5");
+                Assert.Contains("\"$1.99\" style=popupStoreTextGray", app.Run("screen"));
+                app.Run("click btn_buy_en_hd");
+                string failed = app.Run("screen");
+                Assert.Contains("purchase bonesskeletal failed", failed);
+                Assert.Contains("\"The purchase could not be completed.\" style=popupBox", failed);
+                app.Run("click Ok");
+                Assert.DoesNotContain("could not be completed", app.Run("screen"));
+                app.Run("click Muscle Contraction");
+                app.Run("click btn_restore");
+                Assert.Contains("alert Nothing to restore", app.Run("screen"));
+            }
+            finally { Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", null); }
+        }
+
+        [Fact]
+        public void PhoneMenusBoughtPackIsUnlockedAndPlaysItsDownloadedMovie()
+        {
+            using var server = ContentServer.Server.Start();
+            Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", server.Url);
+            try
+            {
+                var app = Start("phone");
+                PhonePack(app);
+                Assert.Contains("im_locked_en", app.Run("screen"));
+                Unibiller.MarkPurchasedForTest("bonesskeletal");
+                app.Run("wait 10");
+                Assert.DoesNotContain("im_locked_en", app.Run("screen"));
+                app.Run("click Muscle Contraction");
+                Assert.Contains("/movies/bonesskeletal/muscle_contraction.mp4", app.Run("screen"));
+            }
+            finally { Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", null); }
         }
 
         [Fact]

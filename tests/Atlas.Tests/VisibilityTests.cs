@@ -32,6 +32,8 @@ namespace Atlas.Tests
         {
             var app = Start("phone");
             app.Run("wait 5");
+            app.Run("click Accept");
+            app.Run("click Atlas");
             app.Run("tap 389 111");
             app.Run("twofinger 389 111");
             Assert.Contains("body Frontal Bone~002101 faded selected", app.Run("screen"));
