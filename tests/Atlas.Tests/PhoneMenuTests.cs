@@ -137,10 +137,10 @@ namespace Atlas.Tests
             app.Run("tap 389 111");
             app.Run("click Skull");
             Assert.Contains("body Mandible~002102 shown selected", app.Run("screen"));
-            app.Run("tap 389 130");     // Frontal Bone, under the strip beside its buttons
+            app.Run("tap 389 130");     // Frontal Bone, under the strip beside its buttons: a selected structure tapped
             string screen = app.Run("screen");
-            Assert.Contains("body Frontal Bone~002101 shown selected", screen);
-            Assert.DoesNotContain("Mandible~002102 shown selected", screen);
+            Assert.Contains("body Frontal Bone~002101 shown\n", screen);
+            Assert.Contains("body Mandible~002102 shown selected", screen);
         }
 
         [Fact]
