@@ -179,6 +179,8 @@ namespace Host
                 references.systemWheelScript.systemButtons.Add((global::Toggle)Wiring.Add(Child<RectTransform>(references.systemWheelScript.wheel, system.name).gameObject, typeof(global::Toggle)));
             }
 
+            // the tablet's atlas button opens and closes the grid
+            references.uiBarManagerScript.topBarAtlas.GetComponent<global::Toggle>().onValueChanged.AddListener(on => references.uiBarManagerScript.atlas());
             // the history buttons: the tablet's bars and each of the phone's bottom bars
             references.uiBarManagerScript.historyBackwardButton.onClick.AddListener(references.uiBarManagerScript.HistoryBackward);
             references.uiBarManagerScript.historyForwardButton.onClick.AddListener(references.uiBarManagerScript.HistoryForward);

@@ -38,7 +38,8 @@ public class MyLibraryElement : MonoBehaviour
 		if (keyboard == null) return;
 		if (keyboard.wasCanceled) keyboard = null;
 		else if (keyboard.done) {
-			entry.name = keyboard.text;
+			if (keyboard.text != string.Empty)	// an empty name keeps the old one, as the phone's My Views does
+				entry.name = keyboard.text;
 			keyboard = null;
 			entry.Save();
 			FavoritesManager.Instance().Sort();

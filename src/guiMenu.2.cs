@@ -92,6 +92,9 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 						}
 					}
 				
+					// the bars take the same colour, and the next start keeps it (UIBarManager.switchBackground)
+					refMan.uiBarManager().switchBackgroundInternal();
+					PlayerPrefs.SetInt("switchBackground", skinMode == "DARK" ? 1 : 0);
 					Resources.UnloadUnusedAssets();
 					System.GC.Collect();
 				}

@@ -527,6 +527,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 						definitionFlag=!definitionFlag;
 						definitionRect=new Rect(1025,0,0,0);
 						toggleButtons("definition");
+						refMan.contentBoxScript.DefinitionButton();
 					}
 					else
 					{
@@ -571,17 +572,17 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 					}
 				}
 				if(refMan.main_VB().getShiftDown()==false)
-					navBottom=columnY+navButtonHeight*(9+refreshOffset-differential)*getRetinaFactor();
+					navBottom=columnY+32*(9+refreshOffset-differential)*getRetinaFactor();
 				else
 				{
 					totalSideAvatars=2;
 					if(GUI.Button(new Rect(columnX+landscapeOffset, columnY+32*(7+refreshOffset-differential)*getRetinaFactor(), navButtonWidth, navButtonHeight), refMan.systemLoader().uiTextHash["deselect_all"] as string, "navButton"))			
 						selectionFunctionsReference.deselectAll(string.Empty);
-					navBottom=columnY+navButtonHeight*(10+refreshOffset-differential)*getRetinaFactor();
+					navBottom=columnY+32*(10+refreshOffset-differential)*getRetinaFactor();
 				}
 			}
 			else
-				navBottom=columnY+navButtonHeight*(8+refreshOffset-differential-totalAvatars)*getRetinaFactor();
+				navBottom=columnY+32*(8+refreshOffset-differential-totalAvatars)*getRetinaFactor();
 			
 			if(totalAvatars==0)
 			{
@@ -602,7 +603,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		else if(isQuizModeActive)
 			navBottom=columnY+navButtonHeight*1*getRetinaFactor();
 		else if((currExtraScene==string.Empty)&&!isQuizModeActive&&!screenshotMode)
-			navBottom=columnY+navButtonHeight*2*getRetinaFactor();
+			navBottom=columnY+32*2*getRetinaFactor();
 		else
 			navBottom=columnY;
 		

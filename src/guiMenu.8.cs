@@ -285,11 +285,13 @@ public partial class guiMenu : MonoBehaviour
 		return retinaDisplay ? 2 : 1;
 	}
 
-	// the touch began on the menu's bars (see Update), on the tool column (unless excluded), on an open pop-up or
-	// while a popup waits for an answer, so the body leaves it alone
+	// the touch began on the menu's bars (see Update), on the tool column (unless excluded), on an open pop-up, on the
+	// search results, on the thumbnail rows or the open atlas grid (it holds thumbnails), or while a popup waits for an
+	// answer, so the body leaves it alone (a drag there scrolls them only)
 	public virtual bool checkTouch(bool excludeNav) {
 		Vector2 pos = pointerPosition();
-		return touchingGUI || isPopupDisplayed() || (!excludeNav && controlRect.Contains(pos)) || (addSystemsFlag && addSystemsPopUpRect.Contains(pos)) || (selectSystemsFlag && selectSystemsPopUpRect.Contains(pos));
+		return touchingGUI || isPopupDisplayed() || (!excludeNav && controlRect.Contains(pos)) || (addSystemsFlag && addSystemsPopUpRect.Contains(pos)) || (selectSystemsFlag && selectSystemsPopUpRect.Contains(pos)) ||
+			touchingSearchResults() || touchingQuickviewsVerticalScroll() || touchingQuizzesVerticalScroll() || touchingAnimationsVerticalScroll() || refMan.gridScreen().thumbsParent.childCount > 0;
 	}
 
 	public virtual bool DrawActive() {
@@ -323,6 +325,7 @@ public partial class guiMenu : MonoBehaviour
 
 	public virtual void enterQuizMode() {
 		isQuizModeActive = true;
+		hasQuizBeenChosen = true;
 	}
 
 	public virtual void leaveQuizMode() {
@@ -465,9 +468,9 @@ public partial class guiMenu : MonoBehaviour
 		Resources.UnloadUnusedAssets();
 	}
 
-	// a full-screen panel is showing over the body
+	// a full-screen panel or a pop-up of the column or the top bar is showing over the body (Back closes it)
 	public virtual bool isFullScreenGUIShowing() {
-		return definitionFlag || toolsFlag || helpFlag || showSearchResults || displayInAppPurchaseFlag || tipsFlag || currNotecardTex != null;
+		return definitionFlag || toolsFlag || helpFlag || showSearchResults || displayInAppPurchaseFlag || tipsFlag || currNotecardTex != null || addSystemsFlag || selectSystemsFlag;
 	}
 
 	// a popup is waiting for an answer, so what lies under it takes no touch
@@ -514,12 +517,12 @@ public partial class guiMenu : MonoBehaviour
 		return currExtraScene;
 	}
 
-	// a view or notecard was saved in the library: the saving is over, and the menu says so
-	public virtual void FavoritesSaved(string name) {
+	// a view or notecard was saved in the library: the saving is over, and the menu says so (message: its text's id)
+	public virtual void FavoritesSaved(string name, string message = "xxx_added_my_views") {
 		needScreenshot = false;
 		waitScreenshot = false;
 		customThumbsLoaded = false;
-		screenshotString = name + " " + (refMan.systemLoader().uiTextHash["xxx_added_my_views"] as string);
+		screenshotString = name + " " + (refMan.systemLoader().uiTextHash[message] as string);
 		screenshotMessage = true;
 		screenshotMessageTime = Time.time;
 	}

@@ -379,12 +379,6 @@ public partial class guiMenu : MonoBehaviour
 		}
 	}
 
-	// the notecard menu ("My Notecards"): the library's notecards, each shown on tapping it, then the previous and the next
-	public virtual void notecardsButton() {
-		notecardFlag = true;
-		refMan.notecardSaver().loadNotecardThumbs();
-	}
-
 	public virtual void ConvertAndRunCustomView(ViewLibraryEntry entry) {
 		CustomView view = new CustomView(entry.name, entry.timeline, string.Empty, entry.gender, string.Empty, string.Empty, false, string.Empty);
 		view.scene = entry.scene;
@@ -494,13 +488,6 @@ public partial class guiMenu : MonoBehaviour
 		PlayerPrefs.SetString("_saveScreenString", "Screen Shot " + rightNow);
 		StartCoroutine(new SaveScreenshotRoutine(this).GetEnumerator());
 		return true;
-	}
-
-	// the Other Apps window (displayOtherApps loads the list the first time it is drawn)
-	public virtual void otherAppsButton() {
-		bool open = !otherAppsFlag;
-		toggleButtons(string.Empty);
-		otherAppsFlag = open;
 	}
 
 	// the search (the bar's search button, or the device's search key): a field over a column of results on the right,

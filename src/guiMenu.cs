@@ -243,6 +243,8 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 					Resources.UnloadUnusedAssets();
 					System.GC.Collect();
 				} 
+				if(addSystemsFlag || selectSystemsFlag)
+					toggleButtons(string.Empty);
 				if(toolsFlag) {
 					toolsFlag = false;
 					waitForNextUpdateFlag = true;
@@ -274,6 +276,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 					waitForNextUpdateFlag = false;
 					Debug.Log("Done with search!  searchFlag = " + searchFlag);
 					showSearchResults = false;
+					showSearch = false;
 					toggleControls(true);
 					toggleHeader(true);
 					Resources.UnloadUnusedAssets();

@@ -1,38 +1,11 @@
-using System;
 using Xunit;
 
 namespace Atlas.Tests
 {
-    // What the app shows from outside and tells outside: the other apps from the content server (or the app's own
-    // list offline), the labels and pins the hosting page asks for, and the view sent when q is pressed.
+    // What the app shows from outside and tells outside: the labels and pins the hosting page asks for, and the view
+    // sent when q is pressed.
     public class ExternalTests : AppTest
     {
-        [Fact]
-        public void OtherAppsComeFromTheContentServerElseTheFallbackAndOpenTheirUrl()
-        {
-            var app = Start("tablet");
-            app.Run("wait 5");
-            app.Run("press guiMenu.otherAppsButton");
-            app.Run("wait 3");
-            Assert.Contains("\"Anatomy & Physiology\" style=otherAppsContentText", app.Run("screen"));
-
-            using var server = ContentServer.Server.Start();
-            Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", server.Url);
-            try
-            {
-                app = Start("tablet");
-                app.Run("wait 5");
-                app.Run("press guiMenu.otherAppsButton");
-                app.Run("wait 20");
-                string apps = app.Run("screen");
-                Assert.Contains("\"Skeleton Premium\" style=otherAppsContentText", apps);
-                Assert.DoesNotContain("Anatomy & Physiology", apps);
-                app.Run("click Skeleton Premium");
-                Assert.Contains("url http://www.product-site.example/skeletal_download_overview/", app.Run("screen"));
-            }
-            finally { Environment.SetEnvironmentVariable("ATLAS_CONTENT_SERVER", null); }
-        }
-
         [Fact]
         public void PageLabelsAndPinsStructuresAsksForThePinsAndRemovesThem()
         {

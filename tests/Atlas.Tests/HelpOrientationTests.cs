@@ -26,6 +26,10 @@ namespace Atlas.Tests
             Assert.Contains("Tap a structure to select it; double-tap to zoom to it.", Tips(app.Run("screen")));
             app.Run("key escape");
             Assert.Empty(Tips(app.Run("screen")));
+            app.Run("tap 297 133");
+            app.Run("press iPadCanvas/Bars/helpToggle");
+            Assert.Contains("Hear the name, read the definition and see the pathologies.", Tips(app.Run("screen")));
+            app.Run("press iPadCanvas/Bars/helpToggle");
             app.Run("press UIBarManager.atlas");
             app.Run("press iPadCanvas/Bars/helpToggle");
             string[] atlas = Tips(app.Run("screen"));

@@ -95,7 +95,12 @@ namespace Atlas.Tests
             Assert.Equal(new[] { "Lungs", "Arm" }, Listed(app.Run("screen")));
             Assert.Contains(Directory.GetFiles(Folder, "*.view"), f => File.ReadAllText(f).Contains("<name>Lungs</name>"));
 
-            // the list rebuilt leaves edit mode while the toggle stays on: off, then on again
+            // the list rebuilt leaves edit mode while the toggle stays on: off, then on again; an empty name keeps the old one
+            app.Run("press Canvas/GridScreen/editToggle");
+            app.Run("press Canvas/GridScreen/editToggle");
+            app.Run("press " + Page + "renameBtn");
+            app.Run("type");
+            Assert.Equal(new[] { "Lungs", "Arm" }, Listed(app.Run("screen")));
             app.Run("press Canvas/GridScreen/editToggle");
             app.Run("press Canvas/GridScreen/editToggle");
             app.Run("press " + Page + "deleteBtn");
@@ -108,32 +113,6 @@ namespace Atlas.Tests
             app = Start("tablet");
             app.Run("wait 5");
             Assert.Equal(new[] { "Arm" }, Listed(Favorites(app)));
-        }
-
-        [Fact]
-        public void NotecardMadeWhileDrawingIsBrowsedShownAndStepsToTheNextAndPrevious()
-        {
-            var app = Start("tablet");
-            app.Run("wait 5");
-            app.Run("press UIBarManager.draw");
-            Save(app, "Skull");
-            Save(app, "");
-            app.Run("press UIBarManager.draw");
-            Assert.Equal(2, Directory.GetFiles(Path.Combine(Folder, "imgs")).Length);
-            app.Run("press guiMenu.notecardsButton");
-            string menu = app.Run("screen");
-            Assert.Contains("\"Skull\" style=notecardThumb", menu);
-            Assert.Contains("\"Notecard\" style=notecardThumb", menu);
-            app.Run("click Skull");
-            string shown = app.Run("screen");
-            Assert.Contains("\"Skull\" style=NotecardTitle", shown);
-            Assert.DoesNotContain("NotecardScreenBack", shown);
-            app.Run("click NotecardScreenNext");
-            string next = app.Run("screen");
-            Assert.Contains("\"Notecard\" style=NotecardTitle", next);
-            Assert.DoesNotContain("NotecardScreenNext", next);
-            app.Run("click NotecardScreenBack");
-            Assert.Contains("\"Skull\" style=NotecardTitle", app.Run("screen"));
         }
 
         // the phone past its licence and its first menu, on the body
@@ -243,7 +222,9 @@ namespace Atlas.Tests
             if (!app.Run("screen").Contains("\"Save\" style=drawButton")) app.Run("key menu");   // the controls hidden: Menu shows them
             app.Run("click Save");
             app.Run("type Skull");
-            app.Run("wait 180");    // the saved message over the drawing bar
+            app.Run("wait 30");
+            Assert.Contains("\"Skull was saved to My Notecards.\"", app.Run("screen"));
+            app.Run("wait 150");    // the saved message over the drawing bar
             app.Run("click Save");
             app.Run("type");
             app.Run("wait 10");
@@ -259,6 +240,13 @@ namespace Atlas.Tests
             Assert.DoesNotContain("NotecardScreenNext", next);
             app.Run("click NotecardScreenBack");
             Assert.Contains("\"Skull\" style=NotecardTitle", app.Run("screen"));
+            TextWriter console = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try { app.Run("click NotecardCloseBtn"); }
+            finally { Console.SetOut(console); }
+            Assert.DoesNotContain("Exception", log.ToString());
+            Assert.Contains("\"   Skull\" style=quickviewsThumb", app.Run("screen"));
         }
     }
 }

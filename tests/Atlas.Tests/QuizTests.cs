@@ -48,7 +48,12 @@ namespace Atlas.Tests
             Assert.Contains("body Mandible~002102 shown", screen);
             Assert.Contains("body Sternum~002201 hidden", screen);
             Assert.Contains("pivot=(-3.0, 2.0, 0.0)", screen);
-            if (device == "tablet") Assert.Contains("ui Canvas/QuizScreen/titleText \"Bones of the Skull\"", screen);
+            if (device == "tablet")
+            {
+                Assert.Contains("ui Canvas/QuizScreen/titleText \"Bones of the Skull\"", screen);
+                Assert.Contains("\"Bones of the Skull\" style=topBarText", screen);
+                Assert.Contains("gui button [52,122 120x30] \"Refresh View\" style=navButton", screen);
+            }
         }
 
         [Theory, InlineData("tablet"), InlineData("phone")]
@@ -102,6 +107,7 @@ namespace Atlas.Tests
             var app = ChooseSkullQuiz("tablet");
             app.Run("click End Quiz");
             app.Run("wait 60");
+            Assert.Contains("gui button [52,154 120x30] \"Refresh View\" style=navButton", app.Run("screen"));
             app.Run("press UIBarManager.atlas");
             app.Run("press UIBarManager.atlas");
             app.Run("wait 60");

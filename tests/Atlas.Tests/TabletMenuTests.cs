@@ -63,6 +63,54 @@ namespace Atlas.Tests
         }
 
         [Fact]
+        public void HideOthersAndDefineInTheColumnActOnTheSelectedStructure()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("tap 297 133");
+            app.Run("click Hide Others");
+            string hidden = app.Run("screen");
+            Assert.Contains("body Frontal Bone~002101 shown selected", hidden);
+            Assert.Contains("body Mandible~002102 hidden", hidden);
+            app.Run("click Define");
+            app.Run("wait 30");
+            Assert.Contains("ui Canvas/ContentBox/contentText \"The frontal bone is the bone of the forehead.", app.Run("screen"));
+        }
+
+        // the colour button of the menu's top bar saves the colour the bars' toggle saves (UIBarManager.switchBackground)
+        [Fact]
+        public void TheTopBarsColourButtonIsKeptAfterARestart()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("tap 700 25");
+            Assert.Contains("background=RGBA(0.000, 0.000, 0.000, 1.000)", app.Run("screen"));
+            app = Start("tablet");
+            app.Run("wait 5");
+            Assert.Contains("background=RGBA(0.000, 0.000, 0.000, 1.000)", app.Run("screen"));
+        }
+
+        // a drag on the open grid turns its page, one on the search results scrolls them: neither turns the body, and a
+        // tap on the open grid leaves the selection alone
+        [Fact]
+        public void DragsOnTheGridOrAListMoveThatAlone()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("tap 297 133");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("drag 900 400 300 400");
+            app.Run("tap 512 700");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("key f2");
+            app.Run("type cer");
+            app.Run("drag 850 300 850 150");
+            string screen = app.Run("screen");
+            Assert.Contains("camera x=0 y=0 ", screen);
+            Assert.Contains("body Frontal Bone~002101 shown selected", screen);
+        }
+
+        [Fact]
         public void BackClosesTheOpenPanelThenAsksAndCloseQuits()
         {
             var app = Start("tablet");
@@ -73,7 +121,13 @@ namespace Atlas.Tests
             app.Run("key escape");
             string closed = app.Run("screen");
             Assert.DoesNotContain("menuItemSearch", closed);
+            Assert.DoesNotContain("searchField", closed);
             Assert.DoesNotContain("Close App?", closed);
+            app.Run("click Systems");
+            app.Run("key escape");
+            string popUp = app.Run("screen");
+            Assert.DoesNotContain("popUpTitle", popUp);
+            Assert.DoesNotContain("Close App?", popUp);
             app.Run("key escape");
             Assert.Contains("alert \"Close App?\" \"Do you want to close Human Anatomy Atlas?\" [Close] [Cancel]", app.Run("screen"));
             app.Run("click Close");
