@@ -97,7 +97,12 @@ namespace Atlas.Tests
             Assert.Equal(new[] { "Lungs", "Arm" }, Listed(app.Run("screen")));
             Assert.Contains(Directory.GetFiles(Folder, "*.view"), f => File.ReadAllText(f).Contains("<name>Lungs</name>"));
 
-            // the list rebuilt leaves edit mode while the toggle stays on: off, then on again
+            // the list rebuilt leaves edit mode while the toggle stays on: off, then on again; an empty name keeps the old one
+            app.Run("press Canvas/GridScreen/editToggle");
+            app.Run("press Canvas/GridScreen/editToggle");
+            app.Run("press " + Page + "renameBtn");
+            app.Run("type");
+            Assert.Equal(new[] { "Lungs", "Arm" }, Listed(app.Run("screen")));
             app.Run("press Canvas/GridScreen/editToggle");
             app.Run("press Canvas/GridScreen/editToggle");
             app.Run("press " + Page + "deleteBtn");
@@ -110,32 +115,6 @@ namespace Atlas.Tests
             app = Start("tablet");
             app.Run("wait 5");
             Assert.Equal(new[] { "Arm" }, Listed(Favorites(app)));
-        }
-
-        [Fact]
-        public void NotecardMadeWhileDrawingIsBrowsedShownAndStepsToTheNextAndPrevious()
-        {
-            var app = Start("tablet");
-            app.Run("wait 5");
-            app.Run("press iPadCanvas/Bars/bottomBarDraw");
-            Save(app, "Skull");
-            Save(app, "");
-            app.Run("press iPadCanvas/Bars/bottomBarDraw");
-            Assert.Equal(2, Directory.GetFiles(Path.Combine(Folder, "imgs")).Length);
-            app.Run("press guiMenu.notecardsButton");
-            string menu = app.Run("screen");
-            Assert.Contains("\"Skull\" style=notecardThumb", menu);
-            Assert.Contains("\"Notecard\" style=notecardThumb", menu);
-            app.Run("click Skull");
-            string shown = app.Run("screen");
-            Assert.Contains("\"Skull\" style=NotecardTitle", shown);
-            Assert.DoesNotContain("NotecardScreenBack", shown);
-            app.Run("click NotecardScreenNext");
-            string next = app.Run("screen");
-            Assert.Contains("\"Notecard\" style=NotecardTitle", next);
-            Assert.DoesNotContain("NotecardScreenNext", next);
-            app.Run("click NotecardScreenBack");
-            Assert.Contains("\"Skull\" style=NotecardTitle", app.Run("screen"));
         }
 
         // a notecard of the favourites page shows in the notecard display; its close button or Back closes it
@@ -263,7 +242,9 @@ namespace Atlas.Tests
             if (!app.Run("screen").Contains("\"Save\" style=drawButton")) app.Run("key menu");   // the controls hidden: Menu shows them
             app.Run("click Save");
             app.Run("type Skull");
-            app.Run("wait 180");    // the saved message over the drawing bar
+            app.Run("wait 30");
+            Assert.Contains("\"Skull was saved to My Notecards.\"", app.Run("screen"));
+            app.Run("wait 150");    // the saved message over the drawing bar
             app.Run("click Save");
             app.Run("type");
             app.Run("wait 180");
@@ -281,8 +262,14 @@ namespace Atlas.Tests
             Assert.DoesNotContain("NotecardScreenNext", next);
             app.Run("click NotecardScreenBack");
             Assert.Contains("\"Skull\" style=NotecardTitle", app.Run("screen"));
+            TextWriter console = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try { app.Run("click NotecardCloseBtn"); }
+            finally { Console.SetOut(console); }
+            Assert.DoesNotContain("Exception", log.ToString());
+            Assert.Contains("\"   Skull\" style=quickviewsThumb", app.Run("screen"));
             // edit mode: a tap renames, the minus deletes
-            app.Run("click NotecardCloseBtn");
             app.Run("click menuButtonEdit");
             app.Run("tap 568 260");
             app.Run("type Lungs");
