@@ -2,12 +2,12 @@ using Xunit;
 
 namespace Atlas.Tests
 {
-    // Ready-made views of the body systems from the atlas grid (tablet and phone) and the tablet's thumbnail rows,
+    // Ready-made views of the body systems from the atlas grid (tablet and phone) and the phone's views menu,
     // the male and female body, and the views that open the eye's extra scene.
     public class QuickviewTests : AppTest
     {
         [Fact]
-        public void TabletViewsFromTheAtlasGridAndTheThumbnailRow()
+        public void TabletViewsFromTheAtlasGridOneAfterTheOther()
         {
             var app = Start("tablet");
             app.Run("wait 5");
@@ -22,8 +22,9 @@ namespace Atlas.Tests
             Assert.Contains("ui iPadCanvas/Bars/bottomBar toggle", arm); // the grid has closed on the body
             Assert.Contains("distance=8 pivot=(-1.0, 2.9, 0.0)", arm);
 
-            app.Run("press guiMenu.AlertButtonClicked Return to Atlas");
-            app.Run("click Spinal Cord");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("press Nervous");
+            app.Run("press Spinal Cord");
             app.Run("wait 60");
             string cord = app.Run("screen");
             Assert.Contains("body Cervical Spinal Cord~005201 shown", cord);

@@ -4,8 +4,9 @@ using Xunit;
 
 namespace Atlas.Tests
 {
-    // The tablet's immediate-mode menu (guiMenu): its top bar, its tool column, the thumbnail rows of the atlas
-    // (opened as the "Return to Atlas" alert button does), its pop-ups, the tips and the Menu and Back keys.
+    // The tablet's immediate-mode menu (guiMenu): its top bar, its tool column, its pop-ups, the tips and the Menu
+    // and Back keys (its thumbnail rows of the atlas open only from an alert's "Return to Atlas", which no screen shows:
+    // the tablet's atlas is the grid).
     public class TabletMenuTests : AppTest
     {
         [Fact]
@@ -20,16 +21,6 @@ namespace Atlas.Tests
             Assert.Contains("\"Systems\" style=popUpTitle", app.Run("screen"));
             app.Run("click Systems");
             Assert.DoesNotContain("popUpTitle", app.Run("screen"));
-            app.Run("press guiMenu.AlertButtonClicked Return to Atlas");
-            app.Run("tap 145 25");
-            app.Run("click Muscular");
-            Assert.Contains("gui box [29,65.846 995x20] \"Muscular Views\"", app.Run("screen"));
-            app.Run("click Arm");
-            Assert.Contains("\"Nav_Overlay_Landscape\"", app.Run("screen"));
-            app.Run("tap 500 400");
-            string closed = app.Run("screen");
-            Assert.DoesNotContain("Nav_Overlay", closed);
-            Assert.DoesNotContain(" selected", closed);
             TextWriter console = Console.Out;
             var log = new StringWriter();
             Console.SetOut(log);
@@ -40,22 +31,19 @@ namespace Atlas.Tests
         }
 
         [Fact]
-        public void RowsScrollAThumbnailOpensItsViewAndThePopUpAddsASystem()
+        public void ThePopUpAddsASystemToTheView()
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press guiMenu.AlertButtonClicked Return to Atlas");
-            Assert.DoesNotContain("\"Pelvis\"", app.Run("screen"));
-            app.Run("drag 900 170 500 170");
-            app.Run("wait 60");
-            app.Run("click Pelvis");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("press Regional");
+            app.Run("press Pelvis");
             app.Run("wait 60");
             string pelvis = app.Run("screen");
             Assert.Contains("view regional \"9. Pelvis\"", pelvis);
             Assert.Contains("body Frontal Bone~002101 hidden", pelvis);
-            app.Run("tap 297 133");
             app.Run("click Systems");
-            app.Run("tap 346 140");
+            app.Run("tap 346 140");     // on the pop-up's Skeletal "+", over Rectus Femoris
             string added = app.Run("screen");
             Assert.Contains("body Frontal Bone~002101 shown", added);
             Assert.Contains("body Sternum~002201 shown", added);
