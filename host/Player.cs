@@ -168,7 +168,10 @@ namespace Host
             if (rec == null)
                 foreach (Text label in UnityEngine.Object.FindObjectsOfType<Text>())
                     if (label.enabled && Regex.Replace(label.text ?? "", "<[^>]*>", "") == text)
+                    {
                         for (Transform t = label.transform; t != null && control == null; t = t.parent) control = t.GetComponent<Selectable>();
+                        if (control != null && OffScreen(control.transform)) control = null;   // a finger reaches only what is on screen
+                    }
             if (control != null) { control.Tap(); Frames(2); return ""; }
             if (rec == null) return "nothing drawn with \"" + text + "\"\n";
             Tap(new Vector2(rec.rect.center.x, Screen.height - rec.rect.center.y));
@@ -176,7 +179,8 @@ namespace Host
         }
 
         // press PATH taps the uGUI object at that path; press Component.method [arg] calls that method as the web page
-        // hosting the app does (LabelFunctions, the quickview maker).
+        // hosting the app does (LabelFunctions, the quickview maker). Only an active control laid out on the screen
+        // is reached, as by a finger.
         string Press(string[] a)
         {
             GameObject go = GameObject.Find(string.Join(" ", a));   // a path may hold spaces (a system's toggle)
@@ -184,19 +188,23 @@ namespace Host
             {
                 Selectable control = go.GetComponent<Selectable>();
                 if (control == null) return string.Join(" ", a) + " is not a control\n";
+                if (OffScreen(go.transform)) return string.Join(" ", a) + " is not on screen\n";
                 control.Tap();
                 Frames(2);
                 return "";
             }
             // press LABEL taps the control whose own text reads LABEL (a thumbnail of the grid by its name)
+            bool hidden = false;
             foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text == string.Join(" ", a)))
                 for (Transform p = t.transform; p != null; p = p.parent)
                     if (p.GetComponent<Selectable>() is Selectable labelled)
                     {
+                        if (hidden = OffScreen(p)) break;
                         labelled.Tap();
                         Frames(2);
                         return "";
                     }
+            if (hidden) return string.Join(" ", a) + " is not on screen\n";
             int dot = a[0].LastIndexOf('.');
             if (dot > 0)
             {
@@ -235,13 +243,13 @@ namespace Host
             var sb = new StringBuilder();
             foreach (GUIRecord r in GUI.Drawn) sb.Append("gui ").Append(r).Append('\n');
             foreach (Graphic g in UnityEngine.Object.FindObjectsOfType<Graphic>())
-                if (g.enabled && g is Text t && t.text != "") sb.Append("ui ").Append(Path(t.transform)).Append(" \"").Append(t.text).Append("\"\n");
+                if (g.enabled && g is Text t && t.text != "") sb.Append("ui ").Append(Path(t.transform)).Append(" \"").Append(t.text).Append(OffScreen(t.transform) ? "\" offscreen\n" : "\"\n");
             foreach (Selectable s in UnityEngine.Object.FindObjectsOfType<Selectable>())
                 if (s.enabled)
                     sb.Append("ui ").Append(Path(s.transform)).Append(s is UnityEngine.UI.Toggle tg ? (On(tg) ? " toggle on" : " toggle off") : " button")
                       .Append(s.interactable ? "" : " disabled").Append(OffScreen(s.transform) ? " offscreen" : "").Append('\n');
             foreach (Image im in UnityEngine.Object.FindObjectsOfType<Image>())
-                if (im.enabled && (im.color.a < 1 || im.sprite)) sb.Append("ui ").Append(Path(im.transform)).Append(" image ").Append(im.sprite ? im.sprite.name : "").Append(im.color.a < 1 ? " dimmed\n" : "\n");
+                if (im.enabled && (im.color.a < 1 || im.sprite)) sb.Append("ui ").Append(Path(im.transform)).Append(" image ").Append(im.sprite ? im.sprite.name : "").Append(im.color.a < 1 ? " dimmed" : "").Append(OffScreen(im.transform) ? " offscreen\n" : "\n");
             ReferenceManager refMan = GameObject.Find("RefMan")?.GetComponent<ReferenceManager>();
             GameObject model = GameObject.Find("component");
             if (refMan != null && model != null)

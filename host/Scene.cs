@@ -140,7 +140,7 @@ namespace Host
                 (box.bloodIcon, box.BloodSupplyView), (box.nerveToggle, box.InnervationView), (box.nerveIcon, box.InnervationView),
                 (box.detailsToggle, box.DetailsView), (box.detailsIcon, box.DetailsView) })
                 toggle.onValueChanged.AddListener(on => view());
-            GridScreen grid = Panel<GridScreen>(shared, "GridScreen");
+            GridScreen grid = Panel<GridScreen>(shared, "GridScreen", typeof(Animation));
             references.gridScreenScript = grid;
             grid.libraryButtonPrefab = LibraryButton();
             grid.thumbnailButton = ThumbnailButton();
@@ -157,6 +157,11 @@ namespace Host
             tablet.AddComponent<Canvas>();
             tablet.AddComponent<CanvasScaler>();
             references.uiBarManagerScript = Panel<UIBarManager>(tablet, "Bars", typeof(CanvasScaler));
+            // the bars slide the grid down from behind the top bar and back up (closed at start); their slide is in
+            // units of the tablet's reference resolution, the screen's pixels
+            references.uiBarManagerScript.gridOverlay = grid.gameObject;
+            references.uiBarManagerScript.gridAnimation = grid.GetComponent<Animation>();
+            references.uiBarManagerScript.GetComponent<CanvasScaler>().referenceResolution = new Vector2(1024, 768);
             references.systemsTabManagerScript = Panel<SystemsTabManager>(tablet, "SystemsTab");
             // the share panel's bottom area takes the bars' colour
             Wiring.Add(Child<Image>(references.uiBarManagerScript.shareScreen, "Bottom Area").gameObject, typeof(global::Toggle));

@@ -38,7 +38,6 @@ namespace Host
             { "historyPopup", new[] { typeof(global::Toggle) } },
             { "addTextboxPopup", new[] { typeof(global::Toggle) } },
             { "favoritesImage", new[] { typeof(global::Toggle) } },
-            { "gridOverlay", new[] { typeof(Animation) } },
             { "viewCreator", new[] { typeof(LibraryCreationUIScreen) } },
             { "notecardCreator", new[] { typeof(NotecardCreationUIScreen) } },
             { "closeSearchButton", new[] { typeof(Button) } },

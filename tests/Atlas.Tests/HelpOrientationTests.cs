@@ -91,6 +91,7 @@ namespace Atlas.Tests
             var app = Start("tablet");
             app.Run("wait 5");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
             app.Run("press Regional");
             Assert.Equal(new[] { "on", "off" }, Markers(app.Run("screen")));
             app.Run("drag 900 400 300 400");
@@ -106,7 +107,7 @@ namespace Atlas.Tests
             app.Run("wait 60");
             string settled = app.Run("screen");
             Assert.Equal(new[] { "on", "off" }, Markers(settled));
-            Assert.DoesNotContain("offscreen", settled);
+            Assert.DoesNotContain("button offscreen", settled);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Atlas.Tests
         {
             app.Run("press iPadCanvas/Bars/topBarFavorite");
             app.Run("press iPadCanvas/Bars/favoritesPopup/goToFavoritesButton");
-            app.Run("wait 5");
+            app.Run("wait 40");
             return app.Run("screen");
         }
 

@@ -12,6 +12,7 @@ namespace Atlas.Tests
             var app = Start("tablet");
             app.Run("wait 5");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
             app.Run("press Muscular");
             app.Run("press Arm");
             app.Run("wait 60");
@@ -23,6 +24,7 @@ namespace Atlas.Tests
             Assert.Contains("distance=8 pivot=(-1.0, 2.9, 0.0)", arm);
 
             app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
             app.Run("press Nervous");
             app.Run("press Spinal Cord");
             app.Run("wait 60");
@@ -42,6 +44,7 @@ namespace Atlas.Tests
                 ("bottomBarQuiz", "Muscular", "Muscular Quizzes"), ("bottomBarAnimations", "Muscle Actions", "Muscle Actions") })
             {
                 app.Run("press iPadCanvas/Bars/" + page);
+                app.Run("wait 40");
                 app.Run("press " + system);
                 Assert.Contains("ui Canvas/GridScreen/titleText \"" + title + "\"", app.Run("screen"));
             }
@@ -88,6 +91,7 @@ namespace Atlas.Tests
             var app = Start("tablet");
             app.Run("wait 5");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
             app.Run("press Reproductive");
             string female = app.Run("screen");
             Assert.Contains("body Ovarian Artery~004302 shown", female);
@@ -110,6 +114,7 @@ namespace Atlas.Tests
             var app = Start("tablet");
             app.Run("wait 5");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
             app.Run("press Senses");
             app.Run("press Eye");
             app.Run("wait 60");
@@ -119,6 +124,7 @@ namespace Atlas.Tests
             Assert.Contains("view senses \"1. The Eye\" scene eye", eye);
 
             app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
             app.Run("press Skeletal");
             app.Run("press Skull");
             app.Run("wait 60");
@@ -135,10 +141,12 @@ namespace Atlas.Tests
             var app = Start("tablet");
             app.Run("wait 5");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
             app.Run("press Senses");
             app.Run("press Eye");
             app.Run("wait 60");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
             app.Run("press Lens and Retina");
             app.Run("wait 60");
             string screen = app.Run("screen");

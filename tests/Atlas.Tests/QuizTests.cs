@@ -17,6 +17,7 @@ namespace Atlas.Tests
             if (device == "tablet")
             {
                 app.Run("press iPadCanvas/Bars/bottomBarQuiz");
+                app.Run("wait 40");
                 app.Run("press Canvas/GridScreen/Pages/thumbsParent/ThumbnailButton(Clone)");
             }
             else

@@ -21,6 +21,7 @@ namespace Atlas.Tests
         {
             app.Run("wait 5");
             app.Run("press iPadCanvas/Bars/bottomBarAnimations");
+            app.Run("wait 40");
         }
 
         [Theory]

@@ -36,6 +36,7 @@ namespace Atlas.Tests
             var app = Start("tablet");
             app.Run("wait 5");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
             app.Run("press Regional");
             app.Run("press Pelvis");
             app.Run("wait 60");
@@ -48,6 +49,24 @@ namespace Atlas.Tests
             Assert.Contains("body Frontal Bone~002101 shown", added);
             Assert.Contains("body Sternum~002201 shown", added);
             Assert.DoesNotContain(" selected", added);
+        }
+
+        // the bars slide the grid down from behind the top bar and back: closed, its buttons are out of a finger's reach
+        [Fact]
+        public void TheGridSlidesOpenAndClosedOutOfReach()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("press Muscular");
+            app.Run("press Arm");
+            app.Run("wait 60");
+            Assert.Contains("view skeletal \"\"", app.Run("screen"));
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
+            Assert.Contains("ui Canvas/GridScreen/titleText \"Skeletal Views\"\n", app.Run("screen"));
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
+            Assert.Contains("ui Canvas/GridScreen/titleText \"Skeletal Views\" offscreen", app.Run("screen"));
         }
 
         [Fact]
@@ -87,6 +106,7 @@ namespace Atlas.Tests
             app.Run("wait 5");
             app.Run("tap 297 133");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
             app.Run("drag 900 400 300 400");
             app.Run("tap 512 700");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
