@@ -176,6 +176,15 @@ namespace Host
             layout.visibilityButtons = (RectTransform)box.visibilityObject.transform;
             layout.muscleAction = (RectTransform)box.actionObject.transform;
             layout.viewSavedObj = (RectTransform)box.viewSavedObj.transform;
+            // the menu the bars raise over (and the layout places between them) is the grid; a bar's buttons but its full
+            // screen button lie under its barButtons, which full screen hides
+            layout.menu = (RectTransform)grid.transform;
+            foreach (BottomBarControl bar in new[] { references.bottomBarLandScript, references.bottomBarPortScript })
+            {
+                bar.menu = grid.gameObject;
+                foreach (Selectable button in new Selectable[] { bar.menuToggle, bar.atlasToggle, bar.storeToggle, bar.genderToggle, bar.favoritesToggle, bar.helpToggle, bar.historyBackwardButton, bar.historyForwardButton })
+                    button.transform.SetParent(bar.barButtons.transform, false);
+            }
             // a help toggle shows the tips for what is on screen, or takes them away (the tablet's bars turn them on with help())
             HelpToggle(references.uiBarManagerScript.helpToggle, references.helpTipsScript, references.uiBarManagerScript.help);
             foreach (BottomBarControl bar in new[] { references.bottomBarLandScript, references.bottomBarPortScript })

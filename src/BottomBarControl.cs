@@ -31,6 +31,11 @@ public class BottomBarControl : MonoBehaviour, IBarController
 		refMan = GameObject.Find("RefMan").GetComponent<ReferenceManager>();
 	}
 
+	// the bar starts down, its menu closed (once the menu has started)
+	public virtual void Start() {
+		menu.SetActive(false);
+	}
+
 	// while the content box shows an IAP view or a muscle action, the buttons that would leave it are off
 	public virtual void DisableForIAPView(bool val) {
 		if (refMan == null) Awake(); // on a tablet the phone's bars never woke (their canvas is off), yet the content box keeps them in step
@@ -118,6 +123,7 @@ public class BottomBarControl : MonoBehaviour, IBarController
 				refMan.muscleActions().resumePlay();
 			}
 		}
+		KeepInStep();
 	}
 
 	public virtual bool isBarUP() {
@@ -127,6 +133,7 @@ public class BottomBarControl : MonoBehaviour, IBarController
 	// opens the store (location: where from, for the analytics), or closes it
 	public virtual void store(string location) {
 		storeToggle.setState(!storeToggle.getState());
+		KeepInStep();
 		IAPManager.instance.gameObject.SetActive(storeToggle.getState());
 		if (storeToggle.getState()) {
 			AssetStoreAnalytics.queue.queueMajorSectionHit("Store " + location, false);
@@ -134,6 +141,17 @@ public class BottomBarControl : MonoBehaviour, IBarController
 		}
 		else
 			guiMenu.ClearBackFunction();
+	}
+
+	// the bars raise over one menu and open one store: the other bar's menu and store buttons follow this one's
+	private void KeepInStep() {
+		if (refMan == null) Awake(); // on a tablet the content box opens the store through the phone's bar, which never woke
+		foreach (BottomBarControl bar in new[] { refMan.bottomBarLand(), refMan.bottomBarPort() }) {
+			bar.barUp = barUp;
+			bar.menuToggle.setState(barUp);
+			bar.atlasToggle.setState(atlasToggle.getState());
+			bar.storeToggle.setState(storeToggle.getState());
+		}
 	}
 
 	public virtual void switchGender() {

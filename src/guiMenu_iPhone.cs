@@ -68,6 +68,7 @@ public partial class guiMenu_iPhone : guiMenu
             }
 
             refMan.keyboardMouseFunctions().keyFocus = !homeFlag && PlayerPrefs.GetInt("_eula_read") != 0;
+            refMan.universalMaster.GetCanvasObject().SetActive(!homeFlag && PlayerPrefs.GetInt("_eula_read") != 0);
             if (Input.GetKeyDown(KeyCode.Menu))
             {
                 Debug.Log("Menu pressed.");

@@ -6,7 +6,7 @@ namespace Atlas.Tests
     // Mandible at (297,219) and Biceps Brachii at (440,133).
     public class ContentBoxTests : AppTest
     {
-        const string Box = "ui Canvas/ContentBox/";
+        const string Box = "ContentBox/";
 
         [Fact]
         public void ShowsNameLatinAndParentChainWhoseParentCanBeSelected()
@@ -16,7 +16,7 @@ namespace Atlas.Tests
             app.Run("click Accept");
             app.Run("click Atlas");
             app.Run("tap 389 111");
-            app.Run("press Canvas/ContentBox/breadcrumbExpandButton");
+            app.Run("press ContentBox/breadcrumbExpandButton");
             string chain = app.Run("screen");
             Assert.Contains(Box + "normalTitleText \"Frontal Bone\"", chain);
             Assert.Contains(Box + "normalLatinText \"Os frontale\"", chain);

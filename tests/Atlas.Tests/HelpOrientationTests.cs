@@ -41,10 +41,11 @@ namespace Atlas.Tests
             app = Start("phone");
             app.Run("wait 5");
             app.Run("click Accept");
-            app.Run("press iPhoneCanvas/BottomBarLandscape/menuToggle");
-            app.Run("press iPhoneCanvas/BottomBarLandscape/helpToggle");
+            app.Run("click Atlas");
+            app.Run("press iPhoneCanvas/BottomBarLandscape/barButtons/menuToggle");
+            app.Run("press iPhoneCanvas/BottomBarLandscape/barButtons/helpToggle");
             Assert.Contains("Tap a system bubble to see its views.", Tips(app.Run("screen")));
-            app.Run("press iPhoneCanvas/BottomBarLandscape/helpToggle");
+            app.Run("press iPhoneCanvas/BottomBarLandscape/barButtons/helpToggle");
             Assert.Empty(Tips(app.Run("screen")));
         }
 
@@ -55,19 +56,19 @@ namespace Atlas.Tests
             app.Run("wait 5");
             app.Run("click Accept");
             app.Run("click Atlas");
-            app.Run("press iPhoneCanvas/BottomBarLandscape/helpToggle");
+            app.Run("press iPhoneCanvas/BottomBarLandscape/barButtons/helpToggle");
             app.Run("turn portrait");
             string portrait = app.Run("screen");
             Assert.Contains("gui box [0,0 640x100] \"\" style=topBarBackground", portrait);
-            Assert.Contains("ui iPhoneCanvas/BottomBarLandscape/menuToggle toggle off offscreen", portrait);
-            Assert.Contains("ui iPhoneCanvas/BottomBarPortrait/menuToggle toggle off\n", portrait);
+            Assert.Contains("ui iPhoneCanvas/BottomBarLandscape/barButtons/menuToggle toggle off offscreen", portrait);
+            Assert.Contains("ui iPhoneCanvas/BottomBarPortrait/barButtons/menuToggle toggle off\n", portrait);
             Assert.Contains("ui Canvas/HelpTips/helpParent/MainScreenTipsPortrait(Clone)/MovePanel P1/Tip", portrait);
             Assert.DoesNotContain("TipsLandscape", portrait);
             Assert.Contains("distance=29.06", portrait);
             app.Run("turn landscape");
             string landscape = app.Run("screen");
-            Assert.Contains("ui iPhoneCanvas/BottomBarPortrait/menuToggle toggle off offscreen", landscape);
-            Assert.Contains("ui iPhoneCanvas/BottomBarLandscape/menuToggle toggle off\n", landscape);
+            Assert.Contains("ui iPhoneCanvas/BottomBarPortrait/barButtons/menuToggle toggle off offscreen", landscape);
+            Assert.Contains("ui iPhoneCanvas/BottomBarLandscape/barButtons/menuToggle toggle off\n", landscape);
             Assert.Contains("MainScreenTipsLandscape(Clone)/MovePanel L1/Tip", landscape);
             Assert.DoesNotContain("TipsPortrait", landscape);
             Assert.Contains("distance=20 ", landscape);

@@ -7,16 +7,16 @@ namespace Atlas.Tests
     {
         [Theory]
         [InlineData("tablet", "297 133", "297 219", "iPadCanvas/Bars/")]
-        [InlineData("phone", "389 111", "389 183", "iPhoneCanvas/BottomBarLandscape/")]
+        [InlineData("phone", "389 111", "389 183", "iPhoneCanvas/BottomBarLandscape/barButtons/")]
         public void BackTwiceAndForwardOnceShowEachEarlierState(string device, string frontal, string mandible, string bar)
         {
             var app = Start(device);
             app.Run("wait 5");
             if (device == "phone") foreach (string step in new[] { "click Accept", "click Atlas" }) app.Run(step);
             app.Run("tap " + frontal);
-            app.Run("press Canvas/ContentBox/hideToggle");
+            app.Run("press ContentBox/hideToggle");
             app.Run("tap " + mandible);
-            app.Run("press Canvas/ContentBox/fadeToggle");
+            app.Run("press ContentBox/fadeToggle");
             string now = app.Run("screen");
             Assert.Contains("body Mandible~002102 faded selected", now);
             Assert.Contains("ui " + bar + "historyForwardButton button disabled", now);

@@ -206,7 +206,7 @@ namespace Atlas.Tests
             var app = Phone();
             PhoneSave(app, "Spine");
             PhoneSave(app, "Arm");
-            app.Run("press iPhoneCanvas/BottomBarLandscape/favoritesToggle");
+            app.Run("press iPhoneCanvas/BottomBarLandscape/barButtons/favoritesToggle");
             Assert.Equal(new[] { "Spine", "Arm" }, Listed(app.Run("screen")));
             app.Run("press Canvas/GridScreen/sortButton");
             Assert.Equal(new[] { "Arm", "Spine" }, Listed(app.Run("screen")));

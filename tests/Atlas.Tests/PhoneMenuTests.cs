@@ -7,6 +7,7 @@ namespace Atlas.Tests
     public class PhoneMenuTests : AppTest
     {
         const string Home = "\"Atlas\" style=homeButton", Bars = "style=moreBtn";
+        const string Land = "iPhoneCanvas/BottomBarLandscape/barButtons/", Port = "iPhoneCanvas/BottomBarPortrait/barButtons/";
 
         Player Atlas()
         {
@@ -81,20 +82,59 @@ namespace Atlas.Tests
         {
             var app = Atlas();
             const string Bar = "iPhoneCanvas/BottomBarLandscape/", Other = "ui iPhoneCanvas/BottomBarPortrait/";
-            app.Run("press " + Bar + "menuToggle");
-            app.Run("press " + Bar + "atlasToggle");
+            app.Run("press " + Bar + "barButtons/menuToggle");
+            app.Run("press " + Bar + "barButtons/atlasToggle");
             string atlas = app.Run("screen");
             Assert.Contains("ui Canvas/GridScreen/titleText \"Skeletal Views\"", atlas);
-            Assert.Contains(Other + "atlasToggle toggle on", atlas);
-            app.Run("press " + Bar + "genderToggle");
+            Assert.Contains(Other + "barButtons/atlasToggle toggle on", atlas);
+            app.Run("press " + Bar + "barButtons/genderToggle");
             string male = app.Run("screen");
             Assert.Contains("body Testicular Artery~004301 shown", male);
-            Assert.Contains(Other + "genderToggle toggle on", male);
-            app.Run("press " + Bar + "menuToggle");
+            Assert.Contains(Other + "barButtons/genderToggle toggle on", male);
+            app.Run("press " + Bar + "barButtons/menuToggle");
             app.Run("press " + Bar + "fullscreenButton");
             string full = app.Run("screen");
             Assert.Contains("ui " + Bar + "fullscreenButton toggle on", full);
             Assert.Contains(Other + "fullscreenButton toggle on", full);
+            Assert.DoesNotContain("barButtons/", full);     // the bars keep only their full screen buttons
+        }
+
+        // the menu is the grid, closed at start; the bars keep its state and the store's in step across a turn
+        [Fact]
+        public void TheMenuIsTheGridAndTheShownBarClosesWhatTheOtherOpened()
+        {
+            var app = Atlas();
+            Assert.DoesNotContain("ui Canvas/GridScreen/", app.Run("screen"));
+            app.Run("press " + Land + "menuToggle");
+            app.Run("turn portrait");
+            app.Run("press " + Port + "menuToggle");
+            Assert.DoesNotContain("ui Canvas/GridScreen/", app.Run("screen"));
+            app.Run("press " + Port + "storeToggle");
+            app.Run("turn landscape");
+            app.Run("press " + Land + "storeToggle");
+            Assert.DoesNotContain("ui Canvas/Store/", app.Run("screen"));
+        }
+
+        [Fact]
+        public void LicenceAndHomeScreenKeepTheBarsAndTheWheelOutOfReach()
+        {
+            var app = Start("phone");
+            app.Run("wait 5");
+            foreach (string step in new[] { "press iPhoneCanvas/SystemWheel/tab", "click Accept", "press " + Land + "genderToggle", "click Atlas" })
+                app.Run(step);
+            string screen = app.Run("screen");
+            Assert.DoesNotContain("ui iPhoneCanvas/SystemWheel/wheel/", screen);
+            Assert.Contains("body Testicular Artery~004301 hidden", screen);
+        }
+
+        [Fact]
+        public void TheStartLaysOutForTheOrientationThePhoneHas()
+        {
+            var app = Atlas();
+            app.Run("tap 389 111");
+            string screen = app.Run("screen");
+            Assert.Contains("ui iPhoneCanvas/BottomBarPortrait/fullscreenButton toggle off offscreen", screen);
+            Assert.Contains("ui iPhoneCanvas/BottomBarLandscape/ContentBox/normalTitleText \"Frontal Bone\"", screen);
         }
 
         [Fact]
@@ -147,7 +187,7 @@ namespace Atlas.Tests
         public void BackClosesWhatRegisteredItsBackFunctionFirst()
         {
             var app = Atlas();
-            app.Run("press iPhoneCanvas/BottomBarLandscape/storeToggle");
+            app.Run("press " + Land + "storeToggle");
             Assert.Contains("ui Canvas/Store/", app.Run("screen"));
             app.Run("key escape");
             string screen = app.Run("screen");

@@ -11,8 +11,8 @@ namespace Atlas.Tests
         static string Open(Host.Player app, string device)
         {
             app.Run("wait 5");
-            if (device == "phone") app.Run("click Accept");
-            return app.Run(device == "phone" ? "press iPhoneCanvas/BottomBarLandscape/storeToggle" : "press iPadCanvas/Bars/bottomBarStore");
+            if (device == "phone") { app.Run("click Accept"); app.Run("click Atlas"); }
+            return app.Run(device == "phone" ? "press iPhoneCanvas/BottomBarLandscape/barButtons/storeToggle" : "press iPadCanvas/Bars/bottomBarStore");
         }
 
         // The animations page of the grid: the tablet's bar button (the phone's grid has no animations page; its
