@@ -377,12 +377,15 @@ namespace Host
             BuildSystems(Structures().SelectNodes("system"), component.transform);
         }
 
-        // An extra scene (the eye, ...) as Unity loads it beside the body: a root named after the scene, holding the
-        // structures of the scene's block of the structure data, laid out as the body's.
+        // An extra scene (the eye, ...) as Unity loads it beside the body: a root named after the scene, holding, as the
+        // body does, a "component" with the structures of the scene's block of the structure data, laid out as the body's.
         static void BuildExtraScene(string name)
         {
             XmlNode scene = Structures().SelectSingleNode("scene[@name='" + name + "']");
-            if (scene != null) BuildSystems(scene.SelectNodes("system"), new GameObject(name).transform);
+            if (scene == null) return;
+            var component = new GameObject("component");
+            component.transform.SetParent(new GameObject(name).transform, false);
+            BuildSystems(scene.SelectNodes("system"), component.transform);
         }
 
         static XmlElement Structures()

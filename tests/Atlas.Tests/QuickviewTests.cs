@@ -80,6 +80,11 @@ namespace Atlas.Tests
             string eye = app.Run("screen");
             Assert.Contains("body Lens~006102 shown", eye);
             Assert.Contains("body Frontal Bone~002101 hidden", eye);
+            // the Retina tapped fills the content box, and the view shares (both walk up to the scene's component)
+            foreach (string step in new[] { "tap 568 101", "click moreBtn", "wait 3", "drag 568 600 568 100", "click Share", "wait 3", "click Email Screenshot with Link" })
+                app.Run(step);
+            Assert.Contains("ui Canvas/ContentBox/normalTitleText \"Retina\"", eye = app.Run("screen"));
+            Assert.Contains("6N006103</a>\"", eye);
         }
 
         [Fact]
