@@ -178,6 +178,7 @@ namespace Host
             layout.viewSavedObj = (RectTransform)box.viewSavedObj.transform;
             // a help toggle shows the tips for what is on screen, or takes them away (the tablet's bars turn them on with help())
             HelpToggle(references.uiBarManagerScript.helpToggle, references.helpTipsScript, references.uiBarManagerScript.help);
+            HelpToggle(references.uiBarManagerScript.topBarHelp.GetComponent<global::Toggle>(), references.helpTipsScript, references.uiBarManagerScript.help);
             foreach (BottomBarControl bar in new[] { references.bottomBarLandScript, references.bottomBarPortScript })
                 HelpToggle(bar.helpToggle, references.helpTipsScript, () => references.helpTipsScript.showTips(true));
             // a toggle per system of the body, on the tablet's systems tab and on the phone's wheel, that shows or hides
@@ -219,11 +220,12 @@ namespace Host
         {
             foreach (var (button, handler) in new (GameObject, UnityEngine.Events.UnityAction)[] {
                 (bars.topBarMaleFemale, bars.switchGender), (bars.topBarBlackWhite, bars.switchBackground), (bars.topBarMaxMin, bars.maxMin),
-                (bars.topBarFavorite, bars.favorite), (bars.topBarHistory, bars.History), (bars.topBarAtlas, bars.atlas), (bars.topBarHelp, bars.help),
+                (bars.topBarFavorite, bars.favorite), (bars.topBarHistory, bars.History), (bars.topBarAtlas, bars.atlas),
                 (bars.bottomBarMultiSelect, bars.multiSelect), (bars.bottomBarDraw, bars.draw), (bars.bottomBarNotes, bars.notesButton),
                 (bars.bottomBarSearch, bars.search), (bars.bottomBarShare, bars.share), (bars.bottomBarQuiz, bars.quiz),
                 (bars.bottomBarAnimations, bars.animations), (bars.bottomBarStore, bars.store),
-                (bars.closeSearchButton, bars.search), (bars.closeFavoritesButton, bars.favoriteOff),
+                (bars.leftLampshadeButton, bars.ActivateLampshadeButtons), (bars.rightLampshadeButton, bars.ActivateLampshadeButtons),
+                (bars.closeSearchButton, bars.search), (bars.closeFavoritesButton, bars.favoriteOff), (bars.closeStoreButton, bars.store),
                 (Child<Button>(bars.favoritesPopup, "addToFavoritesButton").gameObject, bars.AddToFavorites),
                 (Child<Button>(bars.favoritesPopup, "goToFavoritesButton").gameObject, bars.GoToFavorites),
                 (Child<Button>(bars.shareScreen, "emailButton").gameObject, bars.email),
@@ -472,7 +474,11 @@ namespace Host
             AnimationInAppPurchaseSection packs = Child<AnimationInAppPurchaseSection>(store.gameObject, "animations");
             packs.showBuyRestore = true;
             packs.subSections = new[] { Child<AnimationInAppPurchaseSubsection>(packs.gameObject, "pack0"), Child<AnimationInAppPurchaseSubsection>(packs.gameObject, "pack1") };
-            foreach (AnimationInAppPurchaseSubsection pack in packs.subSections) pack.content = new[] { Child<Text>(Wiring.Wire(pack).gameObject, "content") };
+            foreach (AnimationInAppPurchaseSubsection pack in packs.subSections)
+            {
+                pack.content = new[] { Child<Text>(Wiring.Wire(pack).gameObject, "content") };
+                ((Button)Wiring.Add(pack.image.gameObject, typeof(Button))).onClick.AddListener(packs.PlayMovie);   // the pack's free preview
+            }
             pages.Add(packs);
             store.sections = pages.ToArray();
             store.sectionBtnArea.gameObject.AddComponent<ToggleGroup>();

@@ -119,6 +119,8 @@ namespace Atlas.Tests
             string store = app.Run("screen");
             Assert.Contains("ui Canvas/Store/animations/pack0/titleText \"Cells and Tissues\"", store);
             Assert.DoesNotContain("movie protein_synthesis", store);
+            app.Run("press Canvas/Store/animations/pack0/image");   // the pack's free preview
+            Assert.Equal(2, app.Run("screen").Split('\n').Count(l => l == "movie cell_division.mp4"));
         }
 
         // the phone's own menu: Animations, a pack, a locked movie opens the menu's store at the pack

@@ -119,7 +119,7 @@ namespace Atlas.Tests
         }
 
         [Fact]
-        public void HistoryAndHelpButtonsAndTheSearchAndFavouritesCloseButtons()
+        public void HistoryHelpAndLampshadeButtonsAndTheSearchFavouritesAndStoreCloseButtons()
         {
             var app = Start("tablet");
             app.Run("wait 5");
@@ -129,7 +129,14 @@ namespace Atlas.Tests
             Assert.DoesNotContain("historyPopup", app.Run("screen"));
             app.Run("press iPadCanvas/Bars/topBarHelp");
             Assert.Contains("\"Tap a structure to select it; double-tap to zoom to it.\"", app.Run("screen"));
-            foreach (var (open, close) in new[] { ("bottomBarSearch", "closeSearchButton"), ("topBarFavorite", "closeFavoritesButton") })
+            app.Run("press iPadCanvas/Bars/topBarHelp");
+            Assert.DoesNotContain("Tap a structure", app.Run("screen"));
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("press iPadCanvas/Bars/rightLampshadeButton");
+            string closed = app.Run("screen");
+            Assert.Contains("ui iPadCanvas/Bars/topBarAtlas toggle off", closed);
+            Assert.DoesNotContain("LampshadeButton", closed);
+            foreach (var (open, close) in new[] { ("bottomBarSearch", "closeSearchButton"), ("topBarFavorite", "closeFavoritesButton"), ("bottomBarStore", "closeStoreButton") })
             {
                 app.Run("press iPadCanvas/Bars/" + open);
                 Assert.Contains("ui iPadCanvas/Bars/" + close + " button", app.Run("screen"));
