@@ -34,6 +34,13 @@ namespace UnityEngine
             return true;
         }
 
+        // A text field selected takes the focus, as on a device: the open keyboard ends, its text unused.
+        internal static void cancel()
+        {
+            if (open != null) open.wasCanceled = true;
+            reset();
+        }
+
         internal static void reset()
         {
             open = null;

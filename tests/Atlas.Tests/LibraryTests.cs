@@ -117,6 +117,17 @@ namespace Atlas.Tests
             Assert.Equal(new[] { "Arm" }, Listed(Favorites(app)));
         }
 
+        // the notes with a note's keyboard open, Back › Yes: the name typed goes to the notecard creator's field
+        [Fact]
+        public void NotesSavedOnBackTakeTheNameTypedWhileANotesKeyboardWasOpen()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            foreach (string step in new[] { "press iPadCanvas/Bars/bottomBarNotes", "doubletap 500 400", "key escape", "click Yes", "type Arm notes", "wait 10" })
+                app.Run(step);
+            Assert.Contains("\"Arm notes was saved to My Notecards.\"", app.Run("screen"));
+        }
+
         // a notecard of the favourites page shows in the notecard display; its close button or Back closes it
         [Fact]
         public void NotecardOpenedOnTheFavouritesPageClosesWithItsButtonOrBack()

@@ -126,7 +126,7 @@ namespace UnityEngine.UI
 
         public bool isFocused { get { return focused == this && isActiveAndEnabled; } }
 
-        public void Select() { focused = this; }
+        public void Select() { TouchScreenKeyboard.cancel(); focused = this; }
 
         public override void Tap() { if (tappable) Select(); }
 
