@@ -236,6 +236,7 @@ public class QuizManager : MonoBehaviour
         correctQuestions = 0;
         
         refMan.guiMenu().enterQuizMode();
+        toggleBarsForQuiz(false);
         refMan.selectionFunctions().deselectAll("placeholder");
         
         StartCoroutine(refMan.timelineManager().initTimeline(chosenQuiz.timelineString));
@@ -245,12 +246,25 @@ public class QuizManager : MonoBehaviour
     public virtual void endQuiz()
     {
         refMan.guiMenu().leaveQuizMode();
+        toggleBarsForQuiz(true);
         refMan.selectionFunctions().deselectAll("placeholder");
         
         quizInProgress = false;
         showingFeedback = false;
         sawAnswer = false;
         showingFinalResults = false;
+    }
+
+    // the bars' buttons are off while a quiz runs: the tablet's bars, or both of the phone's bottom bars
+    void toggleBarsForQuiz(bool val)
+    {
+        if (refMan.universalMaster.getActiveVersion() == "IPAD")
+            refMan.uiBarManager().ToggleButtonsForQuizMode(val);
+        else
+        {
+            refMan.bottomBarLand().ToggleButtonsForQuizMode(val);
+            refMan.bottomBarPort().ToggleButtonsForQuizMode(val);
+        }
     }
 
     public virtual QuizQuestion getCurrentQuestion()

@@ -100,6 +100,16 @@ namespace Atlas.Tests
             Assert.Contains("body Sternum~002201 shown", screen);
         }
 
+        // a started quiz turns the bars' buttons off (the tablet's, both of the phone's), ending it turns them on
+        [Theory, InlineData("tablet", "iPadCanvas/Bars/topBarAtlas"), InlineData("phone", "iPhoneCanvas/BottomBarPortrait/atlasToggle")]
+        public void TheBarsAreOffWhileAQuizRuns(string device, string atlas)
+        {
+            var app = ChooseSkullQuiz(device);
+            Assert.Contains("ui " + atlas + " toggle off disabled", app.Run("screen"));
+            app.Run("click End Quiz");
+            Assert.Contains("ui " + atlas + " toggle off\n", app.Run("screen"));
+        }
+
         // the grid only starts the quiz picked in it: opening and closing it afterwards just shows the body
         [Fact]
         public void ClosingTheGridAfterAQuizDoesNotStartItAgain()
