@@ -14,6 +14,7 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
+            Assert.Contains("ui iPadCanvas/Bars/topBarMaleFemale image downSprite", app.Run("screen"));   // the body starts female
             app.Run("press iPadCanvas/Bars/topBarMaleFemale");
             string male = app.Run("screen");
             Assert.Contains("ui Canvas/GridScreen/reproductiveImage image maleSprite", male);
