@@ -383,6 +383,7 @@ public partial class guiMenu_iPhone : guiMenu
 							Debug.Log("Nothing needs to be loaded 2!");
 							refMan.quickviewLoader().executeIPhoneView(viewObject.timeline);
 						}
+						refMan.historyManager().recordState(viewObject.timeline);
 					}
 				}
 			

@@ -64,6 +64,8 @@ namespace Atlas.Tests
             Assert.Contains("body Frontal Bone~002101 hidden", screen);
             Assert.Contains("distance=8 pivot=(3.0, 2.9, 0.0)", screen);
             Assert.Contains("view nervous \"1. Brain\"", screen);
+            app.Run("press iPhoneCanvas/BottomBarLandscape/historyBackwardButton");   // the view is a step of the history
+            Assert.Contains("body Frontal Bone~002101 shown", app.Run("screen"));
         }
 
         [Fact]
