@@ -38,7 +38,8 @@ public class NotecardSaver : MonoBehaviour {
 
 	public virtual void renameNotecard(int index, string newName) {
 		NotecardLibraryEntry entry = notecardList[index].entry;
-		entry.name = newName;
+		if (newName != string.Empty)	// an empty name keeps the old one, as My Views does
+			entry.name = newName;
 		entry.Save();
 		FavoritesManager.Instance().Sort();
 	}

@@ -285,6 +285,9 @@ namespace Atlas.Tests
             app.Run("tap 568 260");
             app.Run("type Lungs");
             Assert.Equal(new[] { "Lungs", "Notecard" }, PhoneListed(app.Run("screen")));
+            app.Run("tap 568 260");
+            app.Run("type");    // an empty name keeps the old one
+            Assert.Equal(new[] { "Lungs", "Notecard" }, PhoneListed(app.Run("screen")));
             app.Run("click menuMinus");
             Assert.Equal(new[] { "Lungs" }, PhoneListed(app.Run("screen")));
             Assert.Single(Directory.GetFiles(Folder, "*.notecard"));
