@@ -192,6 +192,7 @@ namespace Host
             }
             // a help toggle shows the tips for what is on screen, or takes them away (the tablet's bars turn them on with help())
             HelpToggle(references.uiBarManagerScript.helpToggle, references.helpTipsScript, references.uiBarManagerScript.help);
+            HelpToggle(references.uiBarManagerScript.topBarHelp.GetComponent<global::Toggle>(), references.helpTipsScript, references.uiBarManagerScript.help);
             foreach (BottomBarControl bar in new[] { references.bottomBarLandScript, references.bottomBarPortScript })
                 HelpToggle(bar.helpToggle, references.helpTipsScript, () => references.helpTipsScript.showTips(true));
             // a toggle per system of the body, on the tablet's systems tab and on the phone's wheel, that shows or hides
@@ -233,11 +234,12 @@ namespace Host
         {
             foreach (var (button, handler) in new (GameObject, UnityEngine.Events.UnityAction)[] {
                 (bars.topBarMaleFemale, bars.switchGender), (bars.topBarBlackWhite, bars.switchBackground), (bars.topBarMaxMin, bars.maxMin),
-                (bars.topBarFavorite, bars.favorite), (bars.topBarHistory, bars.History), (bars.topBarAtlas, bars.atlas), (bars.topBarHelp, bars.help),
+                (bars.topBarFavorite, bars.favorite), (bars.topBarHistory, bars.History), (bars.topBarAtlas, bars.atlas),
                 (bars.bottomBarMultiSelect, bars.multiSelect), (bars.bottomBarDraw, bars.draw), (bars.bottomBarNotes, bars.notesButton),
                 (bars.bottomBarSearch, bars.search), (bars.bottomBarShare, bars.share), (bars.bottomBarQuiz, bars.quiz),
                 (bars.bottomBarAnimations, bars.animations), (bars.bottomBarStore, bars.store),
-                (bars.closeSearchButton, bars.search), (bars.closeFavoritesButton, bars.favoriteOff),
+                (bars.leftLampshadeButton, bars.ActivateLampshadeButtons), (bars.rightLampshadeButton, bars.ActivateLampshadeButtons),
+                (bars.closeSearchButton, bars.search), (bars.closeFavoritesButton, bars.favoriteOff), (bars.closeStoreButton, bars.store),
                 (Child<Button>(bars.favoritesPopup, "addToFavoritesButton").gameObject, bars.AddToFavorites),
                 (Child<Button>(bars.favoritesPopup, "goToFavoritesButton").gameObject, bars.GoToFavorites),
                 (Child<Button>(bars.shareScreen, "emailButton").gameObject, bars.email),
@@ -391,12 +393,15 @@ namespace Host
             BuildSystems(Structures().SelectNodes("system"), component.transform);
         }
 
-        // An extra scene (the eye, ...) as Unity loads it beside the body: a root named after the scene, holding the
-        // structures of the scene's block of the structure data, laid out as the body's.
+        // An extra scene (the eye, ...) as Unity loads it beside the body: a root named after the scene, holding, as the
+        // body does, a "component" with the structures of the scene's block of the structure data, laid out as the body's.
         static void BuildExtraScene(string name)
         {
             XmlNode scene = Structures().SelectSingleNode("scene[@name='" + name + "']");
-            if (scene != null) BuildSystems(scene.SelectNodes("system"), new GameObject(name).transform);
+            if (scene == null) return;
+            var component = new GameObject("component");
+            component.transform.SetParent(new GameObject(name).transform, false);
+            BuildSystems(scene.SelectNodes("system"), component.transform);
         }
 
         static XmlElement Structures()
@@ -483,7 +488,11 @@ namespace Host
             AnimationInAppPurchaseSection packs = Child<AnimationInAppPurchaseSection>(store.gameObject, "animations");
             packs.showBuyRestore = true;
             packs.subSections = new[] { Child<AnimationInAppPurchaseSubsection>(packs.gameObject, "pack0"), Child<AnimationInAppPurchaseSubsection>(packs.gameObject, "pack1") };
-            foreach (AnimationInAppPurchaseSubsection pack in packs.subSections) pack.content = new[] { Child<Text>(Wiring.Wire(pack).gameObject, "content") };
+            foreach (AnimationInAppPurchaseSubsection pack in packs.subSections)
+            {
+                pack.content = new[] { Child<Text>(Wiring.Wire(pack).gameObject, "content") };
+                ((Button)Wiring.Add(pack.image.gameObject, typeof(Button))).onClick.AddListener(packs.PlayMovie);   // the pack's free preview
+            }
             pages.Add(packs);
             store.sections = pages.ToArray();
             store.sectionBtnArea.gameObject.AddComponent<ToggleGroup>();
