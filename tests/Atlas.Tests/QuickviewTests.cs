@@ -67,7 +67,7 @@ namespace Atlas.Tests
             Assert.Contains("body Frontal Bone~002101 hidden", screen);
             Assert.Contains("distance=8 pivot=(3.0, 2.9, 0.0)", screen);
             Assert.Contains("view nervous \"1. Brain\"", screen);
-            app.Run("press iPhoneCanvas/BottomBarLandscape/historyBackwardButton");   // the view is a step of the history
+            app.Run("press iPhoneCanvas/BottomBarLandscape/barButtons/historyBackwardButton");   // the view is a step of the history
             Assert.Contains("body Frontal Bone~002101 shown", app.Run("screen"));
         }
 
@@ -88,7 +88,7 @@ namespace Atlas.Tests
             // the Retina tapped fills the content box, and the view shares (both walk up to the scene's component)
             foreach (string step in new[] { "tap 568 101", "click moreBtn", "wait 3", "drag 568 600 568 100", "click Share", "wait 3", "click Email Screenshot with Link" })
                 app.Run(step);
-            Assert.Contains("ui Canvas/ContentBox/normalTitleText \"Retina\"", eye = app.Run("screen"));
+            Assert.Contains("ContentBox/normalTitleText \"Retina\"", eye = app.Run("screen"));
             Assert.Contains("6N006103</a>\"", eye);
         }
 

@@ -102,7 +102,7 @@ namespace Atlas.Tests
         }
 
         // a started quiz turns the bars' buttons off (the tablet's, both of the phone's), ending it turns them on
-        [Theory, InlineData("tablet", "iPadCanvas/Bars/topBarAtlas"), InlineData("phone", "iPhoneCanvas/BottomBarPortrait/atlasToggle")]
+        [Theory, InlineData("tablet", "iPadCanvas/Bars/topBarAtlas"), InlineData("phone", "iPhoneCanvas/BottomBarPortrait/barButtons/atlasToggle")]
         public void TheBarsAreOffWhileAQuizRuns(string device, string atlas)
         {
             var app = ChooseSkullQuiz(device);
