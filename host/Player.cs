@@ -238,7 +238,7 @@ namespace Host
                 if (g.enabled && g is Text t && t.text != "") sb.Append("ui ").Append(Path(t.transform)).Append(" \"").Append(t.text).Append("\"\n");
             foreach (Selectable s in UnityEngine.Object.FindObjectsOfType<Selectable>())
                 if (s.enabled)
-                    sb.Append("ui ").Append(Path(s.transform)).Append(s is UnityEngine.UI.Toggle tg ? (On(tg) ? " toggle on" : " toggle off") : " button")
+                    sb.Append("ui ").Append(Path(s.transform)).Append(s is UnityEngine.UI.Toggle tg ? (On(tg) ? " toggle on" : " toggle off") : s is Slider sl ? FormattableString.Invariant($" slider {sl.value:0.##}") : " button")
                       .Append(s.interactable ? "" : " disabled").Append(OffScreen(s.transform) ? " offscreen" : "").Append('\n');
             foreach (Image im in UnityEngine.Object.FindObjectsOfType<Image>())
                 if (im.enabled && (im.color.a < 1 || im.sprite)) sb.Append("ui ").Append(Path(im.transform)).Append(" image ").Append(im.sprite ? im.sprite.name : "").Append(im.color.a < 1 ? " dimmed\n" : "\n");

@@ -140,6 +140,24 @@ namespace Host
                 (box.bloodIcon, box.BloodSupplyView), (box.nerveToggle, box.InnervationView), (box.nerveIcon, box.InnervationView),
                 (box.detailsToggle, box.DetailsView), (box.detailsIcon, box.DetailsView) })
                 toggle.onValueChanged.AddListener(on => view());
+            box.multiSelectToggle.onValueChanged.AddListener(on => box.MultiSelect());
+            MuscleActions actions = references.muscleActionsScript;
+            actions.loopToggle = box.loopToggle;
+            box.playPauseToggle.onValueChanged.AddListener(on => actions.PlayPause());
+            box.loopToggle.onValueChanged.AddListener(on => actions.ToggleLoop());
+            box.actionSlider.onValueChanged.AddListener(actions.SetTime);
+            box.muscleIAPToggle.onValueChanged.AddListener(on => box.MuscleMenuButton());
+            // its controls under the objects it shows and hides: the muscle views' menu, the action's player, the
+            // main buttons (the muscle views' menu one of them), the visibility buttons and the title (an action hides it)
+            foreach (var (holder, controls) in new (GameObject, Component[])[] {
+                (box.muscleIAPObject, new Component[] { box.attachmentsToggle, box.bloodToggle, box.nerveToggle, box.detailsToggle, box.attachmentsIcon,
+                    box.bloodIcon, box.nerveIcon, box.detailsIcon, box.muscleIAPToggle, box.muscleIAPSubToggle }),
+                (box.actionObject, new Component[] { box.playPauseToggle, box.loopToggle, box.actionSlider }),
+                (box.mainButtonsObject, new Component[] { box.breadcrumbExpandButton.transform, box.muscleIAPObject.transform, box.audioButton.transform,
+                    box.definitionButton.transform, box.diseasesButton.transform, box.iapButton.transform, box.iapBackButton.transform }),
+                (box.visibilityObject, new Component[] { box.hideToggle, box.fadeToggle, box.hideOthersToggle, box.fadeOthersToggle }),
+                (box.normalTitleObject, new Component[] { box.breadcrumbToggle }) })
+                foreach (Component control in controls) control.transform.SetParent(holder.transform, false);
             GridScreen grid = Panel<GridScreen>(shared, "GridScreen");
             references.gridScreenScript = grid;
             grid.libraryButtonPrefab = LibraryButton();
@@ -147,8 +165,13 @@ namespace Host
             GridPages(grid);
             QuizUIScreen quiz = Panel<QuizUIScreen>(shared, "QuizScreen", typeof(Animation));
             references.quizUIScreenScript = quiz;
+            // its hide and fade buttons, the content box's while a quiz runs
+            foreach (var (button, handler) in new (GameObject, UnityEngine.Events.UnityAction)[] {
+                (quiz.hideButton, box.Hide), (quiz.fadeButton, box.Fade), (quiz.hideOthersButton, box.HideOthers), (quiz.fadeOthersButton, box.FadeOthers) })
+                button.GetComponent<global::Toggle>().onValueChanged.AddListener(on => handler());
             references.indexUIScreenScript = Panel<IndexUIScreen>(shared, "IndexScreen", typeof(Animation));
             references.helpTipsScript = Panel<HelpTipsManager>(shared, "HelpTips");
+            HelpToggle(box.helpButton.GetComponent<global::Toggle>(), references.helpTipsScript, () => references.helpTipsScript.showTips(true));
             NotecardDisplayUIScreen notecard = Panel<NotecardDisplayUIScreen>(shared, "NotecardDisplay");
             notecard.xButton.GetComponent<Button>().onClick.AddListener(notecard.DeactivateNotecardDisplay);
             IAPManager store = Panel<IAPManager>(shared, "Store", typeof(Animation));

@@ -31,12 +31,13 @@ public class ActionAnimationObject : MenuObject
 	// bought, the store opens on it instead
 	public override void OnClick(string system, ReferenceManager refMan) {
 		if (!IAPProductManager.instance.GetPurchased(IAPProductManager.MUSCLE_ID)) {
-			refMan.activeBottomBar().store("Muscle IAP");
+			refMan.barController().store("Muscle IAP");
 			IAPManager.instance.ActivateToggleForID(IAPProductManager.MUSCLE_ID);
 			return;
 		}
 		refMan.contentBox().GoToAction(name);
 		(refMan.contentBox() as ContentBox).LoadAction(this);
-		refMan.activeBottomBar().ToggleMenu();
+		if (refMan.universalMaster.getActiveVersion() == "IPAD") refMan.uiBarManager().ActivateLampshadeButtons();
+		else refMan.activeBottomBar().ToggleMenu();
 	}
 }

@@ -11,6 +11,7 @@ using System.Xml;
 public class MuscleActions : MonoBehaviour
 {
 	public Toggle playPauseToggle; // the content box's play/pause button
+	public Toggle loopToggle; // the content box's loop button: on, the action plays again at its end
 
 	private ReferenceManager refMan;
 	private List<ActionAnimationObject> actionList = new List<ActionAnimationObject>();
@@ -58,11 +59,31 @@ public class MuscleActions : MonoBehaviour
 			return;
 		}
 		playTime += Time.deltaTime;
-		if (playTime >= currentAction.duration) {
+		if (playTime >= currentAction.duration && loopToggle.getState())
+			playTime = 0;
+		else if (playTime >= currentAction.duration) {
 			playTime = currentAction.duration;
 			playing = false;
 			refMan.contentBox().AnimationIsDone();
 		}
+		refMan.contentBox().GetActionSlider().value = playTime / currentAction.duration;
+	}
+
+	// the content box's play/pause button: pauses, resumes, or plays the action again once it has ended
+	public virtual void PlayPause() {
+		if (!playing && playTime >= currentAction.duration)
+			playTime = 0;
+		playing = !playing;
+		togglePlayPauseButton(playing);
+	}
+
+	public virtual void ToggleLoop() {
+		loopToggle.setState(!loopToggle.getState());
+	}
+
+	// the content box's slider (0 to 1 over the action): moving it sets the play time
+	public virtual void SetTime(float value) {
+		playTime = value * currentAction.duration;
 	}
 
 	// an action is on until another view replaces its view

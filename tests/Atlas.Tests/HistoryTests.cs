@@ -14,9 +14,9 @@ namespace Atlas.Tests
             app.Run("wait 5");
             if (device == "phone") foreach (string step in new[] { "click Accept", "click Atlas" }) app.Run(step);
             app.Run("tap " + frontal);
-            app.Run("press Canvas/ContentBox/hideToggle");
+            app.Run("press Canvas/ContentBox/visibilityObject/hideToggle");
             app.Run("tap " + mandible);
-            app.Run("press Canvas/ContentBox/fadeToggle");
+            app.Run("press Canvas/ContentBox/visibilityObject/fadeToggle");
             string now = app.Run("screen");
             Assert.Contains("body Mandible~002102 faded selected", now);
             Assert.Contains("ui " + bar + "historyForwardButton button disabled", now);

@@ -38,6 +38,19 @@ namespace Atlas.Tests
             app.Run("tap " + (frontal ? Frontal[d] : Mandible[d]));
         }
 
+        // during a quiz the quiz screen's hide and fade buttons are the content box's
+        [Fact]
+        public void QuizScreensHideAndFadeButtons()
+        {
+            var app = ChooseSkullQuiz("tablet");
+            app.Run("tap " + Frontal[0]);
+            app.Run("press Canvas/QuizScreen/hideButton");
+            Assert.Contains("body Frontal Bone~002101 hidden selected", app.Run("screen"));
+            app.Run("press Canvas/QuizScreen/hideButton");
+            app.Run("press Canvas/QuizScreen/fadeOthersButton");
+            Assert.Contains("body Mandible~002102 faded", app.Run("screen"));
+        }
+
         [Theory, InlineData("tablet"), InlineData("phone")]
         public void ChoosingAQuizSetsUpItsViewAndAsksTheFirstQuestion(string device)
         {

@@ -74,6 +74,26 @@ namespace Atlas.Tests
             Assert.Null(DialogManager.OpenButtons);
         }
 
+        // the tablet's box store button and a locked muscle action open the store through the tablet's bars
+        [Fact]
+        public void TabletBoxAndLockedActionOpenTheStoreOnTheBars()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("tap 440 133");
+            app.Run("press Canvas/ContentBox/mainButtonsObject/iapButton");
+            Assert.Contains("ui iPadCanvas/Bars/bottomBarStore toggle on", app.Run("screen"));
+            app.Run("press iPadCanvas/Bars/bottomBarStore");
+            Assert.DoesNotContain("ui Canvas/Store/restoreBtn", app.Run("screen"));
+            Packs(app);
+            app.Run("wait 40");
+            app.Run("press Muscle Actions");
+            app.Run("click Elbow Flexion");
+            string store = app.Run("screen");
+            Assert.Contains("ui Canvas/Store/restoreBtn button", store);
+            Assert.Contains("ui iPadCanvas/Bars/bottomBarStore toggle on", store);
+        }
+
         [Fact]
         public void BoughtPackDownloadsFromTheContentServerAndItsPaidMoviePlays()
         {

@@ -104,7 +104,28 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable { }
+    // A slider's value runs from 0 to 1; a tap (at its centre, where the host taps) moves it to the middle.
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float> { }
+
+        float valueField;
+
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+
+        public float value
+        {
+            get { return valueField; }
+            set
+            {
+                if (valueField == value) return;
+                valueField = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        public override void Tap() { if (tappable) value = 0.5f; }
+    }
 
     // A tap or Select() gives the field the focus (one field at a time); its text shows in its textComponent.
     public class InputField : Selectable
