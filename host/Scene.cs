@@ -388,6 +388,9 @@ namespace Host
             Categories(grid, grid.quizButtons, "skeletal", "digestive", "circulatory", "nervous", "muscular", "reproductive", "respiratory", "urinary");
             Categories(grid, grid.animationButtons, "Bones and Skeletal Muscles", "Cells and Tissues", "Respiration and Circulation", "Nutrition and Elimination",
                 "System Overviews", "Respiratory & Circulatory Pathologies", "Digestive & Urinary Pathologies", "Muscle & Bone Pathologies", "Muscle Actions");
+            // the grid starts in its views mode (GridScreen.currMode): the quizzes' and animations' buttons are off
+            grid.quizButtons.SetActive(false);
+            grid.animationButtons.SetActive(false);
         }
 
         // A page's system buttons: a toggle per category key, labelled, that fills the grid with the category's

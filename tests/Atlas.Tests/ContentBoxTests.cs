@@ -189,7 +189,7 @@ namespace Atlas.Tests
             Assert.Contains("body Triceps Brachii~003102 shown\n", app.Run("screen"));
         }
 
-        // a bought action picked in the tablet's grid, nothing selected: the grid closes (its bar buttons are back)
+        // a bought action picked in the tablet's grid, nothing selected: the grid closes (its bar buttons are back), the action's player shows
         [Fact]
         public void ActionPickedInTheGridClosesIt()
         {
@@ -204,6 +204,7 @@ namespace Atlas.Tests
             string action = app.Run("screen");
             Assert.Contains("ui iPadCanvas/Bars/bottomBarAnimations toggle off", action);
             Assert.Contains("body Biceps Brachii~003101 shown selected", action);
+            Assert.Contains(Box + "actionObject/playPauseToggle toggle on", action);
         }
 
         // Elbow Flexion lasts 4 s (about 190 frames)

@@ -106,6 +106,7 @@ namespace Atlas.Tests
             var app = Atlas();
             Assert.DoesNotContain("ui Canvas/GridScreen/", app.Run("screen"));
             app.Run("press " + Land + "menuToggle");
+            Assert.DoesNotContain("ui Canvas/GridScreen/animationButtons/", app.Run("screen"));   // the grid opens on its views
             app.Run("turn portrait");
             app.Run("press " + Port + "menuToggle");
             Assert.DoesNotContain("ui Canvas/GridScreen/", app.Run("screen"));
