@@ -218,7 +218,7 @@ namespace Host
                         return "";
                     }
             }
-            return "nothing to press at " + a[0] + "\n";
+            return "nothing to press at " + string.Join(" ", a) + "\n";
         }
 
         static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
