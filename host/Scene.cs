@@ -213,9 +213,11 @@ namespace Host
                 foreach (Selectable button in new Selectable[] { bar.menuToggle, bar.atlasToggle, bar.storeToggle, bar.genderToggle, bar.favoritesToggle, bar.helpToggle, bar.historyBackwardButton, bar.historyForwardButton })
                     button.transform.SetParent(bar.barButtons.transform, false);
             }
-            // a help toggle shows the tips for what is on screen, or takes them away (the tablet's bars turn them on with help())
+            // a help toggle shows the tips for what is on screen, or takes them away (the tablet's bars turn them on with help(),
+            // whose toggle is topBarHelp's)
+            Object.DestroyImmediate(references.uiBarManagerScript.helpToggle.gameObject);
+            references.uiBarManagerScript.helpToggle = references.uiBarManagerScript.topBarHelp.GetComponent<global::Toggle>();
             HelpToggle(references.uiBarManagerScript.helpToggle, references.helpTipsScript, references.uiBarManagerScript.help);
-            HelpToggle(references.uiBarManagerScript.topBarHelp.GetComponent<global::Toggle>(), references.helpTipsScript, references.uiBarManagerScript.help);
             foreach (BottomBarControl bar in new[] { references.bottomBarLandScript, references.bottomBarPortScript })
                 HelpToggle(bar.helpToggle, references.helpTipsScript, () => references.helpTipsScript.showTips(true));
             // a toggle per system of the body, on the tablet's systems tab and on the phone's wheel, that shows or hides
@@ -238,7 +240,9 @@ namespace Host
             WireBars(references.uiBarManagerScript);
             WireBars(references.bottomBarLandScript, references.bottomBarPortScript);
 
-            // the history buttons: the tablet's bars and each of the phone's bottom bars
+            // the history buttons: the tablet's bars (in their history pop-up) and each of the phone's bottom bars
+            references.uiBarManagerScript.historyBackwardButton.transform.SetParent(references.uiBarManagerScript.historyPopup.transform, false);
+            references.uiBarManagerScript.historyForwardButton.transform.SetParent(references.uiBarManagerScript.historyPopup.transform, false);
             references.uiBarManagerScript.historyBackwardButton.onClick.AddListener(references.uiBarManagerScript.HistoryBackward);
             references.uiBarManagerScript.historyForwardButton.onClick.AddListener(references.uiBarManagerScript.HistoryForward);
             foreach (BottomBarControl bar in new[] { references.bottomBarLandScript, references.bottomBarPortScript })
@@ -251,8 +255,8 @@ namespace Host
             return new[] { shared, tablet, phone };
         }
 
-        // The tablet's bars: each button to the handler its name gives; the search and favourites panels' close
-        // buttons, the favourites pop-up's add and go-to buttons and the share panel's e-mail, rate and save buttons.
+        // The tablet's bars: each button to the handler its name gives; the search, favourites, store and share panels'
+        // close buttons, the favourites pop-up's add and go-to buttons and the share panel's e-mail, rate and save buttons.
         static void WireBars(UIBarManager bars)
         {
             foreach (var (button, handler) in new (GameObject, UnityEngine.Events.UnityAction)[] {
@@ -262,7 +266,7 @@ namespace Host
                 (bars.bottomBarSearch, bars.search), (bars.bottomBarShare, bars.share), (bars.bottomBarQuiz, bars.quiz),
                 (bars.bottomBarAnimations, bars.animations), (bars.bottomBarStore, bars.store),
                 (bars.leftLampshadeButton, bars.ActivateLampshadeButtons), (bars.rightLampshadeButton, bars.ActivateLampshadeButtons),
-                (bars.closeSearchButton, bars.search), (bars.closeFavoritesButton, bars.favoriteOff), (bars.closeStoreButton, bars.store),
+                (bars.closeSearchButton, bars.search), (bars.closeFavoritesButton, bars.favoriteOff), (bars.closeStoreButton, bars.store), (bars.closeShareButton, bars.share),
                 (Child<Button>(bars.favoritesPopup, "addToFavoritesButton").gameObject, bars.AddToFavorites),
                 (Child<Button>(bars.favoritesPopup, "goToFavoritesButton").gameObject, bars.GoToFavorites),
                 (Child<Button>(bars.shareScreen, "emailButton").gameObject, bars.email),

@@ -43,6 +43,7 @@ namespace Host
             { "closeSearchButton", new[] { typeof(Button) } },
             { "closeFavoritesButton", new[] { typeof(Button) } },
             { "closeStoreButton", new[] { typeof(Button) } },
+            { "closeShareButton", new[] { typeof(Button) } },
             { "activateBtn", new[] { typeof(Button), typeof(global::Toggle) } },
             { "renameBtn", new[] { typeof(Image) } },
             // the content box (ContentBoxIPhone) and the quiz and index screens

@@ -286,12 +286,13 @@ public partial class guiMenu : MonoBehaviour
 	}
 
 	// the touch began on the menu's bars (see Update), on the tool column (unless excluded), on an open pop-up, on the
-	// search results, on the thumbnail rows or the open atlas grid (it holds thumbnails), or while a popup waits for an
-	// answer, so the body leaves it alone (a drag there scrolls them only)
+	// search results, on the thumbnail rows, the open atlas grid (it holds thumbnails) or the open store, or while a popup
+	// waits for an answer, so the body leaves it alone (a drag there scrolls them only)
 	public virtual bool checkTouch(bool excludeNav) {
 		Vector2 pos = pointerPosition();
 		return touchingGUI || isPopupDisplayed() || (!excludeNav && controlRect.Contains(pos)) || (addSystemsFlag && addSystemsPopUpRect.Contains(pos)) || (selectSystemsFlag && selectSystemsPopUpRect.Contains(pos)) ||
-			touchingSearchResults() || touchingQuickviewsVerticalScroll() || touchingQuizzesVerticalScroll() || touchingAnimationsVerticalScroll() || refMan.gridScreen().thumbsParent.childCount > 0;
+			touchingSearchResults() || touchingQuickviewsVerticalScroll() || touchingQuizzesVerticalScroll() || touchingAnimationsVerticalScroll() || refMan.gridScreen().thumbsParent.childCount > 0 ||
+		IAPManager.instance.gameObject.activeInHierarchy;
 	}
 
 	public virtual bool DrawActive() {

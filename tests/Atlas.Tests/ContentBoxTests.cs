@@ -66,7 +66,9 @@ namespace Atlas.Tests
             app.Run("press Canvas/ContentBox/visibilityObject/hideToggle");
             app.Run("tap 297 133");
             app.Run("press Canvas/ContentBox/visibilityObject/hideToggle");
-            app.Run("press iPadCanvas/Bars/historyBackwardButton");
+            app.Run("press iPadCanvas/Bars/topBarHistory");
+            app.Run("press iPadCanvas/Bars/historyPopup/historyBackwardButton");
+            app.Run("press iPadCanvas/Bars/topBarHistory");
             app.Run("press Canvas/ContentBox/visibilityObject/hideToggle");
             app.Run("press Canvas/ContentBox/visibilityObject/hideOthersToggle");
             app.Run("press Canvas/ContentBox/visibilityObject/hideOthersToggle");
@@ -87,9 +89,10 @@ namespace Atlas.Tests
             app.Run("wait 5");
             app.Run("tap 297 133");
             app.Run("press Canvas/ContentBox/visibilityObject/hideToggle");
-            string hidden = app.Run("screen");
-            Assert.Contains("body Frontal Bone~002101 hidden selected", hidden);
-            Assert.Contains("ui iPadCanvas/Bars/historyBackwardButton button\n", hidden);
+            Assert.Contains("body Frontal Bone~002101 hidden selected", app.Run("screen"));
+            app.Run("press iPadCanvas/Bars/topBarHistory");
+            Assert.Contains("ui iPadCanvas/Bars/historyPopup/historyBackwardButton button\n", app.Run("screen"));
+            app.Run("press iPadCanvas/Bars/topBarHistory");
             app.Run("press Canvas/ContentBox/visibilityObject/hideToggle");
             Assert.Contains("body Frontal Bone~002101 shown selected", app.Run("screen"));
             app.Run("press Canvas/ContentBox/visibilityObject/fadeToggle");
@@ -115,6 +118,7 @@ namespace Atlas.Tests
             string store = app.Run("screen");
             Assert.Contains("ui Canvas/Store/restoreBtn button", store);
             Assert.DoesNotContain(Box + "contentText \"Tap a landmark", store);
+            app.Run("press iPadCanvas/Bars/bottomBarStore");   // closed, the store leaves the body to a tap again
             Unibiller.MarkPurchasedForTest("skeletallandmarks");
             Unibiller.MarkPurchasedForTest("muscularfeatures");
             app.Run("press Canvas/ContentBox/mainButtonsObject/iapButton");
@@ -171,6 +175,9 @@ namespace Atlas.Tests
             string both = app.Run("screen");
             Assert.Contains("body Frontal Bone~002101 shown selected", both);
             Assert.Contains("body Mandible~002102 shown selected", both);
+            Assert.Contains("ui iPadCanvas/Bars/bottomBarMultiSelect toggle on", both);   // both controls show its state
+            app.Run("press iPadCanvas/Bars/bottomBarMultiSelect");
+            Assert.Contains("ui Canvas/ContentBox/multiSelectToggle toggle off", app.Run("screen"));
         }
 
         // Triceps Brachii, bought: its muscle views, then back to the body, which the view reloaded leaves unselected

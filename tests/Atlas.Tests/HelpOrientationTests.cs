@@ -22,20 +22,22 @@ namespace Atlas.Tests
         {
             var app = Start("tablet");
             app.Run("wait 5");
-            app.Run("press iPadCanvas/Bars/helpToggle");
-            Assert.Contains("Tap a structure to select it; double-tap to zoom to it.", Tips(app.Run("screen")));
+            app.Run("press iPadCanvas/Bars/topBarHelp");
+            string help = app.Run("screen");
+            Assert.Contains("Tap a structure to select it; double-tap to zoom to it.", Tips(help));
+            Assert.Contains("ui iPadCanvas/Bars/topBarHelp toggle on", help);   // help() shows its button pressed
             app.Run("key escape");
             Assert.Empty(Tips(app.Run("screen")));
             app.Run("tap 297 133");
-            app.Run("press iPadCanvas/Bars/helpToggle");
+            app.Run("press iPadCanvas/Bars/topBarHelp");
             Assert.Contains("Hear the name, read the definition and see the pathologies.", Tips(app.Run("screen")));
-            app.Run("press iPadCanvas/Bars/helpToggle");
+            app.Run("press iPadCanvas/Bars/topBarHelp");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
-            app.Run("press iPadCanvas/Bars/helpToggle");
+            app.Run("press iPadCanvas/Bars/topBarHelp");
             string[] atlas = Tips(app.Run("screen"));
             Assert.Contains("Tap a view to open it.", atlas);
             Assert.DoesNotContain("Tap a structure to select it; double-tap to zoom to it.", atlas);
-            app.Run("press iPadCanvas/Bars/helpToggle");
+            app.Run("press iPadCanvas/Bars/topBarHelp");
             Assert.Empty(Tips(app.Run("screen")));
 
             app = Start("phone");
@@ -80,7 +82,7 @@ namespace Atlas.Tests
             var app = Start("tablet");
             app.Run("wait 5");
             app.Run("press iPadCanvas/Bars/topBarAtlas");
-            app.Run("press iPadCanvas/Bars/helpToggle");
+            app.Run("press iPadCanvas/Bars/topBarHelp");
             app.Run("turn portrait");
             app.Run("wait 5");
             Assert.Contains("ui Canvas/HelpTips/helpParent/AtlasAllTips(Clone)/AltPanel P1/Tip \"Tap a system to see its views.\"", app.Run("screen"));

@@ -6,7 +6,7 @@ namespace Atlas.Tests
     public class HistoryTests : AppTest
     {
         [Theory]
-        [InlineData("tablet", "297 133", "297 219", "iPadCanvas/Bars/")]
+        [InlineData("tablet", "297 133", "297 219", "iPadCanvas/Bars/historyPopup/")]
         [InlineData("phone", "389 111", "389 183", "iPhoneCanvas/BottomBarLandscape/barButtons/")]
         public void BackTwiceAndForwardOnceShowEachEarlierState(string device, string frontal, string mandible, string bar)
         {
@@ -17,6 +17,7 @@ namespace Atlas.Tests
             app.Run("press visibilityObject/hideToggle");
             app.Run("tap " + mandible);
             app.Run("press visibilityObject/fadeToggle");
+            if (device == "tablet") app.Run("press iPadCanvas/Bars/topBarHistory");   // its pop-up holds the buttons
             string now = app.Run("screen");
             Assert.Contains("body Mandible~002102 faded selected", now);
             Assert.Contains("ui " + bar + "historyForwardButton button disabled", now);

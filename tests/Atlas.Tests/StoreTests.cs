@@ -47,6 +47,7 @@ namespace Atlas.Tests
                 }
                 string packs = app.Run("screen");
                 Assert.DoesNotContain("Skeletal Landmarks", packs);
+                Assert.Contains("camera x=0 y=0 ", packs);   // the swipes leave the body behind the store alone
                 Assert.Contains("ui Canvas/Store/animations/pack0/titleText \"Bones and Skeletal Muscles\"", packs);
                 Assert.Contains("ui Canvas/Store/animations/pack0/buyText \"$1.99\"", packs);
                 app.Run("drag 200 400 800 400");

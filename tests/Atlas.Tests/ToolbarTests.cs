@@ -137,7 +137,7 @@ namespace Atlas.Tests
             string closed = app.Run("screen");
             Assert.Contains("ui iPadCanvas/Bars/topBarAtlas toggle off", closed);
             Assert.DoesNotContain("LampshadeButton", closed);
-            foreach (var (open, close) in new[] { ("bottomBarSearch", "closeSearchButton"), ("topBarFavorite", "closeFavoritesButton"), ("bottomBarStore", "closeStoreButton") })
+            foreach (var (open, close) in new[] { ("bottomBarSearch", "closeSearchButton"), ("topBarFavorite", "closeFavoritesButton"), ("bottomBarStore", "closeStoreButton"), ("bottomBarShare", "closeShareButton") })
             {
                 app.Run("press iPadCanvas/Bars/" + open);
                 Assert.Contains("ui iPadCanvas/Bars/" + close + " button", app.Run("screen"));
