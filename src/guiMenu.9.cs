@@ -339,6 +339,7 @@ public partial class guiMenu : MonoBehaviour
 			
 				if(!refMan.quizManager().quizInProgress) {
 					if(loadingExtraSceneCustom) {
+						refMan.visibilityFunctions().hideAllSystems();
 						refMan.quickviewLoader().executeCustomView(loadingExtraSceneCustomView);
 						loadingExtraSceneCustom = false;
 					} else if(loadingExtraSceneGoTo != string.Empty) {

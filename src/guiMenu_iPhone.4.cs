@@ -306,7 +306,7 @@ public partial class guiMenu_iPhone : guiMenu
 							lastQuickviewsSelection = quickviewsSelection;
 							quickviewsSelection = string.Empty;
 							
-							refMan.quickviewLoader().executeIPhoneView(currentView.timeline);
+							runCustomView(currentView);
 							
 							hasViewBeenSelected = true;
 							

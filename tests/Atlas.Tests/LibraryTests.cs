@@ -147,6 +147,35 @@ namespace Atlas.Tests
             }
         }
 
+        // a view of the eye's extra scene saved and e-mailed, reopened on the body from the favourites page and from the link
+        [Fact]
+        public void EyeViewSavedOrEmailedReopensInItsSceneWithTheBodyHidden()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            foreach (string step in new[] { "press iPadCanvas/Bars/topBarAtlas", "wait 40", "press Senses", "press Lens and Retina", "wait 60" })
+                app.Run(step);
+            string eye = string.Join("\n", app.Run("screen").Split('\n').Where(l => l.StartsWith("body ")));
+            Assert.Contains("body Cornea~006101 faded", eye);
+            Save(app, "Lens");
+            app.Run("press iPadCanvas/Bars/bottomBarShare");
+            app.Run("press iPadCanvas/Bars/shareScreen/emailButton");
+            string link = System.Text.RegularExpressions.Regex.Match(app.Run("screen"), "href=\\\\?\"(http://[^\"\\\\]+)").Groups[1].Value;
+            foreach (string step in new[] { "press iPadCanvas/Bars/topBarAtlas", "wait 40", "press Skeletal", "press Skull", "wait 60" })
+                app.Run(step);
+            Assert.DoesNotContain("Lens", app.Run("screen"));
+            Favorites(app);
+            app.Run("press " + Page + "activateBtn");
+            app.Run("wait 60");
+            string opened = app.Run("screen");
+            Assert.Contains(eye, opened);
+            Assert.Contains("\"Lens\" scene eye", opened);
+
+            app = Player.Start("tablet", link);
+            app.Run("wait 100");
+            Assert.Contains(eye, app.Run("screen"));
+        }
+
         // the phone past its licence and its first menu, on the body
         Player Phone()
         {

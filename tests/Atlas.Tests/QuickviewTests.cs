@@ -89,7 +89,7 @@ namespace Atlas.Tests
             foreach (string step in new[] { "tap 568 101", "click moreBtn", "wait 3", "drag 568 600 568 100", "click Share", "wait 3", "click Email Screenshot with Link" })
                 app.Run(step);
             Assert.Contains("ContentBox/normalTitleText \"Retina\"", eye = app.Run("screen"));
-            Assert.Contains("6N006103</a>\"", eye);
+            Assert.Contains("6L006aN006103</a>\"", eye);
         }
 
         [Fact]
