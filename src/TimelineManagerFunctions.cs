@@ -104,7 +104,6 @@ public class TimelineManagerFunctions : MonoBehaviour
 				disabled.Remove(id);
 			} else if (visibility == 1) {
 				visibilityFunctions.transparentObjectByID(id);
-				refMan.systemLoader().transparentHash[id] = r.material;
 				visibilityHash[id] = 1;
 				disabled.Remove(id);
 			} else {
