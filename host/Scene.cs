@@ -95,7 +95,7 @@ namespace Host
             main.readyForGUI = true;
             references.mainScript = main;
 
-            GameObject[] ui = BuildScreens(references);
+            GameObject[] ui = BuildScreens(references, device);
             BuildStore(ui[0].transform.Find("Store").GetComponent<IAPManager>(), device == "phone");
             Engine.Load(new[] { refMan, camera, guiCamera, fps, joystick, wheel, fadePlane, gestures, gui, body, ui[0], ui[1], ui[2] });
             // the store and the quiz screen wake with the scene, then are closed until opened (the phone has no bars to close them)
@@ -106,7 +106,7 @@ namespace Host
 
         // The uGUI screens: one canvas both devices share (content box, grids, store, quiz, notecards, help tips),
         // and one for each device's bars, which UniversalMaster turns on for its device.
-        static GameObject[] BuildScreens(ReferenceManager references)
+        static GameObject[] BuildScreens(ReferenceManager references, string device)
         {
             GameObject shared = Inactive("Canvas", true);
             shared.AddComponent<Canvas>();
@@ -114,6 +114,16 @@ namespace Host
 
             references.contentBoxScript = Panel<ContentBoxIPhone>(shared, "ContentBox", typeof(Animation));
             references.muscleActionsScript.playPauseToggle = references.contentBoxScript.GetComponent<ContentBoxIPhone>().playPauseToggle;
+            // on the tablet the box stays on the canvas, the square its Start makes (the screen's short side) centred on it,
+            // placed by its top left corner: its anchoredPosition, measured as the help tips' from the canvas's centre, is
+            // where they place themselves beside it; the phone's layout moves and sizes it
+            if (device != "phone")
+            {
+                var top = (RectTransform)references.contentBoxScript.transform;
+                float half = Mathf.Min(Screen.width, Screen.height) / 2f;
+                top.pivot = new Vector2(0, 1);
+                top.anchoredPosition = new Vector2(-half, half);
+            }
             // its prefabs: a breadcrumb and a disease are a Text with a Button, a disease's arrow a Toggle, a muscle
             // action's thumbnail a Button over its picture and its title on a gray bottom
             var box = (ContentBoxIPhone)references.contentBoxScript;
@@ -319,6 +329,8 @@ namespace Host
         static GameObject LibraryButton()
         {
             MyLibraryElement element = Wiring.Wire(Inactive("LibraryButton", true).AddComponent<MyLibraryElement>());
+            var corner = (RectTransform)element.transform;    // placed from the top left of its page, as a thumbnail
+            corner.anchorMin = corner.anchorMax = corner.pivot = new Vector2(0, 1);
             Child<Image>(element.activateBtn.gameObject, "Thumbnail");
             Child<Text>(element.renameBtn.gameObject, "Text");
             element.deleteBtn.gameObject.SetActive(false);    // out of edit mode

@@ -117,6 +117,23 @@ namespace Atlas.Tests
             Assert.Equal(new[] { "Arm" }, Listed(Favorites(app)));
         }
 
+        // four entries on the atlas grid's favourites page lie on the screen: the fourth's name is renamed in edit mode
+        [Fact]
+        public void TheFourthEntryOfTheFavouritesPageCanBeTapped()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            foreach (string name in new[] { "Spine", "Arm", "Leg", "Skull" })
+                Save(app, name);
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
+            app.Run("press Favorites");
+            app.Run("press Canvas/GridScreen/editToggle");
+            app.Run("press Skull");
+            app.Run("type Lungs");
+            Assert.Equal(new[] { "Spine", "Arm", "Leg", "Lungs" }, Listed(app.Run("screen")));
+        }
+
         // the notes with a note's keyboard open, Back › Yes: the name typed goes to the notecard creator's field
         [Fact]
         public void NotesSavedOnBackTakeTheNameTypedWhileANotesKeyboardWasOpen()
