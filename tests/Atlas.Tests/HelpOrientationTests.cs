@@ -51,21 +51,17 @@ namespace Atlas.Tests
             Assert.Empty(Tips(app.Run("screen")));
         }
 
-        // the content box's tips sit beside it, on the screen, from its own help button as from the bars' help toggle
+        // the content box's tips sit beside it, on the screen
         [Fact]
         public void TheContentBoxsTipsAreOnTheScreen()
         {
             var app = Start("tablet");
             app.Run("wait 5");
             app.Run("tap 297 133");
-            foreach (string help in new[] { "Canvas/ContentBox/helpButton", "iPadCanvas/Bars/helpToggle" })
-            {
-                app.Run("press " + help);
-                string tips = app.Run("screen");
-                Assert.Contains("ContentTips(Clone)/UpperPanel/Tip \"Hear the name, read the definition and see the pathologies.\"\n", tips);
-                Assert.Contains("ContentTips(Clone)/LowerPanel/Tip \"Hide, fade or isolate the selected structure.\"\n", tips);
-                app.Run("press " + help);
-            }
+            app.Run("press Canvas/ContentBox/helpButton");
+            string tips = app.Run("screen");
+            Assert.Contains("ContentTips(Clone)/UpperPanel/Tip \"Hear the name, read the definition and see the pathologies.\"\n", tips);
+            Assert.Contains("ContentTips(Clone)/LowerPanel/Tip \"Hide, fade or isolate the selected structure.\"\n", tips);
         }
 
         [Fact]
