@@ -292,7 +292,7 @@ public partial class guiMenu : MonoBehaviour
 		Vector2 pos = pointerPosition();
 		return touchingGUI || isPopupDisplayed() || (!excludeNav && controlRect.Contains(pos)) || (addSystemsFlag && addSystemsPopUpRect.Contains(pos)) || (selectSystemsFlag && selectSystemsPopUpRect.Contains(pos)) ||
 			touchingSearchResults() || touchingQuickviewsVerticalScroll() || touchingQuizzesVerticalScroll() || touchingAnimationsVerticalScroll() || refMan.gridScreen().thumbsParent.childCount > 0 ||
-		IAPManager.instance.gameObject.activeInHierarchy;
+			IAPManager.instance.gameObject.activeInHierarchy;
 	}
 
 	public virtual bool DrawActive() {
