@@ -1120,7 +1120,7 @@ public class GUIFunctions : MonoBehaviour {
 		tempVec2 = this.refMan.main_VB().getMainCameraObj().camera.ScreenToWorldPoint(new Vector3(0, 0, this.refMan.main_VB().getMainCameraObj().camera.nearClipPlane));
 
 		tempVec1 -= tempVec2;
-		this.objectInspectionScript.pivotPosition = this.objectInspectionScript.pivotPosition + tempVec1 * Vector3.Distance(tempVec1, tempVec2) / this.refMan.main_VB().getMainCameraObj().camera.nearClipPlane;
+		this.objectInspectionScript.pivotPosition = this.objectInspectionScript.pivotPosition + tempVec1 * this.objectInspectionScript.distance / this.refMan.main_VB().getMainCameraObj().camera.nearClipPlane;
 		this.objectInspectionScript.updateCamera();
 
 		//performing drag while on rails - the camera can still reset

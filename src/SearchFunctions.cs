@@ -194,17 +194,17 @@ public class SearchFunctions : MonoBehaviour {
 		ssName = findSystemName((textData[(int)ti] as TextDataUnit).val);
 
 		ResultObject resOb = new ResultObject((textData[(int)ti] as TextDataUnit).key, (textData[(int)ti] as TextDataUnit).val, 0, (textData[(int)ti] as TextDataUnit).origStr, ssName);
-		UnityScript.Lang.Array idx = new UnityScript.Lang.Array(searchTerm.Split(" "[0]));
+		UnityScript.Lang.Array idx = new UnityScript.Lang.Array(searchTerm.Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries));
 		float result = 0;
 		float tempRes;
 		
 		for(int count3 = 0; count3 < idx.length; count3+=1) {
 			if((textData[(int)ti] as TextDataUnit).key.IndexOf((idx[count3] as string)) == 0)
-				result += 1000/(textData[(int)ti] as TextDataUnit).key.Length;
-			else if((textData[(int)ti] as TextDataUnit).key.IndexOf((idx[count3] as string)) == (textData[(int)ti] as TextDataUnit).key.Length-1)
-				result += 100/(textData[(int)ti] as TextDataUnit).key.Length;
+				result += 1000f/(textData[(int)ti] as TextDataUnit).key.Length;
+			else if((textData[(int)ti] as TextDataUnit).key.IndexOf((idx[count3] as string)) == (textData[(int)ti] as TextDataUnit).key.Length-(idx[count3] as string).Length)
+				result += 100f/(textData[(int)ti] as TextDataUnit).key.Length;
 			else if((idx[count3] as string).Length >= tokenSize && (textData[(int)ti] as TextDataUnit).key.IndexOf((idx[count3] as string)) != -1) {
-				result += 300/(textData[(int)ti] as TextDataUnit).key.Length;
+				result += 300f/(textData[(int)ti] as TextDataUnit).key.Length;
 			}
 		}
 		tempRes = result/idx.length;

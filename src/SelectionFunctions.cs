@@ -19,8 +19,8 @@ public class SelectionFunctions : MonoBehaviour
 
 	// selects what the last tap hit (KeyboardMouseFunctions.currentKey)
 	public virtual void selectEvent() {
-		Hashtable colors = (refMan.xmlFunctions().extraColorHash.Count > 0) ? refMan.xmlFunctions().extraColorHash : refMan.main_VB().getColorHash();
-		GameObject obj = colors[refMan.keyboardMouseFunctions().currentKey] as GameObject;
+		Vector3 key = refMan.keyboardMouseFunctions().currentKey;
+		GameObject obj = (refMan.xmlFunctions().extraColorHash[key] ?? refMan.main_VB().getColorHash()[key]) as GameObject;
 		bool multiple = refMan.main_VB().getShiftDown();
 		if (obj == null) {
 			if (!multiple) deselectAll(string.Empty);

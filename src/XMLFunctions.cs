@@ -41,7 +41,8 @@ public class XMLFunctions : MonoBehaviour
 					shaders[m.name] = m.shader;
 					m.SetColor("_OrigColor", m.color);
 				}
-				int n = colors.Count + 1;
+				// an extra scene's keys follow the body's, so that a tap tells the two apart
+				int n = colors.Count + (colors == extraColorHash ? refMan.main_VB().getColorHash().Count : 0) + 1;
 				Vector3 key = new Vector3((n % 17) * 15, (n / 17 % 17) * 15, (n / 289 % 17) * 15);
 				r.material.SetColor("_SecretColor", new Color(key.x / 255f, key.y / 255f, key.z / 255f));
 				colors[key] = child.gameObject;

@@ -122,7 +122,7 @@ public class mobileControlFunctions : MonoBehaviour {
 							bool t2MovesRight = t2.deltaPosition.x > 0;
 							bool t2MovesUp = t2.deltaPosition.y > 0;
 														
-							if((t1MovesRight==t2MovesRight || t1MovesUp==t2MovesUp) && t1.phase == TouchPhase.Moved && t2.phase == TouchPhase.Moved && PlayerPrefs.GetInt("deviceType")==0)
+							if((t1MovesRight==t2MovesRight && t1MovesUp==t2MovesUp) && t1.phase == TouchPhase.Moved && t2.phase == TouchPhase.Moved && PlayerPrefs.GetInt("deviceType")==0)
 							{
 								Debug.Log("WE'RE PANNING!");
 								isPanning = true;

@@ -32,13 +32,15 @@ public class orientationFunctions : MonoBehaviour {
 	
 	public void setMenu(string inValue) {
 		
+		// the distance is rescaled only when the screen turns between landscape and portrait
+		bool turned = refMan.guiMenu().getLandscapeFlag() != (inValue=="landscape");
 		if(inValue=="landscape") refMan.guiMenu().setLandscapeFlag(true); else refMan.guiMenu().setLandscapeFlag(false);
 		
 		float ratio;
 		
 		if(Screen.height>Screen.width) ratio = 924/refMan.quickviewLoader().quickviewsScale/((768/refMan.quickviewLoader().quickviewsScale)/(1024/refMan.quickviewLoader().quickviewsScale)); else ratio = ((768/refMan.quickviewLoader().quickviewsScale)/(1024/refMan.quickviewLoader().quickviewsScale))/(924/refMan.quickviewLoader().quickviewsScale);
 		
-		objectInspectionScript.distance = objectInspectionScript.distance*ratio;
+		if(turned) objectInspectionScript.distance = objectInspectionScript.distance*ratio;
 	
 	}
 	
@@ -46,6 +48,8 @@ public class orientationFunctions : MonoBehaviour {
 	
 		if(Screen.orientation!=lastOrientation) {
 
+			// the first orientation is where the screen starts, not a turn
+			if(lastOrientation==ScreenOrientation.Unknown) refMan.guiMenu().setLandscapeFlag(Screen.width > Screen.height);
 			lastOrientation = Screen.orientation;
 			
 			if(Screen.orientation==ScreenOrientation.LandscapeLeft) {

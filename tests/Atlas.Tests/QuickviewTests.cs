@@ -161,6 +161,11 @@ namespace Atlas.Tests
             Assert.Contains("body Retina~006103 shown", screen);
             Assert.Single(screen.Split('\n'), l => l == "level eye");
             Assert.Single(screen.Split('\n'), l => l.StartsWith("body Lens~"));
+            // a structure of the body found beside the scene is tapped off and on again (not the eye's first)
+            foreach (string step in new[] { "press iPadCanvas/Bars/bottomBarSearch", "type front", "click Frontal Bone", "wait 60", "tap 512 384", "wait 20", "tap 512 384", "wait 20" })
+                app.Run(step);
+            Assert.Contains("body Frontal Bone~002101 shown selected\n", screen = app.Run("screen"));
+            Assert.Contains("body Cornea~006101 faded\n", screen);
         }
     }
 }

@@ -83,6 +83,12 @@ namespace Atlas.Tests
             Assert.Equal(new[] { "Biceps Brachii", "Triceps Brachii" }, Results(app.Run("screen")));
             app.Run("click Triceps Brachii");
             Assert.Contains("body Triceps Brachii~003102 shown selected", app.Run("screen"));
+            // words all too short to search for find nothing
+            foreach (string step in new[] { "key f2", "click Search", "type ab cd", "wait 5" })
+                app.Run(step);
+            string none = app.Run("screen");
+            Assert.Empty(Results(none));
+            Assert.Contains("\"No results for \"ab cd\".\"", none);
         }
     }
 }

@@ -20,6 +20,7 @@ namespace Atlas.Tests
             else
                 Assert.Contains("ui LoadingCanvas/LoadingText2 \"Turn the body with one finger, zoom by pinching. Tap a structure to learn about it.\"", before);
             Assert.Equal(device == "phone" ? 0 : 1, PlayerPrefs.GetInt("deviceType"));
+            Assert.Contains("distance=20 ", before); // the screen it starts in is no turn
 
             app.Run("wait 5");
             Assert.DoesNotContain("Loading", app.Run("screen"));
