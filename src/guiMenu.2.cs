@@ -200,7 +200,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 							74 * getRetinaFactor(), 
 							22 * getRetinaFactor()), 
 							(Texture)Resources.Load("textures/" + refMan.systemLoader().currentLanguage + "/" + texFolder + "/" + skinMode.ToLower() + "/btn_togglemale_en"), 
-							"noBG") || GUI.Button(new Rect(drawRegion.width - 275 - maxModeOffset, 0, 74, topBarHeight), String.Empty, "noBG")) {
+							"noBG") || GUI.Button(new Rect(drawRegion.width - 275 * getRetinaFactor() - maxModeOffset, 0, 74 * getRetinaFactor(), topBarHeight), String.Empty, "noBG")) {
 
 							inTabSwitch = true;
 
@@ -213,7 +213,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 							74 * getRetinaFactor(), 
 							22 * getRetinaFactor()), 
 							(Texture)Resources.Load("textures/" + refMan.systemLoader().currentLanguage + "/" + texFolder + "/" + skinMode.ToLower() + "/btn_togglefemale_en"), 
-							"noBG") || GUI.Button(new Rect(drawRegion.width - 275 - maxModeOffset, 0, 74, topBarHeight), String.Empty, "noBG")) {
+							"noBG") || GUI.Button(new Rect(drawRegion.width - 275 * getRetinaFactor() - maxModeOffset, 0, 74 * getRetinaFactor(), topBarHeight), String.Empty, "noBG")) {
 								
 							inTabSwitch = true;
 

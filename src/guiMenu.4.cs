@@ -177,7 +177,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 				thumbTitleVerticalPos = (int)(thumbTitleVerticalPos + extraTopPadding);
 				quickviewsPos [systemNumber] = GUI.BeginScrollView (new Rect (20 * getRetinaFactor (), thumbTitleVerticalPos, Screen.width - 60 * getRetinaFactor (), thumbButtonHeight + 25 * getRetinaFactor ()), quickviewsPos [systemNumber], new Rect (0, 0, (panelWidth + spacingWidth) * customViewList.Count, thumbButtonHeight));
 				for (int i = 0; i < customViewList.Count; i++) {
-					if (!((CustomView)customViewList [i]).thumb == false) dynamicSkinnedBGTex = ((CustomView)customViewList [i]).thumb;
+					if (!((CustomView)customViewList [i]).thumb == false) dynamicSkinnedBGTex = ((CustomView)customViewList [i]).thumb; else dynamicSkinnedBGTex = null;
 					labelCenteringOffset = 0;
 					GUIStyle  thumbStyle = null;
 					Texture2D  whiteOutlineTex = null;

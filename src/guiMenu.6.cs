@@ -197,7 +197,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 			fingerPos.y=Screen.height-fingerPos.y;
 			for(int i=0;i<animationsPos.Length;i+=1)
 			{
-				if(fingerPos.y>=topBarHeight+thumbScrollStart+thumbSectionHeight*i+28*getRetinaFactor()-animationsVerticalPos.y && fingerPos.y<=topBarHeight+thumbScrollStart+thumbButtonHeight+10*getRetinaFactor()+thumbSectionHeight*i+28-animationsVerticalPos.y)
+				if(fingerPos.y>=topBarHeight+thumbScrollStart+thumbSectionHeight*i+28*getRetinaFactor()-animationsVerticalPos.y && fingerPos.y<=topBarHeight+thumbScrollStart+thumbButtonHeight+10*getRetinaFactor()+thumbSectionHeight*i+28*getRetinaFactor()-animationsVerticalPos.y)
 					return true;
 			}
 		}
@@ -601,7 +601,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 			}
 		}
 		else if(isQuizModeActive)
-			navBottom=columnY+navButtonHeight*1*getRetinaFactor();
+			navBottom=columnY+navButtonHeight*1;
 		else if((currExtraScene==string.Empty)&&!isQuizModeActive&&!screenshotMode)
 			navBottom=columnY+32*2*getRetinaFactor();
 		else

@@ -311,6 +311,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 					leaveHomeScreen();
 
 					string copyHostString = hostString;
+					hostString = string.Empty;
 					string previousView = string.Empty;
 					
 					// Pull out the version encoding to see if this is a legacy link
@@ -431,8 +432,6 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 							}
 						}
 					}
-		
-					hostString = string.Empty;
 				}	
 			}
 		}
@@ -542,10 +541,10 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 				float yPos = Input.GetTouch(0).position.y;
 				
 				if((ppOrientation < 2 && 
-				    (yPos <= bottomBarHeight || yPos >= 1024 - topBarHeight) ||
+				    (yPos <= bottomBarHeight || yPos >= Screen.height - topBarHeight) ||
 					
 				   (ppOrientation >= 2 &&
-					(yPos <= bottomBarHeight || yPos >= (768-topBarHeight))) ) )
+					(yPos <= bottomBarHeight || yPos >= (Screen.height-topBarHeight))) ) )
 					touchingGUI = true;
 				// a touch on the quiz panel is on the GUI too: it must not deselect the answer
 				if(refMan.quizManager().isQuizInProgress() && quizPanelRect.Contains(new Vector2(Input.GetTouch(0).position.x, Screen.height - yPos)))

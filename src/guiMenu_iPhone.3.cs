@@ -26,15 +26,15 @@ public partial class guiMenu_iPhone : guiMenu
 		}
 		
 		if (refMan.selectionFunctions().lastSelectedObject != null && !tookEmailingScreenshot && !screenshotMessage && currExtraScene != "skin" && currExtraScene != "auditory_apparatus" && currExtraScene != "tongue" && currExtraScene != "tongue_surface") {
-			if (GUI.Button(new Rect(10 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, 68 * getRetinaFactor(), 34 * getRetinaFactor()), refMan.systemLoader().uiTextHash["show"] as string, "topBarButton") || GUI.Button(new Rect(0, 0, 83, topBarHeight), "", "noBG")) {
+			if (GUI.Button(new Rect(10 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, 68 * getRetinaFactor(), 34 * getRetinaFactor()), refMan.systemLoader().uiTextHash["show"] as string, "topBarButton") || GUI.Button(new Rect(0, 0, 83 * getRetinaFactor(), topBarHeight), "", "noBG")) {
 				refMan.guiFunctions().solidSelectedObjects();
 				refMan.guiFunctions().showSelectedObjects();
 			}
-			if (GUI.Button(new Rect(88 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, 68 * getRetinaFactor(), 34 * getRetinaFactor()), refMan.systemLoader().uiTextHash["fade"] as string, "topBarButton") || GUI.Button(new Rect(83, 0, 78, topBarHeight), "", "noBG")) {
+			if (GUI.Button(new Rect(88 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, 68 * getRetinaFactor(), 34 * getRetinaFactor()), refMan.systemLoader().uiTextHash["fade"] as string, "topBarButton") || GUI.Button(new Rect(83 * getRetinaFactor(), 0, 78 * getRetinaFactor(), topBarHeight), "", "noBG")) {
 				refMan.guiFunctions().showSelectedObjects();
 				refMan.guiFunctions().transparentSelectedObjects();
 			}
-			if (GUI.Button(new Rect(166 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, 68 * getRetinaFactor(), 34 * getRetinaFactor()), refMan.systemLoader().uiTextHash["hide"] as string, "topBarButton") || GUI.Button(new Rect(161, 0, 78, topBarHeight), "", "noBG")) {
+			if (GUI.Button(new Rect(166 * getRetinaFactor(), (topBarHeight - 34 * getRetinaFactor()) / 2, 68 * getRetinaFactor(), 34 * getRetinaFactor()), refMan.systemLoader().uiTextHash["hide"] as string, "topBarButton") || GUI.Button(new Rect(161 * getRetinaFactor(), 0, 78 * getRetinaFactor(), topBarHeight), "", "noBG")) {
 				refMan.guiFunctions().hideSelectedObjects();
 			}
 		} else if (isQuizModeActive || hasQuizBeenChosen || refMan.quizManager().isQuizInProgress()) {

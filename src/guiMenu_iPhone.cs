@@ -414,8 +414,8 @@ public partial class guiMenu_iPhone : guiMenu
                 if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began)
                 {
                     touchY = Input.GetTouch(0).position.y;
-                    if ((ppOrientation < 2 && (touchY <= bottomBarHeight || touchY >= 960 - topBarHeight)) ||
-                         (ppOrientation >= 2 && (touchY <= bottomBarHeight || touchY >= 640 - topBarHeight)))
+                    if ((ppOrientation < 2 && (touchY <= bottomBarHeight || touchY >= Screen.height - topBarHeight)) ||
+                         (ppOrientation >= 2 && (touchY <= bottomBarHeight || touchY >= Screen.height - topBarHeight)))
                         touchingGUI = true;
                     // a touch on the quiz panel or on a screen over the body is on the GUI too: it must not deselect what is selected
                     if (isFullScreenGUIShowing() || refMan.quizManager().isQuizInProgress() && quizPanelRect.Contains(new Vector2(Input.GetTouch(0).position.x, Screen.height - touchY)))

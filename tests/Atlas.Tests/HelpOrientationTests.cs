@@ -125,5 +125,20 @@ namespace Atlas.Tests
             Assert.Equal(new[] { "on", "off" }, Markers(settled));
             Assert.DoesNotContain("button offscreen", settled);
         }
+
+        // upright, a page of the grid is 756 pixels wide: a slow drag (390 pixels in 20 frames) past its half settles on the next
+        [Fact]
+        public void ASlowDragPastHalfAPageSettlesOnTheNextPage()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("turn portrait");
+            app.Run("press iPadCanvas/Bars/topBarAtlas");
+            app.Run("wait 40");
+            app.Run("press Regional");
+            app.Run("drag 700 500 310 500");
+            app.Run("wait 60");
+            Assert.Equal(new[] { "off", "on" }, Markers(app.Run("screen")));
+        }
     }
 }

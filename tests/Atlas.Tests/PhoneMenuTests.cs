@@ -184,6 +184,17 @@ namespace Atlas.Tests
             Assert.Contains("body Mandible~002102 shown selected", screen);
         }
 
+        // upright, only the top bar's 100 pixels keep a touch off the body: zoomed in, Triceps Brachii lies below them
+        [Fact]
+        public void UprightATapJustBelowTheTopBarSelects()
+        {
+            var app = Atlas();
+            app.Run("turn portrait");
+            app.Run("pinch 320 568 100 300");
+            app.Run("tap 150 200");
+            Assert.Contains("body Triceps Brachii~003102 shown selected", app.Run("screen"));
+        }
+
         [Fact]
         public void BackClosesWhatRegisteredItsBackFunctionFirst()
         {

@@ -62,5 +62,17 @@ namespace Atlas.Tests
             app.Run("wait 10");
             Assert.Contains("alert \"Alert\" \"This link was shared from a newer version of the Atlas.", app.Run("screen"));
         }
+
+        // a link too short to hold a view is read once: the menu goes on (a screenshot saved says so)
+        [Fact]
+        public void ALinkTooShortForAViewLeavesTheMenuWorking()
+        {
+            var app = Player.Start("tablet", "atlas://0");
+            app.Run("wait 10");
+            app.Run("press iPadCanvas/Bars/bottomBarShare");
+            app.Run("press iPadCanvas/Bars/shareScreen/saveToPhotosButton");
+            app.Run("wait 5");
+            Assert.Contains("\"The screenshot was saved to Photos.\" style=addedObject", app.Run("screen"));
+        }
     }
 }

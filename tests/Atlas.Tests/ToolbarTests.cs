@@ -119,6 +119,24 @@ namespace Atlas.Tests
             Assert.Equal(2, Directory.GetFiles(folder, "*.png").Length);
         }
 
+        // each option leaves the share panel as its close button does: the close button goes, the content box is back
+        [Fact]
+        public void EachShareOptionLeavesTheSharePanelWithTheContentBoxBack()
+        {
+            var app = Start("tablet");
+            app.Run("wait 5");
+            app.Run("tap 297 133");
+            foreach (string option in new[] { "emailButton", "rateUsButton", "saveToPhotosButton" })
+            {
+                app.Run("press iPadCanvas/Bars/bottomBarShare");
+                app.Run("press iPadCanvas/Bars/shareScreen/" + option);
+                app.Run("wait 5");
+                string left = app.Run("screen");
+                Assert.DoesNotContain("closeShareButton", left);
+                Assert.Contains("ui Canvas/ContentBox/normalTitleText \"Frontal Bone\"", left);
+            }
+        }
+
         [Fact]
         public void HistoryHelpAndLampshadeButtonsAndTheSearchFavouritesAndStoreCloseButtons()
         {
