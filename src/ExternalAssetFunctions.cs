@@ -100,8 +100,8 @@ public class ExternalAssetFunctions : MonoBehaviour {
 		string folder = string.Empty;
 		if (refMan.guiMenu().getRetinaDisplay()) folder = "retina"; else folder = "standard";
 		WWW www = new WWW("http://www.content-host.example/android_store/atlas_store_v5.xml?"+Random.Range(5,9000));
-       	while (!www.isDone && Time.time < maxTime) yield return www;
-        if (Time.time >= maxTime) timeExpired = true;
+       	while (!www.isDone && Time.time < maxTime) yield return null;
+        if (!www.isDone) timeExpired = true;
 		if (timeExpired) {
 			otherAppsXML = null;
 			Debug.Log ("TIME EXPIRED!");
@@ -401,6 +401,7 @@ public class ExternalAssetFunctions : MonoBehaviour {
             }
         }
         freemiumStoreLoaded = true;
+        freemiumStoreLoading = false;
     }
 
     public void unloadOtherProductsAssets()
