@@ -201,7 +201,7 @@ public class SearchFunctions : MonoBehaviour {
 		for(int count3 = 0; count3 < idx.length; count3+=1) {
 			if((textData[(int)ti] as TextDataUnit).key.IndexOf((idx[count3] as string)) == 0)
 				result += 1000f/(textData[(int)ti] as TextDataUnit).key.Length;
-			else if((textData[(int)ti] as TextDataUnit).key.IndexOf((idx[count3] as string)) == (textData[(int)ti] as TextDataUnit).key.Length-(idx[count3] as string).Length)
+			else if((textData[(int)ti] as TextDataUnit).key.EndsWith((idx[count3] as string)))
 				result += 100f/(textData[(int)ti] as TextDataUnit).key.Length;
 			else if((idx[count3] as string).Length >= tokenSize && (textData[(int)ti] as TextDataUnit).key.IndexOf((idx[count3] as string)) != -1) {
 				result += 300f/(textData[(int)ti] as TextDataUnit).key.Length;
