@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 using UnityEngine.UI;
 
 // A bottom bar of the phone's uGUI screen. The scene has two, one per orientation (refMan.bottomBarLand(),
@@ -137,7 +138,7 @@ public class BottomBarControl : MonoBehaviour, IBarController
 		IAPManager.instance.gameObject.SetActive(storeToggle.getState());
 		if (storeToggle.getState()) {
 			AssetStoreAnalytics.queue.queueMajorSectionHit("Store " + location, false);
-			guiMenu.RegisterBackFunction(new CompilerGenerated.fu(() => store(location)));
+			guiMenu.RegisterBackFunction(new Action(() => store(location)));
 		}
 		else
 			guiMenu.ClearBackFunction();

@@ -113,7 +113,7 @@ using UnityScript.Lang;
 					addTipsIPad();
 				else
 					addTipsIPhone();
-				guiMenu.RegisterBackFunction(new CompilerGenerated.fu (()=>{
+				guiMenu.RegisterBackFunction(new Action (()=>{
 					showTips(false);
 				}));
 			}else{

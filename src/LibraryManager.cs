@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using UnityEngine;
 
@@ -14,8 +15,8 @@ public abstract class LibraryManager : MonoBehaviour {
 
 	/*** loading/unloading library ***/
 	public abstract void LoadLibrary();
-	public abstract IEnumerator LoadAllThumbs(fu OnComplete);
-	public abstract IEnumerator LoadThumbs(int start, int end, fu OnComplete);
+	public abstract IEnumerator LoadAllThumbs(Action OnComplete);
+	public abstract IEnumerator LoadThumbs(int start, int end, Action OnComplete);
 	public abstract void UnloadAllThumbs();
 
 	/*** accessing elements ***/

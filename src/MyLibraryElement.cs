@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 using UnityEngine.UI;
 
 // One saved view or notecard in the library grid: its thumbnail button opens the entry, and in edit mode its
@@ -13,11 +14,11 @@ public class MyLibraryElement : MonoBehaviour
 	public GameObject editOffBg;
 
 	LibraryEntry entry;
-	fu onChanged;
+	Action onChanged;
 	TouchScreenKeyboard keyboard;
 
 	// shows the entry and wires the buttons to it; onChanged runs once the library has changed
-	public virtual void LinkWithLibrary(LibraryEntry entry, ReferenceManager refMan, fu onChanged) {
+	public virtual void LinkWithLibrary(LibraryEntry entry, ReferenceManager refMan, Action onChanged) {
 		this.entry = entry;
 		this.onChanged = onChanged;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -207,7 +208,7 @@ public partial class guiMenu : MonoBehaviour
 	protected float spinnerFrameTime = 0;
 
 	// what the Back key (escape) does while a screen of the bars is open
-	protected static CompilerGenerated.fu backFunction;
+	protected static Action backFunction;
 
 	public virtual void Awake() {
 		refMan = GameObject.Find("RefMan").GetComponent<ReferenceManager>();
@@ -269,7 +270,7 @@ public partial class guiMenu : MonoBehaviour
 	}
 
 	// the Back key runs the function the open screen registered, else the menu's own handling (Update)
-	public static void RegisterBackFunction(CompilerGenerated.fu function) {
+	public static void RegisterBackFunction(Action function) {
 		backFunction = function;
 	}
 

@@ -1,2 +1,0 @@
-// The void() callback the library passes around (FavoritesManager's LoadThumbs, MyLibraryElement's onChanged).
-public delegate void fu();
