@@ -121,15 +121,14 @@ namespace Host
         // under it that takes drags, as the EventSystem does.
         void Move(Vector2[] from, Vector2[] to)
         {
-            const int steps = Steps;
             GameObject target = from.Length == 1 ? DragTarget(from[0]) : null;
             var data = new PointerEventData { position = from[0] };
-            for (int s = 0; s <= steps; s++)
+            for (int s = 0; s <= Steps; s++)
             {
-                Input.SetTouches(from.Select((f, i) => Vector2.Lerp(f, to[i], s / (float)steps)).ToArray());
+                Input.SetTouches(from.Select((f, i) => Vector2.Lerp(f, to[i], s / (float)Steps)).ToArray());
                 if (target != null && s > 0)
                 {
-                    Vector2 p = Vector2.Lerp(from[0], to[0], s / (float)steps);
+                    Vector2 p = Vector2.Lerp(from[0], to[0], s / (float)Steps);
                     data.delta = p - data.position;
                     data.position = p;
                     if (s == 1) foreach (var h in target.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);

@@ -184,7 +184,7 @@ namespace Host
             HelpToggle(box.helpButton.GetComponent<global::Toggle>(), references.helpTipsScript, () => references.helpTipsScript.showTips(true));
             NotecardDisplayUIScreen notecard = Panel<NotecardDisplayUIScreen>(shared, "NotecardDisplay");
             notecard.xButton.GetComponent<Button>().onClick.AddListener(notecard.DeactivateNotecardDisplay);
-            IAPManager store = Panel<IAPManager>(shared, "Store", typeof(Animation));
+            Panel<IAPManager>(shared, "Store", typeof(Animation));
 
             GameObject tablet = Inactive("iPadCanvas", true);
             tablet.AddComponent<Canvas>();
@@ -457,7 +457,7 @@ namespace Host
         {
             for (int s = 0; s < systems.Count; s++)
             {
-                Transform system = Named(systems[s], component.transform);
+                Transform system = Named(systems[s], component);
                 int row = 0;
                 foreach (XmlElement groupData in systems[s].SelectNodes("group"))
                 {
