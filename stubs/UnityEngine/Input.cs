@@ -102,6 +102,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString().ToLowerInvariant()); }
         public static bool GetKeyUp(KeyCode key) { return GetKeyUp(key.ToString().ToLowerInvariant()); }
 
-        public static DeviceOrientation deviceOrientation { get { return (DeviceOrientation)(int)Screen.orientation; } }
+        public static DeviceOrientation deviceOrientation { get { return (DeviceOrientation)Screen.orientation; } }
     }
 }
