@@ -56,9 +56,9 @@ namespace UnityEngine
 
         public Texture2D texture { get { return textureValue ??= Texture2D.FromImage(bytes); } }
 
-        // As Unity's: reserved characters as %xx, spaces as "+".
         public void Dispose() { }
 
+        // As Unity's: reserved characters as %xx, spaces as "+".
         public static string EscapeURL(string s) { return System.Web.HttpUtility.UrlEncode(s); }
 
         // Waits for the answer of the request (the server is on this machine) and keeps it.
