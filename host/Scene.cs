@@ -359,15 +359,6 @@ namespace Host
             return Engine.Template(go);
         }
 
-        // A prefab: an object built in code and kept out of the scene, that Instantiate copies.
-        static T Prefab<T>(string name) where T : Component
-        {
-            GameObject go = Inactive(name, true);
-            T component = Wiring.Wire(go.AddComponent<T>());
-            Engine.Template(go);
-            return component;
-        }
-
         // The grid's thumbnail (a prefab): a button with its picture, "Thumbnail", and its name in the text of "Bottom".
         static GameObject ThumbnailButton()
         {
