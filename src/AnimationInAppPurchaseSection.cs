@@ -13,7 +13,7 @@ public class AnimationInAppPurchaseSection : InAppPurchaseSectionBase {
 			activeSubsection = 0;
 			base.Init();
 			for (int i = 0; i < subSections.Length; i++){
-				((InAppPurchaseSectionWithBuyBtn)subSections[i]).Init();
+				subSections[i].Init();
 				if(i > 0) subSections[i].gameObject.SetActive(false);
 			}
 		}
@@ -35,10 +35,10 @@ public class AnimationInAppPurchaseSection : InAppPurchaseSectionBase {
 			subSections[activeSubsection].Load(data);
 		}
 		public override void UpdateStrings(string purchaseID, PurchaseStatus purchasingStatus, float downloadProgress, bool purchasedFlag, ReferenceManager refMan){
-			((InAppPurchaseSectionWithBuyBtn)subSections[activeSubsection]).UpdateStrings(purchaseID, purchasingStatus, downloadProgress, purchasedFlag, refMan);
+			subSections[activeSubsection].UpdateStrings(purchaseID, purchasingStatus, downloadProgress, purchasedFlag, refMan);
 		}
 		public override void SetContents(IAPDataObject data){
-			((InAppPurchaseSection)subSections[activeSubsection]).SetContents(data);
+			subSections[activeSubsection].SetContents(data);
 		}
 		public override void LoadToSubsection(IAPDataObject data, int direction){
 			activeSubsection = inactiveSubsection;
@@ -61,11 +61,11 @@ public class AnimationInAppPurchaseSection : InAppPurchaseSectionBase {
 		}
 
 		public override void Rebuild(bool isLandscape){
-			((InAppPurchaseSectionBase)subSections[activeSubsection]).Rebuild(isLandscape);
+			subSections[activeSubsection].Rebuild(isLandscape);
 		}
 
 		public override void UpdateSize(int titleSize, int descSize, int textDelta, int textSize){
-			((InAppPurchaseSectionBase)subSections[0]).UpdateSize(titleSize, descSize, textDelta, textSize);
-			((InAppPurchaseSectionBase)subSections[1]).UpdateSize(titleSize, descSize, textDelta, textSize);
+			subSections[0].UpdateSize(titleSize, descSize, textDelta, textSize);
+			subSections[1].UpdateSize(titleSize, descSize, textDelta, textSize);
 		}
 	}

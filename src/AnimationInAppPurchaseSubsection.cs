@@ -9,7 +9,7 @@ public class AnimationInAppPurchaseSubsection : InAppPurchaseSectionWithBuyBtn {
 	protected bool hasResizedImage;
 	
 	public override void Load(IAPDataObject data){
-		((InAppPurchaseSection)this).SetContents(data);
+		SetContents(data);
 		description.text = data.description;
 		image.sprite = Resources.LoadAll<Sprite>(data.GetSpriteFilename(null))[0];
 		if(!hasResizedImage){
