@@ -120,13 +120,13 @@ public class IAPManager : MonoBehaviour
 					
 					OnSectionChangeBegin(0,0,true,false);
 				}
-				int tmp_i = i;
-				int tmp_j = j;
-				int tmp_cnt = toggles.Count - 1;
+				int sectionIndex = i;
+				int subsectionIndex = j;
+				int toggleIndex = toggles.Count - 1;
 				toggles[toggles.Count - 1].onValueChanged.AddListener(delegate(bool s)
 				{
-					OnSectionChangeBegin(tmp_i, tmp_j, s, true);
-					if (s) activeToggle = tmp_cnt;
+					OnSectionChangeBegin(sectionIndex, subsectionIndex, s, true);
+					if (s) activeToggle = toggleIndex;
 				});
 			}
 		}
@@ -151,12 +151,12 @@ public class IAPManager : MonoBehaviour
 		
 		TextAsset xmlAsset = Resources.Load(fileName) as TextAsset;
 		
-		string f = String.Empty;
-		string t = null;
-		string n = null;
-		string m = null;
+		string file = String.Empty;
+		string typeText = null;
+		string title = null;
+		string description = null;
 	
-		int c = 0;
+		int type = 0;
 		
 		if (xmlAsset != null)
 		{
@@ -169,25 +169,25 @@ public class IAPManager : MonoBehaviour
 					case XmlNodeType.Element : // The node is an element.
 						if (reader.Name == "iap")
 						{
-							f = reader.GetAttribute("file");
-							t = reader.GetAttribute("type");
-							n = reader.GetAttribute("title");
-							m = reader.GetAttribute("description");
+							file = reader.GetAttribute("file");
+							typeText = reader.GetAttribute("type");
+							title = reader.GetAttribute("title");
+							description = reader.GetAttribute("description");
 							
-							if (t != null)
+							if (typeText != null)
 							{
-								c = UnityBuiltins.parseInt(t);
-								if (IAPData.Count <= c) IAPData.Add(new List<IAPDataObject>());
-								if (c == 2) IAPData[c].Add(new IAPDataObject(f,n,m,null));
+								type = UnityBuiltins.parseInt(typeText);
+								if (IAPData.Count <= type) IAPData.Add(new List<IAPDataObject>());
+								if (type == 2) IAPData[type].Add(new IAPDataObject(file,title,description,null));
 							}
 						}
 						else if (reader.Name == "text")
 						{
-							if (n != null && reader.Read())
+							if (title != null && reader.Read())
 							{	
 								string[] txt = new string[1];
 								txt[0] = reader.Value;
-								IAPData[c].Add(new IAPDataObject2(f,n,m,txt));
+								IAPData[type].Add(new IAPDataObject2(file,title,description,txt));
 							}
 						}
 						break;
