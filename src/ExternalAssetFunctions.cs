@@ -110,11 +110,9 @@ public class ExternalAssetFunctions : MonoBehaviour {
 			if(otherAppsXML != null)	if(otherAppsXML.IndexOf("404 Not Found") != -1) otherAppsXML = null;
 		}
 		if (otherAppsXML != null) {
-			StringReader strReader = new StringReader(otherAppsXML);
-			textReader = new XmlTextReader(strReader);
+			textReader = new XmlTextReader(new StringReader(otherAppsXML));
 			while (textReader.Read()) {
-				XmlNodeType nType = textReader.NodeType;
-				if (nType == XmlNodeType.Element) {
+				if (textReader.NodeType == XmlNodeType.Element) {
 					if (textReader.GetAttribute("height") != null) {
 						otherAppsHeight = int.Parse(textReader.GetAttribute("height"));
 						if (otherAppsHeight <= (500)) otherAppsHeight = otherAppsHeight * refMan.guiMenu().getRetinaFactor();
@@ -249,11 +247,9 @@ public class ExternalAssetFunctions : MonoBehaviour {
 		if(storeXML != null)	if(storeXML.IndexOf("404 Not Found") != -1) storeXML = null;
 		if (storeXML != null) {
 			Debug.Log ("Tamtam 1");
-			StringReader strReader = new StringReader(storeXML);
-			textReader = new XmlTextReader(strReader);
+			textReader = new XmlTextReader(new StringReader(storeXML));
 			while (textReader.Read()) {
-				XmlNodeType nType = textReader.NodeType;
-				if (nType == XmlNodeType.Element) {
+				if (textReader.NodeType == XmlNodeType.Element) {
 					if (textReader.GetAttribute("height") != null) {
 						storeHeight = int.Parse(textReader.GetAttribute("height"));
 						showInnerLines = textReader.GetAttribute("showInnerLines");
