@@ -115,27 +115,26 @@ public class QuickviewMaker : UnityEngine.MonoBehaviour
     //object visibility is if object is directly set to render, it renders, and that's it.
     public virtual bool checkGroupVisibility(UnityEngine.GameObject gm)
     {
-        bool isVisibility = true;
-        bool checkFlag = true;
-        if(gm.renderer != null && gm.renderer.enabled == checkFlag)
+        bool isHidden = true;
+        if(gm.renderer != null && gm.renderer.enabled)
         {
             //this is the root node of the group visibility tree, so if this is set to render, the entire group will be rendering
-            isVisibility = false;
+            isHidden = false;
         }
         else if(gm.renderer == null)
         {
             //if not, only if everything down the hierarchy is rendering false
             //with recursion
-            foreach(UnityEngine.Transform transformFlag in gm.transform)
+            foreach(UnityEngine.Transform child in gm.transform)
             {
-                if(!checkGroupVisibility(transformFlag.gameObject))
+                if(!checkGroupVisibility(child.gameObject))
                 {
-                    isVisibility = false;
+                    isHidden = false;
                 }
             }
         }
 
-        return isVisibility;
+        return isHidden;
     }
 
     public virtual bool checkObjectTransparency(UnityEngine.GameObject gm)
