@@ -94,9 +94,9 @@ public class LabelFunctions : MonoBehaviour {
 		}
 	}
 	public virtual void removeLabelByID(string inValue) {
-		int tokens;
-		tokens = UnityScript.Lang.UnityBuiltins.parseInt(inValue);
-		labelHash.Remove(tokens);
+		int labelID;
+		labelID = UnityScript.Lang.UnityBuiltins.parseInt(inValue);
+		labelHash.Remove(labelID);
 	}
 	public virtual void removeAllLabels(string inValue) {
 		labelHash = null;
@@ -118,7 +118,7 @@ public class LabelFunctions : MonoBehaviour {
 			baseObject = xmlFunctionsReference.gameobjectIDHash[entityID] as GameObject;
 		if(baseObject.transform.childCount == 0) {
 			labelStructure newLabel = new labelStructure(new Vector2(Screen.width-125,0), new Vector2(0,0), baseObject.name, utilityFunctionsReference.getID(baseObject.gameObject), new Color(0,0,0,0), 120, 20, baseObject.gameObject, 0, true);
-			pinStructure newPin = new pinStructure(new Vector2(Screen.width-25, 0), entityID.ToString(), newLabel);
+			pinStructure newPin = new pinStructure(new Vector2(Screen.width-25, 0), entityID, newLabel);
 			pinHash[UnityScript.Lang.UnityBuiltins.parseInt(newPin.pinID)] = newPin;
 			float i = 0;
 			pinStructure thisPin;
@@ -153,18 +153,18 @@ public class LabelFunctions : MonoBehaviour {
 		}
 	}
 	public virtual void removePinByID(string inValue) {
-		int tokens;
-		tokens = UnityScript.Lang.UnityBuiltins.parseInt(inValue);
-		pinHash.Remove(tokens);
+		int pinID;
+		pinID = UnityScript.Lang.UnityBuiltins.parseInt(inValue);
+		pinHash.Remove(pinID);
 	}
 	public virtual void removeAllPins(string inValue) {
 		pinHash = null;
 		pinHash = new System.Collections.Hashtable();
 	}
 	public virtual void requestPinnedObjectByID(string inValue) {
-		int tokens;
-		tokens = UnityScript.Lang.UnityBuiltins.parseInt(inValue);
-		pinStructure thisPin = pinHash[tokens] as pinStructure;
+		int pinID;
+		pinID = UnityScript.Lang.UnityBuiltins.parseInt(inValue);
+		pinStructure thisPin = pinHash[pinID] as pinStructure;
 		Color pinColor = thisPin.pinLabel.secretColor;
 		GameObject baseObject;
 		if(refMan.xmlFunctions().extraColorHash.Count > 0) {
@@ -173,12 +173,12 @@ public class LabelFunctions : MonoBehaviour {
 		else
 			baseObject = refMan.main_VB().getColorHash()[new Vector3(Mathf.Round(pinColor.r * 255f / 15f) * 15f, Mathf.Round(pinColor.g * 255f / 15f) * 15f, Mathf.Round(pinColor.b * 255f / 15f) * 15f)] as GameObject;
 		if(baseObject != null)
-			Application.ExternalCall( "unitySetPinnedObject", tokens, utilityFunctionsReference.getID(baseObject));
+			Application.ExternalCall( "unitySetPinnedObject", pinID, utilityFunctionsReference.getID(baseObject));
 		else
-			Application.ExternalCall( "unitySetPinnedObject", tokens, String.Empty);
+			Application.ExternalCall( "unitySetPinnedObject", pinID, String.Empty);
 	}
 	public virtual void requestPinnedObjects(string inValue) {
-		UnityScript.Lang.Array r = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array pinnedObjects = new UnityScript.Lang.Array();
 		pinStructure thisPin;
 		foreach(System.Collections.DictionaryEntry de in pinHash) {
 			thisPin = pinHash[de.Key] as pinStructure;
@@ -189,12 +189,12 @@ public class LabelFunctions : MonoBehaviour {
 			} else
 				baseObject = refMan.main_VB().getColorHash()[new Vector3(Mathf.Round(pinColor.r * 255f / 15f) * 15f, Mathf.Round(pinColor.g * 255f / 15f) * 15f, Mathf.Round(pinColor.b * 255f / 15f) * 15f)] as GameObject;
 			if(baseObject != null) {
-				r[r.length] = de.Key + "," + utilityFunctionsReference.getID(baseObject);
+				pinnedObjects[pinnedObjects.length] = de.Key + "," + utilityFunctionsReference.getID(baseObject);
 			} else {
-				r[r.length] = de.Key + ",-1";
+				pinnedObjects[pinnedObjects.length] = de.Key + ",-1";
 			}
 		}
-		Application.ExternalCall("unitySetPinnedObjects", new object[] { r });
+		Application.ExternalCall("unitySetPinnedObjects", new object[] { pinnedObjects });
 	}
 	// draws the labels, each on the circle round the body with a line to its structure, and the pins down the right
 	// edge, each with its label and a line to its structure; where a structure lies on the screen, and its secret
@@ -250,20 +250,20 @@ public class LabelFunctions : MonoBehaviour {
 		else
 			startPoint = t2;
 		float chordLength = Vector2.Distance(startPoint, new Vector2(circleCenter.x + circleRadius, circleCenter.y));
-		float r = 2 * Mathf.Asin(0.5f * chordLength / circleRadius) * 57.29578f;
+		float angle = 2 * Mathf.Asin(0.5f * chordLength / circleRadius) * 57.29578f;
 		if(startPoint.y < circleCenter.y)
-			r = 360 - r;
-		float nangle = r;
-		nangle = angleBump(r, UnityScript.Lang.UnityBuiltins.parseInt(thisLabel.labelID));
-		if(nangle != r) {
-			r = nangle;
-			startPoint.x = circleCenter.x + circleRadius * Mathf.Cos((r)/57.29578f);
-			startPoint.y = circleCenter.y + circleRadius * Mathf.Sin((r)/57.29578f);
+			angle = 360 - angle;
+		float nangle = angle;
+		nangle = angleBump(angle, UnityScript.Lang.UnityBuiltins.parseInt(thisLabel.labelID));
+		if(nangle != angle) {
+			angle = nangle;
+			startPoint.x = circleCenter.x + circleRadius * Mathf.Cos((angle)/57.29578f);
+			startPoint.y = circleCenter.y + circleRadius * Mathf.Sin((angle)/57.29578f);
 		}
 		thisLabel.startPoint = startPoint;
 		thisLabel.endPoint = endPoint;
 		thisLabel.secretColor = pixelColor;
-		thisLabel.circleAngle = r;
+		thisLabel.circleAngle = angle;
 	}
 	public virtual void drawGUILine(Vector2 startPoint, Vector2 endPoint) {
 		float hyp = Vector2.Distance(startPoint, endPoint);
