@@ -57,7 +57,7 @@ public class SearchFunctions : MonoBehaviour {
 		if(searchOn == true) {
 			changedGender = false;
 			int loopLimit = 0;
-			UnityScript.Lang.Array lastToken;
+			UnityScript.Lang.Array sortedResults;
 			float maxSim;
 			int ii;
 			
@@ -66,7 +66,7 @@ public class SearchFunctions : MonoBehaviour {
 			}
 			
 			if(idx >= textData.length) {
-				lastToken = new UnityScript.Lang.Array();
+				sortedResults = new UnityScript.Lang.Array();
 				
 				maxSim = -1;
 				float resultSim = 0;
@@ -81,10 +81,10 @@ public class SearchFunctions : MonoBehaviour {
 							maxIndex = ii;
 						}
 					}
-					lastToken.Push(resultArray[maxIndex]);
+					sortedResults.Push(resultArray[maxIndex]);
 					resultArray.RemoveAt(maxIndex);
 				}
-				lastResult = lastToken;
+				lastResult = sortedResults;
 				searchOn = false;
 
 			}
@@ -174,13 +174,13 @@ public class SearchFunctions : MonoBehaviour {
 
 	private string findSystemName(string objId) {
 		GameObject gObj = null;
-		GameObject alias = null;
+		GameObject system = null;
 		string ssName = "";
 		gObj = (refMan.xmlFunctions().gameobjectIDHash[objId] as GameObject);
 		if(gObj != null) {
-			alias = refMan.utilityFunctions().findSystem(gObj);
-			if (alias.name.IndexOf(" ") != -1)
-				ssName = alias.name.Substring(0, alias.name.IndexOf(" "));
+			system = refMan.utilityFunctions().findSystem(gObj);
+			if (system.name.IndexOf(" ") != -1)
+				ssName = system.name.Substring(0, system.name.IndexOf(" "));
 			ssName = (refMan.systemLoader().uiTextHash[ssName.ToLower()] as string);			
 		} else {
 			ssName = (sceneIDHash[objId] as string);
@@ -189,25 +189,25 @@ public class SearchFunctions : MonoBehaviour {
 		return ssName;
 	}
 
-	private void searchData(float ti) {
+	private void searchData(float textIndex) {
 		string ssName = "";
-		ssName = findSystemName((textData[(int)ti] as TextDataUnit).val);
+		ssName = findSystemName((textData[(int)textIndex] as TextDataUnit).val);
 
-		ResultObject resOb = new ResultObject((textData[(int)ti] as TextDataUnit).key, (textData[(int)ti] as TextDataUnit).val, 0, (textData[(int)ti] as TextDataUnit).origStr, ssName);
-		UnityScript.Lang.Array idx = new UnityScript.Lang.Array(searchTerm.Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries));
+		ResultObject resOb = new ResultObject((textData[(int)textIndex] as TextDataUnit).key, (textData[(int)textIndex] as TextDataUnit).val, 0, (textData[(int)textIndex] as TextDataUnit).origStr, ssName);
+		UnityScript.Lang.Array terms = new UnityScript.Lang.Array(searchTerm.Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries));
 		float result = 0;
 		float tempRes;
 		
-		for(int count3 = 0; count3 < idx.length; count3+=1) {
-			if((textData[(int)ti] as TextDataUnit).key.IndexOf((idx[count3] as string)) == 0)
-				result += 1000f/(textData[(int)ti] as TextDataUnit).key.Length;
-			else if((textData[(int)ti] as TextDataUnit).key.EndsWith((idx[count3] as string)))
-				result += 100f/(textData[(int)ti] as TextDataUnit).key.Length;
-			else if((idx[count3] as string).Length >= tokenSize && (textData[(int)ti] as TextDataUnit).key.IndexOf((idx[count3] as string)) != -1) {
-				result += 300f/(textData[(int)ti] as TextDataUnit).key.Length;
+		for(int i = 0; i < terms.length; i+=1) {
+			if((textData[(int)textIndex] as TextDataUnit).key.IndexOf((terms[i] as string)) == 0)
+				result += 1000f/(textData[(int)textIndex] as TextDataUnit).key.Length;
+			else if((textData[(int)textIndex] as TextDataUnit).key.EndsWith((terms[i] as string)))
+				result += 100f/(textData[(int)textIndex] as TextDataUnit).key.Length;
+			else if((terms[i] as string).Length >= tokenSize && (textData[(int)textIndex] as TextDataUnit).key.IndexOf((terms[i] as string)) != -1) {
+				result += 300f/(textData[(int)textIndex] as TextDataUnit).key.Length;
 			}
 		}
-		tempRes = result/idx.length;
+		tempRes = result/terms.length;
 		if(result!=0)
 			resOb.similarity = (resOb.similarity + tempRes)/2;
 		if(result > 0) { 
