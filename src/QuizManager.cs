@@ -274,8 +274,6 @@ public class QuizManager : MonoBehaviour
 
     public virtual void gradeCurrentQuestion()
     {
-        bool isCorrectAnswer = true;
-        
         UnityScript.Lang.Array selectedObjects = refMan.selectionFunctions().selectedObjects;
         GameObject currentObject = null;
         string dataID = string.Empty;
@@ -302,7 +300,7 @@ public class QuizManager : MonoBehaviour
                 answerIsCorrect = true;
         }
 
-        if (answerIsCorrect == isCorrectAnswer)
+        if (answerIsCorrect)
         {
             giveFeedback(true);
             correctQuestions += 1;
