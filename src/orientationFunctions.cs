@@ -30,11 +30,11 @@ public class orientationFunctions : MonoBehaviour {
 	
 	}
 	
-	public void setMenu(string inValue) {
+	public void setMenu(string orientation) {
 		
 		// the distance is rescaled only when the screen turns between landscape and portrait
-		bool turned = refMan.guiMenu().getLandscapeFlag() != (inValue=="landscape");
-		if(inValue=="landscape") refMan.guiMenu().setLandscapeFlag(true); else refMan.guiMenu().setLandscapeFlag(false);
+		bool turned = refMan.guiMenu().getLandscapeFlag() != (orientation=="landscape");
+		if(orientation=="landscape") refMan.guiMenu().setLandscapeFlag(true); else refMan.guiMenu().setLandscapeFlag(false);
 		
 		float ratio;
 		
