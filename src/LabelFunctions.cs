@@ -250,15 +250,15 @@ public class LabelFunctions : MonoBehaviour {
 		else
 			startPoint = t2;
 		float chordLength = Vector2.Distance(startPoint, new Vector2(circleCenter.x + circleRadius, circleCenter.y));
-		float angle = 2 * Mathf.Asin(0.5f * chordLength / circleRadius) * 57.29578f;
+		float angle = 2 * Mathf.Asin(0.5f * chordLength / circleRadius) * Mathf.Rad2Deg;
 		if(startPoint.y < circleCenter.y)
 			angle = 360 - angle;
 		float nangle = angle;
 		nangle = angleBump(angle, UnityScript.Lang.UnityBuiltins.parseInt(thisLabel.labelID));
 		if(nangle != angle) {
 			angle = nangle;
-			startPoint.x = circleCenter.x + circleRadius * Mathf.Cos((angle)/57.29578f);
-			startPoint.y = circleCenter.y + circleRadius * Mathf.Sin((angle)/57.29578f);
+			startPoint.x = circleCenter.x + circleRadius * Mathf.Cos((angle)/Mathf.Rad2Deg);
+			startPoint.y = circleCenter.y + circleRadius * Mathf.Sin((angle)/Mathf.Rad2Deg);
 		}
 		thisLabel.startPoint = startPoint;
 		thisLabel.endPoint = endPoint;
@@ -271,19 +271,19 @@ public class LabelFunctions : MonoBehaviour {
 		
 		if( (startPoint.x <= endPoint.x) && (startPoint.y <= endPoint.y) )
 		{
-			angle = 360 - Mathf.Asin( (startPoint.y - endPoint.y) / hyp) * 57.29578f;
+			angle = 360 - Mathf.Asin( (startPoint.y - endPoint.y) / hyp) * Mathf.Rad2Deg;
 		}
 		else if( (startPoint.x <= endPoint.x) && (startPoint.y > endPoint.y) )
 		{
-			angle = 360 - Mathf.Asin( (startPoint.y - endPoint.y) / hyp) * 57.29578f;
+			angle = 360 - Mathf.Asin( (startPoint.y - endPoint.y) / hyp) * Mathf.Rad2Deg;
 		}
 		else if( (startPoint.x > endPoint.x) && (startPoint.y > endPoint.y) )
 		{
-			angle = 180 + Mathf.Asin( (startPoint.y - endPoint.y) / hyp) * 57.29578f;
+			angle = 180 + Mathf.Asin( (startPoint.y - endPoint.y) / hyp) * Mathf.Rad2Deg;
 		}
 		else if( (startPoint.x > endPoint.x) && (startPoint.y <= endPoint.y) )
 		{
-			angle = 180 + Mathf.Asin( (startPoint.y - endPoint.y) / hyp) * 57.29578f;
+			angle = 180 + Mathf.Asin( (startPoint.y - endPoint.y) / hyp) * Mathf.Rad2Deg;
 		}
 		GUIUtility.RotateAroundPivot(angle, startPoint);
 		GUI.Label(new Rect(startPoint.x, startPoint.y, hyp, 2),String.Empty, "lineStyle");

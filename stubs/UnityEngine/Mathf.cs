@@ -5,6 +5,8 @@ namespace UnityEngine
 {
     public static class Mathf
     {
+        public const float Rad2Deg = 57.29578f;
+
         public static float Abs(float f) => Math.Abs(f);
         public static float Sqrt(float f) => MathF.Sqrt(f);
         public static float Pow(float f, float p) => MathF.Pow(f, p);
