@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 // guiMenu's state and the members the other scripts call on it (those that need the other scripts' classes
-// beyond the ones in the build so far are in guiMenu.9.cs).
+// beyond the ones in the build so far are in guiMenu.Screens.cs).
 public partial class guiMenu : MonoBehaviour
 {
 	protected ReferenceManager refMan;
