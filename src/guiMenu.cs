@@ -12,26 +12,22 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 			retinaString = "_retina";
 			wheel.guiTexture.texture = Resources.Load("textures/global/retina/light/wheel_retina") as Texture;
 	
-			int width = 240;
 			Rect pixelInsets = wheel.guiTexture.pixelInset;
-			pixelInsets.width = width;
+			pixelInsets.width = 240;
 			wheel.guiTexture.pixelInset = pixelInsets;
-			int height = 240;
 			pixelInsets = wheel.guiTexture.pixelInset;
-			pixelInsets.height = height;
+			pixelInsets.height = 240;
 			wheel.guiTexture.pixelInset = pixelInsets;
 			homeScreenSkin = Resources.Load("skins/" + refMan.systemLoader().currentLanguage + "/" + "VB_Atlas_Home_Screen_retina") as GUISkin;
 		} else {
 			vbSkin = Resources.Load("skins/" + refMan.systemLoader().currentLanguage + "/" + "VB_GUISkin") as GUISkin;
 			retinaString = string.Empty;
 			wheel.guiTexture.texture = Resources.Load("textures/global/standard/light/wheel") as Texture;
-			int width = 120;
 			Rect pixelInsets = wheel.guiTexture.pixelInset;
-			pixelInsets.width = width;
+			pixelInsets.width = 120;
 			wheel.guiTexture.pixelInset = pixelInsets;
-			int height = 120;
 			pixelInsets = wheel.guiTexture.pixelInset;
-			pixelInsets.height = height;
+			pixelInsets.height = 120;
 			wheel.guiTexture.pixelInset = pixelInsets;
 			homeScreenSkin = Resources.Load("skins/" + refMan.systemLoader().currentLanguage + "/" + "VB_Atlas_Home_Screen") as GUISkin;
 		}
@@ -127,9 +123,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface {
 				editNotecardTitle = false;
 			} else if(keyboard.done) {
 				editNotecardTitle = false;
-				string temp = keyboard.text;
-				
-				refMan.notecardSaver().renameNotecard(editNotecardIndex, temp);
+				refMan.notecardSaver().renameNotecard(editNotecardIndex, keyboard.text);
 			}
 		}
 		
