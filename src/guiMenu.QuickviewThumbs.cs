@@ -68,15 +68,15 @@ public partial class guiMenu : MonoBehaviour, guiInterface{
 				break;
 		}
 		for(int i=0; i< imgList.Count;i++){
-			var thT = Resources.Load(basePath+ ((i+1 >= 10)?string.Empty:"0")+(i+1)) as Texture2D;
-			thumbMaleList.Add(thT);
+			var thumb = Resources.Load(basePath+ ((i+1 >= 10)?string.Empty:"0")+(i+1)) as Texture2D;
+			thumbMaleList.Add(thumb);
 
-			string basePath2 = basePath.Replace("Male_",string.Empty);
-			thT = Resources.Load(basePath2+ ((i+1 >= 10)?string.Empty:"0")+(i+1)) as Texture2D;
-			thumbList.Add(thT);
+			string femaleBasePath = basePath.Replace("Male_",string.Empty);
+			thumb = Resources.Load(femaleBasePath+ ((i+1 >= 10)?string.Empty:"0")+(i+1)) as Texture2D;
+			thumbList.Add(thumb);
 		}
 		
-		thumbSystemList[system] = thumbList as List<Texture2D>;
-		thumbSystemList[system+ "_male"] = thumbMaleList as List<Texture2D>;
+		thumbSystemList[system] = thumbList;
+		thumbSystemList[system+ "_male"] = thumbMaleList;
  }
 }
