@@ -11,7 +11,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		Color previousColor = GUI.color;
 		if ((refMan.menuSwipeController().IsSwiping()|| beingDragged)) {
 			GUI.enabled = false;
-			GUI.color = new Color ((float)1, (float)1, (float)1, (float)2);
+			GUI.color = new Color (1, 1, 1, 2);
 		}
 		System.Collections.Generic.List<QuickviewObject>  viewList = null;
 		System.Collections.Generic.List<CustomView>  customViewList = null;
@@ -102,13 +102,13 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 			for (int i = 0; i < viewList.Count; i++) {
 				if (((!(horizontalPos + panelWidth < quickviewsPos [systemNumber].x)) && (!(horizontalPos - quickviewsPos [systemNumber].x > Screen.width - 60 * getRetinaFactor ())))) {
 					bool needInAppPurchase = false;
-					string  thumbLabelText = string.Empty + (viewList[i] as QuickviewObject).shortName.ToString ();
+					string  thumbLabelText = string.Empty + viewList[i].shortName.ToString ();
 					if (!purchased) if ((!lockPanStagesBeforeIndex || i == 3 || i == 7 || i == 8 || i == 10 || i == 13 || i == 15 || i == 18)) needInAppPurchase = true;
 					Texture2D  displayImage = null;
 					if (refMan.genderManager ().getGender () == "male") {
 						if (!(thumbSystemList [system + "_male"] == null) && (thumbSystemList [system + "_male"] as System.Collections.Generic.List<Texture2D> ).Count > i) if ((thumbSystemList [system + "_male"] as System.Collections.Generic.List<Texture2D> )[i] != null) displayImage = (thumbSystemList [system + "_male"] as System.Collections.Generic.List<Texture2D> )[i]; else displayImage = (thumbSystemList [system] as System.Collections.Generic.List<Texture2D> )[i];
 					} else if (!(thumbSystemList [system] == null) && (thumbSystemList [system] as System.Collections.Generic.List<Texture2D> ).Count > i) displayImage = (thumbSystemList [system] as System.Collections.Generic.List<Texture2D> )[i];
-					if (displayImage != null) GUI.DrawTexture (new Rect (horizontalPos - (quickviewWidth - panelWidth) / 2, 5 * getRetinaFactor (), quickviewWidth, quickviewWidth), displayImage as Texture);
+					if (displayImage != null) GUI.DrawTexture (new Rect (horizontalPos - (quickviewWidth - panelWidth) / 2, 5 * getRetinaFactor (), quickviewWidth, quickviewWidth), displayImage);
 					if (editScreensMode || movedInputFlag) GUI.Box (new Rect (horizontalPos, 5 * getRetinaFactor (), panelWidth, thumbButtonHeight), thumbLabelText, "quickviewsThumb");
 					else if (contactFlag && !(thumbTitleVerticalPos + 5 * getRetinaFactor () + thumbButtonHeight - quickviewsVerticalPos.y < contactRect.y)) GUI.Box (new Rect (horizontalPos, 5 * getRetinaFactor (), panelWidth, thumbButtonHeight), thumbLabelText, "quickviewsThumb");
 					else if (otherAppsFlag && otherAppsRect.Contains (new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y))) GUI.Box (new Rect (horizontalPos, 5 * getRetinaFactor (), panelWidth, thumbButtonHeight), thumbLabelText, "quickviewsThumb");
@@ -122,19 +122,19 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 								tipsFlag = true;
 								PlayerPrefs.SetInt ("_everShownTips_v5013", 1);
 							}
-							loadFile = (viewList[i] as QuickviewObject).scene;
+							loadFile = viewList[i].scene;
 							refMan.quickviewLoader ().quickviewsSelection = system;
 							if (currExtraScene != loadFile) {
 								destroyExtraScenes ();
 								currExtraScene = loadFile;
-								if (currExtraScene != string.Empty) loadExtraScene (currExtraScene, viewList[i] as QuickviewObject);
+								if (currExtraScene != string.Empty) loadExtraScene (currExtraScene, viewList[i]);
 								else {
 									unloadThumbTextures ();
-									refMan.quickviewLoader ().executeView (viewList[i] as QuickviewObject);
+									refMan.quickviewLoader ().executeView (viewList[i]);
 								}
 							} else {
 								unloadThumbTextures ();
-								refMan.quickviewLoader ().executeView (viewList[i] as QuickviewObject);
+								refMan.quickviewLoader ().executeView (viewList[i]);
 							}
 							editScreensMode = false;
 							showLogo = true;
@@ -145,14 +145,14 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 					}
 				}
 				if (!purchased) if ((!lockPanStagesBeforeIndex || i == 3 || i == 7 || i == 8 || i == 10 || i == 13 || i == 15 || i == 18)) GUI.Box (new Rect (horizontalPos + 1 * getRetinaFactor (), 6 * getRetinaFactor (), 57 * getRetinaFactor (), 57 * getRetinaFactor ()), Resources.Load ("animations/thumbs/" + texFolder + "/im_locked_en" + thumbBGSuffix) as Texture2D, "noBG");
-				GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor (), panelWidth, 1 * getRetinaFactor ()), thumbBGTex as Texture);
-				GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor (), 1 * getRetinaFactor (), thumbButtonHeight), thumbBGTex as Texture);
-				GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor () + thumbButtonHeight, panelWidth, 1 * getRetinaFactor ()), thumbBGTex as Texture);
-				GUI.DrawTexture (new Rect (horizontalPos + panelWidth, 5 * getRetinaFactor (), 1 * getRetinaFactor (), thumbButtonHeight), thumbBGTex as Texture);
+				GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor (), panelWidth, 1 * getRetinaFactor ()), thumbBGTex);
+				GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor (), 1 * getRetinaFactor (), thumbButtonHeight), thumbBGTex);
+				GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor () + thumbButtonHeight, panelWidth, 1 * getRetinaFactor ()), thumbBGTex);
+				GUI.DrawTexture (new Rect (horizontalPos + panelWidth, 5 * getRetinaFactor (), 1 * getRetinaFactor (), thumbButtonHeight), thumbBGTex);
 				horizontalPos = horizontalPos + spacingWidth + panelWidth;
 			}
 			GUI.EndScrollView ();
-			quickviewsMaxScroll [systemNumber] = Boo.Lang.Runtime.RuntimeServices.UnboxSingle ((panelWidth + spacingWidth) * viewList.Count);
+			quickviewsMaxScroll [systemNumber] = (panelWidth + spacingWidth) * viewList.Count;
 			displayHorizontalScrubber (new Rect (30 * getRetinaFactor (), thumbTitleVerticalPos + thumbButtonHeight + 30 * getRetinaFactor (), Screen.width - 75 * getRetinaFactor (), 5 * getRetinaFactor ()), quickviewsPos [systemNumber].x, quickviewsMaxScroll [systemNumber], quickviewsFadeTime [systemNumber]);
 		} else {
 			string  customImageDir = "savedviews/" + refMan.systemLoader ().currentLanguage + "/" + retinaString + "/";
@@ -177,7 +177,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 				thumbTitleVerticalPos = (int)(thumbTitleVerticalPos + extraTopPadding);
 				quickviewsPos [systemNumber] = GUI.BeginScrollView (new Rect (20 * getRetinaFactor (), thumbTitleVerticalPos, Screen.width - 60 * getRetinaFactor (), thumbButtonHeight + 25 * getRetinaFactor ()), quickviewsPos [systemNumber], new Rect (0, 0, (panelWidth + spacingWidth) * customViewList.Count, thumbButtonHeight));
 				for (int i = 0; i < customViewList.Count; i++) {
-					if (!((CustomView)customViewList [i]).thumb == false) dynamicSkinnedBGTex = ((CustomView)customViewList [i]).thumb; else dynamicSkinnedBGTex = null;
+					if (!customViewList [i].thumb == false) dynamicSkinnedBGTex = customViewList [i].thumb; else dynamicSkinnedBGTex = null;
 					labelCenteringOffset = 0;
 					GUIStyle  thumbStyle = null;
 					Texture2D  whiteOutlineTex = null;
@@ -194,15 +194,15 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 					Color  tempPreviousColor = GUI.color;
 					if ((editScreensMode || (contactFlag && thumbTitleVerticalPos + 5 * getRetinaFactor () + thumbButtonHeight - quickviewsVerticalPos.y >= contactRect.y) || (otherAppsFlag && otherAppsRect.Contains (new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y))) || (helpFlag && thumbTitleVerticalPos + 5 * getRetinaFactor () + thumbButtonHeight - quickviewsVerticalPos.y >= helpRect.y) || (moreFlag && !(thumbTitleVerticalPos + 5 * getRetinaFactor () + thumbButtonHeight - quickviewsVerticalPos.y < moreRect.y) && horizontalPos + panelWidth + quickviewsPos[systemNumber].x >= moreRect.x) || selectSystemsFlag)) {
 						GUI.enabled = false;
-						GUI.color = new Color ((float)1, (float)1, (float)1, (float)2);
+						GUI.color = new Color (1, 1, 1, 2);
 					}
-					if (GUI.Button (new Rect (horizontalPos, 5 * getRetinaFactor () - labelCenteringOffset, panelWidth, thumbButtonHeight), new GUIContent ((viewNameString != string.Empty && renameScreensTarget == i) ? viewNameString : (customViewList[i] as CustomView).name, dynamicSkinnedBGTex as Texture), labelCenteringOffset != 0 ? thumbStyle : GUI.skin.GetStyle ("quickviewsThumb")) && !touchingHelp ()) {
+					if (GUI.Button (new Rect (horizontalPos, 5 * getRetinaFactor () - labelCenteringOffset, panelWidth, thumbButtonHeight), new GUIContent ((viewNameString != string.Empty && renameScreensTarget == i) ? viewNameString : customViewList[i].name, dynamicSkinnedBGTex), labelCenteringOffset != 0 ? thumbStyle : GUI.skin.GetStyle ("quickviewsThumb")) && !touchingHelp ()) {
 						otherAppsFlag = false;
 						notecardFlag = false;
 						refMan.notecardSaver ().unloadNotecardThumbs ();
-						if ((customViewList[i] as CustomView).gender != refMan.genderManager ().getGender ()) {
-							genderSwitchView = customViewList[i] as CustomView;
-							refMan.genderManager ().setGender ((customViewList[i] as CustomView).gender);
+						if (customViewList[i].gender != refMan.genderManager ().getGender ()) {
+							genderSwitchView = customViewList[i];
+							refMan.genderManager ().setGender (customViewList[i].gender);
 							genderChanged = true;
 							if (refMan.genderManager ().getGender () == "female") addedGenderDisplay = refMan.systemLoader ().uiTextHash ["switch_female"] as string;
 							else addedGenderDisplay = refMan.systemLoader ().uiTextHash ["switch_male"] as string;
@@ -212,31 +212,31 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 							tipsFlag = true;
 							PlayerPrefs.SetInt ("_everShownTips_v5013", 1);
 						}
-						loadFile = (customViewList[i] as CustomView).scene;
+						loadFile = customViewList[i].scene;
 						Debug.Log (currExtraScene + " =? " + loadFile + " scene check");
 						if (currExtraScene != loadFile) {
 							Debug.Log ("about to call destroy extra scenes..");
 							destroyExtraScenes ();
 							currExtraScene = loadFile;
-							if (currExtraScene != string.Empty) loadExtraSceneCustom (currExtraScene, customViewList[i] as CustomView);
-							else refMan.quickviewLoader ().executeCustomView (customViewList[i] as CustomView);
+							if (currExtraScene != string.Empty) loadExtraSceneCustom (currExtraScene, customViewList[i]);
+							else refMan.quickviewLoader ().executeCustomView (customViewList[i]);
 						} else {
-							refMan.quickviewLoader ().executeCustomView (customViewList[i] as CustomView);
+							refMan.quickviewLoader ().executeCustomView (customViewList[i]);
 						}
 						showLogo = true;
 					}
 					GUI.enabled = tempDisabledState;
 					GUI.color = tempPreviousColor;
-					GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor (), panelWidth, 1 * getRetinaFactor ()), thumbBGTex as Texture);
-					GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor (), 1 * getRetinaFactor (), thumbButtonHeight), thumbBGTex as Texture);
-					GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor () + thumbButtonHeight, panelWidth, 1 * getRetinaFactor ()), thumbBGTex as Texture);
-					GUI.DrawTexture (new Rect (horizontalPos + panelWidth, 5 * getRetinaFactor (), 1 * getRetinaFactor (), thumbButtonHeight), thumbBGTex as Texture);
+					GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor (), panelWidth, 1 * getRetinaFactor ()), thumbBGTex);
+					GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor (), 1 * getRetinaFactor (), thumbButtonHeight), thumbBGTex);
+					GUI.DrawTexture (new Rect (horizontalPos, 5 * getRetinaFactor () + thumbButtonHeight, panelWidth, 1 * getRetinaFactor ()), thumbBGTex);
+					GUI.DrawTexture (new Rect (horizontalPos + panelWidth, 5 * getRetinaFactor (), 1 * getRetinaFactor (), thumbButtonHeight), thumbBGTex);
 					if ((labelCenteringOffset != 0)) {
-						GUI.DrawTexture (new Rect (horizontalPos + (panelWidth - dynamicSkinnedBGTex.width) / 2, 5 * getRetinaFactor () + (thumbButtonHeight - dynamicSkinnedBGTex.height) / 2 + 1 * getRetinaFactor (), dynamicSkinnedBGTex.width, 2 * getRetinaFactor ()), whiteOutlineTex as Texture);
-						GUI.DrawTexture (new Rect (horizontalPos + (panelWidth - dynamicSkinnedBGTex.width) / 2, 5 * getRetinaFactor () + (thumbButtonHeight - dynamicSkinnedBGTex.height) / 2, 2 * getRetinaFactor (), dynamicSkinnedBGTex.height), whiteOutlineTex as Texture);
-						GUI.DrawTexture (new Rect (horizontalPos + (panelWidth - dynamicSkinnedBGTex.width) / 2, 5 * getRetinaFactor () + dynamicSkinnedBGTex.height + (thumbButtonHeight - dynamicSkinnedBGTex.height) / 2, dynamicSkinnedBGTex.width + 1 * getRetinaFactor (), 2 * getRetinaFactor ()), whiteOutlineTex as Texture);
-						GUI.DrawTexture (new Rect (horizontalPos + panelWidth - (panelWidth - dynamicSkinnedBGTex.width) / 2 - 1 * getRetinaFactor (), 5 * getRetinaFactor () + (thumbButtonHeight - dynamicSkinnedBGTex.height) / 2, 2 * getRetinaFactor (), dynamicSkinnedBGTex.height), whiteOutlineTex as Texture);
-						GUI.Box (new Rect (horizontalPos, 5 * getRetinaFactor (), panelWidth, thumbButtonHeight), new GUIContent ((customViewList[i] as CustomView).name), "quickviewsThumb");
+						GUI.DrawTexture (new Rect (horizontalPos + (panelWidth - dynamicSkinnedBGTex.width) / 2, 5 * getRetinaFactor () + (thumbButtonHeight - dynamicSkinnedBGTex.height) / 2 + 1 * getRetinaFactor (), dynamicSkinnedBGTex.width, 2 * getRetinaFactor ()), whiteOutlineTex);
+						GUI.DrawTexture (new Rect (horizontalPos + (panelWidth - dynamicSkinnedBGTex.width) / 2, 5 * getRetinaFactor () + (thumbButtonHeight - dynamicSkinnedBGTex.height) / 2, 2 * getRetinaFactor (), dynamicSkinnedBGTex.height), whiteOutlineTex);
+						GUI.DrawTexture (new Rect (horizontalPos + (panelWidth - dynamicSkinnedBGTex.width) / 2, 5 * getRetinaFactor () + dynamicSkinnedBGTex.height + (thumbButtonHeight - dynamicSkinnedBGTex.height) / 2, dynamicSkinnedBGTex.width + 1 * getRetinaFactor (), 2 * getRetinaFactor ()), whiteOutlineTex);
+						GUI.DrawTexture (new Rect (horizontalPos + panelWidth - (panelWidth - dynamicSkinnedBGTex.width) / 2 - 1 * getRetinaFactor (), 5 * getRetinaFactor () + (thumbButtonHeight - dynamicSkinnedBGTex.height) / 2, 2 * getRetinaFactor (), dynamicSkinnedBGTex.height), whiteOutlineTex);
+						GUI.Box (new Rect (horizontalPos, 5 * getRetinaFactor (), panelWidth, thumbButtonHeight), new GUIContent (customViewList[i].name), "quickviewsThumb");
 					}
 					if (editScreensMode) {
 						Rect  displayButtonRect = new Rect (horizontalPos, 5 * getRetinaFactor (), panelWidth, thumbButtonHeight);
@@ -258,11 +258,11 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 							dynamicStyle.active.background = Resources.Load ("textures/global/universal/blue_bg_solid") as Texture2D;
 							dynamicStyle.hover.background = Resources.Load ("textures/global/universal/blue_bg_solid") as Texture2D;
 						}
-						if (GUI.Button (new Rect (renameButtonRect.x, displayButtonRect.y + 32 * getRetinaFactor (), displayButtonRect.width, displayButtonRect.height - 32 * getRetinaFactor ()), string.Empty, "noBG") || GUI.Button (renameButtonRect, (customViewList[i] as CustomView).name, dynamicStyle)) {
+						if (GUI.Button (new Rect (renameButtonRect.x, displayButtonRect.y + 32 * getRetinaFactor (), displayButtonRect.width, displayButtonRect.height - 32 * getRetinaFactor ()), string.Empty, "noBG") || GUI.Button (renameButtonRect, customViewList[i].name, dynamicStyle)) {
 							kbIsRenaming = true;
-							keyboard = TouchScreenKeyboard.Open ((customViewList[i] as CustomView).name, TouchScreenKeyboardType.Default, false, false, false, false, refMan.systemLoader ().uiTextHash ["enter_name_view"] as string);
+							keyboard = TouchScreenKeyboard.Open (customViewList[i].name, TouchScreenKeyboardType.Default, false, false, false, false, refMan.systemLoader ().uiTextHash ["enter_name_view"] as string);
 							renameScreensTarget = i;
-							previousNameString = (customViewList[i] as CustomView).name;
+							previousNameString = customViewList[i].name;
 							Debug.Log ("Renaming..?");
 						}
 						editButtonRect.x = displayButtonRect.x - 7 * getRetinaFactor ();
@@ -280,7 +280,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 				}
 				GUI.EndScrollView ();
 				dynamicSkinnedBGTex = null;
-				quickviewsMaxScroll [systemNumber] = Boo.Lang.Runtime.RuntimeServices.UnboxSingle ((panelWidth + spacingWidth) * customViewList.Count);
+				quickviewsMaxScroll [systemNumber] = (panelWidth + spacingWidth) * customViewList.Count;
 				displayHorizontalScrubber (new Rect (30 * getRetinaFactor (), thumbTitleVerticalPos + thumbButtonHeight + 30 * getRetinaFactor (), Screen.width - 75 * getRetinaFactor (), 5 * getRetinaFactor ()), quickviewsPos [systemNumber].x, quickviewsMaxScroll [systemNumber], quickviewsFadeTime [systemNumber]);
 			}
 		}

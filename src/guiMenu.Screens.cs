@@ -260,7 +260,7 @@ public partial class guiMenu : MonoBehaviour
 	// tapped, a locked one opens its pack's store screen
 	public virtual void displayHorizontalAnimationPackScroll(int first, int count, int start, int pack) {
 		int row = pack - 1 - animationsPackOffset;
-		PackObject packObject = refMan.animationsLoader().packList[row] as PackObject;
+		PackObject packObject = refMan.animationsLoader().packList[row];
 		int panelWidth = 155 * getRetinaFactor();
 		int spacingWidth = 15 * getRetinaFactor();
 		int horizontalPos = spacingWidth / 2;

@@ -10,14 +10,14 @@ public partial class guiMenu
 	{
 		if (UnityEngine.Screen.width > UnityEngine.Screen.height)
 		{
-			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) ((UnityEngine.Screen.width - 1024 * getRetinaFactor()) / 2), (UnityEngine.Screen.height - bottomBarHeight - topBarHeight - 544 * getRetinaFactor()) / 2 + topBarHeight, (float) (1024 * getRetinaFactor()), (float) (544 * getRetinaFactor())), (UnityEngine.Texture) UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("tut_", !retinaDisplay ? "standard" : "retina"), "/Nav_Overlay_"), UnityEngine.Screen.width <= UnityEngine.Screen.height ? "Portrait" : "Landscape")));
+			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((UnityEngine.Screen.width - 1024 * getRetinaFactor()) / 2, (UnityEngine.Screen.height - bottomBarHeight - topBarHeight - 544 * getRetinaFactor()) / 2 + topBarHeight, 1024 * getRetinaFactor(), 544 * getRetinaFactor()), (UnityEngine.Texture) UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("tut_", !retinaDisplay ? "standard" : "retina"), "/Nav_Overlay_"), UnityEngine.Screen.width <= UnityEngine.Screen.height ? "Portrait" : "Landscape")));
 		}
 		else
 		{
-			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) ((UnityEngine.Screen.width - 600 * getRetinaFactor()) / 2), (UnityEngine.Screen.height - bottomBarHeight - topBarHeight - 1024 * getRetinaFactor()) / 2 + topBarHeight, (float) (600 * getRetinaFactor()), (float) (1024 * getRetinaFactor())), (UnityEngine.Texture) UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("tut_", !retinaDisplay ? "standard" : "retina"), "/Nav_Overlay_"), UnityEngine.Screen.width <= UnityEngine.Screen.height ? "Portrait" : "Landscape")));
+			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((UnityEngine.Screen.width - 600 * getRetinaFactor()) / 2, (UnityEngine.Screen.height - bottomBarHeight - topBarHeight - 1024 * getRetinaFactor()) / 2 + topBarHeight, 600 * getRetinaFactor(), 1024 * getRetinaFactor()), (UnityEngine.Texture) UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("tut_", !retinaDisplay ? "standard" : "retina"), "/Nav_Overlay_"), UnityEngine.Screen.width <= UnityEngine.Screen.height ? "Portrait" : "Landscape")));
 		}
 
-		if (UnityEngine.GUI.Button(new UnityEngine.Rect((float) 0, (float) 0, (float) UnityEngine.Screen.width, (float) UnityEngine.Screen.height), string.Empty, "noBG"))
+		if (UnityEngine.GUI.Button(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), string.Empty, "noBG"))
 		{
 			tipsFlag = false;
 			UnityEngine.Resources.UnloadUnusedAssets();
@@ -48,7 +48,7 @@ public partial class guiMenu
 		reposition(false);
 		if (refMan.externalAssetFunctions().freemiumStoreLoaded != true || previewMode != true)
 		{
-			UnityEngine.GUI.Box(new UnityEngine.Rect((float) 0, (float) 0, (float) UnityEngine.Screen.width, (float) UnityEngine.Screen.height), string.Empty, "whiteBox");
+			UnityEngine.GUI.Box(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), string.Empty, "whiteBox");
 		}
 
 		if (refMan.externalAssetFunctions().freemiumStoreLoaded == true)
@@ -60,18 +60,18 @@ public partial class guiMenu
 				headerHeight = (46 * getRetinaFactor());
 				spacerHeight = (10 * getRetinaFactor());
 				footerHeight = (801 * getRetinaFactor());
-				dotSprite = (int) (15 * getRetinaFactor());
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) 0, (float) 0, (float) UnityEngine.Screen.width, (float) headerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg_tealswatch") as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) 0, (float) headerHeight, (float) UnityEngine.Screen.width, (float) spacerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) 0, (float) headerHeight + spacerHeight, (float) dotSprite, (float) footerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) (UnityEngine.Screen.width - dotSprite), (float) headerHeight + spacerHeight, (float) dotSprite, (float) footerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) 0, (float) headerHeight + spacerHeight + footerHeight, (float) UnityEngine.Screen.width, (float) (UnityEngine.Screen.height - headerHeight - spacerHeight - footerHeight)), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) (8 * getRetinaFactor()), (float) (7 * getRetinaFactor()), (float) (54 * getRetinaFactor()), (float) (31 * getRetinaFactor())), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_restore_en_"), resString)) as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) (UnityEngine.Screen.width - 41 * getRetinaFactor()), (float) (2 * getRetinaFactor()), (float) (31 * getRetinaFactor()), (float) (36 * getRetinaFactor())), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_xclose_en_"), resString)) as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) ((UnityEngine.Screen.width - 190 * getRetinaFactor()) / 2), (float) (UnityEngine.Screen.height - 98 * getRetinaFactor()), (float) (190 * getRetinaFactor()), (float) (29 * getRetinaFactor())), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_buy_en_"), resString)) as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) (26 * getRetinaFactor()), (float) (540 * getRetinaFactor()), (float) (88 * getRetinaFactor()), (float) (292 * getRetinaFactor())), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("freemium/ipad/", texFolder), "/image_tryit_en_"), resString)) as UnityEngine.Texture2D);
-				UnityEngine.GUI.Box(new UnityEngine.Rect((float) 0, (float) 0, (float) UnityEngine.Screen.width, (float) headerHeight), "All Body Systems", "popupStoreTextLarge");
-				UnityEngine.GUI.Box(new UnityEngine.Rect((float) ((UnityEngine.Screen.width - 768 * getRetinaFactor()) / 2), (float) (headerHeight + spacerHeight + footerHeight + 5 * getRetinaFactor()), (float) (768 * getRetinaFactor()), (float) (30 * getRetinaFactor())), "Add all 3,600+ anatomical structures throughout the entire body.", "popupStoreText");
+				dotSprite = (15 * getRetinaFactor());
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, headerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg_tealswatch") as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, headerHeight, UnityEngine.Screen.width, spacerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, headerHeight + spacerHeight, dotSprite, footerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width - dotSprite, headerHeight + spacerHeight, dotSprite, footerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, headerHeight + spacerHeight + footerHeight, UnityEngine.Screen.width, UnityEngine.Screen.height - headerHeight - spacerHeight - footerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(8 * getRetinaFactor(), 7 * getRetinaFactor(), 54 * getRetinaFactor(), 31 * getRetinaFactor()), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_restore_en_"), resString)) as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width - 41 * getRetinaFactor(), 2 * getRetinaFactor(), 31 * getRetinaFactor(), 36 * getRetinaFactor()), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_xclose_en_"), resString)) as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((UnityEngine.Screen.width - 190 * getRetinaFactor()) / 2, UnityEngine.Screen.height - 98 * getRetinaFactor(), 190 * getRetinaFactor(), 29 * getRetinaFactor()), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_buy_en_"), resString)) as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(26 * getRetinaFactor(), 540 * getRetinaFactor(), 88 * getRetinaFactor(), 292 * getRetinaFactor()), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("freemium/ipad/", texFolder), "/image_tryit_en_"), resString)) as UnityEngine.Texture2D);
+				UnityEngine.GUI.Box(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, headerHeight), "All Body Systems", "popupStoreTextLarge");
+				UnityEngine.GUI.Box(new UnityEngine.Rect((UnityEngine.Screen.width - 768 * getRetinaFactor()) / 2, headerHeight + spacerHeight + footerHeight + 5 * getRetinaFactor(), 768 * getRetinaFactor(), 30 * getRetinaFactor()), "Add all 3,600+ anatomical structures throughout the entire body.", "popupStoreText");
 				dotIndex = 0;
 				for (; dotIndex < availablePurchases; dotIndex++)
 				{
@@ -84,10 +84,10 @@ public partial class guiMenu
 						dotTextureURL = RuntimeServices.op_Addition("im_circlewhite_en_", resString);
 					}
 
-					UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) (UnityEngine.Screen.width / 2 - ((availablePurchases - 1) * ((15 * getRetinaFactor()) + inAppDotSpacing) + 15 * getRetinaFactor()) / 2 + dotIndex * ((15 * getRetinaFactor()) + inAppDotSpacing)), (float) (UnityEngine.Screen.height - 30 * getRetinaFactor()), (float) (15 * getRetinaFactor()), (float) (15 * getRetinaFactor())), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/"), dotTextureURL)) as UnityEngine.Texture2D);
+					UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((UnityEngine.Screen.width / 2 - ((availablePurchases - 1) * ((15 * getRetinaFactor()) + inAppDotSpacing) + 15 * getRetinaFactor()) / 2 + dotIndex * ((15 * getRetinaFactor()) + inAppDotSpacing)), UnityEngine.Screen.height - 30 * getRetinaFactor(), 15 * getRetinaFactor(), 15 * getRetinaFactor()), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/"), dotTextureURL)) as UnityEngine.Texture2D);
 				}
 
-				UnityEngine.GUI.Box(new UnityEngine.Rect((float) (UnityEngine.Screen.width / 2 - (200 * getRetinaFactor()) / 2), (float) (UnityEngine.Screen.height - 170 * getRetinaFactor()), (float) (200 * getRetinaFactor()), (float) (170 * getRetinaFactor())), currencyStrings[currentPurchaseScreen], "popupStoreTextGray");
+				UnityEngine.GUI.Box(new UnityEngine.Rect((UnityEngine.Screen.width / 2 - (200 * getRetinaFactor()) / 2), UnityEngine.Screen.height - 170 * getRetinaFactor(), 200 * getRetinaFactor(), 170 * getRetinaFactor()), currencyStrings[currentPurchaseScreen], "popupStoreTextGray");
 			}
 			else
 			{
@@ -96,18 +96,18 @@ public partial class guiMenu
 				headerHeight = (46 * getRetinaFactor());
 				spacerHeight = (9 * getRetinaFactor());
 				footerHeight = (564 * getRetinaFactor());
-				dotSprite = (int) (15 * getRetinaFactor());
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) 0, (float) 0, (float) UnityEngine.Screen.width, (float) headerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg_tealswatch") as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) 0, (float) headerHeight, (float) UnityEngine.Screen.width, (float) spacerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) 0, (float) headerHeight + spacerHeight, (float) dotSprite, (float) footerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) (UnityEngine.Screen.width - dotSprite), (float) headerHeight + spacerHeight, (float) dotSprite, (float) footerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) 0, (float) headerHeight + spacerHeight + footerHeight, (float) UnityEngine.Screen.width, (float) (UnityEngine.Screen.height - headerHeight - spacerHeight - footerHeight)), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) (8 * getRetinaFactor()), (float) (7 * getRetinaFactor()), (float) (54 * getRetinaFactor()), (float) (31 * getRetinaFactor())), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_restore_en_"), resString)) as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) (UnityEngine.Screen.width - 41 * getRetinaFactor()), (float) (2 * getRetinaFactor()), (float) (31 * getRetinaFactor()), (float) (36 * getRetinaFactor())), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_xclose_en_"), resString)) as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) ((UnityEngine.Screen.width - 190 * getRetinaFactor()) / 2), (float) (UnityEngine.Screen.height - 98 * getRetinaFactor()), (float) (190 * getRetinaFactor()), (float) (29 * getRetinaFactor())), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_buy_en_"), resString)) as UnityEngine.Texture2D);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) (26 * getRetinaFactor()), (float) (313 * getRetinaFactor()), (float) (88 * getRetinaFactor()), (float) (292 * getRetinaFactor())), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("freemium/ipad/", texFolder), "/image_tryit_en_"), resString)) as UnityEngine.Texture2D);
-				UnityEngine.GUI.Box(new UnityEngine.Rect((float) 0, (float) 0, (float) UnityEngine.Screen.width, (float) headerHeight), "All Body Systems", "popupStoreTextLarge");
-				UnityEngine.GUI.Box(new UnityEngine.Rect((float) ((UnityEngine.Screen.width - 768 * getRetinaFactor()) / 2), (float) (headerHeight + spacerHeight + footerHeight + 5 * getRetinaFactor()), (float) (768 * getRetinaFactor()), (float) (30 * getRetinaFactor())), "Add all 3,600+ anatomical structures throughout the entire body.", "popupStoreText");
+				dotSprite = (15 * getRetinaFactor());
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, headerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg_tealswatch") as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, headerHeight, UnityEngine.Screen.width, spacerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, headerHeight + spacerHeight, dotSprite, footerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width - dotSprite, headerHeight + spacerHeight, dotSprite, footerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, headerHeight + spacerHeight + footerHeight, UnityEngine.Screen.width, UnityEngine.Screen.height - headerHeight - spacerHeight - footerHeight), UnityEngine.Resources.Load("in_app_store/universal/bg70grayswatch") as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(8 * getRetinaFactor(), 7 * getRetinaFactor(), 54 * getRetinaFactor(), 31 * getRetinaFactor()), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_restore_en_"), resString)) as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width - 41 * getRetinaFactor(), 2 * getRetinaFactor(), 31 * getRetinaFactor(), 36 * getRetinaFactor()), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_xclose_en_"), resString)) as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((UnityEngine.Screen.width - 190 * getRetinaFactor()) / 2, UnityEngine.Screen.height - 98 * getRetinaFactor(), 190 * getRetinaFactor(), 29 * getRetinaFactor()), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/btn_buy_en_"), resString)) as UnityEngine.Texture2D);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(26 * getRetinaFactor(), 313 * getRetinaFactor(), 88 * getRetinaFactor(), 292 * getRetinaFactor()), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("freemium/ipad/", texFolder), "/image_tryit_en_"), resString)) as UnityEngine.Texture2D);
+				UnityEngine.GUI.Box(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, headerHeight), "All Body Systems", "popupStoreTextLarge");
+				UnityEngine.GUI.Box(new UnityEngine.Rect((UnityEngine.Screen.width - 768 * getRetinaFactor()) / 2, headerHeight + spacerHeight + footerHeight + 5 * getRetinaFactor(), 768 * getRetinaFactor(), 30 * getRetinaFactor()), "Add all 3,600+ anatomical structures throughout the entire body.", "popupStoreText");
 				dotIndex = 0;
 				for (; dotIndex < availablePurchases; dotIndex++)
 				{
@@ -120,13 +120,13 @@ public partial class guiMenu
 						dotTextureURL = RuntimeServices.op_Addition("im_circlewhite_en_", resString);
 					}
 
-					UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float) (UnityEngine.Screen.width / 2 - ((availablePurchases - 1) * ((15 * getRetinaFactor()) + inAppDotSpacing) + 15 * getRetinaFactor()) / 2 + dotIndex * ((15 * getRetinaFactor()) + inAppDotSpacing)), (float) (UnityEngine.Screen.height - 30 * getRetinaFactor()), (float) (15 * getRetinaFactor()), (float) (15 * getRetinaFactor())), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/"), dotTextureURL)) as UnityEngine.Texture2D);
+					UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((UnityEngine.Screen.width / 2 - ((availablePurchases - 1) * ((15 * getRetinaFactor()) + inAppDotSpacing) + 15 * getRetinaFactor()) / 2 + dotIndex * ((15 * getRetinaFactor()) + inAppDotSpacing)), UnityEngine.Screen.height - 30 * getRetinaFactor(), 15 * getRetinaFactor(), 15 * getRetinaFactor()), UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("in_app_store/", texFolder), "/"), dotTextureURL)) as UnityEngine.Texture2D);
 				}
 
-				UnityEngine.GUI.Box(new UnityEngine.Rect((float) (UnityEngine.Screen.width / 2 - (200 * getRetinaFactor()) / 2), (float) (UnityEngine.Screen.height - 170 * getRetinaFactor()), (float) (200 * getRetinaFactor()), (float) (170 * getRetinaFactor())), currencyStrings[currentPurchaseScreen], "popupStoreTextGray");
+				UnityEngine.GUI.Box(new UnityEngine.Rect((UnityEngine.Screen.width / 2 - (200 * getRetinaFactor()) / 2), UnityEngine.Screen.height - 170 * getRetinaFactor(), 200 * getRetinaFactor(), 170 * getRetinaFactor()), currencyStrings[currentPurchaseScreen], "popupStoreTextGray");
 			}
 
-			UnityEngine.GUI.Label(new UnityEngine.Rect((float) 0, (float) 0, (float) 0, (float) 0), string.Empty, "whiteBox");
+			UnityEngine.GUI.Label(new UnityEngine.Rect(0, 0, 0, 0), string.Empty, "whiteBox");
 		}
 	}
 

@@ -7,7 +7,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		int height = 0;
 
 		string infoText = objName + phrase;
-		float drawWidth = (float)searchResultsWidth;
+		float drawWidth = searchResultsWidth;
 
 		if (!showSearchResults)	{
 			height = (int)(GUI.skin.GetStyle("addedObject").CalcHeight(new GUIContent(infoText), drawWidth) + 14 * getRetinaFactor()); // Since we can't use wordwrapping with unity-style guimenus, I had to make this function draw from the bottom up and calculate the info text height to determine where the top of the rect goes
