@@ -4,8 +4,8 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 {
 	public void displaySelectSystems()
 	{
-		float extra=selectSystemsRect.y+(topBarHeight-23*getRetinaFactor())/2+23*getRetinaFactor();//23
-		selectSystemsPopUpRect=new Rect(selectSystemsRect.x,extra,219*getRetinaFactor(), 435*getRetinaFactor());
+		float popupTop=selectSystemsRect.y+(topBarHeight-23*getRetinaFactor())/2+23*getRetinaFactor();//23
+		selectSystemsPopUpRect=new Rect(selectSystemsRect.x,popupTop,219*getRetinaFactor(), 435*getRetinaFactor());
 		string hdOrSD=string.Empty;
 		if(retinaDisplay)
 			hdOrSD="_hd";
@@ -14,7 +14,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 		GUI.Box(selectSystemsPopUpRect, Resources.Load("textures/en/"+texFolder+"/"+skinMode.ToLower()+"/bg_dropdown_select_unit_en"+hdOrSD) as Texture2D,"noBG");
 		
 		for(int i=0;i<systemsSections.Length;i+=1)
-			if(GUI.Button(new Rect(selectSystemsRect.x+5*getRetinaFactor(), extra+16*getRetinaFactor()+(2*getRetinaFactor()+navButtonHeight)*i,209*getRetinaFactor(),navButtonHeight), systemsSections[i], "selectSystemText"))
+			if(GUI.Button(new Rect(selectSystemsRect.x+5*getRetinaFactor(), popupTop+16*getRetinaFactor()+(2*getRetinaFactor()+navButtonHeight)*i,209*getRetinaFactor(),navButtonHeight), systemsSections[i], "selectSystemText"))
 			{
 				quickviewsVerticalPos.y=i*thumbSectionHeight;
 				selectSystemsFlag=false;
@@ -392,11 +392,11 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 				}
 				float proposedWidth=secondaryContentWidth;
 				float proposedHeight=20*getRetinaFactor();
-				string t=refMan.externalAssetFunctions().otherAppsContentArray[0,i].text;
+				string appName=refMan.externalAssetFunctions().otherAppsContentArray[0,i].text;
 				
-				Texture2D im=(Texture2D)(refMan.externalAssetFunctions().otherAppsContentArray[0,i].image);
+				Texture2D appImage=(Texture2D)(refMan.externalAssetFunctions().otherAppsContentArray[0,i].image);
 				
-				if(GUI.Button(new Rect(topInsetSize+imageSpacing,lrInsetSize+titleHeight+secondaryContentHeight*i,proposedWidth,proposedHeight),t,"otherAppsContentText"))
+				if(GUI.Button(new Rect(topInsetSize+imageSpacing,lrInsetSize+titleHeight+secondaryContentHeight*i,proposedWidth,proposedHeight),appName,"otherAppsContentText"))
 					UnityEngine.Application.OpenURL(refMan.externalAssetFunctions().otherAppsActionArray[0,i]);
 				
 				float originX=proposedWidth;
@@ -405,7 +405,7 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 				proposedWidth=GUI.skin.GetStyle("otherAppsContent").CalcSize(new GUIContent(refMan.externalAssetFunctions().otherAppsContentArray[0,i].image)).x;
 				proposedHeight=GUI.skin.GetStyle("otherAppsContent").CalcSize(new GUIContent(refMan.externalAssetFunctions().otherAppsContentArray[0,i].image)).y;
 							
-				GUI.DrawTexture(new Rect(topInsetSize, lrInsetSize+titleHeight+secondaryContentHeight*i+originY+imageSpacing,proposedWidth,proposedHeight),im);
+				GUI.DrawTexture(new Rect(topInsetSize, lrInsetSize+titleHeight+secondaryContentHeight*i+originY+imageSpacing,proposedWidth,proposedHeight),appImage);
 				
 				if(GUI.Button(new Rect(topInsetSize,lrInsetSize+titleHeight+secondaryContentHeight*i+originY+imageSpacing,proposedWidth,proposedHeight),string.Empty,"otherAppsContent"))
 					UnityEngine.Application.OpenURL(refMan.externalAssetFunctions().otherAppsActionArray[0,i]);
@@ -472,15 +472,15 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 			tooFar=0;
 			
 		int differential=0;
-		int totalAvatars=0;
+		int skippedRows=0;
 		if((currExtraScene==string.Empty)&&!isQuizModeActive&&!screenshotMode)
 		{
-			string ns=string.Empty;
+			string navStyle=string.Empty;
 			if(addSystemsFlag)
-				ns="navButtonSelected";
+				navStyle="navButtonSelected";
 			else
-				ns="navButton";
-			if(GUI.Button(new Rect(columnX+landscapeOffset, columnY,navButtonWidth, navButtonHeight), "Systems",ns))
+				navStyle="navButton";
+			if(GUI.Button(new Rect(columnX+landscapeOffset, columnY,navButtonWidth, navButtonHeight), "Systems",navStyle))
 			{
 				addSystemsRect=new Rect(columnX+landscapeOffset, columnY,navButtonWidth, navButtonHeight);
 				toggleAddSystems();
@@ -551,13 +551,13 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 					guiFunctionsReference.hideSelectedObjects();
 			}
 			else
-				totalAvatars=5+refreshOffset;
-			int totalSideAvatars=0;
+				skippedRows=5+refreshOffset;
+			int multiSelectRows=0;
 			
-			if(!isQuizModeActive&&totalAvatars==0)
+			if(!isQuizModeActive&&skippedRows==0)
 			{
 				//multi-select			
-				totalSideAvatars=1;
+				multiSelectRows=1;
 				if(GUI.Button(new Rect(columnX+landscapeOffset, columnY+32*(6+refreshOffset-differential)*getRetinaFactor(), navButtonWidth, navButtonHeight), refMan.systemLoader().uiTextHash["multiple_select"] as string,(refMan.main_VB().getShiftDown()==false) ? "navButton" : "navButtonSelected"))			
 				{					
 					if(refMan.main_VB().getShiftDown()==false)
@@ -575,25 +575,25 @@ public partial class guiMenu : MonoBehaviour, guiInterface
 					navBottom=columnY+32*(9+refreshOffset-differential)*getRetinaFactor();
 				else
 				{
-					totalSideAvatars=2;
+					multiSelectRows=2;
 					if(GUI.Button(new Rect(columnX+landscapeOffset, columnY+32*(7+refreshOffset-differential)*getRetinaFactor(), navButtonWidth, navButtonHeight), refMan.systemLoader().uiTextHash["deselect_all"] as string, "navButton"))			
 						selectionFunctionsReference.deselectAll(string.Empty);
 					navBottom=columnY+32*(10+refreshOffset-differential)*getRetinaFactor();
 				}
 			}
 			else
-				navBottom=columnY+32*(8+refreshOffset-differential-totalAvatars)*getRetinaFactor();
+				navBottom=columnY+32*(8+refreshOffset-differential-skippedRows)*getRetinaFactor();
 			
-			if(totalAvatars==0)
+			if(skippedRows==0)
 			{
 				//fade others
-				if(GUI.Button(new Rect(columnX+landscapeOffset, columnY+32*(6+refreshOffset+totalSideAvatars-differential)*getRetinaFactor(), navButtonWidth, navButtonHeight), refMan.systemLoader().uiTextHash["fade_others"] as string, "navButton"))
+				if(GUI.Button(new Rect(columnX+landscapeOffset, columnY+32*(6+refreshOffset+multiSelectRows-differential)*getRetinaFactor(), navButtonWidth, navButtonHeight), refMan.systemLoader().uiTextHash["fade_others"] as string, "navButton"))
 				{
 					guiFunctionsReference.transparentOthers("unity");
 					toolsFlag=false;
 				}
 				//hide others
-				if(GUI.Button(new Rect(columnX+landscapeOffset, columnY+32*(7+refreshOffset+totalSideAvatars-differential)*getRetinaFactor(), navButtonWidth, navButtonHeight), refMan.systemLoader().uiTextHash["hide_others"] as string,"navButton"))
+				if(GUI.Button(new Rect(columnX+landscapeOffset, columnY+32*(7+refreshOffset+multiSelectRows-differential)*getRetinaFactor(), navButtonWidth, navButtonHeight), refMan.systemLoader().uiTextHash["hide_others"] as string,"navButton"))
 				{
 					guiFunctionsReference.hideOthers("unity");
 					toolsFlag=false;
