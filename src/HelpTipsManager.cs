@@ -21,68 +21,68 @@ using UnityScript.Lang;
 		public virtual void Awake(){
 			refMan = GameObject.Find("RefMan").GetComponent<ReferenceManager>();
 			contentFlags = new Hashtable();
-			List<ContentFlags> listOfStrings = null;
-			List<ContentFlags> listOfStrings2 = null;
+			List<ContentFlags> dependencyList = null;
+			List<ContentFlags> exclusionList = null;
 			contentFlags.Add(ContentFlags.atlasFlag, new TipState(false, "AtlasAllTips", (List<ContentFlags>)null));
 			contentFlags.Add(ContentFlags.mainScreenFlag, new TipState(true, "MainScreenTips", (List<ContentFlags>)null));
 			contentFlags.Add(ContentFlags.mainScreenNoSystemFlag, new TipState(false, "MainScreenNoSystemTips", (List<ContentFlags>)null));
-			listOfStrings2 = new List<ContentFlags>((IEnumerable<ContentFlags>)new ContentFlags[4] { ContentFlags.atlasFlag, ContentFlags.mainScreenSelectedFlag, ContentFlags.atlasQuickviewsFavoritesNoteFlag, ContentFlags.atlasFavoritesEditFlag });
-			contentFlags.Add(ContentFlags.mainScreenSystemsFlag, new TipState(true, "MainScreenSystemTips", (List<ContentFlags>)null, new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings2)));
+			exclusionList = new List<ContentFlags>((IEnumerable<ContentFlags>)new ContentFlags[4] { ContentFlags.atlasFlag, ContentFlags.mainScreenSelectedFlag, ContentFlags.atlasQuickviewsFavoritesNoteFlag, ContentFlags.atlasFavoritesEditFlag });
+			contentFlags.Add(ContentFlags.mainScreenSystemsFlag, new TipState(true, "MainScreenSystemTips", (List<ContentFlags>)null, new List<ContentFlags>((IEnumerable<ContentFlags>)exclusionList)));
 			if (refMan.universalMaster.getActiveVersion() == "IPAD")
 			{
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsFlag, new TipState(false, "AtlasQuickviewsTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.mainScreenFlag);
-				contentFlags.Add(ContentFlags.contentBoxFlag, new TipState(false, "ContentTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				contentFlags.Add(ContentFlags.mainScreenTouchFlag, new TipState(true, "MainScreenTouchTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasSwipableFlag, new TipState(false, "AtlasMultiscreenTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasQuickviewsFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsNotFavoritesFlag, new TipState(false, "AtlasQuickviewsNotFavTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesNoteFlag, new TipState(false, "AtlasQuickviewsFavNotesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesEditFlag, new TipState(false, "AtlasQuickviewsFavEditTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuizzesFlag, new TipState(false, "AtlasQuizzesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasMediaFlag, new TipState(false, "AtlasMediaTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasQuickviewsFlag, new TipState(false, "AtlasQuickviewsTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.mainScreenFlag);
+				contentFlags.Add(ContentFlags.contentBoxFlag, new TipState(false, "ContentTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.mainScreenTouchFlag, new TipState(true, "MainScreenTouchTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasSwipableFlag, new TipState(false, "AtlasMultiscreenTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasQuickviewsFlag);
+				contentFlags.Add(ContentFlags.atlasQuickviewsNotFavoritesFlag, new TipState(false, "AtlasQuickviewsNotFavTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesNoteFlag, new TipState(false, "AtlasQuickviewsFavNotesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesEditFlag, new TipState(false, "AtlasQuickviewsFavEditTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasQuizzesFlag, new TipState(false, "AtlasQuizzesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasMediaFlag, new TipState(false, "AtlasMediaTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
 			}
 			else
 			{
 				contentFlags.Add(ContentFlags.mainScreenSelectedFlag, new TipState(false, "MainScreenSelected", (List<ContentFlags>)null));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsBubblesFlag, new TipState(true, "AtlasQuickviewsBubblesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsScrollMenuFlag, new TipState(false, "AtlasQuickviewsScrollTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasQuickviewsFlag);
-				contentFlags.Add(ContentFlags.atlasFavoritesEditFlag, new TipState(false, "AtlasQuickviewFavEditTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasQuickviewsFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesNoteFlag, new TipState(false, "AtlasQuickviewsFavNotesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuizzesScrollMenuFlag, new TipState(false, "AtlasQuizzesScrollTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuizzesBubblesFlag, new TipState(false, "AtlasQuizzesBubblesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasMediaScrollMenuFlag, new TipState(false, "AtlasMediaScrollTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
-				listOfStrings = new List<ContentFlags>();
-				listOfStrings.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasMediaBubblesFlag, new TipState(false, "AtlasMediaBubblesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)listOfStrings)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasQuickviewsBubblesFlag, new TipState(true, "AtlasQuickviewsBubblesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasQuickviewsScrollMenuFlag, new TipState(false, "AtlasQuickviewsScrollTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasQuickviewsFlag);
+				contentFlags.Add(ContentFlags.atlasFavoritesEditFlag, new TipState(false, "AtlasQuickviewFavEditTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasQuickviewsFlag);
+				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesNoteFlag, new TipState(false, "AtlasQuickviewsFavNotesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasQuizzesScrollMenuFlag, new TipState(false, "AtlasQuizzesScrollTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasQuizzesBubblesFlag, new TipState(false, "AtlasQuizzesBubblesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasMediaScrollMenuFlag, new TipState(false, "AtlasMediaScrollTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				dependencyList = new List<ContentFlags>();
+				dependencyList.Add(ContentFlags.atlasFlag);
+				contentFlags.Add(ContentFlags.atlasMediaBubblesFlag, new TipState(false, "AtlasMediaBubblesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
 			}
 		}
 		
@@ -200,9 +200,9 @@ using UnityScript.Lang;
 		public virtual void RepositionSystemsTabTips(GameObject screen)
 		{
 			GameObject systemsTab = (refMan.systemsTabManager() as SystemsTabManager).getSystemsTabObject();
-			RectTransform systemsTablPos = systemsTab.GetComponent<RectTransform>();
+			RectTransform systemsTabRect = systemsTab.GetComponent<RectTransform>();
 			RectTransform systemTrayT = screen.transform.Find("SystemTrayPanel") as RectTransform;
-			systemTrayT.anchoredPosition = new Vector2(systemsTablPos.anchoredPosition.x*(refMan.systemsTabManager() as SystemsTabManager).GetComponent<RectTransform>().transform.localScale.x + 135, systemsTablPos.anchoredPosition.y);
+			systemTrayT.anchoredPosition = new Vector2(systemsTabRect.anchoredPosition.x*(refMan.systemsTabManager() as SystemsTabManager).GetComponent<RectTransform>().transform.localScale.x + 135, systemsTabRect.anchoredPosition.y);
 			if(!refMan.systemsTabManager().isOpen())
 				systemTrayT.Find("SystemIconPanel").gameObject.SetActive(false);
 			else
@@ -239,34 +239,34 @@ using UnityScript.Lang;
 			GameObject prefab = null;
 			foreach(DictionaryEntry item in contentFlags)
 			{
-				TipState tmpSt = item.Value as TipState;
-				if((tmpSt.showState == active) && (checkDependencies(tmpSt) == active))
+				TipState tipState = item.Value as TipState;
+				if((tipState.showState == active) && (checkDependencies(tipState) == active))
 				{
 							
-					prefab = (GameObject)Resources.Load(RuntimeServices.op_Addition("helpbox_prefabs/ipad/", tmpSt.prefabName));
+					prefab = (GameObject)Resources.Load(RuntimeServices.op_Addition("helpbox_prefabs/ipad/", tipState.prefabName));
 					if(prefab != null)
 					{
-						GameObject GO = Instantiate(prefab) as GameObject;
-						loadedScreens.Add(GO);
+						GameObject tipScreen = Instantiate(prefab) as GameObject;
+						loadedScreens.Add(tipScreen);
 						loadedScreens[loadedScreens.Count-1].transform.SetParent(helpParent.transform, false);
 							if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("7"))){
-								RepositionContentBoxTips(GO);
+								RepositionContentBoxTips(tipScreen);
 							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("4"))){
-								RepositionSystemsTabTips(GO);
+								RepositionSystemsTabTips(tipScreen);
 							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("1"))){
-								TabletMoveSystemBubbles(GO, refMan.gridScreen().viewButtons, "Regional");
+								TabletMoveSystemBubbles(tipScreen, refMan.gridScreen().viewButtons, "Regional");
 							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("13"))){
-								TabletMoveSystemBubbles(GO, refMan.gridScreen().quizButtons, "SkeletonSystem");
+								TabletMoveSystemBubbles(tipScreen, refMan.gridScreen().quizButtons, "SkeletonSystem");
 							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("14"))){
-								TabletMoveSystemBubbles(GO, refMan.gridScreen().animationButtons, "SkeletonSystem");
+								TabletMoveSystemBubbles(tipScreen, refMan.gridScreen().animationButtons, "SkeletonSystem");
 							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("0")) || RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("10"))){
-								Transform altPanel1 = GO.transform.Find("AltPanel P1");
-								Transform altPanel2 = GO.transform.Find("AltPanel L1");
-								Transform altPanel3 = GO.transform.Find("AltPanel P2");
-								Transform altPanel4 = GO.transform.Find("AltPanel L2");
+								Transform altPanel1 = tipScreen.transform.Find("AltPanel P1");
+								Transform altPanel2 = tipScreen.transform.Find("AltPanel L1");
+								Transform altPanel3 = tipScreen.transform.Find("AltPanel P2");
+								Transform altPanel4 = tipScreen.transform.Find("AltPanel L2");
 								if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("10"))){
-									TabletMoveSystemBubbles(GO, altPanel1.GetComponent<RectTransform>(), refMan.gridScreen().viewButtons, "FavoritesSystem");
-									TabletMoveSystemBubbles(GO, altPanel2.GetComponent<RectTransform>(), refMan.gridScreen().viewButtons, "FavoritesSystem", tabletFavBubbleOffset);
+									TabletMoveSystemBubbles(tipScreen, altPanel1.GetComponent<RectTransform>(), refMan.gridScreen().viewButtons, "FavoritesSystem");
+									TabletMoveSystemBubbles(tipScreen, altPanel2.GetComponent<RectTransform>(), refMan.gridScreen().viewButtons, "FavoritesSystem", tabletFavBubbleOffset);
 								}
 								if(Screen.width > Screen.height)
 								{
@@ -287,7 +287,7 @@ using UnityScript.Lang;
 									}
 								}
 							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("2")) && (refMan.guiMenu().GetCurrExtraScene() != string.Empty && (refMan.guiMenu().GetCurrExtraScene() != "eye"))){
-									GameObject multipanel = GO.transform.Find("MultiSelectPanel").gameObject;
+									GameObject multipanel = tipScreen.transform.Find("MultiSelectPanel").gameObject;
 									multipanel.SetActive(false);
 							}
 					}
@@ -313,10 +313,10 @@ using UnityScript.Lang;
 			RectTransform systemTabPos = ((refMan.systemWheel() as SystemWheel).transform as RectTransform);
 			foreach(DictionaryEntry item in contentFlags)
 			{
-				TipState tmpSt = item.Value as TipState;
-				if((tmpSt.showState == active) && (checkDependencies(tmpSt) == active))
+				TipState tipState = item.Value as TipState;
+				if((tipState.showState == active) && (checkDependencies(tipState) == active))
 				{
-					portraitPrefab = (GameObject)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("helpbox_prefabs/iphone/", tmpSt.prefabName), "Portrait"));
+					portraitPrefab = (GameObject)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("helpbox_prefabs/iphone/", tipState.prefabName), "Portrait"));
 					RectTransform movPanel1 = null;
 					RectTransform movPanel2 = null;
 					RectTransform movPanel3 = null;
@@ -325,16 +325,16 @@ using UnityScript.Lang;
 					Vector3 oriPos = new Vector3();
 					if(portraitPrefab != null)
 					{
-						GameObject GO = Instantiate(portraitPrefab) as GameObject;
-						loadedScreens.Add(GO);
+						GameObject tipScreen = Instantiate(portraitPrefab) as GameObject;
+						loadedScreens.Add(tipScreen);
 						loadedScreens[loadedScreens.Count-1].transform.SetParent(helpParent.transform, false);
 						
 						if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("2")) || RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("15"))){
 							if((refMan.barController() as BottomBarControl).isBarUP() == true){
-								movPanel1 = GO.transform.Find("MovePanel P1") as RectTransform;
-								movPanel2 = GO.transform.Find("MovePanel P2") as RectTransform;
-								movPanel3 = GO.transform.Find("MovePanel P3") as RectTransform;
-								movPanel4 = GO.transform.Find("MovePanel P4") as RectTransform;
+								movPanel1 = tipScreen.transform.Find("MovePanel P1") as RectTransform;
+								movPanel2 = tipScreen.transform.Find("MovePanel P2") as RectTransform;
+								movPanel3 = tipScreen.transform.Find("MovePanel P3") as RectTransform;
+								movPanel4 = tipScreen.transform.Find("MovePanel P4") as RectTransform;
 								if(movPanel1 != null)
 									movPanel1.transform.position = new Vector3(movPanel1.transform.position.x, movPanel1.transform.position.y+120, movPanel1.transform.position.z);
 								if(movPanel2 != null)
@@ -346,18 +346,18 @@ using UnityScript.Lang;
 							}
 						}
 					}
-					landscapePrefab = (GameObject)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("helpbox_prefabs/iphone/", tmpSt.prefabName), "Landscape"));
+					landscapePrefab = (GameObject)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("helpbox_prefabs/iphone/", tipState.prefabName), "Landscape"));
 					if(landscapePrefab != null)
 					{
-						GameObject LO = Instantiate(landscapePrefab) as GameObject;
-						loadedScreensLandscape.Add(LO);
+						GameObject landscapeTipScreen = Instantiate(landscapePrefab) as GameObject;
+						loadedScreensLandscape.Add(landscapeTipScreen);
 						loadedScreensLandscape[loadedScreensLandscape.Count-1].transform.SetParent(helpParent.transform, false);
 						if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("2")) || RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("15"))){
 							if((refMan.barController() as BottomBarControl).isBarUP() == true){
-								movPanel1 = LO.transform.Find("MovePanel L1") as RectTransform;
-								movPanel2 = LO.transform.Find("MovePanel L2") as RectTransform;
-								movPanel3 = LO.transform.Find("MovePanel L3") as RectTransform;
-								movPanel4 = LO.transform.Find("MovePanel L4") as RectTransform;
+								movPanel1 = landscapeTipScreen.transform.Find("MovePanel L1") as RectTransform;
+								movPanel2 = landscapeTipScreen.transform.Find("MovePanel L2") as RectTransform;
+								movPanel3 = landscapeTipScreen.transform.Find("MovePanel L3") as RectTransform;
+								movPanel4 = landscapeTipScreen.transform.Find("MovePanel L4") as RectTransform;
 								if(movPanel1 != null)
 									movPanel1.transform.position = new Vector3(movPanel1.transform.position.x+120, movPanel1.transform.position.y, movPanel1.transform.position.z);
 								if(movPanel2 != null)
@@ -377,17 +377,17 @@ using UnityScript.Lang;
 		{
 			systemBubbleT.Find("SystemIconPanel").gameObject.SetActive(false);
 			int i = 0;
-			Image[] ImageArr = systemBubbleT.GetComponentsInChildren<Image>();
-			for(int l = ImageArr.Length; i<l; i++){
-				if(ImageArr[i].gameObject.activeInHierarchy)
-					ImageArr[i].enabled = !status;
+			Image[] images = systemBubbleT.GetComponentsInChildren<Image>();
+			for(int l = images.Length; i<l; i++){
+				if(images[i].gameObject.activeInHierarchy)
+					images[i].enabled = !status;
 			}
 			i = 0;
 			
-			Text[] TextArr = systemBubbleT.GetComponentsInChildren<Text>();
-			for(int l = TextArr.Length; i<l; i++){
-				if(TextArr[i].gameObject.activeInHierarchy)
-					TextArr[i].enabled = !status;
+			Text[] texts = systemBubbleT.GetComponentsInChildren<Text>();
+			for(int l = texts.Length; i<l; i++){
+				if(texts[i].gameObject.activeInHierarchy)
+					texts[i].enabled = !status;
 			}
 			systemBubbleT.Find("SystemIconPanel").gameObject.SetActive(status);
 		}
