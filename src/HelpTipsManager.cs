@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Boo.Lang.Runtime;
 using Object = UnityEngine.Object;
-using UnityScript.Lang;
 [Serializable]
 
 	public class HelpTipsManager : MonoBehaviour
@@ -23,66 +22,66 @@ using UnityScript.Lang;
 			contentFlags = new Hashtable();
 			List<ContentFlags> dependencyList = null;
 			List<ContentFlags> exclusionList = null;
-			contentFlags.Add(ContentFlags.atlasFlag, new TipState(false, "AtlasAllTips", (List<ContentFlags>)null));
-			contentFlags.Add(ContentFlags.mainScreenFlag, new TipState(true, "MainScreenTips", (List<ContentFlags>)null));
-			contentFlags.Add(ContentFlags.mainScreenNoSystemFlag, new TipState(false, "MainScreenNoSystemTips", (List<ContentFlags>)null));
-			exclusionList = new List<ContentFlags>((IEnumerable<ContentFlags>)new ContentFlags[4] { ContentFlags.atlasFlag, ContentFlags.mainScreenSelectedFlag, ContentFlags.atlasQuickviewsFavoritesNoteFlag, ContentFlags.atlasFavoritesEditFlag });
-			contentFlags.Add(ContentFlags.mainScreenSystemsFlag, new TipState(true, "MainScreenSystemTips", (List<ContentFlags>)null, new List<ContentFlags>((IEnumerable<ContentFlags>)exclusionList)));
+			contentFlags.Add(ContentFlags.atlasFlag, new TipState(false, "AtlasAllTips", null));
+			contentFlags.Add(ContentFlags.mainScreenFlag, new TipState(true, "MainScreenTips", null));
+			contentFlags.Add(ContentFlags.mainScreenNoSystemFlag, new TipState(false, "MainScreenNoSystemTips", null));
+			exclusionList = new List<ContentFlags>(new ContentFlags[4] { ContentFlags.atlasFlag, ContentFlags.mainScreenSelectedFlag, ContentFlags.atlasQuickviewsFavoritesNoteFlag, ContentFlags.atlasFavoritesEditFlag });
+			contentFlags.Add(ContentFlags.mainScreenSystemsFlag, new TipState(true, "MainScreenSystemTips", null, new List<ContentFlags>(exclusionList)));
 			if (refMan.universalMaster.getActiveVersion() == "IPAD")
 			{
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsFlag, new TipState(false, "AtlasQuickviewsTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasQuickviewsFlag, new TipState(false, "AtlasQuickviewsTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.mainScreenFlag);
-				contentFlags.Add(ContentFlags.contentBoxFlag, new TipState(false, "ContentTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
-				contentFlags.Add(ContentFlags.mainScreenTouchFlag, new TipState(true, "MainScreenTouchTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.contentBoxFlag, new TipState(false, "ContentTips", new List<ContentFlags>(dependencyList)));
+				contentFlags.Add(ContentFlags.mainScreenTouchFlag, new TipState(true, "MainScreenTouchTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasSwipableFlag, new TipState(false, "AtlasMultiscreenTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasSwipableFlag, new TipState(false, "AtlasMultiscreenTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasQuickviewsFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsNotFavoritesFlag, new TipState(false, "AtlasQuickviewsNotFavTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasQuickviewsNotFavoritesFlag, new TipState(false, "AtlasQuickviewsNotFavTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesNoteFlag, new TipState(false, "AtlasQuickviewsFavNotesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesNoteFlag, new TipState(false, "AtlasQuickviewsFavNotesTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesEditFlag, new TipState(false, "AtlasQuickviewsFavEditTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesEditFlag, new TipState(false, "AtlasQuickviewsFavEditTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuizzesFlag, new TipState(false, "AtlasQuizzesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasQuizzesFlag, new TipState(false, "AtlasQuizzesTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasMediaFlag, new TipState(false, "AtlasMediaTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasMediaFlag, new TipState(false, "AtlasMediaTips", new List<ContentFlags>(dependencyList)));
 			}
 			else
 			{
-				contentFlags.Add(ContentFlags.mainScreenSelectedFlag, new TipState(false, "MainScreenSelected", (List<ContentFlags>)null));
+				contentFlags.Add(ContentFlags.mainScreenSelectedFlag, new TipState(false, "MainScreenSelected", null));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsBubblesFlag, new TipState(true, "AtlasQuickviewsBubblesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasQuickviewsBubblesFlag, new TipState(true, "AtlasQuickviewsBubblesTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsScrollMenuFlag, new TipState(false, "AtlasQuickviewsScrollTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasQuickviewsScrollMenuFlag, new TipState(false, "AtlasQuickviewsScrollTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasQuickviewsFlag);
-				contentFlags.Add(ContentFlags.atlasFavoritesEditFlag, new TipState(false, "AtlasQuickviewFavEditTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasFavoritesEditFlag, new TipState(false, "AtlasQuickviewFavEditTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasQuickviewsFlag);
-				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesNoteFlag, new TipState(false, "AtlasQuickviewsFavNotesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasQuickviewsFavoritesNoteFlag, new TipState(false, "AtlasQuickviewsFavNotesTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuizzesScrollMenuFlag, new TipState(false, "AtlasQuizzesScrollTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasQuizzesScrollMenuFlag, new TipState(false, "AtlasQuizzesScrollTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasQuizzesBubblesFlag, new TipState(false, "AtlasQuizzesBubblesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasQuizzesBubblesFlag, new TipState(false, "AtlasQuizzesBubblesTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasMediaScrollMenuFlag, new TipState(false, "AtlasMediaScrollTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasMediaScrollMenuFlag, new TipState(false, "AtlasMediaScrollTips", new List<ContentFlags>(dependencyList)));
 				dependencyList = new List<ContentFlags>();
 				dependencyList.Add(ContentFlags.atlasFlag);
-				contentFlags.Add(ContentFlags.atlasMediaBubblesFlag, new TipState(false, "AtlasMediaBubblesTips", new List<ContentFlags>((IEnumerable<ContentFlags>)dependencyList)));
+				contentFlags.Add(ContentFlags.atlasMediaBubblesFlag, new TipState(false, "AtlasMediaBubblesTips", new List<ContentFlags>(dependencyList)));
 			}
 		}
 		
@@ -163,7 +162,7 @@ using UnityScript.Lang;
 			{
 				for(int i=0; i<excList.Count; i++)
 				{
-					TipState tipState = contentFlags[(ContentFlags)excList[i]] as TipState;
+					TipState tipState = contentFlags[excList[i]] as TipState;
 					if(RuntimeServices.EqualityOperator(tipState, null) || (tipState.showState == false))
 						return true;
 				}
@@ -199,10 +198,10 @@ using UnityScript.Lang;
 		}
 		public virtual void RepositionSystemsTabTips(GameObject screen)
 		{
-			GameObject systemsTab = (refMan.systemsTabManager() as SystemsTabManager).getSystemsTabObject();
+			GameObject systemsTab = refMan.systemsTabManager().getSystemsTabObject();
 			RectTransform systemsTabRect = systemsTab.GetComponent<RectTransform>();
 			RectTransform systemTrayT = screen.transform.Find("SystemTrayPanel") as RectTransform;
-			systemTrayT.anchoredPosition = new Vector2(systemsTabRect.anchoredPosition.x*(refMan.systemsTabManager() as SystemsTabManager).GetComponent<RectTransform>().transform.localScale.x + 135, systemsTabRect.anchoredPosition.y);
+			systemTrayT.anchoredPosition = new Vector2(systemsTabRect.anchoredPosition.x*refMan.systemsTabManager().GetComponent<RectTransform>().transform.localScale.x + 135, systemsTabRect.anchoredPosition.y);
 			if(!refMan.systemsTabManager().isOpen())
 				systemTrayT.Find("SystemIconPanel").gameObject.SetActive(false);
 			else
@@ -246,25 +245,25 @@ using UnityScript.Lang;
 					prefab = (GameObject)Resources.Load(RuntimeServices.op_Addition("helpbox_prefabs/ipad/", tipState.prefabName));
 					if(prefab != null)
 					{
-						GameObject tipScreen = Instantiate(prefab) as GameObject;
+						GameObject tipScreen = Instantiate(prefab);
 						loadedScreens.Add(tipScreen);
 						loadedScreens[loadedScreens.Count-1].transform.SetParent(helpParent.transform, false);
-							if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("7"))){
+							if(RuntimeServices.EqualityOperator(item.Key, ContentFlags.contentBoxFlag)){
 								RepositionContentBoxTips(tipScreen);
-							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("4"))){
+							}else if(RuntimeServices.EqualityOperator(item.Key, ContentFlags.mainScreenSystemsFlag)){
 								RepositionSystemsTabTips(tipScreen);
-							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("1"))){
+							}else if(RuntimeServices.EqualityOperator(item.Key, ContentFlags.atlasQuickviewsFlag)){
 								TabletMoveSystemBubbles(tipScreen, refMan.gridScreen().viewButtons, "Regional");
-							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("13"))){
+							}else if(RuntimeServices.EqualityOperator(item.Key, ContentFlags.atlasQuizzesFlag)){
 								TabletMoveSystemBubbles(tipScreen, refMan.gridScreen().quizButtons, "SkeletonSystem");
-							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("14"))){
+							}else if(RuntimeServices.EqualityOperator(item.Key, ContentFlags.atlasMediaFlag)){
 								TabletMoveSystemBubbles(tipScreen, refMan.gridScreen().animationButtons, "SkeletonSystem");
-							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("0")) || RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("10"))){
+							}else if(RuntimeServices.EqualityOperator(item.Key, ContentFlags.atlasFlag) || RuntimeServices.EqualityOperator(item.Key, ContentFlags.atlasQuickviewsNotFavoritesFlag)){
 								Transform altPanel1 = tipScreen.transform.Find("AltPanel P1");
 								Transform altPanel2 = tipScreen.transform.Find("AltPanel L1");
 								Transform altPanel3 = tipScreen.transform.Find("AltPanel P2");
 								Transform altPanel4 = tipScreen.transform.Find("AltPanel L2");
-								if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("10"))){
+								if(RuntimeServices.EqualityOperator(item.Key, ContentFlags.atlasQuickviewsNotFavoritesFlag)){
 									TabletMoveSystemBubbles(tipScreen, altPanel1.GetComponent<RectTransform>(), refMan.gridScreen().viewButtons, "FavoritesSystem");
 									TabletMoveSystemBubbles(tipScreen, altPanel2.GetComponent<RectTransform>(), refMan.gridScreen().viewButtons, "FavoritesSystem", tabletFavBubbleOffset);
 								}
@@ -286,7 +285,7 @@ using UnityScript.Lang;
 										altPanel3.gameObject.SetActive(true);
 									}
 								}
-							}else if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("2")) && (refMan.guiMenu().GetCurrExtraScene() != string.Empty && (refMan.guiMenu().GetCurrExtraScene() != "eye"))){
+							}else if(RuntimeServices.EqualityOperator(item.Key, ContentFlags.mainScreenFlag) && (refMan.guiMenu().GetCurrExtraScene() != string.Empty && (refMan.guiMenu().GetCurrExtraScene() != "eye"))){
 									GameObject multipanel = tipScreen.transform.Find("MultiSelectPanel").gameObject;
 									multipanel.SetActive(false);
 							}
@@ -310,7 +309,7 @@ using UnityScript.Lang;
 			
 			GameObject portraitPrefab = null;
 			GameObject landscapePrefab = null; 
-			RectTransform systemTabPos = ((refMan.systemWheel() as SystemWheel).transform as RectTransform);
+			RectTransform systemTabPos = (refMan.systemWheel().transform as RectTransform);
 			foreach(DictionaryEntry item in contentFlags)
 			{
 				TipState tipState = item.Value as TipState;
@@ -325,11 +324,11 @@ using UnityScript.Lang;
 					Vector3 oriPos = new Vector3();
 					if(portraitPrefab != null)
 					{
-						GameObject tipScreen = Instantiate(portraitPrefab) as GameObject;
+						GameObject tipScreen = Instantiate(portraitPrefab);
 						loadedScreens.Add(tipScreen);
 						loadedScreens[loadedScreens.Count-1].transform.SetParent(helpParent.transform, false);
 						
-						if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("2")) || RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("15"))){
+						if(RuntimeServices.EqualityOperator(item.Key, ContentFlags.mainScreenFlag) || RuntimeServices.EqualityOperator(item.Key, ContentFlags.mainScreenSelectedFlag)){
 							if((refMan.barController() as BottomBarControl).isBarUP() == true){
 								movPanel1 = tipScreen.transform.Find("MovePanel P1") as RectTransform;
 								movPanel2 = tipScreen.transform.Find("MovePanel P2") as RectTransform;
@@ -349,10 +348,10 @@ using UnityScript.Lang;
 					landscapePrefab = (GameObject)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("helpbox_prefabs/iphone/", tipState.prefabName), "Landscape"));
 					if(landscapePrefab != null)
 					{
-						GameObject landscapeTipScreen = Instantiate(landscapePrefab) as GameObject;
+						GameObject landscapeTipScreen = Instantiate(landscapePrefab);
 						loadedScreensLandscape.Add(landscapeTipScreen);
 						loadedScreensLandscape[loadedScreensLandscape.Count-1].transform.SetParent(helpParent.transform, false);
-						if(RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("2")) || RuntimeServices.EqualityOperator(item.Key, UnityBuiltins.parseInt("15"))){
+						if(RuntimeServices.EqualityOperator(item.Key, ContentFlags.mainScreenFlag) || RuntimeServices.EqualityOperator(item.Key, ContentFlags.mainScreenSelectedFlag)){
 							if((refMan.barController() as BottomBarControl).isBarUP() == true){
 								movPanel1 = landscapeTipScreen.transform.Find("MovePanel L1") as RectTransform;
 								movPanel2 = landscapeTipScreen.transform.Find("MovePanel L2") as RectTransform;
@@ -399,8 +398,8 @@ using UnityScript.Lang;
 				Vector3[] corners = null;	
 				RectTransform systemTrayT = null;
 				Vector3 trayPosition = new Vector3();
-				RectTransform systemTabPos = ((refMan.systemWheel() as SystemWheel).transform as RectTransform);
-				RectTransform systemTrayPos = ((refMan.systemWheel() as SystemWheel).tab.GetComponent<RectTransform>() );
+				RectTransform systemTabPos = (refMan.systemWheel().transform as RectTransform);
+				RectTransform systemTrayPos = refMan.systemWheel().tab.GetComponent<RectTransform>();
 				if(loadedScreens != null && loadedScreensLandscape != null)
 				{	
 					for(i = 0; i < loadedScreens.Count; i++){
