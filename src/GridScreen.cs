@@ -642,7 +642,7 @@ public class GridScreen : MonoBehaviour
 
         int buttonIdx = 0;
 
-        int deekIdx = 0;
+        int verticalOffset = 0;
         float spotOpenness = 0;
 
         for (int pageIdx = 0; pageIdx < numPages; pageIdx++)
@@ -653,7 +653,7 @@ public class GridScreen : MonoBehaviour
                 for (int columnIdx = 0; columnIdx < numColumns; columnIdx++)
                 {
 
-                    Vector2 pos = new Vector2((pageIdx * numColumns * hButtonSpace) + (columnIdx * hButtonSpace) + ((pageIdx > 0 || columnIdx > 0) ? spotOpenness : 0), (-r.y * currScreenScale) + deekIdx - rowIdx * vButtonSpace);
+                    Vector2 pos = new Vector2((pageIdx * numColumns * hButtonSpace) + (columnIdx * hButtonSpace) + ((pageIdx > 0 || columnIdx > 0) ? spotOpenness : 0), (-r.y * currScreenScale) + verticalOffset - rowIdx * vButtonSpace);
 
                     RectTransform rT = (RectTransform)currButtons[buttonIdx].transform;
                     Debug.Log("SIZE? " + rT.sizeDelta);
