@@ -130,9 +130,8 @@ public partial class guiMenu
 		}
 	}
 
-	public virtual void AlertButtonClicked(string val)
+	public virtual void AlertButtonClicked(string buttonLabel)
 	{
-		string buttonLabel = val;
 		if (buttonLabel == "Ok")
 		{
 			drawFlag = false;
