@@ -516,7 +516,7 @@ public class GridScreen : MonoBehaviour
         int hButtonSpace = (int)(baseWidth + (r.width - (baseWidth * numColumns)) / numColumns - (pageSpacing));
         int vButtonSpace = (int)(baseHeight + (r.height - (baseHeight * numRows)) / numRows);
 
-        if (hButtonSpace - 190 < vButtonSpace - 170)
+        if (hButtonSpace - baseWidth < vButtonSpace - baseHeight)
         {
             if ((hButtonSpace - buttonSideMargin) < baseWidth)
             {
