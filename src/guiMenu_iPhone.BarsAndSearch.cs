@@ -196,12 +196,11 @@ public partial class guiMenu_iPhone : guiMenu
 	
 	/*//SEARCH METHODS*/
 	public override void searchCheck (){
-		var bool1 = true;
 		
 		
 		if (Input.GetKeyDown(KeyCode.F2) && !isQuizModeActive && !refMan.quizManager().isQuizInProgress()) {
 			Debug.Log("Search pressed.");
-			if (keyboard != null && TouchScreenKeyboard.visible == bool1 || kbWasOpened || refMan.searchFunctions().isSearching() || showSearchResults || noResultsShowing || tooSmallTime < 5) {
+			if (keyboard != null && TouchScreenKeyboard.visible || kbWasOpened || refMan.searchFunctions().isSearching() || showSearchResults || noResultsShowing || tooSmallTime < 5) {
 				Debug.Log("Stopped searching");
 				searchFlag = false;
 				kbWasOpened = false;
@@ -213,7 +212,7 @@ public partial class guiMenu_iPhone : guiMenu
 			searchFlag = true;
 		}
 		
-		if (searchFlag == bool1) searchDisplay();
+		if (searchFlag) searchDisplay();
 		
 		if (keyboard != null) {
 			searchString = keyboard.text;	
@@ -223,7 +222,7 @@ public partial class guiMenu_iPhone : guiMenu
 			keyboardRemovalCheck();
 		}
 		
-		if (kbWasOpened == bool1 && !kbIsScreening && !needScreenshot) keyboardRemovalCheck();
+		if (kbWasOpened && !kbIsScreening && !needScreenshot) keyboardRemovalCheck();
 		
 	searchResultsRect = new Rect((Screen.width - searchResultsWidth - 1), Screen.height - searchItemHeight * (resultsPerPage + 1) - bottomBarHeight, searchResultsWidth, searchItemHeight * (resultsPerPage + 1));
 		searchResultsHeight = searchResultsRect.height;
@@ -248,8 +247,7 @@ public partial class guiMenu_iPhone : guiMenu
 	
 	public float calcSearchHeight (){
 		
-		var bool1 = true;
-		if (showSearchAZIndex == bool1) {	
+		if (showSearchAZIndex) {	
 			refMan.searchFunctions().returnAlphabeticalIndex();
 		}
 		

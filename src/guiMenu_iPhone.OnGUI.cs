@@ -612,9 +612,8 @@ public partial class guiMenu_iPhone : guiMenu
 	
 	public override void leaveHomeScreen()
 	{
-		bool true_ = true;
 		homeFlag = false;
-		if(refMan.externalAssetFunctions().otherProductsLoaded == true_)
+		if(refMan.externalAssetFunctions().otherProductsLoaded)
 		{
 			refMan.externalAssetFunctions().unloadOtherProductsAssets();
 		}

@@ -10,7 +10,6 @@ public partial class guiMenu_iPhone : guiMenu
 {
     public override void Update()
     {
-        bool alwaysTrue = true;
         openShareWindow();
         if (waitForNextUpdateFlag)
         {
@@ -361,7 +360,7 @@ public partial class guiMenu_iPhone : guiMenu
             ppOrientation = PlayerPrefs.GetInt("Orientation");
 
             float touchY;
-            if (refMan.timelineManager().initialized == alwaysTrue)
+            if (refMan.timelineManager().initialized)
             {
                 refMan.telestrater().updateOffLimitZone("drawBubble", new Rect(drawRect.x * scaleRatioX, drawRect.y * scaleRatioY, drawRect.width * scaleRatioX, drawRect.height * scaleRatioY));
 
@@ -377,7 +376,7 @@ public partial class guiMenu_iPhone : guiMenu
 
                 toolsRect = new Rect((standardWidth - 634) / 2, standardHeight - bottomBarHeight - 322, 634, 322);
 
-                if (quickviewsFlag == alwaysTrue)
+                if (quickviewsFlag)
                 {
                     toolsFlag = false;
                     definitionFlag = false;
@@ -438,14 +437,14 @@ public partial class guiMenu_iPhone : guiMenu
                 }
 
                 if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(keyboard, null) &&
-                    (TouchScreenKeyboard.visible == alwaysTrue || Application.platform == RuntimePlatform.OSXEditor) &&
+                    (TouchScreenKeyboard.visible || Application.platform == RuntimePlatform.OSXEditor) &&
                     kbIsScreening)
                 {
                     needScreenshot = true;
                     waitScreenshot = true;
                     kbIsScreening = false;
                 }
-                else if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(keyboard, null) && TouchScreenKeyboard.visible == alwaysTrue && kbIsRenaming)
+                else if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(keyboard, null) && TouchScreenKeyboard.visible && kbIsRenaming)
                 {
                     needRename = true;
                     kbIsRenaming = false;
@@ -504,9 +503,8 @@ public partial class guiMenu_iPhone : guiMenu
 
     public override void establishGUITextures()
     {
-        bool alwaysTrue = true;
         int index = 0;
-        if (landscapeFlag == alwaysTrue || testLandscape) landscapeString = "_land";
+        if (landscapeFlag || testLandscape) landscapeString = "_land";
         else landscapeString = string.Empty;
 
         string tabCheck;
