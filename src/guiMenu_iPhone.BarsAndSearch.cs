@@ -85,7 +85,7 @@ public partial class guiMenu_iPhone : guiMenu
 		float w = 128 * getRetinaFactor();
 		float h = 99 * getRetinaFactor();
 		
-		float x1 = standardWidth / (float)numOfBtms;
+		float x1 = standardWidth / numOfBtms;
 		float i = 0 * x1 + (x1 - w) / 2;
 		float y1 = standardHeight - bottomBarHeight;
 		

@@ -21,7 +21,7 @@ public partial class guiMenu_iPhone : guiMenu {
 		if (currentPurchaseScreen == 0 && freemium) {
 			displayInAppPurchaseFreemium();
 		} else {
-			animationList = (refMan.animationsLoader().packList[currentPurchaseScreen-animationsPackOffset] as PackObject).movieListA + ", " + (refMan.animationsLoader().packList[currentPurchaseScreen-animationsPackOffset] as PackObject).movieListB;
+			animationList = refMan.animationsLoader().packList[currentPurchaseScreen-animationsPackOffset].movieListA + ", " + refMan.animationsLoader().packList[currentPurchaseScreen-animationsPackOffset].movieListB;
 			animationList = "Purchase the rest of the animations in this pack: " + animationList.Replace("\n",", ");
 			
 			if (Screen.height > Screen.width) { // Portrait mode
@@ -50,7 +50,7 @@ public partial class guiMenu_iPhone : guiMenu {
 				}
 					
 			
-				GUI.Box (new Rect(105*getRetinaFactor(), 0, Screen.width-105*getRetinaFactor()-41*getRetinaFactor(), bannerHeight), (refMan.animationsLoader().packList[currentPurchaseScreen-animationsPackOffset] as PackObject).title,"popupStoreTextSmall");
+				GUI.Box (new Rect(105*getRetinaFactor(), 0, Screen.width-105*getRetinaFactor()-41*getRetinaFactor(), bannerHeight), refMan.animationsLoader().packList[currentPurchaseScreen-animationsPackOffset].title,"popupStoreTextSmall");
 			
 				GUI.Box (new Rect (0, bannerHeight+imgHeight, Screen.width, 28*getRetinaFactor()), "Like what you see in the free preview animations?","popupStoreTextSmall");	
 				GUI.Box (new Rect (10*getRetinaFactor(), bannerHeight+imgHeight+50*getRetinaFactor(), Screen.width-20*getRetinaFactor(), 200*getRetinaFactor()), animationList,"popupStoreTextLeft");
@@ -87,7 +87,7 @@ public partial class guiMenu_iPhone : guiMenu {
 					GUI.DrawTexture (new Rect(Screen.width/2-((availablePurchases-1)*(29*getRetinaFactor()+inAppDotSpacing)+(29*getRetinaFactor()))/2+i*(29*getRetinaFactor()+inAppDotSpacing),Screen.height-35*getRetinaFactor(),29*getRetinaFactor(),29*getRetinaFactor()), Resources.Load("in_app_store/"+retinaString+"/"+imageName) as Texture2D);
 				}
 				
-				GUI.Box (new Rect(0, 0, Screen.width, bannerHeight), (refMan.animationsLoader().packList[currentPurchaseScreen-animationsPackOffset] as PackObject).title,"popupStoreTextSmall");
+				GUI.Box (new Rect(0, 0, Screen.width, bannerHeight), refMan.animationsLoader().packList[currentPurchaseScreen-animationsPackOffset].title,"popupStoreTextSmall");
 				
 				GUI.Box (new Rect((Screen.width-768*getRetinaFactor())/2, bannerHeight+imgHeight, 768*getRetinaFactor(), 28*getRetinaFactor()), "Like what you see in the free preview animations?","popupStoreTextSmall");	
 				GUI.Box (new Rect (10*getRetinaFactor(), bannerHeight+imgHeight+37*getRetinaFactor(), Screen.width-20*getRetinaFactor(), 200*getRetinaFactor()), animationList,"popupStoreTextLeft");

@@ -270,7 +270,7 @@ public partial class guiMenu_iPhone : guiMenu
 		scrollPosition = GUI.BeginScrollView(new Rect(0, menuItemHeight, Screen.width, Screen.height - menuItemHeight), scrollPosition, new Rect(0, 0, Screen.width, menuItemHeight * packCount));
 		int offset = 0;
 		for (int i = 0; i < packCount; i++) {
-			PackObject pack = refMan.animationsLoader().packList[i] as PackObject;
+			PackObject pack = refMan.animationsLoader().packList[i];
 			Rect row = new Rect(0, i * menuItemHeight, Screen.width, menuItemHeight);
 			if (beingDragged) {
 				GUI.Label(row, pack.title, "menuItemLarge");

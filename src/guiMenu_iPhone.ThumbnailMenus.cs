@@ -9,7 +9,7 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		String folder = "animations/iphone/";
 		String packString = "anipack" + (animationPackIndex+1) + "_";
-		PackObject pack = refMan.animationsLoader().packList[animationPackIndex] as PackObject;
+		PackObject pack = refMan.animationsLoader().packList[animationPackIndex];
 		String packTitle = pack.title;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0,0,Screen.width, Screen.height), string.Empty, "menuItemSearch");
@@ -39,7 +39,7 @@ public partial class guiMenu_iPhone : guiMenu
 		scrollHeight = (pack.count*height);
 		
 		for (i = 0; i < pack.count; i++) {
-			animation = refMan.animationsLoader().animationsList[i+animationPackOffset] as AnimationsObject;
+			animation = refMan.animationsLoader().animationsList[i+animationPackOffset];
 			
 			if (i >= 9) {
 				thumbFolder = folder + packString + "thumb_" + (i+1);
@@ -255,7 +255,7 @@ public partial class guiMenu_iPhone : guiMenu
 			
 			for (i = 0; i < customViewList.Count; i++) {
 				
-				CustomView currentView = customViewList[i] as CustomView;
+				CustomView currentView = customViewList[i];
 				
 				thumbMap = currentView.thumb;
 				viewLabel = "   " + currentView.name;
@@ -336,7 +336,7 @@ public partial class guiMenu_iPhone : guiMenu
 					continue;
 				}
 				
-				viewObject = systemToShow[i] as QuickviewObject;
+				viewObject = systemToShow[i];
 				
 				if (i >= 9) thumbFolder = folder + systemLabel + "thumb_" + (i+1);
 				else thumbFolder = folder + systemLabel + "thumb_0" + (i+1);
@@ -482,7 +482,7 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		for (i = 0; i < systemToShow.Count; i++) {
 			
-			quiz = systemToShow[i] as Quiz;
+			quiz = systemToShow[i];
 			
 			if (i >= 9) thumbFolder = folder + systemLabel + "thumb_" + (i+1);
 			else thumbFolder = folder + systemLabel + "thumb_0" + (i+1);

@@ -7,8 +7,7 @@ public partial class guiMenu_iPhone : guiMenu
 	{
 		GUI.skin = skin_menu;
 		
-		Rect Menu = new Rect(0, 0, Screen.width, Screen.height);
-		GUI.BeginGroup(Menu);
+		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), string.Empty, "menuHeader");
@@ -30,7 +29,7 @@ public partial class guiMenu_iPhone : guiMenu
 		scrollPosition = GUI.BeginScrollView(new Rect(0, menuItemHeight, Screen.width, Screen.height - menuItemHeight), scrollPosition, new Rect(0, 0, Screen.width, viewHeight * viewCount));
 		
 		int totalHeight = viewHeight * viewCount;
-		int count = (int)0;
+		int count = 0;
 		
 		bool oldEnabled = GUI.enabled;
 		Color oldColor = GUI.color;
@@ -163,9 +162,8 @@ public partial class guiMenu_iPhone : guiMenu
 			oldColor = GUI.color;
 			if(scrollBarFadeTime > 1)
 			{
-				var a = 1 - (scrollBarFadeTime - 1) * 2;
 				var tempColor = GUI.color;
-				tempColor.a = a;
+				tempColor.a = 1 - (scrollBarFadeTime - 1) * 2;
 				GUI.color = tempColor;
 			}
 			GUI.Label(new Rect(Screen.width - 6 * getRetinaFactor(), menuItemHeight + ((scrollPosition.y * (Screen.height - menuItemHeight)) / totalHeight), 5 * getRetinaFactor(), (Screen.height - menuItemHeight) * (Screen.height - menuItemHeight) / totalHeight), string.Empty, "scrollBox");
@@ -183,8 +181,7 @@ public partial class guiMenu_iPhone : guiMenu
 	{
 		GUI.skin = skin_menu;
 		
-		Rect Menu = new Rect(0, 0, Screen.width, Screen.height);
-		GUI.BeginGroup(Menu);
+		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), "Contact Us", "menuHeader");
@@ -218,7 +215,7 @@ public partial class guiMenu_iPhone : guiMenu
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Support", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			if(isAmazonVersion)
 				tex = (Texture2D)Resources.Load("textures/amazon_appstore_" + resolution);
@@ -228,43 +225,43 @@ public partial class guiMenu_iPhone : guiMenu
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Rate Us", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution + "/sign_up");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Sign Up", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution + "/facebook");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Like Us", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution +"/twitter");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Follow Us", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution + "/tumblr");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Follow Us", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution + "/quabevo");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Web Site", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution + "/youtube");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Subscribe", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 		}
 		else
 		{
@@ -273,7 +270,7 @@ public partial class guiMenu_iPhone : guiMenu
 				Application.OpenURL("http://support.anatomy-app.example/anonymous_requests/new");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Support", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			if(isAmazonVersion)
 			{
@@ -299,49 +296,49 @@ public partial class guiMenu_iPhone : guiMenu
 			}
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Rate Us", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution + "/sign_up");
 			if(GUI.Button(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem")) 
 				Application.OpenURL("http://www.anatomy-app.example/newslettersignup");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Sign Up", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution+ "/facebook");
 			if(GUI.Button(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem")) 
 				Application.OpenURL("http://www.facebook.com/exampleanatomy");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Like Us", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution + "/twitter");
 			if(GUI.Button(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem")) 
 				Application.OpenURL("https://twitter.com/intent/follow?original_referer=http%3A%2F%2Fwww.anatomy-app.example%2F&region=follow_link&screen_name=exampleanatomy&source=followbutton&variant=2.0");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Follow Us", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution + "/tumblr");
 			if(GUI.Button(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem")) 
 				Application.OpenURL("http://exampleanatomy.tumblr.com/");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Follow Us", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution + "/quabevo");
 			if(GUI.Button(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem")) 
 				Application.OpenURL("http://www.anatomy-app.example/");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Web Site", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 			
 			tex = (Texture2D)Resources.Load("contact/global/" + resolution + "/youtube");
 			if(GUI.Button(new Rect(0, count, Screen.width, viewHeight), tex, "contactUsItem")) 
 				Application.OpenURL("http://www.youtube.com/exampleanatomy");
 			GUI.Label(new Rect(0, count, Screen.width, viewHeight), "Subscribe", "contactUsText");
 			
-			count += (int)viewHeight;
+			count += viewHeight;
 		}
 		
 		GUI.EndScrollView();
@@ -354,9 +351,8 @@ public partial class guiMenu_iPhone : guiMenu
 			var oldColor = GUI.color;
 			if(scrollBarFadeTime > 1)
 			{
-				var a = 1 - (scrollBarFadeTime - 1) * 2;
 				var tempColor = GUI.color;
-				tempColor.a = a;
+				tempColor.a = 1 - (scrollBarFadeTime - 1) * 2;
 				GUI.color = tempColor;
 			}
 			GUI.Label(new Rect(Screen.width - 6, menuItemHeight + ((scrollPosition.y * (Screen.height - menuItemHeight)) / totalHeight), 5, (Screen.height - menuItemHeight) * (Screen.height - menuItemHeight) / totalHeight), string.Empty, "scrollBox");
@@ -374,8 +370,7 @@ public partial class guiMenu_iPhone : guiMenu
 	{
 		GUI.skin = skin_menu;
 		
-		Rect Menu = new Rect(0, 0, Screen.width, Screen.height);
-		GUI.BeginGroup(Menu);
+		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), "Other Apps", "menuHeader");
@@ -423,7 +418,7 @@ public partial class guiMenu_iPhone : guiMenu
 							GUI.Label(new Rect(0, count, Screen.width, viewHeight), refMan.externalAssetFunctions().storeContentArray[col, row], "contactUsItem");
 						else if(GUI.Button(new Rect(0, count, Screen.width, viewHeight), refMan.externalAssetFunctions().storeContentArray[col, row], "contactUsItem")) 
 							Application.OpenURL(refMan.externalAssetFunctions().storeActionArray[col, row]);
-						count += (int)viewHeight;
+						count += viewHeight;
 					}
 				}
 			}
@@ -439,9 +434,8 @@ public partial class guiMenu_iPhone : guiMenu
 			var oldColor = GUI.color;
 			if(scrollBarFadeTime > 1)
 			{
-				var a = 1 - (scrollBarFadeTime - 1) * 2;
 				var tempColor = GUI.color;
-				tempColor.a = a;
+				tempColor.a = 1 - (scrollBarFadeTime - 1) * 2;
 				GUI.color = tempColor;
 			}
 			GUI.Label(new Rect(Screen.width - 6 * getRetinaFactor(), menuItemHeight + ((scrollPosition.y * (Screen.height - menuItemHeight)) / totalHeight), 5 * getRetinaFactor(), (Screen.height - menuItemHeight) * (Screen.height - menuItemHeight) / totalHeight), string.Empty, "scrollBox");

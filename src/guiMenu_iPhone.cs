@@ -17,7 +17,6 @@ public partial class guiMenu_iPhone : guiMenu
         }
         else
         {
-            string newTitle;
             if (screenshotKeyboard)
             {
                 if (keyboard.wasCanceled)
@@ -42,8 +41,7 @@ public partial class guiMenu_iPhone : guiMenu
                 else if (keyboard.done)
                 {
                     editNotecardTitle = false;
-                    newTitle = keyboard.text;
-                    refMan.notecardSaver().renameNotecard(editNotecardIndex, newTitle);
+                    refMan.notecardSaver().renameNotecard(editNotecardIndex, keyboard.text);
                 }
             }
 
@@ -354,7 +352,7 @@ public partial class guiMenu_iPhone : guiMenu
                 }
             }
 
-            if (lastHeight != Screen.height || lastWidth != Screen.width) { lastHeight = (int)Screen.height; lastWidth = (int)Screen.width; adjustScreenScaling(); }
+            if (lastHeight != Screen.height || lastWidth != Screen.width) { lastHeight = Screen.height; lastWidth = Screen.width; adjustScreenScaling(); }
 
             loadContent = PlayerPrefs.GetInt("_load_content");
             ppOrientation = PlayerPrefs.GetInt("Orientation");
