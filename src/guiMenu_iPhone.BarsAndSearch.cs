@@ -10,7 +10,7 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		GUI.Box(new Rect(0, 0, Screen.width, topBarHeight), "", "topBarBackground");
 		
-		var tempMod = Mathf.Min(250 * getRetinaFactor(), Screen.width - 280 * getRetinaFactor());
+		var logoWidth = Mathf.Min(250 * getRetinaFactor(), Screen.width - 280 * getRetinaFactor());
 		
 		if (isPopupDisplayed()) {
 			GUI.enabled = false;
@@ -18,7 +18,7 @@ public partial class guiMenu_iPhone : guiMenu
 		}
 		
 		
-		var colorToggle = new Rect(Screen.width - tempMod - 50 * getRetinaFactor(), (topBarHeight - 40 * getRetinaFactor()) / 2, 40 * getRetinaFactor(), 40 * getRetinaFactor());
+		var colorToggle = new Rect(Screen.width - logoWidth - 50 * getRetinaFactor(), (topBarHeight - 40 * getRetinaFactor()) / 2, 40 * getRetinaFactor(), 40 * getRetinaFactor());
 		
 		float xScale = 1.0f;
 		if (Screen.width / 2 <= 280 * getRetinaFactor() && retinaDisplay) {
@@ -66,7 +66,7 @@ public partial class guiMenu_iPhone : guiMenu
 			GUI.color = new Color(1, 1, 1, 1);
 		}
 		
-		if (!previewMode) GUI.Box(new Rect(Screen.width - tempMod - 10 * getRetinaFactor(), (topBarHeight - 32.0f * tempMod / 194.0f) / 2, tempMod, 32.0f * tempMod / 194.0f), "", "productLogo");
+		if (!previewMode) GUI.Box(new Rect(Screen.width - logoWidth - 10 * getRetinaFactor(), (topBarHeight - 32.0f * logoWidth / 194.0f) / 2, logoWidth, 32.0f * logoWidth / 194.0f), "", "productLogo");
 	}
 	
 	
@@ -81,15 +81,15 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		GUI.Box(new Rect(0, Screen.height - bottomBarHeight, Screen.width, bottomBarHeight), "", "bottomBarBackground");
 		
-		int numOfBtms = 5;
-		float w = 128 * getRetinaFactor();
-		float h = 99 * getRetinaFactor();
+		int buttonCount = 5;
+		float buttonWidth = 128 * getRetinaFactor();
+		float buttonHeight = 99 * getRetinaFactor();
 		
-		float x1 = standardWidth / numOfBtms;
-		float i = 0 * x1 + (x1 - w) / 2;
-		float y1 = standardHeight - bottomBarHeight;
+		float slotWidth = standardWidth / buttonCount;
+		float x = 0 * slotWidth + (slotWidth - buttonWidth) / 2;
+		float barTop = standardHeight - bottomBarHeight;
 		
-		if ((GUI.Button(new Rect(i + 79 * getRetinaFactor() / 2, y1 + 17 * getRetinaFactor() / 2 + 7 * getRetinaFactor(), 49 * getRetinaFactor(), 83 * getRetinaFactor()), "", "homeBtn") || GUI.Button(new Rect(i, y1, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
+		if ((GUI.Button(new Rect(x + 79 * getRetinaFactor() / 2, barTop + 17 * getRetinaFactor() / 2 + 7 * getRetinaFactor(), 49 * getRetinaFactor(), 83 * getRetinaFactor()), "", "homeBtn") || GUI.Button(new Rect(x, barTop, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
 			if (!drawFlag) {
 				toggleButtons("home");
 				refMan.main_VB().setShiftDown(false);
@@ -107,8 +107,8 @@ public partial class guiMenu_iPhone : guiMenu
 			}
 		}
 		
-		i += x1;
-		if ((GUI.Button(new Rect(i + 84 * getRetinaFactor() / 2, y1 + 15 * getRetinaFactor() / 2 + 6 * getRetinaFactor(), 44 * getRetinaFactor(), 85 * getRetinaFactor()), "", "viewsBtn") || GUI.Button(new Rect(i, y1, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
+		x += slotWidth;
+		if ((GUI.Button(new Rect(x + 84 * getRetinaFactor() / 2, barTop + 15 * getRetinaFactor() / 2 + 6 * getRetinaFactor(), 44 * getRetinaFactor(), 85 * getRetinaFactor()), "", "viewsBtn") || GUI.Button(new Rect(x, barTop, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
 			if (!drawFlag) {
 				quickviewsFlag = true; 
 				toggleButtons("views");
@@ -126,9 +126,9 @@ public partial class guiMenu_iPhone : guiMenu
 			}
 		}
 		
-		i += x1;
+		x += slotWidth;
 		
-		if ((GUI.Button(new Rect(i + 39 * getRetinaFactor() / 2, y1 + 19 * getRetinaFactor() / 2 + 8 * getRetinaFactor(), 89 * getRetinaFactor(), 81 * getRetinaFactor()), "", "animationsBtn") || GUI.Button(new Rect(i, y1, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
+		if ((GUI.Button(new Rect(x + 39 * getRetinaFactor() / 2, barTop + 19 * getRetinaFactor() / 2 + 8 * getRetinaFactor(), 89 * getRetinaFactor(), 81 * getRetinaFactor()), "", "animationsBtn") || GUI.Button(new Rect(x, barTop, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
 			if (!drawFlag) {
 				PlayerPrefs.SetInt("_gui_buttonPress_animations", 1);
 				shareLinkVersionFlag = false;
@@ -145,9 +145,9 @@ public partial class guiMenu_iPhone : guiMenu
 			}
 			PlayerPrefs.SetInt("_launchAnimationsFromBar", 1);
 		}
-		i += x1;
+		x += slotWidth;
 		
-		if ((GUI.Button(new Rect(i + 78 * getRetinaFactor() / 2, y1 + 17 * getRetinaFactor() / 2 + 7 * getRetinaFactor(), 50 * getRetinaFactor(), 83 * getRetinaFactor()), "", "actionsBtn") || GUI.Button(new Rect(i, y1, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
+		if ((GUI.Button(new Rect(x + 78 * getRetinaFactor() / 2, barTop + 17 * getRetinaFactor() / 2 + 7 * getRetinaFactor(), 50 * getRetinaFactor(), 83 * getRetinaFactor()), "", "actionsBtn") || GUI.Button(new Rect(x, barTop, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
 			if (!drawFlag) {
 				toggleButtons("tools");
 				shareLinkVersionFlag = false;
@@ -164,9 +164,9 @@ public partial class guiMenu_iPhone : guiMenu
 			}
 		}
 		
-		i += x1;
+		x += slotWidth;
 		
-		if ((GUI.Button(new Rect(i + 85 * getRetinaFactor() / 2, y1 + 42 * getRetinaFactor() / 2 + 19 * getRetinaFactor(), 43 * getRetinaFactor(), 58 * getRetinaFactor()), "", "moreBtn") || GUI.Button(new Rect(i, y1, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
+		if ((GUI.Button(new Rect(x + 85 * getRetinaFactor() / 2, barTop + 42 * getRetinaFactor() / 2 + 19 * getRetinaFactor(), 43 * getRetinaFactor(), 58 * getRetinaFactor()), "", "moreBtn") || GUI.Button(new Rect(x, barTop, 128 * getRetinaFactor(), 100 * getRetinaFactor()), "", "noBG"))) {
 			if (!drawFlag) {
 				toggleButtons("more");
 				shareLinkVersionFlag = false;
@@ -183,7 +183,7 @@ public partial class guiMenu_iPhone : guiMenu
 			}
 		}
 		
-		i += x1;
+		x += slotWidth;
 		
 		if (isPopupDisplayed()) {
 			GUI.enabled = true;
@@ -264,10 +264,10 @@ public partial class guiMenu_iPhone : guiMenu
 			totalHeight = 0;
 			resultsHeights = new Array();
 			for (var i = 0; i < curResults.length; i++) {
-				var colorToggleHeight = Mathf.Max(searchItemHeight, GUI.skin.GetStyle("menuItemSearchBlank").CalcHeight(new GUIContent((curResults[i] as ResultObject).origStr), bg.width - 220 * getRetinaFactor()) + (menuItemHeight - (searchItemHeight + 5 * getRetinaFactor())));
-				float resultItem = menuItemHeight + colorToggleHeight - searchItemHeight;
-				totalHeight += Mathf.Max(resultItem, colorToggleHeight);
-				resultsHeights[i] = colorToggleHeight;
+				var itemHeight = Mathf.Max(searchItemHeight, GUI.skin.GetStyle("menuItemSearchBlank").CalcHeight(new GUIContent((curResults[i] as ResultObject).origStr), bg.width - 220 * getRetinaFactor()) + (menuItemHeight - (searchItemHeight + 5 * getRetinaFactor())));
+				float rowHeight = menuItemHeight + itemHeight - searchItemHeight;
+				totalHeight += Mathf.Max(rowHeight, itemHeight);
+				resultsHeights[i] = itemHeight;
 			}
 		}
 		

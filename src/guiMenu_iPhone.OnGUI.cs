@@ -277,24 +277,24 @@ public partial class guiMenu_iPhone : guiMenu
 					}
 				}
 				
-				float screenAspect = 1000;
-				float imageAspect = 640;
+				float imageWidth = 1000;
+				float imageHeight = 640;
 				if(Screen.width < Screen.height)
 				{
-					screenAspect = 640;
-					imageAspect = 960;
+					imageWidth = 640;
+					imageHeight = 960;
 				}
-				float aspect = screenAspect / imageAspect;
+				float aspect = imageWidth / imageHeight;
 				
-				imageAspect = Screen.height;
-				screenAspect = imageAspect * aspect;
-				if(screenAspect > Screen.width)
+				imageHeight = Screen.height;
+				imageWidth = imageHeight * aspect;
+				if(imageWidth > Screen.width)
 				{
-					screenAspect = Screen.width;
-					imageAspect = screenAspect / aspect;
+					imageWidth = Screen.width;
+					imageHeight = imageWidth / aspect;
 				}
 				
-				GUI.DrawTexture( new Rect(0, 0, screenAspect, imageAspect),loadingScreenImage );
+				GUI.DrawTexture( new Rect(0, 0, imageWidth, imageHeight),loadingScreenImage );
 				
 				float imageScale = Mathf.Max(1f, ((Screen.width > Screen.height) ? (Screen.height/320f) : (Screen.height/480f)));
 				Texture2D logoTexture = (Texture2D) Resources.Load("home_iPhone/logo_header_phone_en_white");

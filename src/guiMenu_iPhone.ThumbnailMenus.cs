@@ -29,7 +29,7 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		AnimationsObject animation = null;
 		
-		String thumbFolder = string.Empty;
+		String thumbPath = string.Empty;
 		int i = 0;
 		
 		Texture2D thumbMap = null;
@@ -42,12 +42,12 @@ public partial class guiMenu_iPhone : guiMenu
 			animation = refMan.animationsLoader().animationsList[i+animationPackOffset];
 			
 			if (i >= 9) {
-				thumbFolder = folder + packString + "thumb_" + (i+1);
+				thumbPath = folder + packString + "thumb_" + (i+1);
 			} else {
-				thumbFolder = folder + packString + "thumb_0" + (i+1);
+				thumbPath = folder + packString + "thumb_0" + (i+1);
 			}
 			
-			thumbMap = Resources.Load(thumbFolder) as Texture2D;
+			thumbMap = Resources.Load(thumbPath) as Texture2D;
 			
 			String title = "   " + animation.shortName;
 			
@@ -240,7 +240,7 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		QuickviewObject viewObject = null;
 		
-		String thumbFolder = string.Empty;
+		String thumbPath = string.Empty;
 		int i = 0;
 		
 		Texture2D thumbMap = null;
@@ -338,14 +338,14 @@ public partial class guiMenu_iPhone : guiMenu
 				
 				viewObject = systemToShow[i];
 				
-				if (i >= 9) thumbFolder = folder + systemLabel + "thumb_" + (i+1);
-				else thumbFolder = folder + systemLabel + "thumb_0" + (i+1);
+				if (i >= 9) thumbPath = folder + systemLabel + "thumb_" + (i+1);
+				else thumbPath = folder + systemLabel + "thumb_0" + (i+1);
 				
-				thumbMap = Resources.Load(thumbFolder) as Texture2D;
+				thumbMap = Resources.Load(thumbPath) as Texture2D;
 				//If we have not found a gender-specific thumbnail, try looking for a generic one
 				if(thumbMap == null){
-					thumbFolder = thumbFolder.Replace("Male_", string.Empty);
-					thumbMap = Resources.Load(thumbFolder) as Texture2D;
+					thumbPath = thumbPath.Replace("Male_", string.Empty);
+					thumbMap = Resources.Load(thumbPath) as Texture2D;
 				}
 				
 				//Strips the identifier from the front of the name (i.e. S: in the skeletal system)
@@ -468,7 +468,7 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		Quiz quiz = null;
 		
-		String thumbFolder = string.Empty;
+		String thumbPath = string.Empty;
 		int i = 0;
 		
 		Texture2D thumbMap = null;
@@ -484,10 +484,10 @@ public partial class guiMenu_iPhone : guiMenu
 			
 			quiz = systemToShow[i];
 			
-			if (i >= 9) thumbFolder = folder + systemLabel + "thumb_" + (i+1);
-			else thumbFolder = folder + systemLabel + "thumb_0" + (i+1);
+			if (i >= 9) thumbPath = folder + systemLabel + "thumb_" + (i+1);
+			else thumbPath = folder + systemLabel + "thumb_0" + (i+1);
 			
-			thumbMap = Resources.Load(thumbFolder) as Texture2D;
+			thumbMap = Resources.Load(thumbPath) as Texture2D;
 			
 			quizLabel = "   " + quiz.shortName.ToString();
 			
