@@ -171,7 +171,7 @@ public partial class guiMenu_iPhone : guiMenu
 		if (lateUpdateView == -1)
 			quickviewsSelection = string.Empty;
 
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), string.Empty, "menuHeader");
@@ -214,7 +214,7 @@ public partial class guiMenu_iPhone : guiMenu
 			return;
 		}
 
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), string.Empty, "menuHeader");
@@ -253,7 +253,7 @@ public partial class guiMenu_iPhone : guiMenu
 			return;
 		}
 
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), string.Empty, "menuHeader");
@@ -300,7 +300,7 @@ public partial class guiMenu_iPhone : guiMenu
 			return;
 		}
 
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), string.Empty, "menuHeader");
@@ -362,7 +362,7 @@ public partial class guiMenu_iPhone : guiMenu
 	// The definition of the selected structure (Tools' Define)
 	public virtual void displayDefinition(int windowID)
 	{
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), string.Empty, "menuHeader");
@@ -405,7 +405,7 @@ public partial class guiMenu_iPhone : guiMenu
 	// Help (More): its topics (text/<language>/help_iphone), then the chosen one's text (activeHelpTab)
 	public virtual void displayHelp()
 	{
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), string.Empty, "menuHeader");
@@ -456,7 +456,7 @@ public partial class guiMenu_iPhone : guiMenu
 	// The More menu (the bottom bar's More): search, systems, saving the view, notecards, sharing, other apps, contact and help
 	public virtual void displayMore()
 	{
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), string.Empty, "menuHeader");
@@ -521,7 +521,7 @@ public partial class guiMenu_iPhone : guiMenu
 	// Share (More): the screenshot saved to the photos, or e-mailed, alone or with a link to the view
 	public virtual void displayShareMenu()
 	{
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), string.Empty, "menuHeader");
@@ -552,7 +552,7 @@ public partial class guiMenu_iPhone : guiMenu
 	// The systems of the body over the whole screen, each shown or hidden (the phone's Systems window)
 	public virtual void displayAddSystemsWindow()
 	{
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, "menuItemSearch");
 		GUI.Box(new Rect(0, 0, Screen.width, menuItemHeight), string.Empty, "menuHeader");

@@ -43,7 +43,7 @@ public partial class guiMenu_iPhone : guiMenu
 	protected Vector2 scrollPosition = Vector2.zero;
 	protected float scrollBarFadeTime = 0;
 	protected float menuItemHeight = 80;
-	protected GUISkin skin_menu;
+	protected GUISkin menuSkin;
 
 	// the screen: the menu is laid out on a standard screen that transformMat scales to the real one
 	protected float standardWidth = 0;
@@ -110,7 +110,7 @@ public partial class guiMenu_iPhone : guiMenu
 	public override void Start() {
 		base.Start();
 		vbSkin = Resources.Load("skins/" + refMan.systemLoader().currentLanguage + "/" + (skinMode == "DARK" ? "VB_GUISkin_iphone_dark" : "VB_GUISkin_iphone") + (retinaDisplay == false ? "" : "_retina")) as GUISkin;
-		skin_menu = Resources.Load("skins/" + refMan.systemLoader().currentLanguage + "/" + "VB_GUISkin_iphone" + (retinaDisplay == false ? "" : "_retina")) as GUISkin;
+		menuSkin = Resources.Load("skins/" + refMan.systemLoader().currentLanguage + "/" + "VB_GUISkin_iphone" + (retinaDisplay == false ? "" : "_retina")) as GUISkin;
 		spinnerTextures = new Texture2D[8];
 		for (int i = 0; i < spinnerTextures.Length; i++)
 			spinnerTextures[i] = Resources.Load("textures/global/universal/im_spinner_0" + (i + 1)) as Texture2D;

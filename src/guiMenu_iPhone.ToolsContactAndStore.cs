@@ -5,7 +5,7 @@ public partial class guiMenu_iPhone : guiMenu
 	//------------ QuickView-Specifics ---------------
 	public void displayTools(int windowID)
 	{
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		
@@ -179,7 +179,7 @@ public partial class guiMenu_iPhone : guiMenu
 	// Contact Us
 	public void displayContactUsMenu()
 	{
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		
@@ -368,7 +368,7 @@ public partial class guiMenu_iPhone : guiMenu
 	// Other Apps
 	public void displayStoreMenu()
 	{
-		GUI.skin = skin_menu;
+		GUI.skin = menuSkin;
 		
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		
