@@ -9,7 +9,7 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		String folder = "animations/iphone/";
 		String packString = "anipack" + (animationPackIndex+1) + "_";
-		PackObject pack = refMan.animationsLoader().packList[animationPackIndex] as PackObject;
+		PackObject pack = refMan.animationsLoader().packList[animationPackIndex];
 		String packTitle = pack.title;
 		GUI.BeginGroup(new Rect(0, 0, Screen.width, Screen.height));
 		GUI.Box(new Rect(0,0,Screen.width, Screen.height), string.Empty, "menuItemSearch");
@@ -29,7 +29,7 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		AnimationsObject animation = null;
 		
-		String thumbFolder = string.Empty;
+		String thumbPath = string.Empty;
 		int i = 0;
 		
 		Texture2D thumbMap = null;
@@ -39,15 +39,15 @@ public partial class guiMenu_iPhone : guiMenu
 		scrollHeight = (pack.count*height);
 		
 		for (i = 0; i < pack.count; i++) {
-			animation = refMan.animationsLoader().animationsList[i+animationPackOffset] as AnimationsObject;
+			animation = refMan.animationsLoader().animationsList[i+animationPackOffset];
 			
 			if (i >= 9) {
-				thumbFolder = folder + packString + "thumb_" + (i+1);
+				thumbPath = folder + packString + "thumb_" + (i+1);
 			} else {
-				thumbFolder = folder + packString + "thumb_0" + (i+1);
+				thumbPath = folder + packString + "thumb_0" + (i+1);
 			}
 			
-			thumbMap = Resources.Load(thumbFolder) as Texture2D;
+			thumbMap = Resources.Load(thumbPath) as Texture2D;
 			
 			String title = "   " + animation.shortName;
 			
@@ -240,7 +240,7 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		QuickviewObject viewObject = null;
 		
-		String thumbFolder = string.Empty;
+		String thumbPath = string.Empty;
 		int i = 0;
 		
 		Texture2D thumbMap = null;
@@ -255,7 +255,7 @@ public partial class guiMenu_iPhone : guiMenu
 			
 			for (i = 0; i < customViewList.Count; i++) {
 				
-				CustomView currentView = customViewList[i] as CustomView;
+				CustomView currentView = customViewList[i];
 				
 				thumbMap = currentView.thumb;
 				viewLabel = "   " + currentView.name;
@@ -336,16 +336,16 @@ public partial class guiMenu_iPhone : guiMenu
 					continue;
 				}
 				
-				viewObject = systemToShow[i] as QuickviewObject;
+				viewObject = systemToShow[i];
 				
-				if (i >= 9) thumbFolder = folder + systemLabel + "thumb_" + (i+1);
-				else thumbFolder = folder + systemLabel + "thumb_0" + (i+1);
+				if (i >= 9) thumbPath = folder + systemLabel + "thumb_" + (i+1);
+				else thumbPath = folder + systemLabel + "thumb_0" + (i+1);
 				
-				thumbMap = Resources.Load(thumbFolder) as Texture2D;
+				thumbMap = Resources.Load(thumbPath) as Texture2D;
 				//If we have not found a gender-specific thumbnail, try looking for a generic one
 				if(thumbMap == null){
-					thumbFolder = thumbFolder.Replace("Male_", string.Empty);
-					thumbMap = Resources.Load(thumbFolder) as Texture2D;
+					thumbPath = thumbPath.Replace("Male_", string.Empty);
+					thumbMap = Resources.Load(thumbPath) as Texture2D;
 				}
 				
 				//Strips the identifier from the front of the name (i.e. S: in the skeletal system)
@@ -468,7 +468,7 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		Quiz quiz = null;
 		
-		String thumbFolder = string.Empty;
+		String thumbPath = string.Empty;
 		int i = 0;
 		
 		Texture2D thumbMap = null;
@@ -482,12 +482,12 @@ public partial class guiMenu_iPhone : guiMenu
 		
 		for (i = 0; i < systemToShow.Count; i++) {
 			
-			quiz = systemToShow[i] as Quiz;
+			quiz = systemToShow[i];
 			
-			if (i >= 9) thumbFolder = folder + systemLabel + "thumb_" + (i+1);
-			else thumbFolder = folder + systemLabel + "thumb_0" + (i+1);
+			if (i >= 9) thumbPath = folder + systemLabel + "thumb_" + (i+1);
+			else thumbPath = folder + systemLabel + "thumb_0" + (i+1);
 			
-			thumbMap = Resources.Load(thumbFolder) as Texture2D;
+			thumbMap = Resources.Load(thumbPath) as Texture2D;
 			
 			quizLabel = "   " + quiz.shortName.ToString();
 			
